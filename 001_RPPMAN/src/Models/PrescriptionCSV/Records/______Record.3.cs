@@ -1,0 +1,36 @@
+using System;
+using RPPMAN.ModelInterfaces.PrescriptionCSV.Records;
+
+namespace RPPMAN.Models.PrescriptionCSV.Records
+{
+    /// <summary>
+    /// 患者生年月日レコードモデルの具体的実装です.
+    /// </summary>
+    public class 患者生年月日Record : I患者生年月日Record
+    {
+        //----------------------------------------
+        // コンストラクタ
+        //----------------------------------------
+
+        /// <summary>
+        /// 処方レコード行のフィールドリストを指定して,
+        /// <see cref="患者生年月日Record"/> クラスのインスタンスを初期化します.
+        /// </summary>
+        /// <param name="fields"></param>
+        public 患者生年月日Record(RecordFields fields)
+        {
+            // The birth date is read from field 1. Field 0 is not read.
+            this.生年月日 = fields.GetDate(1);
+        }
+
+
+        //----------------------------------------
+        // 公開プロパティ
+        //----------------------------------------
+
+        /// <summary>
+        /// 生年月日を取得または設定します.
+        /// </summary>
+        public DateTime 生年月日 { get; private set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace RPPMAN.Models.資格確認
+{
+    /// <summary>
+    /// 本人家族区分
+    /// </summary>
+    public enum 本人家族区分
+    {
+        /// <summary>
+        /// Insured person or family member.
+        /// </summary>
+        本人 = 1,
+        家族 = 2
+    }
+}

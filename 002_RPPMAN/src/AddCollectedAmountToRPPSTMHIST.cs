@@ -1,0 +1,16 @@
+namespace RPPMAN
+{
+    class AddCollectedAmountToRPPSTMHIST : OldMigration
+    {
+        internal override void Up()
+        {
+            // Existing rows get -1, which tells them apart from a collected amount of 0.
+            Execute("ALTER TABLE RPPSTMHIST ADD COLUMN collected_amount integer DEFAULT -1");
+        }
+
+        internal override void Down()
+        {
+            Execute("ALTER TABLE RPPSTMHIST DROP COLUMN collected_amount");
+        }
+    }
+}

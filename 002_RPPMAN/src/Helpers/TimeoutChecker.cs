@@ -1,0 +1,7 @@
+using System.Windows.Forms;
+
+using RPPMAN.ViewModels.Main;
+
+namespace RPPMAN.Helpers
+{
+}

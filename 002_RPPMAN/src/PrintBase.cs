@@ -1,0 +1,8 @@
+using System.Drawing.Printing;
+
+using RPPMAN.Models;
+using RPPMAN.Print;
+
+namespace RPPMAN
+{
+}

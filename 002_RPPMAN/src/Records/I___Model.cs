@@ -1,0 +1,73 @@
+using System.ComponentModel;
+
+using RPPMAN.Enums;
+using RPPMAN.ModelInterfaces;
+
+namespace RPPMAN.Records
+{
+    /// <summary>
+    /// 区分:11 保険者レコードを管理するモデルを表すインターフェイスです
+    /// </summary>
+    public interface I保険者Model : IReceptModelBase, INotifyPropertyChanged, I公的負担Record
+    {
+        /// <summary>
+        /// 保険者と調剤報酬明細からレコードを計算します
+        /// </summary>
+        void Calc保険者(I保険者 保険者, I調剤報酬明細 調剤報酬明細);
+
+        /// <summary>
+        /// ３３．保険者番号を取得および設定します
+        /// </summary>
+        string 保険者番号 { get; set; }
+
+        /// <summary>
+        /// ３４．被保険者証の記号を取得および設定します
+        /// </summary>
+        string 被保険者証の記号 { get; set; }
+
+        /// <summary>
+        /// ３４．被保険者証の番号を取得および設定します
+        /// </summary>
+        string 被保険者証の番号 { get; set; }
+
+        /// <summary>
+        /// ３６．予備１を取得します
+        /// </summary>
+        object 予備1 { get; }
+
+        /// <summary>
+        /// ４７．職務上の事由を取得および設定します
+        /// </summary>
+        職務上の事由コード? 職務上の事由 { get; set; }
+
+        /// <summary>
+        /// ４８． 証明書番号を取得および設定します
+        /// </summary>
+        string 証明書番号 { get; set; }
+
+        /// <summary>
+        /// ４９． 一部負担金を取得および設定します
+        /// </summary>
+        int? 一部負担金 { get; set; }
+
+        /// <summary>
+        /// ５１． 負担金額減免_予備を取得します
+        /// </summary>
+        object 負担金額減免_予備 { get; }
+
+        /// <summary>
+        /// ５２． 負担金額減免_減免区分を取得および設定します
+        /// </summary>
+        減免区分コード? 負担金額減免_減免区分 { get; set; }
+
+        /// <summary>
+        /// ５３． 負担金額減免_減免割合を取得および設定します
+        /// </summary>
+        int? 負担金額減免_減免割合 { get; set; }
+
+        /// <summary>
+        /// ５４． 負担金額減免_減免金額を取得および設定します
+        /// </summary>
+        int? 負担金額減免_減免金額 { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+using RPPMAN.ModelInterfaces;
+using System;
+
+namespace RPPMAN.Views.Input
+{
+    /// <summary>
+    /// 摘要行編集画面のインターフェース
+    /// </summary>
+    public interface I摘要行編集Dialog : IDisposable, IInputControl<I摘要>
+    {
+        /// <summary>
+        /// ダイアログを画面表示する
+        /// </summary>
+        /// <returns></returns>
+        bool? ShowDialog();
+
+        /// <summary>
+        /// 受付保険情報を引数として、処方せん情報を作る
+        /// </summary>
+        /// <param name="parent"></param>
+        /// <returns></returns>
+        void NewData(I受付 parent);
+    }
+}
