@@ -3,9 +3,7 @@ using System.Data;
 using System.Data.OleDb;
 using System.Linq;
 using System.Windows;
-using RPPManCommon;
 using RPPMAN.Properties;
-using RPPMAN.Utils;
 using RPPMAN.ViewModels;
 
 namespace RPPMAN

@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using RPP;
 using RPPMAN.ViewModels;
 
 namespace RPPMAN

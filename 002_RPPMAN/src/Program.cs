@@ -10,10 +10,9 @@ using SimpleInjector.Lifestyles;
 using RPPMAN.ViewModels;
 using RPPMAN.ViewModels.Input;
 using RPPMAN.Views;
-using Microsoft.Toolkit.Mvvm.DependencyInjection;
+using CommunityToolkit.Mvvm.DependencyInjection;
 using RPPMAN.Views.Input;
 using RPPMAN.ViewModels.Input.患者選択;
-using RPPMAN.Controllers;
 using RPPMAN.Models.Nsips;
 using RPPMAN.Factories;
 using RPPMAN.Providers;
@@ -26,7 +25,7 @@ using RPPMAN.Models.DispensingCSV;
 using RPPMAN.Views.Input.薬学管理料;
 using RPPMAN.ViewModels.Input.薬学管理料;
 
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 
 namespace RPPMAN
 {

@@ -22,7 +22,7 @@ namespace RPPMAN
             {
                 return false;
             }
-            Microsoft.Toolkit.Mvvm.DependencyInjection.Ioc.Default.GetService<IToast>().Shutdown();
+            CommunityToolkit.Mvvm.DependencyInjection.Ioc.Default.GetService<IToast>().Shutdown();
             return true;
         }
         private bool Backup()

@@ -552,7 +552,7 @@ namespace RPPMAN
         }
         private void UpdateYAKSUB()
         {
-            _ = YAKMASList.UpdateSub(m_progress);
+            YAKMASList.UpdateSub(m_progress);
         }
         private void UpdatePrintTemplate()
         {

@@ -1,6 +1,5 @@
 using RPPMAN.Enums;
 using RPPMAN.ReceptDataSetInterfaces;
-using RPPMAN.RecptDataMasterInterfaces;
 
 namespace RPPMAN.ModelInterfaces
 {

@@ -1,7 +1,6 @@
 using RPPMAN.Enums;
 using RPPMAN.ModelInterfaces.点数計算;
 using RPPMAN.ReceptDataSetInterfaces;
-using RPPMAN.RecptDataMasterInterfaces; 
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using RPPMAN.RecptDataMasterInterfaces; 
 
 namespace RPPMAN.ModelInterfaces
 {

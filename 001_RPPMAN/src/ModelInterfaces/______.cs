@@ -1,7 +1,6 @@
 using RPPMAN.Enums;
 using RPPMAN.ReceptDataSetInterfaces;
 using RPPMAN.RecordInterfaces;
-using RPPMAN.RecptDataMasterInterfaces;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using RPPMAN.Enums;
-using RPPMAN.RecptDataMasterInterfaces; 
 using System.Collections.Generic;
 
 namespace RPPMAN.ModelInterfaces

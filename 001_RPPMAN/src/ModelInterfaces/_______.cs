@@ -1,4 +1,3 @@
-using RPPMAN.RecptDataMasterInterfaces;
 
 #nullable enable
 namespace RPPMAN.ModelInterfaces

@@ -1,4 +1,4 @@
-namespace ALREMEX
+namespace RPPMAN
 {
 	/// <summary>
 	/// An immutable value and its display label, used as a list item. ToString returns the label,

@@ -17,14 +17,14 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using System.Windows.Forms.Integration;
-using ALREMEX.Models;
-using ALREMEX.ModelInterfaces;
-using ALREMEX.ReceptDataSetInterfaces;
-using ALREMEX.ReceptDataSetTableAdapters;
-using ALREMEX.Enums;
-using ALREMEX.Views;
+using RPPMAN.Models;
+using RPPMAN.ModelInterfaces;
+using RPPMAN.ReceptDataSetInterfaces;
+using RPPMAN.ReceptDataSetTableAdapters;
+using RPPMAN.Enums;
+using RPPMAN.Views;
 
-namespace ALREMEX
+namespace RPPMAN
 {
 	/// <summary>
 	/// Shared helpers for date conversion, width-aware text handling, form navigation,
@@ -901,7 +901,7 @@ namespace ALREMEX
 			}
 			catch (Exception e)
 			{
-				WELTERAMessageBox.Show(
+				RPPMessageBox.Show(
 					"指定されたバックアップ先は使用できません。\n\n" + e.Message,
 					"ALREMEX",
 					MessageBoxButtons.OK,
@@ -1183,7 +1183,7 @@ namespace ALREMEX
 		/// </summary>
 		/// <param name="d"></param>
 		/// <returns></returns>
-		public static ALREMEX.Enums.改定 Get改定(DateTime d)
+		public static RPPMAN.Enums.改定 Get改定(DateTime d)
 		{
 			return LibUtil.Get改定(d);
 		}

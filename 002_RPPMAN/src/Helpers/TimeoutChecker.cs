@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using RPPMAN.ViewModels.Main;
 
 namespace RPPMAN.Helpers
 {

@@ -1,4 +1,3 @@
-using RPPMAN.DataAccess;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ReceptDataSetInterfaces;
 using System;

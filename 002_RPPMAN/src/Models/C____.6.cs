@@ -1,5 +1,4 @@
 using System.Data;
-using RPPMAN.Async;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ReceptDataSetInterfaces;
 using RPPMAN.Records;

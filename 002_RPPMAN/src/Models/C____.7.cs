@@ -1,6 +1,5 @@
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ReceptDataSetInterfaces;
-using StaticParts;
 using System;
 
 namespace RPPMAN.Models

@@ -1,12 +1,10 @@
 using System;
 using Microsoft.VisualBasic;
-using RPPLib;
 using RPPMAN.Enums;
 using RPPMAN.ModelInterfaces;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using RPPMAN.Common.Query;
 
 namespace RPPMAN.Models
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Text;
-using RPPMAN.Bases;
 using RPPMAN.Enums;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ModelInterfaces.点数計算;

@@ -19,7 +19,7 @@ namespace RPPMAN.Models
         {
             m_model = model;
             m_data.Clear();
-            foreach(var item in model.List)
+            foreach(DASNModel.DASNItem item in model.List)
             {
                 // Items excluded from the dispensing-fee check are left out of every count in this
                 // report, including the totals.

@@ -28,7 +28,7 @@ namespace RPPMAN.Models
             m_model = model;
 
             m_data.Clear();
-            foreach (var item in model.List)
+            foreach (CHKModel.CHKItem item in model.List)
             {
                 m_data.Add(item);
             }

@@ -5,7 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using RPPMAN.Enums;
 using RPPMAN.ModelInterfaces;
-using RPPMAN.ReceptDataSet;
+using static RPPMAN.ReceptDataSet;
 using RPPMAN.ReceptDataSetInterfaces;
 using RPPMAN.Records;
 

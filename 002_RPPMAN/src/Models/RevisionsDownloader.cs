@@ -47,7 +47,7 @@ namespace RPPMAN.Models
                         wc.Encoding = Encoding.UTF8;
                         progress.Report(new ProgressInfo("ファイルダウンロードのページを取得中", 0, 1));
                         var httpData = wc.DownloadString(BASE_URL);
-                        var doc = new HtmlDocument();
+                        var doc = new HtmlAgilityPack.HtmlDocument();
                         doc.LoadHtml(httpData);
 
                         // Depends on a table whose header cell contains 改定分. Only .csv and .zip

@@ -20,7 +20,7 @@ namespace RPPMAN.Models
         {
             m_model = model;
             m_data.Clear();
-            foreach(var item in model.List)
+            foreach(DASNModel.DASNItem item in model.List)
             {
                 m_data.Add(item);
             }

@@ -1,5 +1,3 @@
-using Module.Data.Entity.Receipt.Models;
-using RPP.Model.ORC.ver2_97;
 using RPPMAN.Enums;
 using RPPMAN.ModelInterfaces;
 using System;

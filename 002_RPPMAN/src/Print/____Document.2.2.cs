@@ -1,7 +1,6 @@
 using RPPMAN.Enums;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ReceptDataSetInterfaces;
-using RPPMAN.Utils;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

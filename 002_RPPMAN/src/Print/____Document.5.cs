@@ -1,7 +1,6 @@
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Models;
 using RPPMAN.ReceptDataSetInterfaces;
-using RPPMAN.Utils;
 using System;
 using System.Drawing;
 using System.Text.RegularExpressions;

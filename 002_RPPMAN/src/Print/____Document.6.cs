@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.Text;
 using System.Windows;
 using System.Windows.Documents;
-using RPPLib;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Models;
 

@@ -9,7 +9,6 @@ using RPPMAN.ModelInterfaces;
 using RPPMAN.Models;
 using RPPMAN.Records;
 using RPPMAN.RecordInterfaces;
-using RPPMAN.Extension;
 
 namespace RPPMAN.Print
 {

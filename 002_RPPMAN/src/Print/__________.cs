@@ -105,7 +105,7 @@ class 一般名処方せん報告書Document : 受付Document
             /// </summary>
             internal IEnumerable<I医薬品> Get一般名処方医薬品Collection()
             {
-                if (!HasData()) { return Enumerable.Empty<I医薬品>(); }
+                if (!HasData()) { return System.Linq.Enumerable.Empty<I医薬品>(); }
 
                 return 
                     Current.Children

@@ -2,7 +2,6 @@ using System;
 using RPPMAN.Models;
 using RPPMAN.ModelInterfaces.点数計算;
 using RPPMAN.ModelInterfaces;
-using RPPLib;
 using RPPMAN.ReceptDataSetInterfaces;
 using RPPMAN.Enums;
 

@@ -1,5 +1,4 @@
 using RPPMAN.ModelInterfaces;
-using RPPLib;
 
 namespace RPPMAN.Print
 {

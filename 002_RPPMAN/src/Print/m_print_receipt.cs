@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using RPPLib;
 using RPPMAN.Models;
 using RPPMAN.Enums;
 using RPPMAN.ModelInterfaces;

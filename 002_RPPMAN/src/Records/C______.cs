@@ -1,5 +1,4 @@
 using System;
-using RPPMAN.Collections;
 using RPPMAN.Enums;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.RecordInterfaces;

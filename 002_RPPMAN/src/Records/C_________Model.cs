@@ -7,7 +7,7 @@ using RPPMAN.ModelInterfaces;
 using RPPMAN.ModelInterfaces.点数計算;
 using RPPMAN.Models;
 using RPPMAN.RecordInterfaces;
-using RPPMAN.ReceptDataSet;
+using static RPPMAN.ReceptDataSet;
 using RPPMAN.ReceptDataSetInterfaces;
 
 namespace RPPMAN.Records

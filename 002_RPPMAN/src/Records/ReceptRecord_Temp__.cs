@@ -1,7 +1,5 @@
 using System;
-using RPPMAN.Attributes;
 using RPPMAN.Enums;
-using RPPLib;
 
 namespace RPPMAN.Records
 {

@@ -1,7 +1,5 @@
 using System;
-using RPPMAN.DB;
 using RPPMAN.Enums;
-using RPPMAN.Tools;
 
 namespace RPPMAN.Records
 {

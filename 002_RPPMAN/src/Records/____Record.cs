@@ -1,5 +1,4 @@
 using System;
-using RPPMAN.Tools;
 
 namespace RPPMAN.Records
 {

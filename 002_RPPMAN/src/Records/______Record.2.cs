@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Reflection.Emit;
 using System.Xml.Serialization;
-using RPPMAN.DB;
 using RPPMAN.Enums;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ModelInterfaces.点数計算;

@@ -1,6 +1,4 @@
 using System;
-using RPPMAN.DB;
-using RPPMAN.Tools;
 
 namespace RPPMAN.Records
 {

@@ -8,8 +8,8 @@ namespace RPPMAN.ViewModels
     using System.Text.RegularExpressions;
     using System.Windows.Input;
 
-    using Microsoft.Toolkit.Mvvm.Input;
-    using Microsoft.Toolkit.Mvvm.Messaging;
+    using CommunityToolkit.Mvvm.Input;
+    using CommunityToolkit.Mvvm.Messaging;
 
     using RPPMAN.Enums;
     using RPPMAN.Models;

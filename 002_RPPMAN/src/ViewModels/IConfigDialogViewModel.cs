@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
-using RPPMAN.Repositories;
 
 namespace RPPMAN.ViewModels
 {
@@ -95,6 +94,7 @@ namespace RPPMAN.ViewModels
         /// </summary>
         bool 資格確認_顔認証使用 { get; set; }
         string 資格確認_顔認証結果Folder { get; set; }
+        bool 資格確認_顔認証結果自動読み込み { get; set; }
         bool 資格確認_連携使用 { get; set; }
         string 資格確認_連携要求Folder { get; set; }
         string 資格確認_連携結果Folder { get; set; }

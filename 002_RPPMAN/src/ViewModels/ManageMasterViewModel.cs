@@ -5,8 +5,8 @@ using System.Net;
 using System.Windows.Forms;
 using System.Windows.Input;
 using HtmlAgilityPack;
-using Microsoft.Toolkit.Mvvm.Input;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Models;
 using RPPMAN.Views;
 
@@ -50,7 +50,7 @@ namespace RPPMAN.ViewModels
                         if (MasterUpdater.BASE_URL != MasterUpdater.YAK_BASE_URL)
                         {
                             page = MasterUpdater.DownloadString(MasterUpdater.YAK_BASE_URL);
-                            var doc = new HtmlDocument();
+                            var doc = new HtmlAgilityPack.HtmlDocument();
                             doc.LoadHtml(page);
                             // SelectNodes returns null when the page has no tr element, so the
                             // foreach would throw a NullReferenceException, which the WebException
@@ -66,7 +66,7 @@ namespace RPPMAN.ViewModels
                         }
 
                         page = MasterUpdater.DownloadString(MasterUpdater.BASE_URL);
-                        var doc2 = new HtmlDocument();
+                        var doc2 = new HtmlAgilityPack.HtmlDocument();
                         doc2.LoadHtml(page);
                         foreach (HtmlNode tr in doc2.DocumentNode.SelectNodes("//tr"))
                         {

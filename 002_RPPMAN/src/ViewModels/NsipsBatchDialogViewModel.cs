@@ -1,5 +1,4 @@
-using Microsoft.Toolkit.Mvvm.Messaging;
-using RPPMAN.Messages;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.ModelInterfaces;
 using System.Collections.ObjectModel;
 
@@ -62,10 +61,10 @@ namespace RPPMAN.ViewModels
             {
                 this.Index = list.IndexOf(this);
             };
-            this.UpCommand = new Microsoft.Toolkit.Mvvm.Input.RelayCommand(ExecuteUp, CanExecuteUp);
-            this.DownCommand = new Microsoft.Toolkit.Mvvm.Input.RelayCommand(ExecuteDown, CanExecuteDown);
-            this.OpenCommand = new Microsoft.Toolkit.Mvvm.Input.RelayCommand(ExecuteOpen);
-            this.DeleteCommand = new Microsoft.Toolkit.Mvvm.Input.RelayCommand(ExecuteDelete);
+            this.UpCommand = new CommunityToolkit.Mvvm.Input.RelayCommand(ExecuteUp, CanExecuteUp);
+            this.DownCommand = new CommunityToolkit.Mvvm.Input.RelayCommand(ExecuteDown, CanExecuteDown);
+            this.OpenCommand = new CommunityToolkit.Mvvm.Input.RelayCommand(ExecuteOpen);
+            this.DeleteCommand = new CommunityToolkit.Mvvm.Input.RelayCommand(ExecuteDelete);
         }
         public NsipsTargetViewModel(ConfigDialogViewModel outer, ObservableCollection<INsipsTargetViewModel> list, ModelInterfaces.INsipsTarget target, IMessenger messenger) : this(outer, list, messenger)
         {

@@ -1,6 +1,6 @@
 using System;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Messaging;
 
 namespace RPPMAN.ViewModels
 {
@@ -23,6 +23,10 @@ namespace RPPMAN.ViewModels
             Text = text;
             Value = value;
             Count = count;
+        }
+
+        public ProgressInfo(string text) : this(text, 0, 0)
+        {
         }
 
         public bool Visible { get; set; }

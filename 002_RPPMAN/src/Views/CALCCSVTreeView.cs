@@ -82,7 +82,7 @@ namespace RPPMAN.Views {
             var col = this.Nodes;
             if (parent_record != null) {
                 var parent_node = GetRecordNode(parent_record);
-                Debug.Assert(parent_node != null);
+                System.Diagnostics.Debug.Assert(parent_node != null);
                 // The search below expects the parent's real children in place rather than the
                 // placeholder.
                 parent_node.Expand();

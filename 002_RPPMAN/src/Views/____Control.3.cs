@@ -8,7 +8,6 @@ using RPPMAN.Models;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Records;
 using RPPMAN.Enums;
-using Rpp.Lib;
 
 namespace RPPMAN.Views
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using RPPMAN.Models;
 using RPPMAN.Records;
-using Rpp.Lib;
 
 namespace RPPMAN.Views
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using RPPMAN.ViewModels.手帳割合;
 using RPPMAN.ViewModels.Input;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 
 namespace RPPMAN.Views
 {

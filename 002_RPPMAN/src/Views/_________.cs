@@ -1,5 +1,4 @@
 using RPPMAN.Enums;
-using RPPMAN.Factory;
 using RPPMAN.Models;
 using System;
 using System.Drawing;

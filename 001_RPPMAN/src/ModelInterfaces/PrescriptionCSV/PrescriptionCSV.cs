@@ -1,5 +1,4 @@
 using RPPMAN.Enums;
-using RPPMAN.RecptDataMasterInterfaces;
 using RPPMAN.ModelInterfaces.PrescriptionCSV.Records;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using FenbeRex.Common.Attributes;
 
 namespace RPPMAN.Models.Nsips
 {

@@ -2,13 +2,12 @@ using RPPMAN.ModelInterfaces;
 using RPPMAN.Models;
 using RPPMAN.Models.DispensingCSV;
 using RPPMAN.Models.PrescriptionXML;
-using RPPMAN.Models.PrescriptionXML.ESigService;
+using static RPPMAN.Models.PrescriptionXML.ESigService;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using RPPMAN.Factories;
-using RPPMAN.Utils;
 using RPPMAN.Models.資格確認;
 using System.Threading;
 
@@ -61,7 +60,7 @@ namespace RPPMAN.Models.PrescriptionProtocol
 
         public async Task<IEnumerable<ResultItem>> Register(I受付 受付, CancellationToken token)
         {
-            var resultList = Enumerable.Empty<ResultItem>();
+            var resultList = System.Linq.Enumerable.Empty<ResultItem>();
 
             // Children without a stored row are skipped, and their results are not in the returned
             // list.
@@ -85,7 +84,7 @@ namespace RPPMAN.Models.PrescriptionProtocol
 
             // The last argument is true only when no prescription XML is stored, and then no
             // ReferencePrescription is attached.
-            var csv = new DispensingCSV(処方せん, config, mapper, row.PrescriptionXML == null);
+            var csv = new DispensingCSV.DispensingCSV(処方せん, config, mapper, row.PrescriptionXML == null);
 
             var xml = new DispensingXML();
             xml.Dispensing = new Dispensing
@@ -98,7 +97,7 @@ namespace RPPMAN.Models.PrescriptionProtocol
                 xml.Dispensing.ReferencePrescription = row.PrescriptionXML.Prescription;
             }
 
-            IEnumerable<ResultItem> resultList = Enumerable.Empty<ResultItem>();
+            IEnumerable<ResultItem> resultList = System.Linq.Enumerable.Empty<ResultItem>();
 
             var signResult = xml.Sign(config, SignOption);
             resultList = resultList.Concat(signResult.ResultList);

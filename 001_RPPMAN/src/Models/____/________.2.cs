@@ -1,4 +1,3 @@
-using FenbeRex.Common.Attributes;
 
 namespace RPPMAN.Models.資格確認
 {

@@ -17,7 +17,7 @@ namespace RPPMAN.Models.DispensingCSV
         /// <returns>
         /// ValueTuple(剤形コード, 医薬品名称)
         /// </returns>
-        public (string Code, string Name) MapCodeName(string orgCode, string orgName, System.DateTime 調剤日)
+        public (string OutputCode, string OutputName) MapCodeName(string orgCode, string orgName, System.DateTime 調剤日)
         {
             // A leading 7 routes to devices before any numeric parse; a null orgCode throws here.
             if (orgCode.StartsWith("7"))

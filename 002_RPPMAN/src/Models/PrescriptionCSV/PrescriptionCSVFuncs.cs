@@ -7,8 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using Microsoft.WindowsAPICodePack.Shell;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using RPPMAN.Enums;
 using RPPMAN.Models;
 using RPPMAN.ModelInterfaces;

@@ -8,7 +8,6 @@ using RPPMAN.ModelInterfaces;
 using RPPMAN.ModelInterfaces.PrescriptionCSV;
 using RPPMAN.ModelInterfaces.点数計算;
 using RPPMAN.ReceptDataSetInterfaces;
-using RPPMAN.View.EditValue;
 
 namespace RPPMAN.Models.PrescriptionCSV
 {

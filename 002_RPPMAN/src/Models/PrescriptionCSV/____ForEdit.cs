@@ -1,9 +1,5 @@
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ModelInterfaces.PrescriptionCSV;
-using RPPMAN.受付業務.Models.InputGeneric;
-using RPPMAN.薬歴DataSetTableAdapters;
-using RPPMAN.調剤業務.Models.調剤結果OCR取込;
-using RPPMAN.薬袋Models;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

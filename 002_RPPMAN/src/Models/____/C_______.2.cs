@@ -1,5 +1,4 @@
 using RPPMAN.Enums;
-using RPPMAN.GlobalSettings.Constants;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ModelInterfaces.点数計算;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using RPPMAN.Class;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ModelInterfaces.点数計算;
 

@@ -1,5 +1,4 @@
 using RPPMAN;
-using RPPMAN.Class;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ModelInterfaces.点数計算;
 using System.Collections;
@@ -83,7 +82,7 @@ public class C受付国公費一部負担金額計算 : C受付負担金額計�
 			{
 				// Counts through the filter, so it can be smaller than the underlying list's
 				// count.
-				return Enumerable.Count(this, (I公的負担 item) => true);
+				return System.Linq.Enumerable.Count(this, (I公的負担 item) => true);
 			}
 		}
 	}

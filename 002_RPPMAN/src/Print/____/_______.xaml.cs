@@ -1,5 +1,5 @@
 using RPPMAN.Models;
-using RPPMAN.Models.C介護;
+using static RPPMAN.Models.C介護;
 
 namespace RPPMAN.Print.介護保険;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Models;
 
 namespace RPPMAN.ViewModels.Debug

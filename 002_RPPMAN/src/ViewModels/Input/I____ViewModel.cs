@@ -1,4 +1,3 @@
-using RPPMAN.DataSets;
 using RPPMAN.ReceptDataSetInterfaces;
 
 namespace RPPMAN.ViewModels.Input

@@ -1,5 +1,4 @@
-using Microsoft.Toolkit.Mvvm.Messaging;
-using RPPMAN.DataSets;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Enums;
 using RPPMAN.ReceptDataSetInterfaces;
 using RPPMAN.ReceptDataSetTableAdapters;

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN;
 using RPPMAN.Enums;
 using RPPMAN.ModelInterfaces;
@@ -15,7 +15,7 @@ using RPPMAN.Properties;
 using RPPMAN.ReceptDataSetInterfaces;
 using RPPMAN.Views;
 using RPPMAN.Views.Input;
-using Microsoft.Toolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Input;
 
 namespace RPPMAN.ViewModels.Input
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
-using Microsoft.Toolkit.Mvvm.Input;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Models.PrescriptionProtocol;
 
 namespace RPPMAN.ViewModels.電子処方せん

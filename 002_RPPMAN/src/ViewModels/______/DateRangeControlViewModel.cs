@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Input;
-using Microsoft.Toolkit.Mvvm.Input;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 
 namespace RPPMAN.ViewModels.電子処方せん
 {

@@ -1,4 +1,4 @@
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Enums;
 using RPPMAN.Models.DispensingCSV;
 using RPPMAN.ModelInterfaces;

@@ -1,4 +1,4 @@
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Models.PrescriptionProtocol;
 
 namespace RPPMAN.ViewModels.電子処方せん

@@ -1,6 +1,6 @@
 using RPPMAN.ModelInterfaces;
 using System.Collections.Generic;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 
 namespace RPPMAN.ViewModels.電子処方せん
 {

@@ -1,6 +1,6 @@
-using Microsoft.Toolkit.Mvvm.ComponentModel;
-using Microsoft.Toolkit.Mvvm.Input;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Factories;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Models.PrescriptionProtocol;

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using Microsoft.Toolkit.Mvvm.Input;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Models.PrescriptionCSV;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ModelInterfaces.PrescriptionCSV;

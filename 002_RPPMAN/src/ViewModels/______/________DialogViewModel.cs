@@ -1,6 +1,6 @@
-using Microsoft.Toolkit.Mvvm.ComponentModel;
-using Microsoft.Toolkit.Mvvm.Input;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Models.DispensingCSV;
 using RPPMAN.Models.PrescriptionProtocol;
 using RPPMAN.ModelInterfaces;
@@ -148,7 +148,7 @@ namespace RPPMAN.ViewModels.電子処方せん
         private async Task ExecuteFetch(CancellationToken token)
         {
             // Earlier results are cleared first so that a repeated fetch does not accumulate them.
-            this.resultList = Enumerable.Empty<ResultItem>();
+            this.resultList = System.Linq.Enumerable.Empty<ResultItem>();
 
             var checkResultBody = new CheckResultBodyViewModel(this.Messenger);
             checkResultBody.受付 = this.受付;

@@ -1,5 +1,5 @@
 using System.Windows;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 
 using RPPMAN.ViewModels.Debug;
 using RPPMAN.ViewModels.Input;

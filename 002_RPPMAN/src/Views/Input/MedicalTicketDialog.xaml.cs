@@ -3,7 +3,7 @@ using RPPMAN.ViewModels.Input.患者選択;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Views.Controls;
 using RPPMAN.ViewModels;
 

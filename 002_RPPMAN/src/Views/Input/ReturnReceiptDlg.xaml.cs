@@ -1,4 +1,4 @@
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Win32;
 using RPPMAN.ViewModels;
 using RPPMAN.ViewModels.Input;

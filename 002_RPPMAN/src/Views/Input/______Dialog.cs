@@ -17,16 +17,12 @@ using RPPMAN.Models;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ExternalModels;
 using RPPMAN.ExternalModels.インフルエンザ;
-using RPPMAN.OleDbRepositories;
 using RPPMAN.ReceptDataSetInterfaces;
 using RPPMAN.ViewModels;
 using RPPMAN.ViewModels.Input;
 using RPPMAN.Views.Controls;
-using RPPMAN.Views.ListItems;
-using RPPMAN.Views.薬歴等;
 using SystemObject = System.Object;
-using RPPMAN.Views2.受付入力;
-using Microsoft.Toolkit.Mvvm.DependencyInjection;
+using CommunityToolkit.Mvvm.DependencyInjection;
 
 namespace RPPMAN.Views.Input
 {

@@ -1,4 +1,4 @@
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.ViewModels;
 using RPPMAN.Models;
 using RPPMAN.ViewModels.Input.患者選択;

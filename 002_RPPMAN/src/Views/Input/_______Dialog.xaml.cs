@@ -6,7 +6,7 @@ using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using System.Windows.Automation.Provider;
 using System.Text.RegularExpressions;
 using RPPMAN.ModelInterfaces.PrescriptionCSV;

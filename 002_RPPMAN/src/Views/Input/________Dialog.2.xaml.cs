@@ -1,4 +1,4 @@
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Models.資格確認;
 using RPPMAN.ViewModels;

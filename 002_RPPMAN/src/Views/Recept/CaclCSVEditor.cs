@@ -1,4 +1,3 @@
-using Microsoft.Web.WebView2.WinForms;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Models;
 using RPPMAN.Records;

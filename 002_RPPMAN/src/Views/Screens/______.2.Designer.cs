@@ -58,10 +58,10 @@ namespace RPPMAN.Views.Screens
             this.処方せん受付ListDataGridView = new System.Windows.Forms.DataGridView();
             this.調剤日DataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.panel2 = new System.Windows.Forms.Panel();
-            this.受付編集Control1 = new RPPMAN.Views.Screens.受付編集Control();
-            this.受付印刷Control1 = new RPPMAN.Views.Screens.受付印刷Control();
+            this.受付編集Control1 = new RPPMAN.Views.受付編集Control();
+            this.受付印刷Control1 = new RPPMAN.Views.受付印刷Control();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
-            this.受付電子情報Control1 = new RPPMAN.Views.Screens.受付電子情報Control();
+            this.受付電子情報Control1 = new RPPMAN.Views.受付電子情報Control();
             氏名Label = new System.Windows.Forms.Label();
             生年月日Label = new System.Windows.Forms.Label();
             情報レベルLabel = new System.Windows.Forms.Label();
@@ -432,7 +432,7 @@ namespace RPPMAN.Views.Screens
         private 受付印刷Control 受付印刷Control1;
         private System.Windows.Forms.SplitContainer splitContainer1;
         private RPPMAN.ReceptDataSetTableAdapters.RPPSTMTEKIYOUTableAdapter rppstmtekiyouTableAdapter;
-        private RPPMAN.Views.Screens.受付電子情報Control 受付電子情報Control1;
+        private RPPMAN.Views.受付電子情報Control 受付電子情報Control1;
         private RPPMAN.ReceptDataSetTableAdapters.自己負担限度額TableAdapter 自己負担限度額TableAdapter1;
         private RPPMAN.ReceptDataSetTableAdapters.他病院負担額TableAdapter 他病院負担額TableAdapter1;
         private System.Windows.Forms.Label label資格確認;

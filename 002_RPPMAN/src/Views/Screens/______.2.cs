@@ -1,4 +1,4 @@
-using Microsoft.Toolkit.Mvvm.DependencyInjection;
+using CommunityToolkit.Mvvm.DependencyInjection;
 using RPPMAN.Enums;
 using RPPMAN.Factories;
 using RPPMAN.Models;
@@ -817,7 +817,7 @@ namespace RPPMAN.Views.Screens
 
         private void ExecYAKSUBEdit()
         {
-            var vm = new YAKSUBEditDialogViewModel(Ioc.Default.GetService<Microsoft.Toolkit.Mvvm.Messaging.IMessenger>());
+            var vm = new YAKSUBEditDialogViewModel(Ioc.Default.GetService<CommunityToolkit.Mvvm.Messaging.IMessenger>());
             var dlg = new YAKSUBEditDialog(vm);
             // Setting the WPF dialog's owner to this control's handle keeps the dialog modal over
             // this screen.
@@ -1036,7 +1036,7 @@ namespace RPPMAN.Views.Screens
             var curr = this.処方せん受付ListBindingSource.Current as I受付;
             // The scope lets thread-scoped services resolved for the dialog live until the dialog
             // closes.
-            using (var scope = ThreadScopedLifestyle.BeginScope(Ioc.Default.GetService<Container>()))
+            using (var scope = ThreadScopedLifestyle.BeginScope(Ioc.Default.GetService<SimpleInjector.Container>()))
             {
                 var vm = Ioc.Default.GetService<Func<I重複投薬チェックDialogViewModel>>()();
                 vm.受付 = curr;
@@ -1200,7 +1200,7 @@ namespace RPPMAN.Views.Screens
                 Show資格確認Fail(res);
                 return;
             }
-            using (ThreadScopedLifestyle.BeginScope(Ioc.Default.GetService<Container>()))
+            using (ThreadScopedLifestyle.BeginScope(Ioc.Default.GetService<SimpleInjector.Container>()))
             {
                 var dlg = Ioc.Default.GetService<Func<Input.I資格確認結果反映Dialog>>()();
                 dlg.患者 = m_患者;
@@ -1321,7 +1321,7 @@ namespace RPPMAN.Views.Screens
                 }
             }
 
-            using (ThreadScopedLifestyle.BeginScope(Ioc.Default.GetService<Container>()))
+            using (ThreadScopedLifestyle.BeginScope(Ioc.Default.GetService<SimpleInjector.Container>()))
             {
                 var searchInfo = new QualificationConfirmSearchInfo();
                 searchInfo.SetData(m_患者, 調剤日);

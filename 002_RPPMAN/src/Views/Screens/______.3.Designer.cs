@@ -49,8 +49,8 @@ namespace RPPMAN.Views.Screens
             this.bindingNavigatorSeparator = new System.Windows.Forms.ToolStripSeparator();
             this.bindingNavigatorPositionItem = new System.Windows.Forms.ToolStripTextBox();
             this.pATMASTableAdapter = new RPPMAN.ReceptDataSetTableAdapters.PATMASTableAdapter();
-            this.患者編集Control1 = new RPPMAN.Views.Screens.患者編集Control();
-            this.患者印刷Control1 = new RPPMAN.Views.Screens.患者印刷Control();
+            this.患者編集Control1 = new RPPMAN.Views.患者編集Control();
+            this.患者印刷Control1 = new RPPMAN.Views.患者印刷Control();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             this.fileSystemWatcherFace = new System.IO.FileSystemWatcher();
             label1 = new System.Windows.Forms.Label();

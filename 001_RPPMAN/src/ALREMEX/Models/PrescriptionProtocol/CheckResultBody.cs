@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
-using XI=ALREMEX.Models.資格確認;
-namespace ALREMEX.Models.PrescriptionProtocol
+using XI=RPPMAN.Models.資格確認;
+namespace RPPMAN.Models.PrescriptionProtocol
 {
     /// <summary>
     /// チェック結果本体

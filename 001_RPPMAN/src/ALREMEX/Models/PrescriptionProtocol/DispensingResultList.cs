@@ -1,7 +1,7 @@
 using System.Xml.Linq;
-using XI = ALREMEX.Models.資格確認;
+using XI = RPPMAN.Models.資格確認;
 
-namespace ALREMEX.Models.PrescriptionProtocol
+namespace RPPMAN.Models.PrescriptionProtocol
 {
     /// <summary>
     /// Holds one dispensing result ID.

@@ -1,6 +1,6 @@
 using System.Xml.Linq;
 
-namespace ALREMEX.Models.PrescriptionProtocol
+namespace RPPMAN.Models.PrescriptionProtocol
 {
     /// <summary>
     /// One reason why a signature verification failed.

@@ -1,8 +1,8 @@
 using System;
 using System.Xml.Linq;
-using XI = ALREMEX.Models.資格確認;
+using XI = RPPMAN.Models.資格確認;
 
-namespace ALREMEX.Models.PrescriptionProtocol
+namespace RPPMAN.Models.PrescriptionProtocol
 {
     /// <summary>
     /// 電子署名生成結果

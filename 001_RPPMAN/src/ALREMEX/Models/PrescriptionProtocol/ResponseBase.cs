@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using ALREMEX.Models.資格確認;
+using RPPMAN.Models.資格確認;
 
-namespace ALREMEX.Models.PrescriptionProtocol;
+namespace RPPMAN.Models.PrescriptionProtocol;
 
 /// <summary>
 /// Base for every response message: a header that is always present and an optional body, both

@@ -1,9 +1,9 @@
 using System;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
-using ALREMEX.Models.資格確認;
+using RPPMAN.Models.資格確認;
 
-namespace ALREMEX.Models.PrescriptionProtocol;
+namespace RPPMAN.Models.PrescriptionProtocol;
 
 public class ResponseHeader
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace ALREMEX.Models.PrescriptionProtocol
+namespace RPPMAN.Models.PrescriptionProtocol
 {
     /// <summary>
     /// 結果情報のリスト

@@ -1,6 +1,6 @@
 using System.Xml.Linq;
 
-namespace ALREMEX.Models.PrescriptionProtocol;
+namespace RPPMAN.Models.PrescriptionProtocol;
 
 /// <summary>
 /// Response whose body carries only the common status fields; subclasses supply just their

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using ALREMEX.Models.資格確認;
+using RPPMAN.Models.資格確認;
 
-namespace ALREMEX.Models.PrescriptionProtocol;
+namespace RPPMAN.Models.PrescriptionProtocol;
 
 /// <summary>
 /// One signature verification result, with zero or more failure reasons.

@@ -1,4 +1,4 @@
-using ALREMEX.Models.PrescriptionXML;
+using RPPMAN.Models.PrescriptionXML;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -7,7 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 
-namespace ALREMEX.Models.PrescriptionProtocol
+namespace RPPMAN.Models.PrescriptionProtocol
 {
     /// <summary>
     /// EPSsiDIM01req 調剤結果登録要求伝文

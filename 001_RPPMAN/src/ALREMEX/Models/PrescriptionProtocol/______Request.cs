@@ -1,11 +1,11 @@
-using ALREMEX.Models.PrescriptionXML;
+using RPPMAN.Models.PrescriptionXML;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 
-namespace ALREMEX.Models.PrescriptionProtocol
+namespace RPPMAN.Models.PrescriptionProtocol
 {
     /// <summary>
     /// EPSsiDIM03req 調剤結果変更要求伝文

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Linq;
-using ALREMEX.Models.資格確認;
+using RPPMAN.Models.資格確認;
 
-namespace ALREMEX.Models.PrescriptionProtocol
+namespace RPPMAN.Models.PrescriptionProtocol
 {
     /// <summary>
     /// EPSsiDIM01res 調剤結果登録結果伝文

@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Xml.Linq;
 
-namespace ALREMEX.Models.PrescriptionProtocol
+namespace RPPMAN.Models.PrescriptionProtocol
 {
     /// <summary>
     /// 調剤結果登録Responseボディ

@@ -1,8 +1,8 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Linq;
-using ALREMEX.Models.資格確認;
+using RPPMAN.Models.資格確認;
 
-namespace ALREMEX.Models.PrescriptionProtocol
+namespace RPPMAN.Models.PrescriptionProtocol
 {
     /// <summary>
     /// 調剤結果登録Responseヘッダ

@@ -1,4 +1,4 @@
-namespace ALREMEX.Models.PrescriptionProtocol;
+namespace RPPMAN.Models.PrescriptionProtocol;
 
 /// <summary>
 /// 処方箋回収結果【レセコン→sSI-NPO処方箋電子化コアシステム】（外部IF_ID：EPS-IF-306）

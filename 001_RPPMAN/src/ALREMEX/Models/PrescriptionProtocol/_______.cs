@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using System.Xml.Linq;
-using ALREMEX.Models.資格確認;
+using RPPMAN.Models.資格確認;
 
-namespace ALREMEX.Models.PrescriptionProtocol;
+namespace RPPMAN.Models.PrescriptionProtocol;
 
 /// <summary>
 /// 処方箋受付結果【レセコン→sSI-NPO処方箋電子化コアシステム】（外部IF_ID：EPS-IF-302）

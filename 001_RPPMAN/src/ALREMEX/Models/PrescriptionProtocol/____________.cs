@@ -2,10 +2,10 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
-using ALREMEX.ModelInterfaces;
-using ALREMEX.Models.資格確認;
+using RPPMAN.ModelInterfaces;
+using RPPMAN.Models.資格確認;
 
-namespace ALREMEX.Models.PrescriptionProtocol;
+namespace RPPMAN.Models.PrescriptionProtocol;
 
 /// <summary>
 /// 処方箋受付要求（引換番号）【sSI-NPO処方箋電子化コアシステム→レセコン】（外部IF_ID：EPS-IF-301）

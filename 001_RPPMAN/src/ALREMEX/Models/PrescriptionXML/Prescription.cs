@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Xml.Linq;
 
-namespace ALREMEX.Models.PrescriptionXML
+namespace RPPMAN.Models.PrescriptionXML
 {
     /// <summary>
     /// 処方箋内容

@@ -1,4 +1,4 @@
-using ALREMEX.ModelInterfaces;
+using RPPMAN.ModelInterfaces;
 using System;
 using System.IO;
 using System.Text;
@@ -6,7 +6,7 @@ using System.Threading;
 using System.Xml;
 using System.Xml.Linq;
 
-namespace ALREMEX.Models.PrescriptionXML
+namespace RPPMAN.Models.PrescriptionXML
 {
     /// <summary>
     /// A Document root holding one Prescription. When parsed from text, it keeps that text for

@@ -1,6 +1,6 @@
 using System.Xml.Linq;
 
-namespace ALREMEX.Models.PrescriptionXML
+namespace RPPMAN.Models.PrescriptionXML
 {
     /// <summary>
     /// 電子署名

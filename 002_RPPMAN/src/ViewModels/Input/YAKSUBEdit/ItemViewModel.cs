@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using RPPMAN.Models;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 
 namespace RPPMAN.ViewModels.Input.YAKSUBEdit
 {

@@ -1,8 +1,8 @@
 using System.Windows.Data;
 using System.ComponentModel;
 using System.Threading;
-using Microsoft.Toolkit.Mvvm.Input;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using System;
 using RPPMAN.Models;
 

@@ -6,9 +6,9 @@ namespace RPPMAN.ViewModels.Input.YAKSUBEdit
     using System.Threading;
     using System.Windows;
     using System.Windows.Data;
-    using Microsoft.Toolkit.Mvvm.ComponentModel;
-    using Microsoft.Toolkit.Mvvm.Input;
-    using Microsoft.Toolkit.Mvvm.Messaging;
+    using CommunityToolkit.Mvvm.ComponentModel;
+    using CommunityToolkit.Mvvm.Input;
+    using CommunityToolkit.Mvvm.Messaging;
     using Microsoft.Win32;
 
     /// <summary>

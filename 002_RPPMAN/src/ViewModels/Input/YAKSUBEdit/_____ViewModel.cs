@@ -1,9 +1,9 @@
 namespace RPPMAN.ViewModels.Input.YAKSUBEdit
 {
     using System.Runtime.CompilerServices;
-    using Microsoft.Toolkit.Mvvm.DependencyInjection;
-    using Microsoft.Toolkit.Mvvm.Input;
-    using Microsoft.Toolkit.Mvvm.Messaging;
+    using CommunityToolkit.Mvvm.DependencyInjection;
+    using CommunityToolkit.Mvvm.Input;
+    using CommunityToolkit.Mvvm.Messaging;
     using RPPMAN.Models;
 
     /// <summary>

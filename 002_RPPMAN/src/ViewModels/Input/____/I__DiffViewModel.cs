@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Models.資格確認;
 using RPPMAN.Records;

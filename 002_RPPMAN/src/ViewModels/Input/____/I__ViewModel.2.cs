@@ -11,7 +11,7 @@ namespace RPPMAN.ViewModels.Input.患者選択
         /// <summary>
         /// 資格情報からなにから更新
         /// </summary>
-        public static void Apply資格確認(this IPersonModelBase self, ResultOfQualificationConfirmation src, Microsoft.Toolkit.Mvvm.Messaging.IMessenger messenger)
+        public static void Apply資格確認(this IPersonModelBase self, ResultOfQualificationConfirmation src, CommunityToolkit.Mvvm.Messaging.IMessenger messenger)
         {
             // A non-I患者 argument becomes null in Calc and throws there.
             var diffList = 患者DiffViewModel.Calc(self as I患者, src, messenger);

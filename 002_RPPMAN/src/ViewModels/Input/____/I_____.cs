@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using RPPMAN.ModelInterfaces;
-using RPPMAN.Repositories;
 
 namespace RPPMAN.ViewModels.Input.患者選択
 {

@@ -1,5 +1,5 @@
-using Microsoft.Toolkit.Mvvm.Input;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Models.資格確認;
 using System.Collections.Generic;
 using System.Linq;
@@ -83,7 +83,7 @@ namespace RPPMAN.ViewModels.Input.患者選択
             {
                 if (this.SelectedItem == null)
                 {
-                    return Enumerable.Empty<IMedicalTicketFieldViewModel>();
+                    return System.Linq.Enumerable.Empty<IMedicalTicketFieldViewModel>();
                 }
 
                 return this.SelectedItem.Fields;

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Toolkit.Mvvm.Input;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Models.資格確認;
-using RPPMAN.ViewModels.Output.UtilityReceiptPrinter;
 
 namespace RPPMAN.ViewModels.Input.患者選択
 {

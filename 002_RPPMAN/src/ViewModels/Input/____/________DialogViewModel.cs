@@ -1,5 +1,5 @@
-using Microsoft.Toolkit.Mvvm.DependencyInjection;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.DependencyInjection;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Models.資格確認;
 using RPPMAN.Views.Input;
@@ -12,7 +12,7 @@ using System.Linq;
 using System.Windows.Data;
 using System.Windows.Forms;
 using System.Windows.Input;
-using Microsoft.Toolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Input;
 using RPPMAN.Views;
 
 namespace RPPMAN.ViewModels.Input.患者選択
@@ -375,7 +375,7 @@ namespace RPPMAN.ViewModels.Input.患者選択
 			{
 				// The reflect dialog is resolved inside a thread scope so its scoped services live
 				// only as long as this block.
-				using (ThreadScopedLifestyle.BeginScope(Ioc.Default.GetService<Container>()))
+				using (ThreadScopedLifestyle.BeginScope(Ioc.Default.GetService<SimpleInjector.Container>()))
 				{
 					var dialog = Ioc.Default.GetService<Func<I資格確認結果反映Dialog>>().Invoke();
 					dialog.患者 = Selected.患者;

@@ -1,5 +1,5 @@
-using Microsoft.Toolkit.Mvvm.Input;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Enums;
 using RPPMAN.Models;
 using RPPMAN.ModelInterfaces;

@@ -2,7 +2,7 @@ namespace RPPMAN.ViewModels.Input.処方せん取込
 {
     using System;
     using System.Windows.Forms;
-    using Microsoft.Toolkit.Mvvm.Messaging;
+    using CommunityToolkit.Mvvm.Messaging;
     using RPPMAN.ModelInterfaces.PrescriptionCSV;
     using RPPMAN.ModelInterfaces.PrescriptionCSV.Enums;
     using RPPMAN.Views.Input;

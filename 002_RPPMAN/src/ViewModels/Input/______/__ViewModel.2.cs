@@ -1,5 +1,5 @@
 using System;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.ModelInterfaces.PrescriptionCSV;
 using RPPMAN.ModelInterfaces.PrescriptionCSV.Enums;
 using RPPMAN.Models;

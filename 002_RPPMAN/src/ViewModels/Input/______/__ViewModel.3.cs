@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ModelInterfaces.PrescriptionCSV;
 using RPPMAN.ModelInterfaces.PrescriptionCSV.Enums;
@@ -273,7 +273,7 @@ namespace RPPMAN.ViewModels.Input.処方せん取込
         {
             // The dialog is created inside a thread scope so scoped services it resolves live only
             // until it closes.
-            using (SimpleInjector.Lifestyles.ThreadScopedLifestyle.BeginScope(Microsoft.Toolkit.Mvvm.DependencyInjection.Ioc.Default.GetService<SimpleInjector.Container>()))
+            using (SimpleInjector.Lifestyles.ThreadScopedLifestyle.BeginScope(CommunityToolkit.Mvvm.DependencyInjection.Ioc.Default.GetService<SimpleInjector.Container>()))
             using (var dialog = this.createDialog())
             {
                 dialog.患者マスタ = this.患者マスタ;

@@ -1,6 +1,6 @@
 namespace RPPMAN.ViewModels.Input.処方せん取込
 {
-    using Microsoft.Toolkit.Mvvm.Messaging;
+    using CommunityToolkit.Mvvm.Messaging;
     using RPPMAN.ModelInterfaces.PrescriptionCSV.Records;
 
     /// <summary>

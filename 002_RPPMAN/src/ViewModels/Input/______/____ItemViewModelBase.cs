@@ -4,8 +4,8 @@ namespace RPPMAN.ViewModels.Input.処方せん取込
     using System.Linq;
     using System.Runtime.CompilerServices;
     using System.Windows.Input;
-    using Microsoft.Toolkit.Mvvm.Input;
-    using Microsoft.Toolkit.Mvvm.Messaging;
+    using CommunityToolkit.Mvvm.Input;
+    using CommunityToolkit.Mvvm.Messaging;
 
     /// <summary>
     /// 処方せん・調剤行・備考ViewModelの基底クラス

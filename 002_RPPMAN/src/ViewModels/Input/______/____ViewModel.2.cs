@@ -1,4 +1,4 @@
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.ModelInterfaces.PrescriptionCSV.Records;
 
 namespace RPPMAN.ViewModels.Input.処方せん取込

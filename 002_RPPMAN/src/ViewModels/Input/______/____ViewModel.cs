@@ -3,8 +3,8 @@ namespace RPPMAN.ViewModels.Input.処方せん取込
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Microsoft.Toolkit.Mvvm.DependencyInjection;
-    using Microsoft.Toolkit.Mvvm.Messaging;
+    using CommunityToolkit.Mvvm.DependencyInjection;
+    using CommunityToolkit.Mvvm.Messaging;
     using RPPMAN.ModelInterfaces;
     using RPPMAN.ModelInterfaces.PrescriptionCSV;
     using RPPMAN.Views.Input;

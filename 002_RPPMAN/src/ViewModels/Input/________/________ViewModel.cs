@@ -1,5 +1,5 @@
-using Microsoft.Toolkit.Mvvm.Input;
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.ModelInterfaces;
 using System;
 using System.Collections;

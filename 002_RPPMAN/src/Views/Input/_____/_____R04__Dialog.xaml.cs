@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 
-using Microsoft.Toolkit.Mvvm.Messaging;
+using CommunityToolkit.Mvvm.Messaging;
 
 using RPPMAN.ViewModels.Input;
 using RPPMAN.ViewModels.Input.薬学管理料;
