@@ -355,7 +355,7 @@ namespace RPPMAN
                 Execute("INSERT INTO PRINT VALUES('LRM',6,0,11,'','')");
                 Execute("INSERT INTO PRINT VALUES('LRM',7,0,11,'','')");
                 Execute("INSERT INTO PRINT VALUES('LRN',2,300,22,'薬剤服用歴簿','')");
-                Execute("INSERT INTO PRINT VALUES('LRＮ',2.1,250,11,'(正しい薬の服用のためご協カお願いします)','')");
+                Execute("INSERT INTO PRINT VALUES('LRN',2.1,250,11,'(正しい薬の服用のためご協カお願いします)','')");
                 Execute("INSERT INTO PRINT VALUES('LRN',3,0,11,'','')");
                 Execute("INSERT INTO PRINT VALUES('LRN',4,0,11,'','')");
                 Execute("INSERT INTO PRINT VALUES('LRN',5,100,11,'%FILE','')");
