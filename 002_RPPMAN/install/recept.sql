@@ -77,7 +77,8 @@ CREATE TABLE RPPSTMBYOIN (
     PRIMARY KEY (paycode)
 );
 
--- 剤 of a 処方せん (r_paycode → RPPSTMBYOIN.paycode).
+-- 剤 of a 処方せん (r_paycode → RPPSTMBYOIN.paycode). chkfg is a flag string, one character per
+-- RPPSTMINFORow.ChkfgTypes.
 CREATE TABLE RPPSTMINFO (
     infocode long NOT NULL,
     r_paycode long,
@@ -96,6 +97,7 @@ CREATE TABLE RPPSTMINFO (
     tukinuketen varchar(50),
     zain varchar(4),
     takemode varchar(50),
+    chkfg varchar(10),
     PRIMARY KEY (infocode)
 );
 
