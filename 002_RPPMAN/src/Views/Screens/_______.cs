@@ -67,7 +67,7 @@ namespace RPPMAN.Views.Screens
         protected override FunctionKeys GetFunctionKeys()
         {
             var fkeys = base.GetFunctionKeys();
-            fkeys.AddFunction(FunctionKey.F12, "閉じる", Do閉じる);
+            fkeys.AddFunction(FunctionKeyType.F12, "閉じる", Do閉じる);
             return fkeys;
         }
 

@@ -10,7 +10,7 @@ namespace RPPMAN.ViewModels.Input.処方せん取込
     using RPPMAN.Views.Input;
     using SimpleInjector;
     using SimpleInjector.Lifestyles;
-    using Util = Models.Util;
+    using Util = RPPMAN.Util;
 
     /// <summary>
     /// 処方せんレコードViewModel
