@@ -245,7 +245,8 @@ namespace RPPMAN.Tests
 
         // The month, term and person loads take the 受付 of that month, term or patient with the
         // rows under them and the patients and 医療機関 they name, so that the relations hold when
-        // constraints are turned back on.
+        // constraints are turned back on; KOUMODE and 他病院負担額 are taken by the month of their
+        // date, the whole last day included.
         [Fact]
         public void FillByMonthTermAndPersonTakeTheirReceptionsWholly()
         {
@@ -257,6 +258,21 @@ namespace RPPMAN.Tests
             Add受付(ds, 30, 1, "R06/07/01");
             ds.MEDMAS.AddMEDMASRow(1, "ｸﾘﾆｯｸ", "クリニック", null, null, null, null, null, "13", "1", "1234567", null);
             ds.MEDMAS.AddMEDMASRow(2, "ﾍﾞﾂ", "別の医院", null, null, null, null, null, "13", "1", "7654321", null);
+            foreach (var day in new[] { new DateTime(2024, 5, 1), new DateTime(2024, 6, 1) })
+            {
+                var koumode = ds.KOUMODE.NewKOUMODERow();
+                koumode.year_month = day;
+                ds.KOUMODE.AddKOUMODERow(koumode);
+            }
+            foreach (var day in new[] { new DateTime(2024, 6, 30, 18, 0, 0), new DateTime(2024, 7, 1) })
+            {
+                var other = ds.他病院負担額.New他病院負担額Row();
+                other.id = day.Month;
+                other.日付 = day;
+                other.patcod = 1;
+                other.国公費金額 = 100;
+                ds.他病院負担額.Add他病院負担額Row(other);
+            }
             Manager().UpdateAll(ds);
 
             var month = new ReceptDataSet { EnforceConstraints = false };
@@ -274,12 +290,20 @@ namespace RPPMAN.Tests
             Assert.Equal(new[] { 1 }, month.MEDMAS.Rows.Cast<ReceptDataSet.MEDMASRow>().Select(r => r.medcod));
             Assert.Equal(20, month.RPPSTMPHY[0].RPPSTMINFORow.RPPSTMBYOINRow.RPPSTMHISTRow.stmcode);
             Assert.Single(month.RPPSTMTEKIYOU);
+            m.KOUMODETableAdapter.FillByMonth(month.KOUMODE, new DateTime(2024, 6, 20));
+            Assert.Equal(new[] { new DateTime(2024, 6, 1) }, month.KOUMODE.Select(r => r.year_month));
+            m.他病院負担額TableAdapter.FillByMonth(month.他病院負担額, "2024/06");
+            Assert.Equal(new[] { 6 }, month.他病院負担額.Select(r => r.id));
 
             var term = new ReceptDataSet { EnforceConstraints = false };
             m.RPPSTMHISTTableAdapter.FillByTerm(term.RPPSTMHIST, "R06/06/01", "R06/07/31");
             m.RPPSTMINFOTableAdapter.FillByTerm(term.RPPSTMINFO, "R06/06/01", "R06/07/31");
             Assert.Equal(new[] { 20, 30 }, term.RPPSTMHIST.Select(r => r.stmcode).OrderBy(c => c));
             Assert.Equal(new[] { 20, 30 }, term.RPPSTMINFO.Select(r => r.infocode).OrderBy(c => c));
+            m.KOUMODETableAdapter.FillByTerm(term.KOUMODE, new DateTime(2024, 4, 1), new DateTime(2024, 5, 31));
+            Assert.Equal(new[] { new DateTime(2024, 5, 1) }, term.KOUMODE.Select(r => r.year_month));
+            m.他病院負担額TableAdapter.FillByTerm(term.他病院負担額, "2024/05", "2024/07");
+            Assert.Equal(2, term.他病院負担額.Count);
 
             var person = new ReceptDataSet { EnforceConstraints = false };
             m.RPPSTMHISTTableAdapter.FillByPerson(person.RPPSTMHIST, 1);
