@@ -10,8 +10,8 @@
 #pragma warning disable 1591
 
 namespace RPPMAN {
-    
-    
+
+
     /// <summary>
     ///Represents a strongly typed in-memory cache of data.
     ///</summary>
@@ -21,7 +21,7 @@ namespace RPPMAN {
     [global::System.Xml.Serialization.XmlRootAttribute("ReceptDataSet")]
     [global::System.ComponentModel.Design.HelpKeywordAttribute("vs.data.DataSet")]
     public partial class ReceptDataSet : global::System.Data.DataSet {
-        
+
         private PATMASDataTable tablePATMAS;
 
         private RPPSTMHISTDataTable tableRPPSTMHIST;
@@ -84,7 +84,7 @@ namespace RPPMAN {
             base.Relations.CollectionChanged += schemaChangedHandler;
             this.EndInit();
         }
-        
+
         [global::System.ComponentModel.Browsable(false)]
         [global::System.ComponentModel.DesignerSerializationVisibility(global::System.ComponentModel.DesignerSerializationVisibility.Content)]
         public PATMASDataTable PATMAS {
@@ -242,11 +242,11 @@ namespace RPPMAN {
             cln.InitVars();
             return cln;
         }
-        
+
         internal void InitVars() {
             this.InitVars(true);
         }
-        
+
         internal void InitVars(bool initTable) {
             this.tablePATMAS = ((PATMASDataTable)(base.Tables["PATMAS"]));
             if ((initTable == true)) {
@@ -483,7 +483,7 @@ namespace RPPMAN {
                 this.InitVars();
             }
         }
-        
+
         /// <summary>
         ///Represents the strongly named DataTable class.
         ///</summary>

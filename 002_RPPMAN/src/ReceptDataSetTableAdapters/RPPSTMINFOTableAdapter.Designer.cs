@@ -2,7 +2,7 @@
 
 namespace RPPMAN.ReceptDataSetTableAdapters {
 
-    
+
     /// <summary>
     ///Represents the connection and commands used to retrieve and save data.
     ///</summary>
