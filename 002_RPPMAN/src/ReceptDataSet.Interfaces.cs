@@ -140,7 +140,7 @@ namespace RPPMAN
             /// </summary>
             public void SetZain(ZainTypes 剤形, char v)
             {
-                zain = SetFlag(zain == null || zain.Length >= 4 ? zain : zain.PadRight(4, '-'), (int)剤形, v, '-');
+                zain = SetFlag((zain ?? "").PadRight(4, '-'), (int)剤形, v, '-');
             }
 
             IRPPSTMBYOINRow IRPPSTMINFORow.RPPSTMBYOINRow => RPPSTMBYOINRow;
