@@ -24,8 +24,8 @@ namespace RPPMAN {
 	/// </summary>
 	public class MasterUpdater {
 
-		public static readonly Uri BASE_URL = new Uri( "https://shinryohoshu.mhlw.go.jp/shinryohoshu/kaitei/doKaiteiR06/" );
-		public static readonly Uri YAK_BASE_URL = new Uri( "https://shinryohoshu.mhlw.go.jp/shinryohoshu/kaitei/doKaiteiR07/" );
+		public static readonly Uri BASE_URL = new Uri( Properties.Settings.Default.MasterBaseUrl );
+		public static readonly Uri YAK_BASE_URL = new Uri( Properties.Settings.Default.MasterYakBaseUrl );
 
 		private readonly IProgress<ProgressInfo> progress;
 
@@ -273,22 +273,43 @@ namespace RPPMAN {
 			private AutoResetEvent _event;
 
 			/// <summary>
-			/// Blocks the caller until ReadCallback sets _event after the file is in place.
+			/// Blocks the caller until ReadCallback sets _event after the file is in place, or until a
+			/// callback fails; its exception is then thrown here.
 			/// </summary>
 			public void Update( IProgress<ProgressInfo> progress ) {
 				this.progress = progress;
 				progress.Report( new ProgressInfo( $"{this.MasterFile}を取得します。", 0, 1 ) );
 
 				this._event = new AutoResetEvent( false );
+				this._error = null;
 
 				var req = CreateWebRequest( new Uri( this.BaseUrl, this.Href ) );
-				req.BeginGetResponse( this.ResponseCallback, req );
+				req.BeginGetResponse( this.Guard( this.ResponseCallback ), req );
 				this._event.WaitOne();
+				if( this._error != null ) {
+					throw this._error;
+				}
 			}
 
 			private WebResponse _res;
 			private byte[] _buf;
 			private MemoryStream _content;
+			private Exception _error;
+
+			/// <summary>
+			/// Wraps a Begin… callback so that an exception thrown inside it is handed to the waiting
+			/// Update, which throws it, instead of leaving Update blocked.
+			/// </summary>
+			private AsyncCallback Guard( AsyncCallback callback ) {
+				return ar => {
+					try {
+						callback( ar );
+					} catch( Exception e ) {
+						this._error = e;
+						this._event.Set();
+					}
+				};
+			}
 
 			private void ResponseCallback( IAsyncResult ar ) {
 				var req = (WebRequest)ar.AsyncState;
@@ -300,7 +321,7 @@ namespace RPPMAN {
 
 				// Reads in 1 KB chunks. Each completed read schedules the next one from
 				// ReadCallback.
-				stream.BeginRead( _buf, 0, _buf.Length, this.ReadCallback, stream );
+				stream.BeginRead( _buf, 0, _buf.Length, this.Guard( this.ReadCallback ), stream );
 			}
 
 			private void ReadCallback( IAsyncResult ar ) {
@@ -312,7 +333,7 @@ namespace RPPMAN {
 					this._content.Write( _buf, 0, l );
 					progress.Report( new ProgressInfo( $"{this.MasterFile}を取得中。({_content.Length / 1024}kb)", 0, 1 ) );
 
-					stream.BeginRead( _buf, 0, _buf.Length, this.ReadCallback, stream );
+					stream.BeginRead( _buf, 0, _buf.Length, this.Guard( this.ReadCallback ), stream );
 				} else {
 					progress.Report( new ProgressInfo( $"{this.MasterFile}を展開中。", 0, 1 ) );
 

@@ -16,8 +16,8 @@ namespace RPPMAN.Models
     public class PhotoUpdater
     {
         public static readonly Uri[] BASE_URLS = new Uri[] {
-            new Uri("http://downloads.example/down"),
-            new Uri("http://downloads.example/gazou")
+            new Uri(Properties.Settings.Default.PhotoBaseUrl1),
+            new Uri(Properties.Settings.Default.PhotoBaseUrl2)
         };
         private readonly IProgress<ProgressInfo> progress;
         public PhotoUpdater(IProgress<ProgressInfo> progress)
@@ -72,7 +72,7 @@ namespace RPPMAN.Models
             private WebResponse res;
             private byte[] buf;
             private FileStream content;
-            private WebException error;
+            private Exception error;
 
             public string Href { get { 
                 var node = div.SelectSingleNode(".//h3//a");
@@ -110,9 +110,25 @@ namespace RPPMAN.Models
                 waitEvent = new AutoResetEvent(false);
                 error = null;
                 var req = WebRequest.Create(Url);
-                req.BeginGetResponse(ResponseCallback, req);
+                req.BeginGetResponse(Guard(ResponseCallback), req);
                 waitEvent.WaitOne();
                 if (error != null) throw error;
+            }
+            /// <summary>
+            /// Wraps a Begin… callback so that an exception thrown inside it is handed to the waiting
+            /// Download instead of leaving it blocked.
+            /// </summary>
+            private AsyncCallback Guard(AsyncCallback callback)
+            {
+                return ar => {
+                    try {
+                        callback(ar);
+                    }
+                    catch (Exception e) {
+                        error = e;
+                        waitEvent.Set();
+                    }
+                };
             }
             private void ResponseCallback(IAsyncResult ar)
             {
@@ -128,7 +144,7 @@ namespace RPPMAN.Models
                 var stream = res.GetResponseStream();
                 content = new FileStream(DestPath, FileMode.Create);
                 buf = new byte[1024];
-                stream.BeginRead(buf, 0, buf.Length, ReadCallback, stream);
+                stream.BeginRead(buf, 0, buf.Length, Guard(ReadCallback), stream);
             }
             private void ReadCallback(IAsyncResult ar)
             {
@@ -137,7 +153,7 @@ namespace RPPMAN.Models
                 if (readSize > 0) {
                     content.Write(buf, 0, readSize);
                     progress.Report(new ProgressInfo($"{Title}を取得中。({content.Length / 1024}kb)", 0, 1));
-                    stream.BeginRead(buf, 0, buf.Length, ReadCallback, stream);
+                    stream.BeginRead(buf, 0, buf.Length, Guard(ReadCallback), stream);
                 }
                 else {
                     progress.Report(new ProgressInfo($"{Title}を展開中。", 0, 1));

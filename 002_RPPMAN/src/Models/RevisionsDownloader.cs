@@ -22,7 +22,7 @@ namespace RPPMAN.Models
     public class RevisionsDownloader
     {
         private readonly IProgress<ProgressInfo> progress;
-        public static readonly Uri BASE_URL = new Uri("https://www.ssk.or.jp/smph/seikyushiharai/tensuhyo/kihonmasta/r06/kihonmasta_04.html");
+        public static readonly Uri BASE_URL = new Uri(Properties.Settings.Default.RevisionsBaseUrl);
 
         public RevisionsDownloader(IProgress<ProgressInfo> progress)
         {
@@ -122,6 +122,7 @@ namespace RPPMAN.Models
             private WebResponse res;
             private byte[] buf;
             private Stream content;
+            private Exception error;
 
             public DownloadItem(string href)
             {
@@ -129,10 +130,9 @@ namespace RPPMAN.Models
                 this.url = new Uri(BASE_URL, href);
                 this.fileName = Path.GetFileName(url.LocalPath);
                 // The data directory is joined without a separator, here and at the move below, so
-                // it must end with one. Replace acts on the whole path. For example, "x_ALL.zip"
+                // it must end with one. Replace acts on the file name only. For example, "x_ALL.zip"
                 // becomes "...医薬品改定分\x_.csv".
-                destPath = string.Format(@"{0}{1}\{2}", Util.GetDataDirectory(), "医薬品改定分", fileName);
-                destPath = destPath.Replace("ALL", "").Replace(".zip", ".csv");
+                destPath = string.Format(@"{0}{1}\{2}", Util.GetDataDirectory(), "医薬品改定分", fileName.Replace("ALL", "").Replace(".zip", ".csv"));
                 this.IsDownloaded = false;
             }
             public void Download(IProgress<ProgressInfo> progress)
@@ -150,10 +150,13 @@ namespace RPPMAN.Models
                 this.progress = progress;
                 progress.Report(new ProgressInfo($"{fileName}を取得します。", 0, 1));
                 ev = new AutoResetEvent(false);
+                error = null;
                 var req = WebRequest.Create(url);
-                req.BeginGetResponse(ResponseCallback, req);
-                // Blocks until ReadCallback signals the end of the response stream.
+                req.BeginGetResponse(Guard(ResponseCallback), req);
+                // Blocks until ReadCallback signals the end of the response stream, or until a
+                // callback fails; its exception is then thrown here.
                 ev.WaitOne();
+                if (error != null) throw error;
 
                 if (fileName.EndsWith(".zip"))
                 {
@@ -193,6 +196,26 @@ namespace RPPMAN.Models
                 return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
             }
 
+            /// <summary>
+            /// Wraps a Begin… callback so that an exception thrown inside it is handed to the waiting
+            /// Download instead of leaving it blocked.
+            /// </summary>
+            private AsyncCallback Guard(AsyncCallback callback)
+            {
+                return ar =>
+                {
+                    try
+                    {
+                        callback(ar);
+                    }
+                    catch (Exception e)
+                    {
+                        error = e;
+                        ev.Set();
+                    }
+                };
+            }
+
             private void ResponseCallback(IAsyncResult ar)
             {
                 var req = (WebRequest)ar.AsyncState;
@@ -211,7 +234,7 @@ namespace RPPMAN.Models
                 buf = new byte[1024];
                 // Reads in 1024-byte chunks. Each completed read starts the next until a read
                 // returns 0.
-                stream.BeginRead(buf, 0, buf.Length, ReadCallback, stream);
+                stream.BeginRead(buf, 0, buf.Length, Guard(ReadCallback), stream);
             }
 
             private void ReadCallback(IAsyncResult ar)
@@ -222,7 +245,7 @@ namespace RPPMAN.Models
                 {
                     content.Write(buf, 0, size);
                     progress.Report(new ProgressInfo($"{fileName}を取得中。({content.Length / 1024}kb)", 0, 1));
-                    s.BeginRead(buf, 0, buf.Length, ReadCallback, s);
+                    s.BeginRead(buf, 0, buf.Length, Guard(ReadCallback), s);
                 }
                 else
                 {

@@ -206,5 +206,50 @@ namespace RPPMAN.Properties {
                 return ((string)(this["ReceptMasterConnectionString"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://shinryohoshu.mhlw.go.jp/shinryohoshu/kaitei/doKaiteiR06/")]
+        public string MasterBaseUrl {
+            get {
+                return ((string)(this["MasterBaseUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://shinryohoshu.mhlw.go.jp/shinryohoshu/kaitei/doKaiteiR07/")]
+        public string MasterYakBaseUrl {
+            get {
+                return ((string)(this["MasterYakBaseUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.ssk.or.jp/smph/seikyushiharai/tensuhyo/kihonmasta/r06/kihonmasta_04.html")]
+        public string RevisionsBaseUrl {
+            get {
+                return ((string)(this["RevisionsBaseUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://downloads.example/down")]
+        public string PhotoBaseUrl1 {
+            get {
+                return ((string)(this["PhotoBaseUrl1"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://downloads.example/gazou")]
+        public string PhotoBaseUrl2 {
+            get {
+                return ((string)(this["PhotoBaseUrl2"]));
+            }
+        }
     }
 }

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using RPPMAN.Enums;
 using RPPMAN.Models;
 using RPPMAN.ModelInterfaces;

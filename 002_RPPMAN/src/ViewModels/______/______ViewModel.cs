@@ -208,6 +208,9 @@ namespace RPPMAN.ViewModels.薬品画像管理
 			this.scanDriveTimer.Interval = new TimeSpan(0, 0, 5);
 			this.scanDriveTimer.Tick += this.ScanDrives;
 			this.scanDriveTimer.Start();
+
+			// ダウンロードできるアーカイブ一覧の取得
+			this.DownloadArchiveList();
 		}
 
 		public void Dispose()
