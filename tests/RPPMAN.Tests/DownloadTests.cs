@@ -30,7 +30,7 @@ namespace RPPMAN.Tests
             Site = Path.Combine(Path.GetTempPath(), "rppman-sites-" + Guid.NewGuid().ToString("N"));
             Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "site"), Site);
 
-            var free = new TcpListener(IPAddress.Loopback, 0);
+            var free = new TcpListener(Dns.GetHostAddresses("localhost").First(), 0);
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
