@@ -59,5 +59,12 @@ namespace RPPMAN.Enums {
 		服Ａ, 服Ｂイ, 服Ｂロ, 服Ｂハ, 服Ｃ,
 		在防Ａイ, 在防Ａロ, 在防Ｂイ, 在防Ｂロ, 在初,
 		医情Ａ, 医情Ｂ, 薬ＤＸＡ, 薬ＤＸＢ, 薬ＤＸＣ, 医情,
+		// The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+		[Name("医シＡ（特）")]
+		Ａ001 = 医シＡ特,
+		[Name("医情Ａ")]
+		処方箋受付元への情報提供料 = 医情Ａ,
+		高特Ａ = 211,
+		高特Ｂ = 212,
 	}
 }

@@ -25,5 +25,8 @@ namespace RPPMAN.Enums {
 		双方に適用, 
 		社会保険のみ, 
 		後期高齢者のみ,
+		// The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+		後期高齢者のみ対象 = 後期高齢者のみ,
+		後期高齢者以外が対象 = 社会保険のみ,
 	}
 }

@@ -38,6 +38,14 @@ namespace RPPMAN.Enums
         }
 
         /// <summary>
+        /// The revision in force on the date (LibUtil.Get改定), for callers that write 調剤日.Get改定().
+        /// </summary>
+        public static 改定 Get改定(this DateTime 日付)
+        {
+            return LibUtil.Get改定(日付);
+        }
+
+        /// <summary>
         /// Defaults to true. Only members marked 医薬品改定なし report no drug price revision.
         /// </summary>
         public static bool has医薬品改定(this 改定 self)

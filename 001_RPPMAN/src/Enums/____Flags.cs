@@ -17,5 +17,8 @@ namespace RPPMAN.Enums
         第四公費 = 16,
         老人第一公費 = 256,
         老人第二公費 = 512,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        法別番号 = 1024,
+        受給者番号 = 2048,
     }
 }

@@ -11,5 +11,9 @@ namespace RPPMAN.Enums
         薬学管理料 = 4,
         調剤基本料加減算 = 5,
         調剤基本料_薬剤調製料_薬学管理料減算 = 6,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        特別調剤基本料 = 調剤基本料,
+        算定対象どれか1つしか算定しない一括加算等 = 調剤基本料加減算,
+        薬剤管理指導料親フラグ = 薬学管理料,
     }
 }

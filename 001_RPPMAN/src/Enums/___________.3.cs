@@ -19,5 +19,7 @@ namespace RPPMAN.Enums
         調剤管理料 = 43,
         調剤管理料_時間外等加算 = 44,
         外来服薬支援料２ = 45,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        外来服薬支援料２の入力行為_調基症再 = 外来服薬支援料２,
     }
 }

@@ -354,9 +354,9 @@ namespace RPPMAN.Models
 
             switch (Get提出先())
             {
-                case Enums.審査支払機関コード.社保:
+                case Enums.審査支払機関コード.社会保険診療報酬支払基金:
                     return 社保CompareTo(other);
-                case Enums.審査支払機関コード.国保:
+                case Enums.審査支払機関コード.国保連合会:
                     return 国保CompareTo(other);
                 default:
                     return 患者.ID.CompareTo(other.患者.ID);

@@ -531,7 +531,7 @@ namespace RPPMAN.Models
 
         public お薬手帳配置Types LayoutTypeMed
         {
-            get { return GetEnum("LAYOUT_TYPE_MED", お薬手帳配置Types.上詰); }
+            get { return GetEnum("LAYOUT_TYPE_MED", お薬手帳配置Types.用紙の高さ); }
             set { Set("LAYOUT_TYPE_MED", value.ToString()); }
         }
 

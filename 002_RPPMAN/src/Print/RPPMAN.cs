@@ -376,7 +376,7 @@ namespace RPPMAN.Print
 			case 印刷日付種別Types.調剤日:
 				lst.Add(m_受付.調剤日);
 				break;
-			case 印刷日付種別Types.ユーザー日付:
+			case 印刷日付種別Types.ユーザー:
 				lst.Add(m_ユーザー日付);
 				break;
 			}

@@ -1,3 +1,4 @@
+using RPPMAN.Enums;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Models;
 using RPPMAN.ReceptDataSetInterfaces;

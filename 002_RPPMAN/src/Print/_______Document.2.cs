@@ -374,14 +374,14 @@ namespace RPPMAN.Print
 			PutText(45f, 59f, item.Get時間外等記号());
 			PutOCRText(52f, 59f, item.Get薬学管理料記号());
 			I公的負担Record i保険者Model = item.保険者;
-			負担区分Flags 基本料算定対象 = 負担区分Flags.本人;
+			負担区分Flags 基本料算定対象 = 負担区分Flags.医療保険;
 			I公費Model 基本料対象公費 = item.Get公費(3);
 			// When there is no insurer but public subsidy 3 has 法別番号 12, that subsidy fills the
 			// insurer row. Its points are then computed under the 介護老健 burden class instead of 本人.
 			if (i保険者Model == null && 基本料対象公費 != null && 基本料対象公費.公費負担医療_負担者番号.Get法別番号() == 法別番号Types._12)
 			{
 				i保険者Model = 基本料対象公費;
-				基本料算定対象 = 負担区分Flags.介護老健;
+				基本料算定対象 = 負担区分Flags.第三公費;
 			}
 			if (i保険者Model != null)
 			{
@@ -419,12 +419,12 @@ namespace RPPMAN.Print
 					// insurer's amount on row 60.
 					PutOCRText(31f, 59f, "({0,6})", i公費Model.公費給付対象一部負担金.Value);
 				}
-				item.Get基本料点数(負担区分Flags.公費1);
-				item.Get時間外点数(負担区分Flags.公費1);
-				item.Get薬学管理料点数(負担区分Flags.公費1);
-				PutOCRText(39f, 61f, "{0,6}", item.Get基本料点数(負担区分Flags.公費1));
-				PutOCRText(45f, 61f, "{0,6}", item.Get時間外点数(負担区分Flags.公費1));
-				PutOCRText(63f, 61f, "{0,6}", item.Get薬学管理料点数(負担区分Flags.公費1));
+				item.Get基本料点数(負担区分Flags.第一公費);
+				item.Get時間外点数(負担区分Flags.第一公費);
+				item.Get薬学管理料点数(負担区分Flags.第一公費);
+				PutOCRText(39f, 61f, "{0,6}", item.Get基本料点数(負担区分Flags.第一公費));
+				PutOCRText(45f, 61f, "{0,6}", item.Get時間外点数(負担区分Flags.第一公費));
+				PutOCRText(63f, 61f, "{0,6}", item.Get薬学管理料点数(負担区分Flags.第一公費));
 			}
 			I公費Model i公費Model2 = item.Get公費(2);
 			if (i公費Model2 != null)
@@ -435,9 +435,9 @@ namespace RPPMAN.Print
 				{
 					PutOCRText(31f, 62f, "{0,7}", i公費Model2.一部負担金額.Value);
 				}
-				PutOCRText(39f, 62f, "{0,6}", item.Get基本料点数(負担区分Flags.公費2));
-				PutOCRText(45f, 62f, "{0,6}", item.Get時間外点数(負担区分Flags.公費2));
-				PutOCRText(63f, 62f, "{0,6}", item.Get薬学管理料点数(負担区分Flags.公費2));
+				PutOCRText(39f, 62f, "{0,6}", item.Get基本料点数(負担区分Flags.第二公費));
+				PutOCRText(45f, 62f, "{0,6}", item.Get時間外点数(負担区分Flags.第二公費));
+				PutOCRText(63f, 62f, "{0,6}", item.Get薬学管理料点数(負担区分Flags.第二公費));
 			}
 			List<string> list = new List<string>();
 			foreach (C摘要欄Model item2 in item.レセプト共通.摘要List)
@@ -625,11 +625,11 @@ namespace RPPMAN.Print
 			SetFont倍率(1.4f, 1.4f);
 			switch (item.提出先)
 			{
-			case 審査支払機関コード._1:
+			case 審査支払機関コード.社会保険診療報酬支払基金:
 				PutOCRText(20.5f, 2.8f, "1");
 				PutText(22f, 3f, "社");
 				break;
-			case 審査支払機関コード._2:
+			case 審査支払機関コード.国保連合会:
 				PutOCRText(20.5f, 2.8f, "2");
 				PutText(22f, 3f, "国");
 				break;
@@ -696,10 +696,10 @@ namespace RPPMAN.Print
 			case 保険種別1コード._1:
 				switch (item.提出先)
 				{
-				case 審査支払機関コード._1:
+				case 審査支払機関コード.社会保険診療報酬支払基金:
 					PutText(66f, 3f, " 社");
 					break;
-				case 審査支払機関コード._2:
+				case 審査支払機関コード.国保連合会:
 					PutText(66f, 3f, " 国");
 					break;
 				}

@@ -293,7 +293,7 @@ namespace RPPMAN.Records
             }
             foreach (審査支払機関コード 提出先 in Enum.GetValues(typeof(審査支払機関コード)))
             {
-                if (提出先 == 審査支払機関コード.他)
+                if (提出先 == 審査支払機関コード.その他)
                 {
                     continue;
                 }

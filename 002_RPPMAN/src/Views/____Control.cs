@@ -52,7 +52,7 @@ namespace RPPMAN.Views
             {
                 comboBox配置.Items.Add(item);
             }
-            comboBox配置.SelectedItem = お薬手帳配置Types.標準;
+            comboBox配置.SelectedItem = お薬手帳配置Types.A6ブロック;
             comboBox配置.SelectedIndexChanged += comboBox配置_SelectedIndexChanged;
             panel配置.Controls.Add(comboBox配置);
             flowLayoutPanel1.Controls.Add(panel配置);
@@ -271,7 +271,7 @@ namespace RPPMAN.Views
             }
 
             // Falls back to the reception date when nothing is selected in the date-type box.
-            印刷日付種別Types 用法補足日付種別 = 印刷日付種別Types.受付日;
+            印刷日付種別Types 用法補足日付種別 = 印刷日付種別Types.調剤日;
             if (comboBox日付種別 != null && comboBox日付種別.SelectedItem != null)
             {
                 用法補足日付種別 = (印刷日付種別Types)comboBox日付種別.SelectedItem;
@@ -397,7 +397,7 @@ namespace RPPMAN.Views
 
             // Report types without a saved date type, such as 介護領収書, always start from the
             // reception date.
-            印刷日付種別Types 日付種別 = 印刷日付種別Types.受付日;
+            印刷日付種別Types 日付種別 = 印刷日付種別Types.調剤日;
             try
             {
                 switch (m_種別)
@@ -433,7 +433,7 @@ namespace RPPMAN.Views
             m_is日付種別Selecting = true;
             comboBox日付種別.SelectedItem = 日付種別;
             // The user date can be edited only when the user-specified date type is chosen.
-            和暦DateTimeユーザ日付.Enabled = 日付種別 == 印刷日付種別Types.ユーザー指定;
+            和暦DateTimeユーザ日付.Enabled = 日付種別 == 印刷日付種別Types.ユーザー;
             m_is日付種別Selecting = false;
         }
 
@@ -448,7 +448,7 @@ namespace RPPMAN.Views
                 return;
             }
             印刷日付種別Types 日付種別 = (印刷日付種別Types)comboBox日付種別.SelectedItem;
-            和暦DateTimeユーザ日付.Enabled = 日付種別 == 印刷日付種別Types.ユーザー指定;
+            和暦DateTimeユーザ日付.Enabled = 日付種別 == 印刷日付種別Types.ユーザー;
             switch (m_種別)
             {
                 case "LFS":

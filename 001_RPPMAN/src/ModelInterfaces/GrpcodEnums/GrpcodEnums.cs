@@ -13,6 +13,12 @@ namespace RPPMAN.ModelInterfaces.GrpcodEnums
         退職者 = 3,
         国保組合 = 4,
         後期高齢者 = 5,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        その他 = 自費,
+        健保 = 社保,
+        後期高齢 = 後期高齢者,
+        長寿 = 後期高齢者,
+        公費のみ = 6,
     }
     public enum 医療制度Types
     {
@@ -20,7 +26,13 @@ namespace RPPMAN.ModelInterfaces.GrpcodEnums
         老人 = 1,
         なし = 2,
         公費 = 3,
-        乳障母傷 = 4
+        乳障母傷 = 4,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        公費以外 = なし,
+        公費併用 = 公費,
+        公費乳幼母傷 = 乳障母傷,
+        公費単独 = 5,
+        公費以外医私賛 = 6,
     }
     /// <summary>
     /// Starts at 1, so an unset 0 is not a defined member.

@@ -153,6 +153,10 @@ namespace RPPMAN.ModelInterfaces.PrescriptionCSV.Enums
         公害 = 5,
         自費 = 6,
         後期高齢者 = 7,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        _1国保 = 医保または公費,
+        _2社保 = 国保,
+        _7後期高齢 = 後期高齢者,
     }
     public enum 備考種別コード
     {
@@ -180,6 +184,8 @@ namespace RPPMAN.ModelInterfaces.PrescriptionCSV.Enums
         注射 = 5,
         医療材料 = 6,
         不明 = 9,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        その他 = 不明,
     }
     public enum 患者一部負担金区分コード
     {
@@ -191,6 +197,10 @@ namespace RPPMAN.ModelInterfaces.PrescriptionCSV.Enums
         /// </summary>
         高齢者一般_互換 = 4,
         高齢者８割_後期高齢者 = 5,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        _1高齢 = 高齢者一般,
+        _2一般 = 高齢者７割,
+        _3低所得 = 六歳未満,
     }
     public enum 残薬確認コード
     {
@@ -228,6 +238,11 @@ namespace RPPMAN.ModelInterfaces.PrescriptionCSV.Enums
         YJコード = 4,
         HOTコード = 6,
         一般名コード = 7,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        _2薬価コード = レセプト電算コード,
+        _7一般名コード = 一般名コード,
+        MEDICINECODE = レセプト電算コード,
+        GENERIC_MEDICINECODE = 一般名コード,
     }
     public enum 薬品情報区分コード
     {
@@ -257,5 +272,8 @@ namespace RPPMAN.ModelInterfaces.PrescriptionCSV.Enums
     {
         被保険者 = 1,
         被扶養者 = 2,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        _1本人 = 被保険者,
+        _2家族 = 被扶養者,
     }
 }

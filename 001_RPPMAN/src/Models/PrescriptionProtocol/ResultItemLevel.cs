@@ -9,6 +9,10 @@ namespace RPPMAN.Models.PrescriptionProtocol
     {
         None,
         Warning,
-        Error
+        Error,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        正常 = None,
+        異常 = Warning,
+        エラー = Error,
     }
 }

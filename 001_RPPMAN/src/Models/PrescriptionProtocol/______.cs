@@ -12,6 +12,9 @@ namespace RPPMAN.Models.PrescriptionProtocol
         /// Oral consent codes sent with the request.
         /// </summary>
         口頭等による同意なし = 0,
-        口頭等による同意あり = 1
+        口頭等による同意あり = 1,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        Checked = 口頭等による同意あり,
+        Unchecked = 口頭等による同意なし,
     }
 }

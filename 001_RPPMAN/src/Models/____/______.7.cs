@@ -9,6 +9,8 @@ namespace RPPMAN.Models.資格確認
         /// Insured person or family member.
         /// </summary>
         本人 = 1,
-        家族 = 2
+        家族 = 2,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        被保険者 = 本人,
     }
 }

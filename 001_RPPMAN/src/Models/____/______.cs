@@ -10,7 +10,11 @@ namespace RPPMAN.Models.資格確認
         /// </summary>
         正常終了 = 1,
         処理中 = 2,
-        異常終了 = 9
+        異常終了 = 9,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        エラーなし = 正常終了,
+        エラー = 異常終了,
+        通信エラー = 異常終了,
     }
 
     /// <summary>

@@ -25,6 +25,13 @@ namespace RPPMAN.Models.資格確認
         /// Medical aid uses the A1 code text, so its number 101 is kept apart from 1 to 7.
         /// </summary>
         [Code("A1")]
-        医療扶助 = 101
+        医療扶助 = 101,
+        // The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
+        [Code("03")]
+        昭和16年以前の生まれ = 短期被保険者証_一般,
+        [Code("04")]
+        退職者特例 = 短期被保険者証_退職,
+        [Code("05")]
+        療養病床に入院する特定疾病患者 = 被保険者資格証明書,
     }
 }

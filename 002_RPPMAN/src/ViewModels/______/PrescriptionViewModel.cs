@@ -193,7 +193,7 @@ namespace RPPMAN.ViewModels.電子処方せん
 
         private bool CanExecute受付取消()
         {
-            return !Loading && Row.Status == PrescriptionStatus.Issued;
+            return !Loading && Row.Status == PrescriptionStatus.調剤中;
         }
 
         private async Task Execute受付取消(CancellationToken token)
@@ -254,7 +254,7 @@ namespace RPPMAN.ViewModels.電子処方せん
 
         private bool CanExecute回収()
         {
-            return !Loading && Row.Status == PrescriptionStatus.Issued;
+            return !Loading && Row.Status == PrescriptionStatus.調剤中;
         }
 
         private async Task Execute回収(CancellationToken token)
@@ -293,7 +293,7 @@ namespace RPPMAN.ViewModels.電子処方せん
 
         private bool CanExecute回収Undo()
         {
-            return !Loading && Row.Status == PrescriptionStatus.Collected;
+            return !Loading && Row.Status == PrescriptionStatus.無効;
         }
 
         private async Task Execute回収Undo(CancellationToken token)

@@ -243,7 +243,7 @@ namespace RPPMAN.Views.Recept
                     {
                         // These three flags never get a check box, so this drop-down can neither
                         // set nor clear them.
-                        case 負担区分Flags.None:
+                        case 負担区分Flags.NONE:
                         case 負担区分Flags.法別番号:
                         case 負担区分Flags.受給者番号:
                             continue;

@@ -169,7 +169,7 @@ namespace RPPMAN.Models.PrescriptionProtocol
                         }
                         yield return new ResultItem
                         {
-                            Level = (r.Status == VerifySignStatus.成功) ? ResultItemLevel.正常 : ResultItemLevel.異常,
+                            Level = (r.Status == 署名検証ステータス.成功) ? ResultItemLevel.正常 : ResultItemLevel.異常,
                             Kind = ResultItemKind.署名検証,
                             Code = r.Status.ToString(),
                             Message = s.ToString()

@@ -1,0 +1,27 @@
+using System;
+using System.Reflection;
+
+namespace RPPMAN.Enums
+{
+    /// <summary>
+    /// Several enums here carry a value under more than one name (the names their callers use are
+    /// added beside the declared members). Enum.ToString then gives any one of those names, so text
+    /// that is shown or printed takes the name declared first for the value instead.
+    /// </summary>
+    public static class EnumNameExtensions
+    {
+        public static string 宣言名(this Enum value)
+        {
+            // GetFields returns the members in declaration order, so the first match is the name
+            // declared first.
+            foreach (var field in value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                if (Equals(field.GetValue(null), value))
+                {
+                    return field.Name;
+                }
+            }
+            return value.ToString();
+        }
+    }
+}
