@@ -1,12 +1,13 @@
 using System;
 using System.Reflection;
 
-namespace RPPMAN.Enums
+namespace RPPMAN
 {
     /// <summary>
     /// Several enums here carry a value under more than one name (the names their callers use are
     /// added beside the declared members). Enum.ToString then gives any one of those names, so text
-    /// that is shown or printed takes the name declared first for the value instead.
+    /// that is shown or printed takes the name declared first for the value instead. The class is in
+    /// the RPPMAN namespace so that every RPPMAN.* file sees it without a using directive.
     /// </summary>
     public static class EnumNameExtensions
     {

@@ -27,7 +27,14 @@ namespace RPPMAN.Enums
             {
                 return "";
             }
-            return base.ConvertTo(context, culture, value, destinationType).ToString().Substring(1);
+            return ((用法コード)value).宣言名().Substring(1);
+        }
+
+        // The enum also carries some codes under a second name; each code is offered once.
+        public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
+        {
+            return new StandardValuesCollection(System.Linq.Enumerable.ToArray(
+                System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Cast<object>(base.GetStandardValues(context)))));
         }
         public override object ConvertFrom(
             ITypeDescriptorContext context,

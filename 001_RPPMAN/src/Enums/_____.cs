@@ -41,7 +41,7 @@ namespace RPPMAN.Enums
                 return "内用滴剤";
             }
 
-            return 剤形.ToString();
+            return 剤形.宣言名();
         }
     }
 }

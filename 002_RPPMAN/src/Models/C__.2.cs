@@ -225,7 +225,7 @@ namespace RPPMAN.Models
             {
                 XmlElement list1 = list;
 
-                var str0 = string.Format(Util.DisplayWidthFormatter, "{0:-3}☆{1:-33}{2:5}{3:-5}", 医薬品.処方.剤形, 医薬品.名称, 医薬品.処方せんに記載の使用量, 医薬品.数量単位);
+                var str0 = string.Format(Util.DisplayWidthFormatter, "{0:-3}☆{1:-33}{2:5}{3:-5}", 医薬品.処方.剤形.宣言名(), 医薬品.名称, 医薬品.処方せんに記載の使用量, 医薬品.数量単位);
                 var str1 = string.Format("{0}{1}", 調剤.処方せん上の数量 * 医薬品.処方せんに記載の使用量, 医薬品.数量単位);
                 var dict = new Dictionary<string, string>();
                 dict.Add("処方薬", str0);
@@ -323,7 +323,7 @@ namespace RPPMAN.Models
                 SetDate("報告日", DateTime.Today);
                 SetString("氏名", 患者.氏名);
                 SetDate("生年月日", 患者.生年月日);
-                SetString("性別", 患者.性別.ToString());
+                SetString("性別", 患者.性別.宣言名());
             }
 
             protected override bool Is日付項目(string name)

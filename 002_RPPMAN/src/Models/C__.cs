@@ -152,7 +152,7 @@ namespace RPPMAN.Models
         static bool Is国公費(法別番号Types type)
         {
             // Relies on national types having enum names beginning with "公費".
-            return type.ToString().StartsWith("公費");
+            return type.宣言名().StartsWith("公費");
         }
 
         public bool Is国公費()

@@ -227,7 +227,7 @@ namespace RPPMAN.Models
                 }
                 else
                 {
-                    var s = m_法別番号.ToString();
+                    var s = m_法別番号.宣言名();
                     // Drops the first two underscore-separated parts of the enum name and joins
                     // the rest with spaces: A_B_C_D gives "C D".
                     return string.Join(" ", s.Split('_').Skip(2).ToArray());

@@ -311,7 +311,7 @@ namespace RPPMAN.Models
 				{
 					foreach (Enums.改定 item in (from k in Enum.GetValues(typeof(Enums.改定)).OfType<Enums.改定>()
 												 orderby k descending
-												 select k).Take(2))
+												 select k).Distinct().Take(2))
 					{
 						foreach (C医薬品マスター connection in C医薬品マスター.GetList(item))
 						{

@@ -110,7 +110,7 @@ namespace RPPMAN.Print
 
                     if (m_受付.時間加算日時 != null)
                     {
-                        string 時間区分Str = m_受付.受付時間区分.ToString().Replace("加算", "受付");
+                        string 時間区分Str = m_受付.受付時間区分.宣言名().Replace("加算", "受付");
                         NewLine();
                         var formatStr = "MM月dd日HH時mm分";
                         if (m_受付.受付時間区分 == Enums.時間加算区分コード.予定加算)

@@ -112,7 +112,7 @@ namespace RPPMAN.Print
                     switch (調剤計算.剤形_算定)
                     {
                         case 剤形コード.内用:
-                            項目名 += 調剤計算.剤形_算定.ToString() + "薬";
+                            項目名 += 調剤計算.剤形_算定.宣言名() + "薬";
                             // From R06 onwards the 内用 label leaves out the quantity; 外用 and 屯服
                             // always show it.
                             if (Util.Get改定(受付.調剤日) < 改定.R06)
@@ -121,12 +121,12 @@ namespace RPPMAN.Print
 
                         case 剤形コード.外用:
                         case 剤形コード.屯服:
-                            項目名 += 調剤計算.剤形_算定.ToString() + "薬";
+                            項目名 += 調剤計算.剤形_算定.宣言名() + "薬";
                             項目名 += $"({調剤.処方せん上の数量}{調剤計算.剤形_算定.数量単位()}分)";
                             break;
 
                         default:
-                            項目名 += 調剤計算.剤形_算定.ToString() + "薬";
+                            項目名 += 調剤計算.剤形_算定.宣言名() + "薬";
                             break;
                     }
 

@@ -1064,7 +1064,7 @@ namespace RPPMAN.Print
 			}
 			// Builds the reduction text from the class, plus the rate and the amount when they are
 			// present. For example, a rate of 5 adds "0.5割" and an amount of 1000 adds "1000円".
-			string text = 保険者.負担金額減免_減免区分.Value.ToString();
+			string text = 保険者.負担金額減免_減免区分.Value.宣言名();
 			if (保険者.負担金額減免_減免割合.HasValue)
 			{
 				text += $"{保険者.負担金額減免_減免割合.Value * 0.1}割";

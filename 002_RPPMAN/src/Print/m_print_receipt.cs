@@ -87,7 +87,7 @@ namespace RPPMAN.Print
             if (m_受付.時間加算日時 != null)
             {
                 // The label is formed by turning the 加算 in the time-add-on name into 受付.
-                var type = m_受付.受付時間区分.ToString().Replace("加算", "受付");
+                var type = m_受付.受付時間区分.宣言名().Replace("加算", "受付");
                 var format = "MM月dd日HH時mm分";
                 // Holiday add-ons show the date only, with no time.
                 if (m_受付.受付時間区分 == 時間加算区分コード.休日加算)

@@ -927,9 +927,9 @@ namespace RPPMAN.ViewModels
         {
             var result = new List<I調剤基本料ViewModel>();
 
-            foreach ( 調剤基本料コード code in Enum.GetValues( typeof( 調剤基本料コード ) ) )
+            foreach ( 調剤基本料コード code in Enum.GetValues( typeof( 調剤基本料コード ) ).Cast<調剤基本料コード>().Distinct() )
             {
-                var name = code.ToString();
+                var name = code.宣言名();
                 // Codes whose enum name contains 基準, 分割 or 算出後３点未満 are never offered as choices.
                 if ( name.Contains( "基準" ) || name.Contains( "分割" ) || name.Contains( "算出後３点未満" ) )
                     continue;

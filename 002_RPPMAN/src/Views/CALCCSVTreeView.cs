@@ -216,7 +216,7 @@ namespace RPPMAN.Views {
                     // The usage code is shown through its TypeConverter, so a converter on its
                     // type decides the text.
                     m_node.Text = string.Format(Util.DisplayWidthFormatter, "{0} {1:-20} 単位薬剤料:{2}",
-                        record.剤形コード, TypeDescriptor.GetConverter(code).ConvertToString(code), record.単位薬剤料_合計);
+                        record.剤形コード.宣言名(), TypeDescriptor.GetConverter(code).ConvertToString(code), record.単位薬剤料_合計);
                 }
 
                 public void Visit(C調剤情報Record record) {

@@ -37,14 +37,14 @@ namespace RPPMAN.ViewModels.電子処方せん
                 yield return new CheckResultDetailItemViewModel(Messenger, "メッセージ分類", result.MessageCategory);
                 yield return new CheckResultDetailItemViewModel(Messenger, "対象医薬品・成分名称", result.PharmaceuticalsIngredientName);
                 yield return new CheckResultDetailItemViewModel(Messenger, "メッセージ", result.Message);
-                yield return new CheckResultDetailItemViewModel(Messenger, "今回 対象薬品コード種別", result.TargetPharmaceuticalCodeType.ToString());
+                yield return new CheckResultDetailItemViewModel(Messenger, "今回 対象薬品コード種別", result.TargetPharmaceuticalCodeType.宣言名());
                 yield return new CheckResultDetailItemViewModel(Messenger, "今回 対象薬品コード", result.TargetPharmaceuticalCode);
                 yield return new CheckResultDetailItemViewModel(Messenger, "今回 対象薬品名称", result.TargetPharmaceuticalName);
                 yield return new CheckResultDetailItemViewModel(Messenger, "今回 調剤数量", result.TargetDispensingQuantity.ToString());
                 yield return new CheckResultDetailItemViewModel(Messenger, "今回 用法", result.TargetUsage);
                 yield return new CheckResultDetailItemViewModel(Messenger, "今回 剤形", result.TargetDosageForm);
                 yield return new CheckResultDetailItemViewModel(Messenger, "過去 調剤実施日", FormatOptionDate(result.PastDate));
-                yield return new CheckResultDetailItemViewModel(Messenger, "過去 対象薬品コード種別", result.PastPharmaceuticalCodeType.ToString());
+                yield return new CheckResultDetailItemViewModel(Messenger, "過去 対象薬品コード種別", result.PastPharmaceuticalCodeType.宣言名());
                 yield return new CheckResultDetailItemViewModel(Messenger, "過去 対象薬品コード", result.PastPharmaceuticalCode);
                 yield return new CheckResultDetailItemViewModel(Messenger, "過去 対象薬品名称", result.PastPharmaceuticalName);
                 yield return new CheckResultDetailItemViewModel(Messenger, "過去 医療機関名称", result.PastMedicalInstitutionName);

@@ -128,7 +128,7 @@ namespace RPPMAN.ViewModels.電子処方せん
                 yield return new PrescriptionDetailItemViewModel(Messenger, "記号", Prescription is not null ? Prescription.被保険者証記号 : GetDispensingField("6", 3));
                 yield return new PrescriptionDetailItemViewModel(Messenger, "番号", Prescription is not null ? Prescription.被保険者証番号 : GetDispensingField("6", 4));
                 yield return new PrescriptionDetailItemViewModel(Messenger, "枝番", Prescription is not null ? Prescription.被保険者証枝番 : GetDispensingField("6", 5));
-                yield return new PrescriptionDetailItemViewModel(Messenger, "本人家族", Prescription?.被保険者_被扶養者.ToString());
+                yield return new PrescriptionDetailItemViewModel(Messenger, "本人家族", Prescription?.被保険者_被扶養者.宣言名());
                 yield return new PrescriptionDetailItemViewModel(Messenger, "処方せんID", Row.PrescriptionId);
                 yield return new PrescriptionDetailItemViewModel(Messenger, "調剤結果ID", Row.DispensingResultId);
             }

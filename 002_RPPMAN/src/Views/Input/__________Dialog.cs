@@ -285,7 +285,7 @@ namespace RPPMAN.Views.Input
             }
 
             public override Visibility 公費給付対象一部負担金Visibility => Visibility.Visible;
-            public override string Kind => model.公費負担医療_負担者番号.Get法別番号().ToString();
+            public override string Kind => model.公費負担医療_負担者番号.Get法別番号().宣言名();
         }
     }
 }

@@ -245,7 +245,7 @@ namespace RPPMAN.ViewModels.Input.患者選択
             if (newValue == 性別.性別は裏面記載)
                 newValue = newValue2;
 
-            return new 患者DiffViewModel(name, oldValue.ToString(), newValue.ToString(), x =>
+            return new 患者DiffViewModel(name, oldValue.宣言名(), newValue.宣言名(), x =>
             {
                 // Only male and female are written back; any other value leaves the stored sex
                 // unchanged.

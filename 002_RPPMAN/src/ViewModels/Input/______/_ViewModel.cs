@@ -62,13 +62,13 @@ namespace RPPMAN.ViewModels.Input.処方せん取込
         public override string Selected =>
             this.model.EditData.全体日数 > 0 ? string.Format(
                 "{0} {1} {2}D{3}",
-                this.model.EditData.処方.剤形,
+                this.model.EditData.処方.剤形.宣言名(),
                 this.model.EditData.処方.用法,
                 this.model.EditData.処方せん上の数量,
                 this.model.EditData.全体日数)
             : string.Format(
                 "{0} {1} {2}",
-                this.model.EditData.処方.剤形,
+                this.model.EditData.処方.剤形.宣言名(),
                 this.model.EditData.処方.用法,
                 this.model.EditData.処方せん上の数量);
 
