@@ -25,5 +25,7 @@ namespace RPPMAN.ReceptDataSetInterfaces
 		/// </summary>
 		void Setconfirm_dateNull();
 		IRPPSTMHISTRow[] GetRPPSTMHISTRows();
+		System.Data.DataRowState RowState { get; }
+		System.Data.DataTable Table { get; }
 	}
 }

@@ -85,7 +85,7 @@ namespace RPPMAN.Models
             // The reception's full calculation must implement I受付点数計算Base, or the cast throws
             // InvalidCastException. The public payers are appended as the reception gives them.
             foreach (var 公的負担 in ((I受付点数計算Base)受付.全点数計算).公的負担List)
-                m_公的負担List.Add(公的負担);
+                ((IList<I公的負担>)m_公的負担List).Add(公的負担);
 
             foreach (var c in 受付.Children)
             {

@@ -146,8 +146,10 @@ namespace RPPMAN.Models
         /// </summary>
         public virtual void Dispose()
         {
+            Disposed?.Invoke(this, EventArgs.Empty);
             m_dataset.Dispose();
         }
+        internal event EventHandler Disposed;
         #region Model系
         public class Warning
         {

@@ -100,7 +100,7 @@ namespace RPPMAN.Models
             {
                 // The null check lets the first assignment go through even when the value equals
                 // the default ID.
-                if (DataRow.IspapcodNull() || value != ID)
+                if (((System.Data.DataRow)DataRow).IsNull("patcod") || value != ID)
                 {
                     DataRow.patcod = value;
                     OnPropertyChanged();

@@ -1,0 +1,9 @@
+namespace RPPMAN.ModelInterfaces.点数計算
+{
+    /// <summary>
+    /// Co-payment in yen as written on the claim.
+    /// </summary>
+    public interface I受付レセプト一部負担金額計算 : I受付負担金額計算Base, I受付計算<decimal>
+    {
+    }
+}
