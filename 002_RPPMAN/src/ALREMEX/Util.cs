@@ -587,7 +587,7 @@ namespace RPPMAN
 		/// <typeparam name="T"></typeparam>
 		/// <param name="list"></param>
 		/// <param name="comparison"></param>
-		internal static void StableSort<T>(List<T> list, Comparison<T> comparison)
+		internal static void StableSort<T>(this List<T> list, Comparison<T> comparison)
 		{
 			var wrapped = new List<KeyValuePair<int, T>>();
 			for (int i = 0; i < list.Count; i++)

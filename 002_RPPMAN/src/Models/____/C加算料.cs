@@ -121,12 +121,16 @@ namespace RPPMAN.Models.点数計算
                 }
             }
 
-            // 外来服薬支援料２ (一包化): on the one-dose-pack dispensing of a reception that records it,
-            // counted on the reception's one-dose-pack days.
-            if (受付 != null && 調剤.全点数計算.剤形_算定 == 剤形コード.一包化薬
-                && 受付.Get薬学管理料回数(薬学管理料Types.外来服薬支援料2) > 0)
+            // 一包化加算, from the 2022 revision 外来服薬支援料２: on a one-dose-pack dispensing, counted
+            // on the reception's one-dose-pack days (up to 42 days by the week, beyond at one fee).
+            if (受付 != null && 調剤.全点数計算.剤形_算定 == 剤形コード.一包化薬)
             {
-                var code = 受付.全点数計算.一包化日数 <= 42 ? 加算料コード.外来服薬支援料２_４２日分以下 : 加算料コード.外来服薬支援料２_４３日分以上;
+                var 一包化日数 = 受付.全点数計算.一包化日数;
+                加算料コード code;
+                if (Util.Get改定(調剤日) >= 改定.R04_04)
+                    code = 一包化日数 <= 42 ? 加算料コード.外来服薬支援料２_４２日分以下 : 加算料コード.外来服薬支援料２_４３日分以上;
+                else
+                    code = 一包化日数 <= 42 ? 加算料コード.一包化加算_４２日分以下 : 加算料コード.一包化加算_４３日分以上;
                 Add(result, 調剤, C調剤行為マスター.FromCode(code, 調剤日), () => 0, false, false, false);
             }
             return result;
