@@ -26,13 +26,19 @@ namespace RPPMAN.Models
         protected readonly BindingList<TChildInterface> _children;
 
         /// <summary>
-        /// The relation from a table to the child table of TChildRow, looked up once per table.
+        /// The method of the row interface that lists the row's child rows (GetRPPSTMHISTRows, …);
+        /// the tables are not all joined by relations, so parentage is asked of it.
         /// </summary>
-        private static readonly ConditionalWeakTable<DataTable, DataRelation> s_childRelations =
-            new ConditionalWeakTable<DataTable, DataRelation>();
+        private static readonly MethodInfo s_childRowsMethod = typeof(TRow).GetMethods()
+            .FirstOrDefault(method => method.GetParameters().Length == 0 && method.ReturnType == typeof(TChildRow[]));
+
+        /// <summary>
+        /// The table holding the rows of TChildRow, looked up once per table of the data set.
+        /// </summary>
+        private static readonly ConditionalWeakTable<DataTable, DataTable> s_childTables =
+            new ConditionalWeakTable<DataTable, DataTable>();
 
         private DataTable m_childTable;
-        private DataRelation m_childRelation;
 
         protected CompositeModelBase(IModelSet modelset) : base(modelset)
         {
@@ -95,13 +101,12 @@ namespace RPPMAN.Models
 
         private void StartFollowingChildRows()
         {
-            if (!(DataRow is DataRow row) || row.Table == null)
+            if (!(DataRow is DataRow row) || row.Table?.DataSet == null || s_childRowsMethod == null)
                 return;
-            m_childRelation = s_childRelations.GetValue(row.Table, table => table.ChildRelations.Cast<DataRelation>()
-                .FirstOrDefault(relation => relation.ChildTable.NewRow() is TChildRow));
-            if (m_childRelation == null)
+            m_childTable = s_childTables.GetValue(row.Table, table => table.DataSet.Tables.Cast<DataTable>()
+                .FirstOrDefault(childTable => childTable.NewRow() is TChildRow));
+            if (m_childTable == null)
                 return;
-            m_childTable = m_childRelation.ChildTable;
             m_childTable.RowChanged += ChildTable_RowChanged;
             m_childTable.RowDeleting += ChildTable_RowDeleting;
             if (ModelSet is ModelSet modelset)
@@ -117,7 +122,6 @@ namespace RPPMAN.Models
             if (ModelSet is ModelSet modelset)
                 modelset.Disposed -= ModelSet_Disposed;
             m_childTable = null;
-            m_childRelation = null;
         }
 
         private void ModelSet_Disposed(object sender, EventArgs e)
@@ -128,7 +132,7 @@ namespace RPPMAN.Models
         private bool IsMyChildRow(DataRow row)
         {
             return row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached
-                && ReferenceEquals(row.GetParentRow(m_childRelation), DataRow);
+                && ((TChildRow[])s_childRowsMethod.Invoke(DataRow, null)).Any(child => ReferenceEquals(child, row));
         }
 
         private void ChildTable_RowChanged(object sender, DataRowChangeEventArgs e)
