@@ -94,3 +94,26 @@ INSERT INTO KIND23 VALUES (9, '39000000', 8, 0, 2, 1, 10, 10, '後期高齢');
 INSERT INTO KIND23 VALUES (10, '63000000', 8, 0, 2, 1, 30, 30, '特定健保');
 INSERT INTO KIND23 VALUES (11, '233000', 6, 0, 3, 2, 30, 30, '国保組合');
 INSERT INTO KIND23 VALUES (12, '230000', 6, 0, 2, 2, 30, 30, '国保');
+
+-- ワーファリン錠１ｍｇ: the drug of the sample 相互作用_2.csv that ロキソニン and ＰＬ interact with.
+INSERT INTO YAKMAS VALUES ('6133300030', '3332001F1016', 'ワーファリン錠１ｍｇ', 9.6, 1, 0, 0, '錠', 0, 0);
+INSERT INTO YAKPIL VALUES ('3332001F1016', 'ワーファリン錠１ｍｇ', '白色', '割線入り素錠', '', 'PTP');
+
+-- 後発医薬品の有無 (C後発品有無マスター), after the MHLW list 「各先発医薬品の後発医薬品の有無に関する
+-- 情報」: one row per 薬価基準収載医薬品コード and the date from which it applies. kubun: 1 先発品で後発品
+-- なし, 2 先発品で後発品あり, 3 後発品, ★ 後発品で先発品と同額以上, ☆ 先発品で後発品と同額以下.
+-- rinjijogai: 1 for the items left out under the temporary rule for supply shortages; rinjicutoff:
+-- 1 for the items counted in the cut-off value under the temporary rule. NULL: not on that list.
+CREATE TABLE KOUHATU (
+    manyvol varchar(12) NOT NULL,
+    tekiyoubi datetime NOT NULL,
+    kubun varchar(2),
+    rinjijogai varchar(2),
+    rinjicutoff varchar(2),
+    PRIMARY KEY (manyvol, tekiyoubi)
+);
+
+INSERT INTO KOUHATU VALUES ('1149019F1560', #2018-04-01#, '2', NULL, NULL);
+INSERT INTO KOUHATU VALUES ('1141007F2027', #2018-04-01#, '3', NULL, NULL);
+INSERT INTO KOUHATU VALUES ('1180107D1131', #2018-04-01#, '2', NULL, NULL);
+INSERT INTO KOUHATU VALUES ('3332001F1016', #2018-04-01#, '2', NULL, NULL);

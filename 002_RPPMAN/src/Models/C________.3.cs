@@ -112,7 +112,7 @@ namespace RPPMAN.Models
                         {
                             m_list.Add(data);
 
-                            var codeseed = data.一般名コード.Substring(0, 9); // 薬価コードは10文字ですが、後発のコードによって旧コードが異なる可能性がある（1桁が5とか）ので決め打ちで9桁までで比較する
+                            var codeseed = data.一般名コード.Length > 9 ? data.一般名コード.Substring(0, 9) : data.一般名コード; // 薬価コードは10文字ですが、後発のコードによって旧コードが異なる可能性がある（1桁が5とか）ので決め打ちで9桁までで比較する
                             // When two rows share the same 9-character prefix, the later row
                             // overwrites the earlier one in the map.
                             m_codemap[codeseed] = data;

@@ -1,0 +1,3 @@
+-- shouni.mdb as it ships. Startup.CopyMasterFiles copies it into the data folder with the other
+-- master files (a missing one stops the start), but no code of the program opens it: it ships as
+-- an empty database.
