@@ -6,5 +6,7 @@ namespace RPPMAN.ReceptDataSetInterfaces
     public interface IDataRow
     {
         void Delete();
+
+        System.Data.DataRowState RowState { get; }
     }
 }

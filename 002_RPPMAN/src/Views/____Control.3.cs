@@ -8,6 +8,7 @@ using RPPMAN.Models;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Records;
 using RPPMAN.Enums;
+using Cレセプト種別 = RPPMAN.Models.Cレセプト種別;
 
 namespace RPPMAN.Views
 {

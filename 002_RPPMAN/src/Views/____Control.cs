@@ -193,6 +193,7 @@ namespace RPPMAN.Views
                     // comboBox情報レベル_SelectedIndexChanged, which writes the same value back to
                     // PATMAS; m_受付 is assigned first so that handler can reach the patient.
                     comboBox情報レベル.SelectedIndex = ((IPersonModelBase)m_受付).情報レベル;
+                    checkBox先発品印字.Checked = ((IPersonModelBase)m_受付).先発品印字;
                     // The template is looked up with the current m_種別 and m_書式, so the start row
                     // shown matches the report already selected rather than the one printed for
                     // the previous visit.

@@ -15,8 +15,6 @@ using RPPMAN.Enums;
 using RPPMAN.Views.Input;
 using RPPMAN.Models;
 using RPPMAN.ModelInterfaces;
-using RPPMAN.ExternalModels;
-using RPPMAN.ExternalModels.インフルエンザ;
 using RPPMAN.ReceptDataSetInterfaces;
 using RPPMAN.ViewModels;
 using RPPMAN.ViewModels.Input;

@@ -294,17 +294,16 @@ namespace RPPMAN.Views.Screens
             switch (Mode)
             {
                 case Modes.一覧:
-                    // Despite its name, isNew is true when an existing reception is current and
-                    // false on the add row. All the per-row keys (Do処方, delete, print, 電子情報)
-                    // depend on it.
-                    bool isNew = false;
+                    // isExisting is true when an existing reception is current and false on the
+                    // add row. All the per-row keys (Do処方, delete, print, 電子情報) depend on it.
+                    bool isExisting = false;
                     var curr = 処方せん受付ListDataGridView.CurrentRow;
                     if (curr is not null && !curr.IsNewRow)
                     {
-                        isNew = true;
+                        isExisting = true;
                     }
 
-                    if (isNew)
+                    if (isExisting)
                     {
                         funcs.AddFunction(1, "Do処方", 選択行の処方内容で新規受付);
                     }
@@ -316,7 +315,7 @@ namespace RPPMAN.Views.Screens
                     funcs.AddFunction(2, "処方編集", Do受付編集, true);
                     funcs.AddFunction(3, "新規受付", Do新規受付);
 
-                    if (isNew)
+                    if (isExisting)
                     {
                         funcs.AddFunction(4, "受付削除", Do受付削除);
                         // Registering dispensing results needs both electronic prescriptions and
@@ -333,7 +332,7 @@ namespace RPPMAN.Views.Screens
                     funcs.AddFunction(12, "閉じる", Do閉じる);
                     SetStatusText("印刷:Ctrl+P----新規日付:Ctrl+A----削除日付:Ctrl+D/DEL----患者一覧に戻る:Ctrl+Q----コピーを記録する:INSERT");
                     funcs.AddShortcut(Do新規受付, Keys.A | Keys.Control);
-                    if (isNew)
+                    if (isExisting)
                     {
                         funcs.AddShortcut(Do印刷, Keys.P | Keys.Control);
                         funcs.AddShortcut(選択行の処方内容で新規受付, Keys.Insert);
