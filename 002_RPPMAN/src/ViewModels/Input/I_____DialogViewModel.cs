@@ -10,7 +10,7 @@ namespace RPPMAN.ViewModels.Input
     /// Summary-line editor. CodeList follows SelectedCategory.
     /// </summary>
     public interface I摘要行編集DialogViewModel
-        : IInputControl<I摘要>, IDisposable
+        : IInputControl<I摘要>, IDisposable, IViewModel
     {
         IEnumerable<ICommentCategoryViewModel> CategoryList { get; }
         IEnumerable<IコメントコードViewModel> CodeList { get; }

@@ -23,7 +23,7 @@ namespace RPPMAN.ViewModels.Input
     /// selection or editing states.
     /// </summary>
     public interface I処方せん行編集DialogViewModel :
-        IInputControl<I処方せん>, IDisposable
+        IInputControl<I処方せん>, IDisposable, IViewModel
     {
         処方せん行編集DialogViewModelStates State { get; set; }
         bool Is基本情報編集Enabled { get; }

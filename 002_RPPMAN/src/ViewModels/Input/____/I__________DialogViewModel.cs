@@ -13,7 +13,7 @@ namespace RPPMAN.ViewModels.Input.患者選択
     /// hosted inside WPF.
     /// </summary>
     public interface I処方せん取込患者選択DialogViewModel
-        : IInputControl<I受付>, IDisposable
+        : IInputControl<I受付>, IDisposable, IViewModel
     {
         string? Search { get; set; }
         IEnumerable<I患者ViewModel> List { get; }

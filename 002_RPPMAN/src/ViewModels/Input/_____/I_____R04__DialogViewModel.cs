@@ -10,7 +10,7 @@ namespace RPPMAN.ViewModels.Input.薬学管理料
     /// Pharmaceutical management fee editor for one reception.
     /// </summary>
     public interface I薬学管理料R04編集DialogViewModel
-        : IInputControl<I受付>,  IDisposable
+        : IInputControl<I受付>,  IDisposable, IViewModel
     {
         IEnumerable<I薬学管理料Choice> 服薬管理指導料List { get; }
         I薬学管理料Choice Selected服薬管理指導料 { get; set; }

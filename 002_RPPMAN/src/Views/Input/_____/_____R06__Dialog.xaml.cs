@@ -24,6 +24,7 @@ namespace RPPMAN.Views.Input.薬学管理料
             // The view model's token is the message channel, so only DialogResultMessages sent on
             // that token reach this dialog. The weak messenger does not keep the dialog alive.
             WeakReferenceMessenger.Default.Register<薬学管理料R06編集Dialog, DialogResultMessage, string>(this, viewModel.Token, OnDialogResultMessage);
+            WeakReferenceMessenger.Default.Register<薬学管理料R06編集Dialog, MessageBoxMessage, string>(this, viewModel.Token, OnMessageBoxMessage);
         }
 
         public 受付内容ListControl OwnerControl { get => viewModel.OwnerControl; set => viewModel.OwnerControl = value; }
@@ -51,6 +52,11 @@ namespace RPPMAN.Views.Input.薬学管理料
             // Setting DialogResult closes a window opened with ShowDialog. WPF throws if the
             // window was not shown modally.
             this.DialogResult = message.DialogResult;
+        }
+
+        private void OnMessageBoxMessage(薬学管理料R06編集Dialog recepient, MessageBoxMessage message)
+        {
+            RPPMessageBox.Show(message.MessageText);
         }
     }
 }
