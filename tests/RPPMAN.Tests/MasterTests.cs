@@ -37,16 +37,24 @@ namespace RPPMAN.Tests
     }
 
     [Collection("DataDirectory")]
-    public class MasterTests : IClassFixture<MasterData>
+    public class MasterTests : IClassFixture<MasterData>, IDisposable
     {
         private readonly MasterData data;
+        private readonly IConfig config;
 
         public MasterTests(MasterData data)
         {
             this.data = data;
             // The loaders join the file name to the folder, so the folder ends in a separator.
             AppDomain.CurrentDomain.SetData("DataDirectory", data.Dir + "/");
+            // The sample RPPCFG.txt of a new install.
+            config = RPPCFG.Instance;
             RPPCFG.Instance = new RPPCFG();
+        }
+
+        public void Dispose()
+        {
+            RPPCFG.Instance = config;
         }
 
         // 調剤行為マスター: the file of the revision in force on the dispensing date answers, so
