@@ -128,7 +128,7 @@ namespace RPPMAN
 				.Replace("令和", "5");
 		}
 
-		internal static string DateToFullString(DateTime d)
+		internal static string DateToFullString(this DateTime d)
 		{
 			try
 			{
@@ -1088,7 +1088,7 @@ namespace RPPMAN
 		/// </summary>
 		/// <param name="str"></param>
 		/// <returns></returns>
-		public static string 英数字半角カナ全角(string str)
+		public static string 英数字半角カナ全角(this string str)
 		{
 			string result = Microsoft.VisualBasic.Strings.StrConv(str, Microsoft.VisualBasic.VbStrConv.Wide, 1041);
 			// After widening, full-width letters, digits and ":-%." are turned back to half-width,
