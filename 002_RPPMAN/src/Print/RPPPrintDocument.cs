@@ -4,6 +4,7 @@ using System.Data.OleDb;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
+using System.Reflection;
 using System.Text;
 
 namespace RPPMAN.Print
@@ -182,10 +183,17 @@ namespace RPPMAN.Print
         /// Printer graphics of Windows start at the printable area, preview graphics at the
         /// paper's corner; this moves a printer's origin back to the corner, so that the page
         /// bounds mean the same in both. Mono's printer graphics (CUPS) already start at the
-        /// corner.
+        /// corner, but Mono leaves PrintableArea empty: the whole paper is taken as printable then
+        /// (given, as Windows gives it, for the paper upright).
         /// </summary>
         internal static void BeforePrintPageBody(PrintAction action, IPrintPageEventArgs e)
         {
+            var settings = e.PageSettings;
+            if (settings != null && settings.PrintableArea.IsEmpty)
+            {
+                var printable_area = typeof(PageSettings).GetField("printableArea", BindingFlags.Instance | BindingFlags.NonPublic);
+                printable_area?.SetValue(settings, new RectangleF(0, 0, settings.PaperSize.Width, settings.PaperSize.Height));
+            }
             if (action == PrintAction.PrintToPrinter && Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
                 e.Graphics.TranslateTransform(-e.PageSettings.HardMarginX, -e.PageSettings.HardMarginY);
