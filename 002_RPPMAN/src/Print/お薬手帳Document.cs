@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using RPPMAN.Enums;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Models;
@@ -8,18 +9,15 @@ namespace RPPMAN.Print
     /// <summary>
     /// お薬手帳に貼る調剤内容 (LFH).
     /// FILE prints the date, then for each prescription the clinic and the doctor, each drug with
-    /// its dose, the usage with the quantity, the memo, and last the pharmacy. With 上詰 the blank
-    /// rows the template has before its first printed row are left out, so the content starts at
-    /// the top of the paper; 標準 prints the template as it is.
+    /// its dose, the usage with the quantity, the memo, and last the pharmacy. With A6ブロック a page
+    /// holds one notebook page (FILEWIDTH × FILEHEIGHT of the LFH template, 350 × 485) and what does
+    /// not fit goes on to the next; with 用紙の高さ the page runs down to the paper's bottom margin.
     /// </summary>
     class お薬手帳Document : 受付Document
     {
-        private readonly お薬手帳配置Types m_配置;
+        private const int FILEHEIGHT = 485;
 
-        /// <summary>
-        /// True until the first template row that prints something.
-        /// </summary>
-        private bool m_is先頭;
+        private readonly お薬手帳配置Types m_配置;
 
         internal お薬手帳Document(I受付 受付, ReceptDataSet.PRINTRow[] template, 印刷日付種別Types 日付種別, DateTime ユーザー日付, int? 負担割合, お薬手帳配置Types 配置)
             : base(受付, template, 日付種別, ユーザー日付, 負担割合)
@@ -35,20 +33,17 @@ namespace RPPMAN.Print
 
         protected override IndentUnits IndentUnit { get { return IndentUnits.DOTNET_FRAMEWORK; } }
 
-        public override void OnBeginPrint(IPrintEventArgs e)
+        protected override void PrintPageBody(IPrintPageEventArgs e)
         {
-            m_is先頭 = true;
-            base.OnBeginPrint(e);
-        }
-
-        protected override void CalcCommand(ReceptDataSet.PRINTRow row)
-        {
-            if (m_配置 == お薬手帳配置Types.上詰 && m_is先頭 && string.IsNullOrWhiteSpace(row.PRINT_SETTING))
+            if (m_配置 != お薬手帳配置Types.A6ブロック || e.MarginBounds.Height <= FILEHEIGHT)
             {
+                base.PrintPageBody(e);
                 return;
             }
-            m_is先頭 = false;
-            base.CalcCommand(row);
+            var m = e.MarginBounds;
+            var block = e.ModifyBounds(new Rectangle(m.Left, m.Top, m.Width, FILEHEIGHT), e.PageBounds);
+            base.PrintPageBody(block);
+            e.HasMorePages = block.HasMorePages;
         }
 
         void DrawFILE()
