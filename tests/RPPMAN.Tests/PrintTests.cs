@@ -1,4 +1,8 @@
+using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Printing;
+using System.Linq;
 using RPPMAN.Models;
 using RPPMAN.Print;
 using Xunit;
@@ -27,6 +31,113 @@ namespace RPPMAN.Tests
                 Assert.Equal(Color.Black.ToArgb(), bmp.GetPixel(0, 0).ToArgb());
                 Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(1, 1).ToArgb());
             }
+        }
+
+        // 患者印刷 (LRM) without a patient, the blank form, on A4 with margins of an inch: the PRINT
+        // rows are printed in PRINT_ID order, each at its indent (page units) and font size (22 =
+        // twice 11), a line of 1/6 inch times that size apart, and %FILE is replaced by the form the
+        // document draws; the page, 776 wide, is shrunk to the 627 between the margins, and its 56
+        // lines still fit on it.
+        [Fact]
+        public void PatientFormPrintsTheTemplateRowsAndFillsFile()
+        {
+            var table = new ReceptDataSet.PRINTDataTable();
+            table.AddPRINTRow("LRM", 5, 100, 11, "%FILE", "患者印刷1");
+            table.AddPRINTRow("LRM", 2, 300, 22, "薬剤服用歴簿", "患者印刷1");
+            table.AddPRINTRow("LRM", 3, 0, 11, "", "患者印刷1");
+            table.AddPRINTRow("LRM", 4, 0, 11, "", "患者印刷1");
+            var rows = table.SelectByReportTypeAndPrintData("LRM", "患者印刷1");
+
+            using (var document = new 患者印刷Document(null, rows))
+            using (var bmp = new Bitmap(827, 1169))
+            using (var g = Graphics.FromImage(bmp))
+            {
+                var graphics = new RecordingGraphics(new GraphicsAdapter(g));
+                var page = new PageArgs(graphics, new Rectangle(100, 100, 627, 969), new Rectangle(0, 0, 827, 1169));
+                const float scale = 627f / 776f;
+                document.OnBeginPrint(new BeginArgs());
+                document.OnPrintPage(page);
+
+                Assert.False(page.HasMorePages);
+                Assert.Equal(1, document.PageCount);
+                var title = graphics.Texts.Single(t => t.Text == "薬剤服用歴簿");
+                Assert.Equal(100 + 300 * scale, title.At.X, 3);
+                Assert.Equal(100, title.At.Y, 3);
+                Assert.Equal(2 * scale, title.Scale, 3);
+                Assert.Equal("薬剤服用歴簿", graphics.Texts[0].Text);
+                // Two lines of 11 after the title's line of 22: 100/6 × (2 + 1 + 1) below it.
+                var first = graphics.Texts[1];
+                Assert.Equal("患者番号　：", first.Text);
+                Assert.Equal(100 + 100 * scale, first.At.X, 3);
+                Assert.Equal(100 + 100f / 6 * 4 * scale, first.At.Y, 3);
+                // The name line is twice as large, its "様" after 34 columns of the blank.
+                Assert.Contains(graphics.Texts, t => t.Text == new string(' ', 34) + "様" && System.Math.Abs(t.Scale - 2 * scale) < 0.001);
+                Assert.DoesNotContain(graphics.Texts, t => t.Text.Contains("%FILE"));
+            }
+        }
+
+        private class BeginArgs : IPrintEventArgs
+        {
+            public PrintAction PrintAction => PrintAction.PrintToPreview;
+            public bool Cancel { set { } }
+        }
+
+        private class PageArgs : IPrintPageEventArgs
+        {
+            public PageArgs(IGraphics graphics, Rectangle margin, Rectangle page)
+            {
+                Graphics = graphics;
+                MarginBounds = margin;
+                PageBounds = page;
+            }
+
+            public IGraphics Graphics { get; }
+            public Rectangle MarginBounds { get; }
+            public Rectangle PageBounds { get; }
+            public bool HasMorePages { get; set; }
+            public PageSettings PageSettings => null;
+            public IPrintPageEventArgs ModifyBounds(Rectangle marginBounds, Rectangle pageBounds) => new PageArgs(Graphics, marginBounds, pageBounds);
+        }
+
+        /// <summary>
+        /// Draws through the adapter and keeps each string with the point its origin lands on and
+        /// the vertical scale it is drawn at.
+        /// </summary>
+        private class RecordingGraphics : IGraphics
+        {
+            private readonly IGraphics g;
+            public readonly List<(string Text, PointF At, float Scale)> Texts = new List<(string, PointF, float)>();
+
+            public RecordingGraphics(IGraphics g) { this.g = g; }
+
+            private void Record(string str, float x, float y)
+            {
+                using (var m = g.Transform)
+                {
+                    var pts = new[] { new PointF(x, y) };
+                    m.TransformPoints(pts);
+                    Texts.Add((str, pts[0], m.Elements[3]));
+                }
+            }
+
+            public Matrix Transform { get => g.Transform; set => g.Transform = value; }
+            public void DrawString(string str, Font font, Brush brush, float x, float y) { Record(str, x, y); g.DrawString(str, font, brush, x, y); }
+            public void DrawString(string str, Font font, Brush brush, float x, float y, StringFormat format) { Record(str, x, y); g.DrawString(str, font, brush, x, y, format); }
+            public void DrawString(string str, Font font, Brush brush, RectangleF rect, StringFormat format) { Record(str, rect.X, rect.Y); g.DrawString(str, font, brush, rect, format); }
+            public void TranslateTransform(float dx, float dy) => g.TranslateTransform(dx, dy);
+            public void ScaleTransform(float sx, float sy) => g.ScaleTransform(sx, sy);
+            public void RotateTransform(float a) => g.RotateTransform(a);
+            public void TransformPoints(CoordinateSpace destSpace, CoordinateSpace srcSpace, PointF[] pts) => g.TransformPoints(destSpace, srcSpace, pts);
+            public void SetClip(RectangleF rect) => g.SetClip(rect);
+            public void ResetTransform() => g.ResetTransform();
+            public SizeF MeasureString(string str, Font font) => g.MeasureString(str, font);
+            public void FillRegion(Brush brush, Region region) => g.FillRegion(brush, region);
+            public void FillRectangle(Brush brush, float x, float y, float width, float height) => g.FillRectangle(brush, x, y, width, height);
+            public void DrawRectangle(Pen pen, Rectangle rect) => g.DrawRectangle(pen, rect);
+            public void DrawRectangle(Pen pen, float left, float top, float width, float height) => g.DrawRectangle(pen, left, top, width, height);
+            public void DrawLine(Pen pen, float x1, float y1, float x2, float y2) => g.DrawLine(pen, x1, y1, x2, y2);
+            public void DrawLine(Pen pen, PointF p1, PointF p2) => g.DrawLine(pen, p1, p2);
+            public void DrawImage(Image image, RectangleF destRect, RectangleF srcRect, GraphicsUnit srcUnit) => g.DrawImage(image, destRect, srcRect, srcUnit);
         }
     }
 }
