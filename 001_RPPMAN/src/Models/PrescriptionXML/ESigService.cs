@@ -2,6 +2,8 @@ using RPPMAN.Models.PrescriptionProtocol;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -24,7 +26,7 @@ namespace RPPMAN.Models.PrescriptionXML
             {
                 // This only checks that the ProgID is registered; it does not create the object,
                 // so creation can still fail later.
-                return Type.GetTypeFromProgID(ProgID) != null;
+                return GetModuleType() != null;
             }
         }
 
@@ -80,10 +82,37 @@ namespace RPPMAN.Models.PrescriptionXML
         {
             // This returns null rather than throwing when the ProgID is not registered; callers
             // turn that into the "not installed" error result.
-            var type = Type.GetTypeFromProgID(ProgID);
+            var type = GetModuleType();
             if (type == null)
                 return null;
             return Activator.CreateInstance(type);
+        }
+
+        /// <summary>
+        /// 署名モジュールの型。COMの無いところ(Monoでは GetTypeFromProgID が NotImplementedException を投げる)
+        /// では、同じProgIDを[ProgId]に持つこのプログラムのクラスを使う。どちらも無ければnull
+        /// </summary>
+        private static Type GetModuleType()
+        {
+            try
+            {
+                var type = Type.GetTypeFromProgID(ProgID);
+                if (type != null)
+                    return type;
+            }
+            catch (NotImplementedException)
+            {
+            }
+            Type[] types;
+            try
+            {
+                types = typeof(ESigService).Assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                types = e.Types.Where(x => x != null).ToArray();
+            }
+            return types.FirstOrDefault(x => x.GetCustomAttribute<ProgIdAttribute>()?.Value == ProgID);
         }
 
         /// <summary>
@@ -115,7 +144,7 @@ namespace RPPMAN.Models.PrescriptionXML
             {
                 // This sits in finally so the COM reference is released even when the call throws.
                 // A fresh instance is created per call, so none is shared across calls.
-                if (obj != null)
+                if (obj != null && Marshal.IsComObject(obj))
                     Marshal.ReleaseComObject(obj);
             }
         }
@@ -152,7 +181,7 @@ namespace RPPMAN.Models.PrescriptionXML
             }
             finally
             {
-                if (obj != null)
+                if (obj != null && Marshal.IsComObject(obj))
                     Marshal.ReleaseComObject(obj);
             }
         }

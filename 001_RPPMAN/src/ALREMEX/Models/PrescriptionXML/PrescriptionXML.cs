@@ -139,7 +139,7 @@ namespace RPPMAN.Models.PrescriptionXML
             {
                 // TEST用の固定値
                 return new ESigService.VerifyReturn(
-                    ESigService.VerifyStatus.成功,
+                    (int)ESigService.ReturnCode.OK,
                     "[]"
                     );
             }
@@ -173,7 +173,7 @@ namespace RPPMAN.Models.PrescriptionXML
             {
                 // TEST用の固定値
                 return new ESigService.VerifyReturn(
-                    ESigService.VerifyStatus.成功,
+                    (int)ESigService.ReturnCode.OK,
                     "[]"
                     );
             }

@@ -1,0 +1,72 @@
+#if ONLINE_ROUNDTRIP
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using RPPMAN.ModelInterfaces;
+using RPPMAN.Models;
+
+namespace RPPMAN.Tests.Online
+{
+    /// <summary>
+    /// Runs the OQS stand-in (stubs/OQS, built beside the tests) on fresh temp folders with a copy
+    /// of its sample register, and points the program's config at them: an RPPCFG.txt in a temp
+    /// data directory with the link folders and the pharmacy code.
+    /// </summary>
+    sealed class OqsStub : IDisposable
+    {
+        readonly string root;
+        readonly Process process;
+
+        public string RequestFolder { get; }
+        public string ResultFolder { get; }
+        public IConfig Config { get; }
+
+        public OqsStub()
+        {
+            root = Path.Combine(Path.GetTempPath(), "rppman-oqs-" + Guid.NewGuid().ToString("N"));
+            RequestFolder = Path.Combine(root, "request");
+            ResultFolder = Path.Combine(root, "result");
+            Directory.CreateDirectory(RequestFolder);
+            Directory.CreateDirectory(ResultFolder);
+            var here = Path.GetDirectoryName(typeof(OqsStub).Assembly.Location);
+            File.Copy(Path.Combine(here, "register.xml"), Path.Combine(root, "register.xml"));
+
+            process = Process.Start(new ProcessStartInfo("mono",
+                $"\"{Path.Combine(here, "OQS.exe")}\" --data \"{Path.Combine(root, "register.xml")}\" --request \"{RequestFolder}\" --result \"{ResultFolder}\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+            });
+            process.OutputDataReceived += (s, e) => { };
+            process.BeginOutputReadLine();
+
+            File.WriteAllText(Path.Combine(root, "RPPCFG.txt"),
+                "KENcode = 13\r\n" +
+                "YKKCODE = 1234567\r\n" +
+                "資格確認_連携使用 = 1\r\n" +
+                $"資格確認_連携要求Folder = {RequestFolder}\r\n" +
+                $"資格確認_連携結果Folder = {ResultFolder}\r\n",
+                Encoding.GetEncoding("Shift_JIS"));
+            AppDomain.CurrentDomain.SetData("DataDirectory", root + Path.DirectorySeparatorChar);
+            Config = new RPPCFG();
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                process.StandardInput.WriteLine("quit");
+                if (!process.WaitForExit(5000))
+                    process.Kill();
+            }
+            finally
+            {
+                process.Dispose();
+                Directory.Delete(root, true);
+            }
+        }
+    }
+}
+#endif
