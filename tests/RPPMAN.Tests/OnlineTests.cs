@@ -7,6 +7,8 @@ using Xunit;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using Moq;
+using RPPMAN.ModelInterfaces;
 using RPPMAN.Models.資格確認;
 using RPPMAN.Tests.Online;
 #endif
@@ -119,7 +121,7 @@ namespace RPPMAN.Tests
         {
             using (var oqs = new OqsStub())
             {
-                var person = new TestPerson { 保険者番号 = "01130012", 被保険者記号 = "1234", 被保険者番号 = "5678", 枝番 = "00" };
+                var person = Mock.Of<IPersonModelBase>(x => x.保険者番号 == "01130012" && x.被保険者記号 == "1234" && x.被保険者番号 == "5678" && x.枝番 == "00");
 
                 var res = await 処方せん受付Request.SendAsync(oqs.Config, person, "4826391057", Timeout());
 
@@ -139,7 +141,7 @@ namespace RPPMAN.Tests
         {
             using (var oqs = new OqsStub())
             {
-                var person = new TestPerson { 保険者番号 = "01130012", 被保険者記号 = "1234", 被保険者番号 = "5678", 枝番 = "01" };
+                var person = Mock.Of<IPersonModelBase>(x => x.保険者番号 == "01130012" && x.被保険者記号 == "1234" && x.被保険者番号 == "5678" && x.枝番 == "01");
 
                 var res = await 処方せん受付Request.SendAsync(oqs.Config, person, "4826391057", Timeout());
 

@@ -29,7 +29,7 @@ namespace RPPMAN.Tests.Online
             ResultFolder = Path.Combine(root, "result");
             Directory.CreateDirectory(RequestFolder);
             Directory.CreateDirectory(ResultFolder);
-            var here = Path.GetDirectoryName(typeof(OqsStub).Assembly.Location);
+            var here = AppDomain.CurrentDomain.BaseDirectory;
             File.Copy(Path.Combine(here, "register.xml"), Path.Combine(root, "register.xml"));
 
             process = Process.Start(new ProcessStartInfo("mono",
