@@ -114,7 +114,17 @@ namespace OQS
 			}
 			var api = match.Groups[1].Value;
 			var code = match.Groups[2].Value;
-			var answer = service.Process(api, text);
+			Answer answer;
+			try
+			{
+				answer = service.Process(api, text);
+			}
+			catch (Exception e)
+			{
+				// A fault of the stand-in itself still answers, so the caller does not wait forever.
+				Console.Error.WriteLine(e);
+				answer = Service.Error("EOQS0009", "連携アプリの内部エラーです。" + e.Message);
+			}
 			var resultApi = api.EndsWith("req") ? api.Substring(0, api.Length - 3) + "res" : api + "res";
 			var resultName = $"{resultApi}_{code}{answer.Extension}";
 			Write(resultFolder, resultName, answer.Content);

@@ -96,7 +96,7 @@ namespace OQS
 			}
 		}
 
-		static Answer Error(string code, string message)
+		public static Answer Error(string code, string message)
 		{
 			var line = $"{DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", Inv)} [{code}] {message.Replace("\r", " ").Replace("\n", " ")}";
 			return new Answer { Extension = ".err", Content = new UTF8Encoding(false).GetBytes(line + "\r\n") };
