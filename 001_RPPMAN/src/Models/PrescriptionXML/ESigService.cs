@@ -24,8 +24,9 @@ namespace RPPMAN.Models.PrescriptionXML
         {
             get
             {
-                // This only checks that the ProgID is registered; it does not create the object,
-                // so creation can still fail later.
+                // This only checks that the module is there (the registered ProgID, or the class
+                // of the program carrying it); it does not create the object, so creation can
+                // still fail later.
                 return GetModuleType() != null;
             }
         }
