@@ -473,12 +473,12 @@ namespace OQS
 			return "この処方箋は受け付けられません。";
 		}
 
-		public XElement PrescriptionBody(XElement rx, string name = "MessageBody")
+		public XElement PrescriptionBody(XElement rx)
 		{
 			var today = DateTime.Today;
 			var expire = Date(rx, "ExpireDate");
 			var flag = (expire.HasValue && today > expire) ? "1" : (Date(rx, "IssueDate") is DateTime issue && today < issue) ? "2" : "0";
-			var x = Status(name: name);
+			var x = Status();
 			x.Add(new XElement("PrescriptionId", Attr(rx, "Id")),
 				new XElement("PrescriptionInfo", Convert.ToBase64String(Encoding.UTF8.GetBytes(SignedPrescription(rx)))),
 				new XElement("IssueType", "1"),
