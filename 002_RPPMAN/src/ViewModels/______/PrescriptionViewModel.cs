@@ -128,7 +128,7 @@ namespace RPPMAN.ViewModels.電子処方せん
                 yield return new PrescriptionDetailItemViewModel(Messenger, "記号", Prescription is not null ? Prescription.被保険者証記号 : GetDispensingField("6", 3));
                 yield return new PrescriptionDetailItemViewModel(Messenger, "番号", Prescription is not null ? Prescription.被保険者証番号 : GetDispensingField("6", 4));
                 yield return new PrescriptionDetailItemViewModel(Messenger, "枝番", Prescription is not null ? Prescription.被保険者証枝番 : GetDispensingField("6", 5));
-                yield return new PrescriptionDetailItemViewModel(Messenger, "本人家族", Prescription?.被保険者_被扶養者.ToString());
+                yield return new PrescriptionDetailItemViewModel(Messenger, "本人家族", Prescription?.被保険者_被扶養者.宣言名());
                 yield return new PrescriptionDetailItemViewModel(Messenger, "処方せんID", Row.PrescriptionId);
                 yield return new PrescriptionDetailItemViewModel(Messenger, "調剤結果ID", Row.DispensingResultId);
             }
@@ -193,7 +193,7 @@ namespace RPPMAN.ViewModels.電子処方せん
 
         private bool CanExecute受付取消()
         {
-            return !Loading && Row.Status == PrescriptionStatus.Issued;
+            return !Loading && Row.Status == PrescriptionStatus.調剤中;
         }
 
         private async Task Execute受付取消(CancellationToken token)
@@ -254,7 +254,7 @@ namespace RPPMAN.ViewModels.電子処方せん
 
         private bool CanExecute回収()
         {
-            return !Loading && Row.Status == PrescriptionStatus.Issued;
+            return !Loading && Row.Status == PrescriptionStatus.調剤中;
         }
 
         private async Task Execute回収(CancellationToken token)
@@ -293,7 +293,7 @@ namespace RPPMAN.ViewModels.電子処方せん
 
         private bool CanExecute回収Undo()
         {
-            return !Loading && Row.Status == PrescriptionStatus.Collected;
+            return !Loading && Row.Status == PrescriptionStatus.無効;
         }
 
         private async Task Execute回収Undo(CancellationToken token)
