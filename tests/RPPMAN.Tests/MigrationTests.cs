@@ -26,11 +26,12 @@ namespace RPPMAN.Tests
         {
             dataDir = Path.Combine(Path.GetTempPath(), "rppman-migration-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dataDir);
-            var install = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Install");
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
             foreach (var mdb in new[] { "recept.mdb", "recept_master.mdb" })
-                File.Copy(Path.Combine(install, mdb), Path.Combine(dataDir, mdb));
-            // As Util.SetDataDirectory sets it: a folder ending in "\".
-            AppDomain.CurrentDomain.SetData("DataDirectory", dataDir + "\\");
+                File.Copy(Path.Combine(bin, "Install", mdb), Path.Combine(dataDir, mdb));
+            File.Copy(Path.Combine(bin, "RPPCFG.txt"), Path.Combine(dataDir, "RPPCFG.txt"));
+            // The code joins file names to the folder, so it ends in a separator.
+            Util.SetDataDirectory(dataDir + "/");
         }
 
         public void Dispose()
