@@ -6,7 +6,5 @@ namespace RPPMAN.ReceptDataSetInterfaces
     public interface IDataRow
     {
         void Delete();
-
-        System.Data.DataRowState RowState { get; }
     }
 }

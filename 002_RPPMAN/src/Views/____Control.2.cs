@@ -228,7 +228,7 @@ namespace RPPMAN.Views
         internal void Reload()
         {
             //reload
-            if (this.受付内容ListControl1.受付.DataRow.RowState == System.Data.DataRowState.Detached)
+            if (((System.Data.DataRow)this.受付内容ListControl1.受付.DataRow).RowState == System.Data.DataRowState.Detached)
             {
                 // The receipt must be set before calling, because the check above dereferences it.
                 // A detached row has been removed from its table, so the list is cleared instead
