@@ -84,7 +84,7 @@ namespace RPPMAN.Records
         }
         public static string 年月日Code(DateTime d)
         {
-            return Microsoft.VisualBasic.Strings.StrConv(d.DateTo和暦CodeString(""),
+            return Microsoft.VisualBasic.Strings.StrConv(Util.DateTo和暦CodeString(d, "gyyMMdd"),
                 Microsoft.VisualBasic.VbStrConv.Wide, 1041);
         }
         #region フィールド

@@ -65,7 +65,7 @@ namespace RPPMAN.Records
         }
     }
 
-    public class C返戻薬局Model : ReceptModelBase<I返戻薬局Record, ReceptFileModel>, I返戻薬局Model
+    public class C返戻薬局Model : ReceptModelBase<I返戻薬局Record, ReceptFileModel>, I返戻薬局Model, I薬局情報Model
     {
         public C返戻薬局Model(I返戻薬局Record data, ReceptFileModel parent)
             : base(data, parent) { }

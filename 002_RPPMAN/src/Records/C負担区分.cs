@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using RPPMAN.Enums;
@@ -86,9 +87,45 @@ namespace RPPMAN.Records
             return 1 <= n && n <= 公費Flags.Length && IsSet(公費Flags[n - 1]);
         }
 
+        /// <summary>
+        /// 負担区分コード（1文字）。医療保険と第一～第四公費のうち負担するものの組み合わせを表す
+        /// </summary>
         public override string ToString()
         {
-            return Flags.ToString();
+            var i = Array.IndexOf(s_組み合わせ, Flags & 組み合わせMask);
+            return i < 0 ? "" : s_コード[i].ToString();
+        }
+
+        /// <summary>
+        /// 負担区分コード（1文字）から作る。表にないコードは例外になる
+        /// </summary>
+        public static C負担区分 FromCode(string code)
+        {
+            var i = s_コード.IndexOf(code.Trim().ToUpperInvariant());
+            if (code.Trim().Length != 1 || i < 0)
+            {
+                throw new FormatException(string.Format("負担区分コード「{0}」は正しくありません。", code));
+            }
+            return Get(s_組み合わせ[i]);
+        }
+
+        private const 負担区分Flags 組み合わせMask = 負担区分Flags.医療保険 | 負担区分Flags.第一公費 | 負担区分Flags.第二公費 | 負担区分Flags.第三公費 | 負担区分Flags.第四公費;
+
+        // 記録条件仕様の負担区分コードの表の並び（Oは使わない）
+        private const string s_コード = "1234567" + "89ABCDEF" + "GHIJKLMNPQRSTUVW";
+
+        private static readonly 負担区分Flags[] s_組み合わせ = Build組み合わせ();
+
+        private static 負担区分Flags[] Build組み合わせ()
+        {
+            const 負担区分Flags 保 = 負担区分Flags.医療保険, 一 = 負担区分Flags.第一公費, 二 = 負担区分Flags.第二公費, 三 = 負担区分Flags.第三公費, 四 = 負担区分Flags.第四公費;
+            return new[]
+            {
+                保, 保 | 一, 保 | 二, 保 | 一 | 二, 一, 二, 一 | 二,
+                保 | 三, 保 | 一 | 三, 保 | 二 | 三, 保 | 一 | 二 | 三, 一 | 三, 二 | 三, 一 | 二 | 三, 三,
+                保 | 四, 保 | 一 | 四, 保 | 二 | 四, 保 | 一 | 二 | 四, 保 | 三 | 四, 保 | 一 | 三 | 四, 保 | 二 | 三 | 四, 保 | 一 | 二 | 三 | 四,
+                一 | 四, 二 | 四, 一 | 二 | 四, 三 | 四, 一 | 三 | 四, 二 | 三 | 四, 一 | 二 | 三 | 四, 四,
+            };
         }
     }
 }

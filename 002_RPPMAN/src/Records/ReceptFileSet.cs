@@ -66,6 +66,7 @@ namespace RPPMAN.Records
                 using (System.IO.StreamWriter sw =
                     new System.IO.StreamWriter(GetFileName(提出先), false, System.Text.Encoding.GetEncoding("Shift_JIS")))
                 {
+                    sw.NewLine = "\r\n"; // レコードの区切りはどの環境でもCR+LF
                     foreach (ReceptRecord record in this[提出先])
                     {
                         sw.WriteLine(record.ToString());
@@ -141,6 +142,7 @@ namespace RPPMAN.Records
                     using (System.IO.StreamWriter sw =
                         new System.IO.StreamWriter(GetRebillFileName(提出先), false, System.Text.Encoding.GetEncoding("Shift_JIS")))
                     {
+                        sw.NewLine = "\r\n"; // レコードの区切りはどの環境でもCR+LF
                         foreach (ReceptRecord record in records)
                         {
                             sw.WriteLine(record.ToString());
@@ -427,7 +429,7 @@ namespace RPPMAN.Records
             {
                 var file = new ReceptFileModel();
                 //データをセット
-                file.BuildRecords(modelset, kikin, callback);
+                file.BuildRecords(modelset, kikin, callback, m_month);
                 this[kikin] = file;
             }
         }

@@ -20,5 +20,12 @@ namespace RPPMAN.Records
 				OnTextChanged();
 			}
 		}
+
+		/// <summary>
+		/// ビジターにはレコード管理情報の訪問先がないため、何もしない
+		/// </summary>
+		public override void Accept(IReceptRecordVisitor visitor)
+		{
+		}
 	}
 }
