@@ -15,6 +15,14 @@ using RPPMAN.Tests.Online;
 
 namespace RPPMAN.Tests
 {
+    // The round trips point the process-wide DataDirectory at their own config, so they run
+    // alone, after the tests that run in parallel.
+    [CollectionDefinition("Online", DisableParallelization = true)]
+    public class OnlineCollection
+    {
+    }
+
+    [Collection("Online")]
     public class OnlineTests
     {
         const string Organization = "1341234567";

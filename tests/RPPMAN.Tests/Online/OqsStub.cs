@@ -17,6 +17,7 @@ namespace RPPMAN.Tests.Online
     {
         readonly string root;
         readonly Process process;
+        readonly object dataDirectory = AppDomain.CurrentDomain.GetData("DataDirectory");
 
         public string RequestFolder { get; }
         public string ResultFolder { get; }
@@ -63,6 +64,7 @@ namespace RPPMAN.Tests.Online
             }
             finally
             {
+                AppDomain.CurrentDomain.SetData("DataDirectory", dataDirectory);
                 process.Dispose();
                 Directory.Delete(root, true);
             }

@@ -113,7 +113,20 @@ namespace RPPMAN.Models.PrescriptionXML
             {
                 types = e.Types.Where(x => x != null).ToArray();
             }
-            return types.FirstOrDefault(x => x.GetCustomAttribute<ProgIdAttribute>()?.Value == ProgID);
+            return types.FirstOrDefault(CarriesProgID);
+        }
+
+        private static bool CarriesProgID(Type type)
+        {
+            try
+            {
+                return type.GetCustomAttribute<ProgIdAttribute>()?.Value == ProgID;
+            }
+            catch (Exception e) when (e is TypeLoadException || e is System.IO.FileNotFoundException || e is System.IO.FileLoadException)
+            {
+                // A type that needs a missing assembly (WPF under Mono) is not the module.
+                return false;
+            }
         }
 
         /// <summary>

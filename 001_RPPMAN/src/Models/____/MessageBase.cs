@@ -197,10 +197,18 @@ namespace RPPMAN.Models.資格確認
 				// Under Mono the WPF types cannot be loaded; the message classes can.
 				types = e.Types.Where(x => x != null).ToArray();
 			}
-			return types.Where(x => typeof(MessageBase).IsAssignableFrom(x) && !x.IsAbstract && x.GetConstructor(Type.EmptyTypes) != null)
-				.OrderBy(x => x.FullName)
-				.ToList();
+			return types.Where(IsMessageType).OrderBy(x => x.FullName).ToList();
 		});
+
+		private static bool IsMessageType(Type type) {
+			try {
+				return typeof(MessageBase).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null;
+			}
+			catch (Exception e) when (e is TypeLoadException || e is FileNotFoundException || e is FileLoadException) {
+				// A type that needs a missing assembly (WPF under Mono) is no message class.
+				return false;
+			}
+		}
 
 		private void WriteTo(TextWriter text) {
 			using (var writer = new CustomXmlTextWriter(text)) {
