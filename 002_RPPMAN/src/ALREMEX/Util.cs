@@ -563,7 +563,7 @@ namespace RPPMAN
 		/// <param name="a"></param>
 		/// <param name="b"></param>
 		/// <returns></returns>
-		public static bool EqualsIgnoreKind(string a, string b)
+		public static bool EqualsIgnoreKind(this string a, string b)
 		{
 			a = Microsoft.VisualBasic.Strings.StrConv(a, Microsoft.VisualBasic.VbStrConv.Wide, 1041);
 			b = Microsoft.VisualBasic.Strings.StrConv(b, Microsoft.VisualBasic.VbStrConv.Wide, 1041);
