@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Factories;
+using RPPMAN.ReceptDataSetTableAdapters;
 using RPPMAN.ViewModels;
 using RPPMAN.ViewModels.Debug;
 using Xunit;
@@ -52,6 +54,10 @@ namespace RPPMAN.Tests
             Assert.Empty(messages);
             foreach (var table in Expected)
                 Assert.Superset(new HashSet<string>(table.Value.Split(' ')), Columns(table.Key));
+            var data = Fill();
+            Assert.Single(data.PRINT.Where(r => r.REPORT_TYPE == "LRN" && r.PRINT_ID == 2.1));
+            Assert.NotNull(data.PRINTER.FindByreport_type("LFB"));
+            Assert.Equal("内    服", data.ZAIMAS.Select("bun_1 = 1 AND bun_3 = '0'").Cast<ReceptDataSet.ZAIMASRow>().Single().zaikei);
             Assert.Equal(new object[] { 42 }, Values("SELECT version FROM SCHEMA_INFO"));
             Assert.Equal(new object[] { "20220401000000", "20221101000000", "20230126000000", "20230126000001", "20230401000000", "20230401000001", "20240601000000", "20241001000000", "20250509114842" },
                 Values("SELECT version FROM SCHEMA_MIGRATIONS ORDER BY version"));
@@ -162,6 +168,34 @@ namespace RPPMAN.Tests
                     return names;
                 }
             }
+        }
+
+        /// <summary>Every table of the DataSet, each filled by its table adapter.</summary>
+        private static ReceptDataSet Fill()
+        {
+            var data = new ReceptDataSet();
+            data.EnforceConstraints = false;
+            new PATMASTableAdapter().Fill(data.PATMAS);
+            new RPPSTMHISTTableAdapter().Fill(data.RPPSTMHIST);
+            new RPPSTMBYOINTableAdapter().Fill(data.RPPSTMBYOIN);
+            new RPPSTMINFOTableAdapter().Fill(data.RPPSTMINFO);
+            new RPPSTMPHYTableAdapter().Fill(data.RPPSTMPHY);
+            new RPPSTMTEKIYOUTableAdapter().Fill(data.RPPSTMTEKIYOU);
+            new MEDMASTableAdapter().Fill(data.MEDMAS);
+            new MEDDOCTableAdapter().Fill(data.MEDDOC);
+            new KOUMODETableAdapter().Fill(data.KOUMODE);
+            new ZAIMASTableAdapter().Fill(data.ZAIMAS);
+            new PRINTTableAdapter().Fill(data.PRINT);
+            new PRINTERTableAdapter().Fill(data.PRINTER);
+            new PILSUBTableAdapter().Fill(data.PILSUB);
+            new V3SIDSUBTableAdapter().Fill(data.V3SIDSUB);
+            new 自己負担限度額TableAdapter().Fill(data.自己負担限度額);
+            new 他病院負担額TableAdapter().Fill(data.他病院負担額);
+            new ReturnReceiptTableAdapter().Fill(data.ReturnReceipt);
+            new ReturnReasonTableAdapter().Fill(data.ReturnReason);
+            new ElectronicPrescriptionTableAdapter().Fill(data.ElectronicPrescription);
+            data.EnforceConstraints = true;
+            return data;
         }
 
         /// <summary>The first column of every row of a query.</summary>
