@@ -50,6 +50,8 @@ namespace System.Data.OleDb
             {
                 Sqlite.Open();
                 NonQuery("PRAGMA busy_timeout = 30000");
+                // No disk sync per statement: a statement costs a sync on every write otherwise.
+                NonQuery("PRAGMA synchronous = OFF");
             }
             catch (SqliteException e)
             {
@@ -411,6 +413,9 @@ namespace System.Data.OleDb
                     NonQuery("ALTER TABLE " + JetSql.QuoteName(table.Name) + " ADD COLUMN " + column.ToSqlite());
                     if (column.IsCounter)
                         NonQuery(JetTable.CounterTrigger(table.Name, column.PlainName));
+                    // A Yes/No field is never Null in Jet: the rows already there read No.
+                    if (column.Kind == JetKind.Boolean && !column.HasDefault)
+                        NonQuery("UPDATE " + JetSql.QuoteName(table.Name) + " SET " + JetSql.QuoteName(column.PlainName) + " = 0");
                 });
             }
             else if (t[verb].Is("alter"))

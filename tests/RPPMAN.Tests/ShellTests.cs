@@ -8,6 +8,7 @@ namespace RPPMAN.Tests
 {
     // The screens of the first commit need the typed DataSet and the model layer, which are not
     // in the build yet; this minimal screen exercises MainForm and FunctionKeys only.
+    [Collection("DataDirectory")]
     public class ShellTests
     {
         private const int WM_KEYDOWN = 0x100;
