@@ -4880,7 +4880,7 @@ namespace RPPMAN {
             public string pbcpy1 {
                 get {
                     if (this.IsNull(this.tablePATMAS.pbcpy1Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.pbcpy1Column]));
@@ -5838,7 +5838,7 @@ namespace RPPMAN {
             public string pbcpy1 {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.pbcpy1Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.pbcpy1Column]));

@@ -86,7 +86,9 @@ namespace RPPMAN.Views
 
             // Containers and ElementHost are skipped because Enter also fires on them when a child
             // gets focus, and they would be painted as well.
-            if (!(control is ScrollableControl) && !(control is System.Windows.Forms.Integration.ElementHost))
+            // ElementHost is told by its name, so the WPF interop assembly is not loaded where there
+            // is none (Mono).
+            if (!(control is ScrollableControl) && control.GetType().FullName != "System.Windows.Forms.Integration.ElementHost")
             {
                 control.Enter += Control_Enter;
                 control.Leave += Control_Leave;

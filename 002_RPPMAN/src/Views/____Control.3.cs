@@ -811,7 +811,9 @@ namespace RPPMAN.Views
             {
                 m_is_edit = value;
 
-                foreach (Control control in AllControls())
+                // A list taken first: an error provider may add its icon controls to the parents
+                // while they are walked (Mono's does).
+                foreach (Control control in AllControls().ToList())
                 {
                     if (control is TextBoxBase)
                     {

@@ -15,6 +15,7 @@ namespace RPPMAN.Views.Input
         private readonly IEnumerable<T> m_data;
         private string m_filter = "";
         private bool m_enableUpdate = true;
+        private bool m_searched;
 
         protected FilteredListView(IEnumerable<T> data)
         {
@@ -60,6 +61,7 @@ namespace RPPMAN.Views.Input
         /// </summary>
         protected virtual void Search(string filter)
         {
+            m_searched = true;
             var raise = RaiseListChangedEvents;
             RaiseListChangedEvents = false;
             try
@@ -172,7 +174,14 @@ namespace RPPMAN.Views.Input
             }
             set
             {
-                m_filter = value ?? "";
+                // The same filter set again (a BindingSource sets its filter on each new list)
+                // searches only a list not yet searched.
+                var filter = value ?? "";
+                if (m_searched && filter == m_filter)
+                {
+                    return;
+                }
+                m_filter = filter;
                 Update();
             }
         }

@@ -1,0 +1,168 @@
+using System;
+using System.IO;
+using System.Linq;
+using Castle.DynamicProxy;
+using CommunityToolkit.Mvvm.DependencyInjection;
+using RPPMAN.Factories;
+using RPPMAN.ModelInterfaces;
+using RPPMAN.ModelInterfaces.PrescriptionCSV;
+using RPPMAN.Models;
+using RPPMAN.Models.Nsips;
+using RPPMAN.Models.PrescriptionCSV;
+using RPPMAN.Providers;
+using RPPMAN.ReceptDataSetTableAdapters;
+using RPPMAN.ViewModels;
+using RPPMAN.Views;
+using RPPMAN.Views.Input;
+using RPPMAN.Views.Input.薬学管理料;
+using SimpleInjector;
+using SimpleInjector.Lifestyles;
+
+namespace RPPMAN.Tests.Editing
+{
+    /// <summary>
+    /// A data folder as a first start leaves it (the install folder's samples, the shipped
+    /// databases taken through the migrations), the masters the editing screens read loaded from
+    /// it, and the services they resolve. The masters keep what they load for the whole process.
+    /// </summary>
+    public sealed class EditingData : IDisposable
+    {
+        private static readonly object s_lock = new object();
+        private static bool s_servicesConfigured;
+
+        public string Dir { get; }
+
+        public EditingData()
+        {
+            Dir = Path.Combine(Path.GetTempPath(), "rppman-editing-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Dir);
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (var file in Directory.GetFiles(bin, "*.csv").Concat(Directory.GetFiles(bin, "*.DAT"))
+                .Concat(new[] { Path.Combine(bin, "地域公費.xml"), Path.Combine(bin, "RPPCFG.txt") }))
+                File.Copy(file, Path.Combine(Dir, Path.GetFileName(file)));
+            foreach (var mdb in new[] { "recept.mdb", "recept_master.mdb" })
+                File.Copy(Path.Combine(bin, "Install", mdb), Path.Combine(Dir, mdb));
+            Use();
+
+            OldMigration.Migrate(new Progress<ProgressInfo>());
+            using (var migrator = new Migrator(new Progress<ProgressInfo>(), (message, icon) => { }))
+                migrator.Run();
+
+            C医薬品マスター.StartLoading();
+            C医薬品改定分マスター.StartLoading();
+            C特定器材マスター.StartLoading();
+            C相互作用マスター.StartLoading();
+            C一般名処方マスタ.StartLoading();
+            YAKMASList.StartLoading();
+            C後発品有無マスター.StartLoading();
+            YJMap.StartLoading();
+            ConfigureServices();
+        }
+
+        /// <summary>Points the program's data folder here (the code joins names to it).</summary>
+        public void Use()
+        {
+            Util.SetDataDirectory(Dir + "/");
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Dir, true);
+        }
+
+        /// <summary>
+        /// The registrations of Program.Bootstrap that the editing screens resolve; the WPF
+        /// 処方せん行編集Dialog, which cannot run here, is the stand-in below.
+        /// </summary>
+        private static void ConfigureServices()
+        {
+            lock (s_lock)
+            {
+                if (s_servicesConfigured)
+                    return;
+                var container = new Container();
+                container.Options.DefaultScopedLifestyle = new ThreadScopedLifestyle();
+                container.Options.ResolveUnregisteredConcreteTypes = true;
+                container.Register<IConfig>(() => RPPCFG.Instance);
+                container.Register<INsipsManager, NsipsManager>();
+                container.Register<IReceptConnectionFactory, ReceptConnectionFactory>(Lifestyle.Singleton);
+                container.Register<IDirectoryProvider, DirectoryProvider>(Lifestyle.Singleton);
+                container.Register<IEditDataFactory, EditDataFactory>(Lifestyle.Singleton);
+                container.Register<IPrescriptionDBRowFactory, PrescriptionDBRowFactory>(Lifestyle.Singleton);
+                container.RegisterInstance<Func<I処方せん行編集Dialog>>(() => new 処方せん行編集StandIn());
+                container.RegisterInstance<Func<I調剤行編集Dialog>>(() => new 調剤行編集Dialog());
+                container.RegisterInstance<I薬学管理料編集DialogFactory>(new 薬学管理料編集DialogFactory());
+                container.Register<薬学管理料Old編集Dialog>(Lifestyle.Scoped);
+                Ioc.Default.ConfigureServices(container);
+                s_servicesConfigured = true;
+            }
+        }
+
+        /// <summary>
+        /// The sample RPPCFG.txt of a new install, with no e-prescription module: the licence
+        /// file (config.xml) the screens read for their key labels is the signed one of a
+        /// customer, which a test has not, so that one answer is given here.
+        /// </summary>
+        public static IConfig NewConfig()
+        {
+            return new ProxyGenerator().CreateInterfaceProxyWithTarget<IConfig>(new RPPCFG(), new NoEPrescription());
+        }
+
+        private sealed class NoEPrescription : IInterceptor
+        {
+            public void Intercept(IInvocation invocation)
+            {
+                if (invocation.Method.Name == "get_IsEPrescriptionEnabled")
+                {
+                    invocation.ReturnValue = false;
+                    return;
+                }
+                invocation.Proceed();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Stands in for the WPF 処方せん行編集Dialog: the user confirms today's prescription from the
+    /// first clinic and doctor of the reception's MEDMAS and MEDDOC, and it is written to the line
+    /// as the dialog's view model writes it.
+    /// </summary>
+    internal sealed class 処方せん行編集StandIn : I処方せん行編集Dialog
+    {
+        public event EventHandler ValueChanged;
+
+        public 受付内容ListControl OwnerControl { get; set; }
+
+        public IPrescriptionCSV PrescriptionFile { get; set; }
+
+        public void NewData(I受付 parent)
+        {
+        }
+
+        public void LoadFromModel(I処方せん model)
+        {
+        }
+
+        public bool? ShowDialog()
+        {
+            return true;
+        }
+
+        public void SaveToModel(I処方せん model)
+        {
+            var 受付 = model.処方せん受付;
+            var 医療機関行 = ((ReceptDataSet.MEDMASDataTable)受付.MEDMAS)[0];
+            var 医師行 = ((ReceptDataSet.MEDDOCDataTable)受付.MEDDOC)[0];
+            model.処方日 = DateTime.Today;
+            model.医療機関.DataRow.MEDMASRow = 医療機関行;
+            model.医療機関.DataRow.medname = 医療機関行.medknj;
+            model.医師.DataRow.MEDDOCRowParent = 医師行;
+            model.医師.氏名 = 医師行.docknj;
+            model.医師.フリガナ = 医師行.docank;
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}
