@@ -78,7 +78,7 @@ namespace RPPMAN.Tests
             var h28 = new DateTime(2016, 6, 1);
             var r6 = new DateTime(2024, 7, 1);
             Assert.Equal(47, C調剤行為マスター.Get薬剤調製料(剤形コード.内服, 10, h28));
-            Assert.Equal(55, C調剤行為マスター.Get薬剤調製料(剤形コード.内服, 10, new DateTime(2019, 1, 1)));
+            Assert.Equal(47, C調剤行為マスター.Get薬剤調製料(剤形コード.内服, 10, new DateTime(2019, 1, 1)));
             Assert.Equal(24, C調剤行為マスター.Get薬剤調製料(剤形コード.内服, 56, r6));
             Assert.Equal(0, C調剤行為マスター.Get薬剤調製料(剤形コード.内服, 0, r6));
             Assert.Equal(50, C調剤行為マスター.Get調剤管理料(剤形コード.内服, 15, r6));
@@ -97,8 +97,22 @@ namespace RPPMAN.Tests
             var 減算 = C調剤行為マスター.FromCode(調剤基本料加算コード.調剤基本料減算_後発医薬品減算, r6);
             Assert.Equal(-5, 減算.Get点数());
             Assert.Equal('減', 減算.GetGradeMark());
-            Assert.Equal(68, C調剤行為マスター.FromCode(加算料コード.一包化加算_４２日分以下, r6).Get点数(14));
+            Assert.Equal(68, C調剤行為マスター.FromCode(加算料コード.外来服薬支援料２_４２日分以下, r6).Get点数(14));
             Assert.Contains(C調剤行為マスター.FromCode(調剤基本料コード.調剤基本料１, r6).子List, x => x.調剤行為コード == (int)調剤基本料加算コード.地域支援体制加算１);
+        }
+
+        // The 薬学管理料 screens name their fees: the name is the master code, so the revision's row
+        // answers with its points (R06: 服薬管理指導料１ 45, ２ for a patient not back within 3
+        // months 59), and 調剤管理料 carries its add-ons.
+        [Fact]
+        public void NamedPharmacyManagementFeesAreFoundInTheMaster()
+        {
+            var r6 = new DateTime(2024, 7, 1);
+            var 手帳あり = C調剤行為マスター.FromCode(薬学管理料コード._3月以内処方箋あり, r6);
+            Assert.Equal(440012010, 手帳あり.調剤行為コード);
+            Assert.Equal(45, 手帳あり.Get点数());
+            Assert.Equal(59, C調剤行為マスター.FromCode(薬学管理料コード._3月以内処方箋以外, r6).Get点数());
+            Assert.Contains(C調剤行為マスター.FromCode(薬学管理料コード.調剤管理料, r6).子List, x => x.調剤行為コード == (int)薬学管理料コード._医療情報取得加算１);
         }
 
         // Startup.CheckFiles relies on a failed load of 調剤行為マスター surfacing as

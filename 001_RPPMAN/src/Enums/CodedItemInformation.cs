@@ -262,6 +262,6 @@ namespace RPPMAN.Enums {
 	public enum 包括管理料等コード {
 		かかりつけ薬剤師包括管理料 = 1,
 		// The names the callers use, each equal to the member it stands for (attributes copied, so lookups by either name agree).
-		療養情報等提供料 = 2,
+		療養情報等提供料 = かかりつけ薬剤師包括管理料,
 	}
 }
