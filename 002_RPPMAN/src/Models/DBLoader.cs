@@ -104,10 +104,10 @@ namespace RPPMAN.Models
         private void LoadDB(string begin_date, string end_date, ReceptDataSet result, Action<int> SetProgressValue, Action<int> SetProgressMax)
         {
             result.EnforceConstraints = false;
-            // A six-character end date is taken as year/month only, and "/31" is added so the term
-            // reaches the end of that month.
+            // A six-character end date is taken as year/month only, and the month's last day is
+            // added so the term reaches the end of that month (and parses below).
             if (end_date.Length == 6)
-                end_date += "/31";
+                end_date += "/" + Util.ParseShortDate(end_date + "/01").AddMonths(1).AddDays(-1).Day.ToString("00");
             SetProgressMax(11);
             SetProgressValue(0);
             using (var adapter = new PATMASTableAdapter())
