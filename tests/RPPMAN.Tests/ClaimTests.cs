@@ -8,16 +8,15 @@ using RPPMAN.Models;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ReceptDataSetTableAdapters;
 using RPPMAN.Records;
-using RPPMAN.ViewModels;
 using RPPMAN.Views;
 using Xunit;
 
 namespace RPPMAN.Tests
 {
-    // The install folder with the sample masters and the shipped recept.mdb brought to the current
-    // schema by the migrations (it keeps the RPPALL query the drug statistics read), as the claim
-    // jobs find it after a first start. The tests begin behind the menu's checks (expiry, password,
-    // membership fee) and call the screens' own code.
+    // The install folder with the sample masters, recept_master.mdb as the build made it and a
+    // recept.mdb of the current schema (the DataSet tests' Jet/recept_current.mdb), as the claim
+    // jobs find them. The tests begin behind the menu's checks (expiry, password, membership fee)
+    // and call the screens' own code.
     public class ClaimData : IDisposable
     {
         public string Dir { get; }
@@ -30,8 +29,8 @@ namespace RPPMAN.Tests
             foreach (var file in Directory.GetFiles(bin, "*.csv").Concat(Directory.GetFiles(bin, "*.DAT"))
                 .Concat(new[] { Path.Combine(bin, "地域公費.xml"), Path.Combine(bin, "RPPCFG.txt") }))
                 File.Copy(file, Path.Combine(Dir, Path.GetFileName(file)));
-            foreach (var mdb in new[] { "recept.mdb", "recept_master.mdb" })
-                File.Copy(Path.Combine(bin, "Install", mdb), Path.Combine(Dir, mdb));
+            File.Copy(Path.Combine(bin, "Install", "recept_master.mdb"), Path.Combine(Dir, "recept_master.mdb"));
+            File.Copy(Path.Combine(bin, "Jet", "recept_current.mdb"), Path.Combine(Dir, "recept.mdb"));
         }
 
         public void Dispose()
@@ -57,20 +56,11 @@ namespace RPPMAN.Tests
             cfg.YkkName = "テスト薬局";
             cfg.YTel = "03-1234-5678";
             RPPCFG.Instance = cfg;
-            using (var migrator = new Migrator(new Progress(), (message, icon) => { }))
-                migrator.Run();
         }
 
         public void Dispose()
         {
             RPPCFG.Instance = config;
-        }
-
-        private class Progress : IProgress<ProgressInfo>
-        {
-            public void Report(ProgressInfo value)
-            {
-            }
         }
 
         // A month of receptions: the month dialog's calculation makes one claim per patient and
@@ -113,6 +103,10 @@ namespace RPPMAN.Tests
             patient.kennum = "01130012";
             patient.ntenum = "1234･5678";
             patient.ntekbn = "0";
+            patient.payrte1 = 30;
+            patient.payrte2 = 30;
+            patient.pbcpy1 = patient.pbcpy2 = patient.pbcpy3 = patient.pbcpy4 = "";
+            patient.pbcrv1 = patient.pbcrv2 = patient.pbcrv3 = patient.pbcrv4 = "";
             ds.PATMAS.AddPATMASRow(patient);
 
             var hist = ds.RPPSTMHIST.NewRPPSTMHISTRow();
@@ -126,6 +120,10 @@ namespace RPPMAN.Tests
             hist.kennum = patient.kennum;
             hist.ntenum = patient.ntenum;
             hist.ntekbn = patient.ntekbn;
+            hist.payrte1 = patient.payrte1;
+            hist.payrte2 = patient.payrte2;
+            hist.pbcpy1 = hist.pbcpy2 = hist.pbcpy3 = hist.pbcpy4 = "";
+            hist.pbcrv1 = hist.pbcrv2 = hist.pbcrv3 = hist.pbcrv4 = "";
             hist.info = new string('0', 40);
             ds.RPPSTMHIST.AddRPPSTMHISTRow(hist);
             var byoin = ds.RPPSTMBYOIN.NewRPPSTMBYOINRow();

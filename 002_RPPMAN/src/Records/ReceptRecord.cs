@@ -356,7 +356,7 @@ namespace RPPMAN.Records
 			// Only this assembly is scanned. If two types carry the same Mark, the one enumerated
 			// last replaces the other.
 			Assembly assembly = Assembly.GetExecutingAssembly();
-			foreach (System.Type type in assembly.GetTypes()) {
+			foreach (System.Type type in GetLoadableTypes(assembly)) {
 				object[] attrs = type.GetCustomAttributes(typeof(レコード識別情報Attribute), false);
 				if (attrs.Length == 0) {
 					continue;
