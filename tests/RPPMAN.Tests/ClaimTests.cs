@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using RPPMAN.Enums;
+using RPPMAN.Factories;
 using RPPMAN.Models;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ReceptDataSetTableAdapters;
@@ -37,6 +40,36 @@ namespace RPPMAN.Tests
         {
             Directory.Delete(Dir, true);
         }
+
+        private bool m_filled;
+
+        /// <summary>
+        /// One patient's July 2024 reception (a clinic's prescription of one drug for 7 days, its
+        /// info flags marking 長期投与), and the RPPALL query of the shipped recept.mdb that the
+        /// drug statistics read; added once, with the data directory already set.
+        /// </summary>
+        public void Fill()
+        {
+            if (m_filled) return;
+            m_filled = true;
+            using (DbConnection conn = new ReceptConnectionFactory().Connect())
+            using (var cmd = conn.CreateCommand())
+            {
+                // As 002_RPPMAN/install/recept.sql creates it.
+                cmd.CommandText = @"CREATE VIEW RPPALL AS
+SELECT RPPSTMHIST.stmcode, RPPSTMHIST.stmday, RPPSTMHIST.patcod, PATMAS.patknj,
+       RPPSTMBYOIN.paycode, RPPSTMINFO.infocode, RPPSTMINFO.days,
+       RPPSTMPHY.phycode, RPPSTMPHY.knpplus, RPPSTMPHY.yakname, RPPSTMPHY.heft,
+       RPPSTMPHY.yakcost, RPPSTMPHY.yakrate, RPPSTMPHY.yakunit
+FROM (((RPPSTMHIST
+    INNER JOIN RPPSTMBYOIN ON RPPSTMBYOIN.r_stmcode = RPPSTMHIST.stmcode)
+    INNER JOIN RPPSTMINFO ON RPPSTMINFO.r_paycode = RPPSTMBYOIN.paycode)
+    INNER JOIN RPPSTMPHY ON RPPSTMPHY.r_infocode = RPPSTMINFO.infocode)
+    LEFT JOIN PATMAS ON PATMAS.patcod = RPPSTMHIST.patcod";
+                cmd.ExecuteNonQuery();
+            }
+            ClaimTests.AddReceptions();
+        }
     }
 
     [Collection("DataDirectory")]
@@ -49,6 +82,7 @@ namespace RPPMAN.Tests
         {
             this.data = data;
             AppDomain.CurrentDomain.SetData("DataDirectory", data.Dir + "/");
+            data.Fill();
             config = RPPCFG.Instance;
             var cfg = new RPPCFG();
             cfg.都道府県 = Enums.都道府県コード.東京都;
@@ -69,7 +103,6 @@ namespace RPPMAN.Tests
         [Fact]
         public void MonthOfReceptionsMakesTheClaimFile()
         {
-            AddReceptions();
             using (var form = new MonthInputForm())
             {
                 form.Calc(new DateTime(2024, 7, 1), true);
@@ -84,7 +117,80 @@ namespace RPPMAN.Tests
             Assert.Equal(new[] { "YK", "RE", "HO", "SH", "CZ", "IY", "KI", "GO" }, lines.Select(l => l.Split(',')[0]));
         }
 
-        private static void AddReceptions()
+        // 薬品使用量: the month's drugs from RPPALL, by amount (price × quantity ÷ rate × days)
+        // and per patient; the total weighs each line by its days.
+        [Fact]
+        public void DrugStatisticsTotalTheMonthsDrugs()
+        {
+            var model = new CHKModel();
+            model.Calc("R06/07", "R06/07", text => { }, value => { }, max => { });
+            Assert.Equal(14.50m * 3 * 7, model.Total);
+            // 金額順: amount, quantity (3 a day for 7 days) and the name narrowed for the list
+            Assert.Contains("305円     21.0錠ﾛｷｿﾆﾝ錠60mg", model.GetResult(CHKTypes.KEI1).ToString());
+            Assert.Contains("山田", model.GetResult(CHKTypes.KAN).ToString());
+        }
+
+        // 長期投与/お薬手帳/服薬指導: a reception counts for a list when its info flag is set, so
+        // the patient is on the 長期投与 list and not on the お薬手帳 one.
+        [Fact]
+        public void NoteListsFollowTheReceptionFlags()
+        {
+            using (var model = new NoteModel())
+            {
+                model.Calc("R06/07", "R06/07");
+                Assert.Contains("山田", model.GetResult(true, NoteTypes.LONG, NoteSortTypes.NAME));
+                Assert.DoesNotContain("山田", model.GetResult(true, NoteTypes.BOOK, NoteSortTypes.NAME));
+                Assert.Equal("長期投与240701_240731.CSV", model.GetCSVFileName(true, NoteTypes.LONG, NoteSortTypes.NAME));
+            }
+        }
+
+        // A returned-claim file: each returned claim is stored with its 医療機関, 保険者番号 and
+        // 検索番号, joined to the patient whose number the claim carries in 調剤録番号等, and its
+        // 返戻理由 lines are stored under it; the file's 調剤年月 is the claims' month.
+        [Fact]
+        public void ReturnedClaimFileIsStored()
+        {
+            var path = Path.Combine(data.Dir, "RECEIPTY.HEN");
+            var lines = new[]
+            {
+                new C返戻薬局Record { 審査支払機関 = 審査支払機関コード.社会保険診療報酬支払基金, 請求年月 = new DateTime(2024, 9, 1), 都道府県 = 都道府県コード.東京都, 薬局コード = 1234567 }.ToString(),
+                new Cレセプト共通Record
+                {
+                    レセプト番号 = 1, レセプト種別 = new Models.Cレセプト種別(保険種別1コード.社_国, 1, 本人_家族コード.本人_外),
+                    調剤年月 = new DateTime(2024, 7, 1), 氏名 = "山田　太郎", 男女区分 = 男女区分コード.男, 生年月日 = new DateTime(1975, 4, 1),
+                    医療機関名称_所在地_コード_都道府県 = "13", 医療機関名称_所在地_コード_点数表 = "1", 医療機関名称_所在地_コード_医療機関コード = "1234567",
+                    医療機関名称_所在地_名称 = "テスト医院", 調剤録番号等 = "1", 検索番号 = "202409123456",
+                }.ToString(),
+                new C保険者Record { 保険者番号 = "01130012", 処方箋受付回数 = 1, 合計点数 = 97 }.ToString(),
+                new C返戻理由Record { 処理年月 = new DateTime(2024, 9, 1), 返戻区分 = 返戻区分コード.事務上の返戻, 返戻事由コード = "A1", 返戻理由 = "記号・番号の誤り", 補足事項 = "" }.ToString(),
+                new C返戻合計Record { 総件数 = 1, 総合計点数 = 97 }.ToString(),
+            };
+            File.WriteAllText(path, string.Join("\r\n", lines) + "\r\n\x1A", Encoding.GetEncoding("Shift_JIS"));
+
+            var file = new ReturnReceiptFile();
+            file.LoadFromFile(path);
+            file.SaveToDB();
+
+            Assert.Equal(new DateTime(2024, 7, 1), file.調剤年月);
+            using (DbConnection conn = new ReceptConnectionFactory().Connect())
+            using (var cmd = conn.CreateCommand())
+            {
+                cmd.CommandText = "SELECT ReturnReceipt.患者ID, ReturnReceipt.保険者番号, ReturnReceipt.医療機関名称, ReturnReceipt.検索番号, ReturnReason.返戻事由コード, ReturnReason.返戻理由 FROM ReturnReceipt INNER JOIN ReturnReason ON ReturnReason.ReturnReceiptID = ReturnReceipt.ID";
+                using (var reader = cmd.ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal(1, Convert.ToInt32(reader[0]));
+                    Assert.Equal("01130012", reader[1]);
+                    Assert.Equal("テスト医院", reader[2]);
+                    Assert.Equal("202409123456", reader[3]);
+                    Assert.Equal("A1", reader[4]);
+                    Assert.Equal("記号・番号の誤り", reader[5]);
+                    Assert.False(reader.Read());
+                }
+            }
+        }
+
+        internal static void AddReceptions()
         {
             var ds = new ReceptDataSet();
             ds.MEDMAS.AddMEDMASRow(1, "ﾃｽﾄｲｲﾝ", "テスト医院", "03-0000-0000", null, "東京都千代田区", "１－１", null, "13", "1", "1234567", "100-0001");
@@ -124,7 +230,8 @@ namespace RPPMAN.Tests
             hist.payrte2 = patient.payrte2;
             hist.pbcpy1 = hist.pbcpy2 = hist.pbcpy3 = hist.pbcpy4 = "";
             hist.pbcrv1 = hist.pbcrv2 = hist.pbcrv3 = hist.pbcrv4 = "";
-            hist.info = new string('0', 40);
+            // info: the 4th flag is 長期投与; the 8th (お薬手帳) is not set
+            hist.info = "0001" + new string('0', 36);
             ds.RPPSTMHIST.AddRPPSTMHISTRow(hist);
             var byoin = ds.RPPSTMBYOIN.NewRPPSTMBYOINRow();
             byoin.paycode = 1;
