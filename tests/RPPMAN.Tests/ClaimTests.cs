@@ -117,6 +117,49 @@ FROM (((RPPSTMHIST
             Assert.Equal(new[] { "YK", "RE", "HO", "SH", "CZ", "IY", "KI", "GO" }, lines.Select(l => l.Split(',')[0]));
         }
 
+        // A saved month is read back from its files (the month dialog without recalculation, the
+        // record converters registered as the menu registers them): every record is placed and
+        // parsed again, so saving what was read writes the same file.
+        [Fact]
+        public void SavedClaimFileReadsBackAsWritten()
+        {
+            var month = new DateTime(2024, 7, 1);
+            var path = Path.Combine(data.Dir, @"R06_07\1社会保険診療報酬支払基金\RECEIPTY.CYO");
+            using (var form = new MonthInputForm())
+            {
+                form.Calc(month, true);
+                form.Result.Save();
+            }
+            var written = File.ReadAllBytes(path);
+            using (var provider = new Views.Recept.CALCCSVTypeDescriptionProvider())
+            using (var form = new MonthInputForm())
+            {
+                provider.AddProviders();
+                form.Calc(month, false);
+                Assert.Equal(8, form.Result[審査支払機関コード.社会保険診療報酬支払基金].Count);
+                form.Result.Save();
+            }
+            Assert.Equal(written, File.ReadAllBytes(path));
+        }
+
+        // The re-claim copy holds only the claims that carry 履歴管理情報 lines, with the pharmacy
+        // and totals records around them, the totals counted again.
+        [Fact]
+        public void ReclaimCopyHoldsTheClaimsWithHistory()
+        {
+            using (var form = new MonthInputForm())
+            {
+                form.Calc(new DateTime(2024, 7, 1), true);
+                var file = form.Result[審査支払機関コード.社会保険診療報酬支払基金];
+                file.レセプトList.First().履歴管理情報 = "80,1";
+                form.Result.Save();
+            }
+            var text = File.ReadAllText(Path.Combine(data.Dir, @"R06_07\再請求\1社会保険診療報酬支払基金\RECEIPTY.CYO"), Encoding.GetEncoding("Shift_JIS"));
+            var lines = text.TrimEnd('\x1A').Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(new[] { "YK", "RE", "HO", "SH", "CZ", "IY", "KI", "80", "GO" }, lines.Select(l => l.Split(',')[0]));
+            Assert.Equal("GO,1,97,99", lines.Last());
+        }
+
         // 薬品使用量: the month's drugs from RPPALL, by amount (price × quantity ÷ rate × days)
         // and per patient; the total weighs each line by its days.
         [Fact]

@@ -280,10 +280,10 @@ namespace RPPMAN.Models
         internal int GetEndDay() { return GetDay(EndDate, EndDateHasDay); }
 
 		/// <summary>
-		/// Counts inclusively using era years, e.g. April to June of the same year gives
-		/// (0*12)+6-4+1 = 3.
+		/// Counts inclusively using Western years (era years restart at a new era), e.g. April to
+		/// June of the same year gives (0*12)+6-4+1 = 3.
 		/// </summary>
-		internal int GetMonthCount() { return (GetEndYear() - GetBeginYear()) * 12 + GetEndMonth() - GetBeginMonth() + 1; }
+		internal int GetMonthCount() { return (EndDate.Year - BeginDate.Year) * 12 + EndDate.Month - BeginDate.Month + 1; }
 		internal int GetTotalCount() { return List.Count; }
 		internal int GetTotalKouCount() { return List.KouCount; }
 		/// <summary>
