@@ -160,6 +160,54 @@ FROM (((RPPSTMHIST
             Assert.Equal("GO,1,97,99", lines.Last());
         }
 
+        // The claim screen shows the month's file as a tree: the pharmacy, each claim and the
+        // totals at the top, a claim's records under it once expanded, and finding a drug record
+        // expands its claim and prescription to select it.
+        [Fact]
+        public void ClaimScreenShowsTheFileAsATree()
+        {
+            using (var form = new MonthInputForm())
+            using (var screen = new CALCCSV画面())
+            {
+                form.Calc(new DateTime(2024, 7, 1), true);
+                screen.SetData(form.Result, form.Warnings);
+                var tree = (CALCCSVTreeView)screen.Controls.Find("treeView", true).Single();
+                Assert.Equal(3, tree.Nodes.Count);
+                Assert.StartsWith("請求:R06/07 提出先:社会保険診療報酬支払基金", tree.Nodes[0].Text);
+                Assert.Contains("山田　太郎", tree.Nodes[1].Text);
+                Assert.Equal("総件数:1 総合計点数:97", tree.Nodes[2].Text);
+
+                var drug = form.Result[審査支払機関コード.社会保険診療報酬支払基金].OfType<C医薬品Record>().Single();
+                tree.SelectRecord(drug);
+                Assert.Same(drug, tree.SelectedNode.Tag);
+                Assert.Equal(new[] { "保険:01130012 1234・5678", "内服 １日３回食後服用 単位薬剤料:4", "受付回:1 調剤基本料: 45" },
+                    tree.Nodes[1].Nodes.Cast<System.Windows.Forms.TreeNode>().Select(n => n.Text));
+            }
+        }
+
+        // The password the user types is stored in the settings, where CalcCsv's check reads it
+        // again; cancelling stores nothing.
+        [Fact]
+        public void PasswordDialogStoresWhatIsTyped()
+        {
+            RPPCFG.Instance.Password = "";
+            using (var dialog = new PasswordDialog())
+            {
+                dialog.Show();
+                dialog.Controls.Find("txtPassword", true).Single().Text = "123-456";
+                ((System.Windows.Forms.Button)dialog.Controls.Find("btnCancel", true).Single()).PerformClick();
+            }
+            Assert.Equal("", RPPCFG.Instance.Password);
+            using (var dialog = new PasswordDialog())
+            {
+                dialog.Show();
+                dialog.Controls.Find("txtPassword", true).Single().Text = " 123-456 ";
+                ((System.Windows.Forms.Button)dialog.Controls.Find("btnOK", true).Single()).PerformClick();
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, dialog.DialogResult);
+            }
+            Assert.Equal("123-456", RPPCFG.Instance.Password);
+        }
+
         // 薬品使用量: the month's drugs from RPPALL, by amount (price × quantity ÷ rate × days)
         // and per patient; the total weighs each line by its days.
         [Fact]

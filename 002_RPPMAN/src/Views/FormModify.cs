@@ -85,8 +85,9 @@ namespace RPPMAN.Views
             }
 
             // Containers and ElementHost are skipped because Enter also fires on them when a child
-            // gets focus, and they would be painted as well.
-            if (!(control is ScrollableControl) && !(control is System.Windows.Forms.Integration.ElementHost))
+            // gets focus, and they would be painted as well. ElementHost is told by name, so the WPF
+            // interop type need not load where there is no WPF (Mono).
+            if (!(control is ScrollableControl) && control.GetType().FullName != "System.Windows.Forms.Integration.ElementHost")
             {
                 control.Enter += Control_Enter;
                 control.Leave += Control_Leave;
