@@ -115,6 +115,7 @@ FROM (((RPPSTMHIST
             Assert.EndsWith("\r\n", text);
             var lines = text.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
             Assert.Equal(new[] { "YK", "RE", "HO", "SH", "CZ", "IY", "KI", "GO" }, lines.Select(l => l.Split(',')[0]));
+            Assert.True(File.Exists(Path.Combine(data.Dir, @"R06_07\1社会保険診療報酬支払基金\receptinfo.xml")));
         }
 
         // A saved month is read back from its files (the month dialog without recalculation, the

@@ -18,7 +18,7 @@ namespace RPPMAN.Records
 		/// Revision index compared against Util.Get改定 in Calc調剤; from this revision on, a single
 		/// split code replaces the two-part and three-or-more-part codes.
 		/// </summary>
-		private const int 令和６年度 = 17;
+		private const int 令和６年度 = (int)Enums.改定.R06_04;
 
 		/// <summary>
 		/// Set only by Calc調剤, and null unless the prescription is a split order; the 分割後 getters

@@ -92,8 +92,8 @@ namespace RPPMAN.Views.Screens
 			// calculation before the model is touched.
 			if (!termInput.ValidateChildren()) return;
 			// A range whose start is later than its end is rejected; equal dates are allowed and
-			// total a single day.
-			if (termInput.BeginDate.CompareTo(termInput.EndDate) > 0)
+			// total a single day. The dates are compared, not their era strings.
+			if (Util.ParseShortDate(termInput.BeginDate) > Util.ParseShortDate(termInput.EndDate))
 			{
 				RPPMessageBox.Show("終わりの年月日が初めの年月日より過去になっています", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
@@ -167,7 +167,7 @@ namespace RPPMAN.Views.Screens
 			saveFileDialog.InitialDirectory = Util.GetDataDirectory() + @"管理DAT\";
 
 			// フォルダが存在しない時は作る。
-			var fi = new System.IO.FileInfo(saveFileDialog.FileName);
+			var fi = new System.IO.FileInfo(saveFileDialog.InitialDirectory + saveFileDialog.FileName);
 			System.IO.DirectoryInfo di = fi.Directory;
 			if (!di.Exists)	di.Create();
 			saveFileDialog.ShowDialog();
