@@ -1,0 +1,216 @@
+using System;
+using System.IO;
+using System.Linq;
+using RPPMAN.ModelInterfaces;
+using RPPMAN.Models;
+using Xunit;
+
+namespace RPPMAN.Tests
+{
+    // Receptions put into a ReceptDataSet and loaded into the model sets, computed by the present
+    // calculation classes over the sample masters the build ships (調剤行為マスター2024.csv,
+    // 医薬品マスター2024.csv) and a first install's RPPCFG.txt (調剤基本料１). The expected points are
+    // worked out from the 調剤報酬点数表 of the 令和6年度 revision (令和6年6月1日施行).
+    [Collection("DataDirectory")]
+    public class ModelTests : IDisposable
+    {
+        private readonly string dir;
+        private readonly IConfig config;
+
+        public ModelTests()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "rppman-model-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (var file in Directory.GetFiles(bin, "*.csv").Concat(Directory.GetFiles(bin, "*.DAT"))
+                .Concat(new[] { Path.Combine(bin, "地域公費.xml"), Path.Combine(bin, "RPPCFG.txt") }))
+                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+            File.Copy(Path.Combine(bin, "Install", "recept_master.mdb"), Path.Combine(dir, "recept_master.mdb"));
+            File.Copy(Path.Combine(bin, "Jet", "recept_current.mdb"), Path.Combine(dir, "recept.mdb"));
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir + "/");
+            config = RPPCFG.Instance;
+            RPPCFG.Instance = new RPPCFG();
+        }
+
+        public void Dispose()
+        {
+            RPPCFG.Instance = config;
+            Directory.Delete(dir, true);
+        }
+
+        // One reception, two internal-medicine lines taken at the same times (毎食後, 14 and 7
+        // days), 調剤管理料 recorded, a 3割 insured patient:
+        //   調剤基本料１                                        45
+        //   薬剤調製料 内服薬, 1剤 (same 服用時点 = one 剤)       24
+        //   調剤管理料 内服薬 8日分以上14日分以下                28
+        //   薬剤料 ロキソニン錠60mg 14.50円×3錠=43.5円 → 4点×14 56
+        //          カロナール錠300 7.90円×2錠=15.8円 → 2点×7    14
+        //   合計 167点 = 1,670円, 3割 501円 → 10円未満四捨五入 500円
+        [Fact]
+        public void ReceptionComputesPointsAndCopayment()
+        {
+            var ds = new ReceptDataSet();
+            var hist = AddReception(ds, 1, "R06/07/05");
+            AddLine(AddLine(hist, 1, 14, "620098801", "ロキソニン錠６０ｍｇ", "3", "14.50"), 2, 7, "620000033", "カロナール錠３００", "2", "7.90");
+
+            using (var set = new ModelSetForEdit(ds))
+            {
+                var 受付 = set.患者List.Single().Children.Single();
+                var 計算 = 受付.全点数計算;
+                Assert.Equal(45, 計算.調剤基本料_基本点);
+                Assert.Equal(24, 計算.薬剤調製料_基本点);
+                Assert.Equal(28, 計算.薬学管理料);
+                Assert.Equal(70, 計算.薬剤料);
+                Assert.Equal(167, 計算.合計);
+                Assert.Equal(501, 受付.患者負担金額計算.患者負担金額_1円単位);
+                Assert.Equal(500, 受付.患者負担金額計算.患者負担金額_10円単位);
+            }
+        }
+
+        // 薬剤調製料 注1: a psychotropic adds 8 points to the dispensing (向精神薬加算). A drug the
+        // drug master does not hold is read by its stored class (yakrule 3: 向).
+        //   45 + 24 + 4 (調剤管理料 7日分以下) + 8 + 薬剤料 10円×1錠 → 1点×7 = 88点
+        [Fact]
+        public void PsychotropicDrugAddsItsAddition()
+        {
+            var ds = new ReceptDataSet();
+            var hist = AddReception(ds, 1, "R06/07/05");
+            var info = AddLine(hist.GetRPPSTMBYOINRows().Single(), 1, 7, "999000011", "自家登録薬", "1", "10.00");
+            info.GetRPPSTMPHYRows().Single().yakrule = 3;
+
+            using (var set = new ModelSetForEdit(ds))
+            {
+                var 受付 = set.患者List.Single().Children.Single();
+                var 調剤 = 受付.Get全調剤().Single();
+                Assert.Equal(new[] { 8 }, 調剤.全点数計算.加算料List_算定分.Select(加算 => 加算.点数));
+                Assert.Equal(88, 受付.全点数計算.合計);
+            }
+        }
+
+        // The claim's model set registers one 処方 for the same line in a patient's receptions of
+        // the month (the statement lists it once); the editing set keeps each line its own.
+        [Fact]
+        public void CalcSetSharesTheSameLineEditSetDoesNot()
+        {
+            var ds = new ReceptDataSet();
+            AddLine(AddReception(ds, 1, "R06/07/05"), 1, 14, "620098801", "ロキソニン錠６０ｍｇ", "3", "14.50");
+            AddLine(AddReception(ds, 2, "R06/07/19"), 2, 14, "620098801", "ロキソニン錠６０ｍｇ", "3", "14.50");
+
+            using (var calc = new ModelSetForCalc(ds.Copy() as ReceptDataSet))
+            {
+                var 処方 = calc.患者List.Single().Children.Select(受付 => 受付.Get全調剤().Single().処方).ToList();
+                Assert.Same(処方[0], 処方[1]);
+                Assert.Equal(2, 処方[0].調剤List.Count);
+            }
+            using (var edit = new ModelSetForEdit(ds))
+            {
+                var 処方 = edit.患者List.Single().Children.Select(受付 => 受付.Get全調剤().Single().処方).ToList();
+                Assert.NotSame(処方[0], 処方[1]);
+            }
+        }
+
+        // Rows added under a model's row become its children (that is how NewChild answers), a
+        // deleted row drops its model, and a new patient row joins the patient list.
+        [Fact]
+        public void ModelTreeFollowsItsRows()
+        {
+            var ds = new ReceptDataSet();
+            AddLine(AddReception(ds, 1, "R06/07/05"), 1, 14, "620098801", "ロキソニン錠６０ｍｇ", "3", "14.50");
+
+            using (var set = new ModelSetForEdit(ds))
+            {
+                var 患者 = set.患者List.Single();
+                var 受付 = 患者.NewChild();
+                Assert.Same(受付, 患者.Children.Last());
+                Assert.Equal(ds.RPPSTMHIST.Max(row => row.stmcode), 受付.ID);
+                var 処方せん = 受付.NewChild();
+                Assert.Same(受付, 処方せん.処方せん受付);
+
+                処方せん.Delete();
+                Assert.Empty(受付.Children);
+                受付.Delete();
+                Assert.Single(患者.Children);
+
+                var patient = ds.PATMAS.NewPATMASRow();
+                patient.patcod = 2;
+                ds.PATMAS.AddPATMASRow(patient);
+                Assert.Equal(2, set.患者List.Last().ID);
+            }
+        }
+
+        private static ReceptDataSet.RPPSTMHISTRow AddReception(ReceptDataSet ds, int stmcode, string stmday)
+        {
+            var patient = ds.PATMAS.FindBypatcod(1);
+            if (patient == null)
+            {
+                patient = ds.PATMAS.NewPATMASRow();
+                patient.patcod = 1;
+                patient.patknj = "山田　太郎";
+                patient.patbdy = "S50/04/01";
+                patient.patsex = "0";
+                patient.kennum = "01130012";
+                patient.ntenum = "1234･5678";
+                patient.ntekbn = "0";
+                patient.payrte1 = 30;
+                patient.payrte2 = 30;
+                patient.pbcpy1 = patient.pbcpy2 = patient.pbcpy3 = patient.pbcpy4 = "";
+                patient.pbcrv1 = patient.pbcrv2 = patient.pbcrv3 = patient.pbcrv4 = "";
+                ds.PATMAS.AddPATMASRow(patient);
+            }
+            var hist = ds.RPPSTMHIST.NewRPPSTMHISTRow();
+            hist.stmcode = stmcode;
+            hist.stmday = stmday;
+            hist.patcod = 1;
+            foreach (var column in new[] { "patknj", "patbdy", "patsex", "kennum", "ntenum", "ntekbn", "payrte1", "payrte2",
+                "pbcpy1", "pbcpy2", "pbcpy3", "pbcpy4", "pbcrv1", "pbcrv2", "pbcrv3", "pbcrv4" })
+                hist[column] = patient[column];
+            // info holds one count a 薬学管理料Types place: 調剤管理料 (place 20) recorded once
+            hist.info = new string('0', 20) + "1" + new string('0', 19);
+            ds.RPPSTMHIST.AddRPPSTMHISTRow(hist);
+            var byoin = ds.RPPSTMBYOIN.NewRPPSTMBYOINRow();
+            byoin.paycode = stmcode;
+            byoin.RPPSTMHISTRow = hist;
+            byoin.medcode = 1;
+            byoin.doccode = 1;
+            byoin.medname = "テスト医院";
+            byoin.docname = "医師　一郎";
+            byoin.outdate = stmday;
+            ds.RPPSTMBYOIN.AddRPPSTMBYOINRow(byoin);
+            return hist;
+        }
+
+        private static ReceptDataSet.RPPSTMHISTRow AddLine(ReceptDataSet.RPPSTMHISTRow hist, int code, int days, string knpplus, string name, string heft, string yakcost)
+        {
+            AddLine(hist.GetRPPSTMBYOINRows().Single(), code, days, knpplus, name, heft, yakcost);
+            return hist;
+        }
+
+        /// <summary>
+        /// An internal-medicine line (毎食後, 1日3回) of one drug.
+        /// </summary>
+        private static ReceptDataSet.RPPSTMINFORow AddLine(ReceptDataSet.RPPSTMBYOINRow byoin, int code, int days, string knpplus, string name, string heft, string yakcost)
+        {
+            var ds = (ReceptDataSet)byoin.Table.DataSet;
+            var info = ds.RPPSTMINFO.NewRPPSTMINFORow();
+            info.infocode = code;
+            info.RPPSTMBYOINRow = byoin;
+            info.days = days;
+            info.zain = "1---";
+            info.takemode = "内服";
+            info.taketimes = "１日３回";
+            info.taketime = "毎食後";
+            ds.RPPSTMINFO.AddRPPSTMINFORow(info);
+            var phy = ds.RPPSTMPHY.NewRPPSTMPHYRow();
+            phy.phycode = code;
+            phy.RPPSTMINFORow = info;
+            phy.knpplus = knpplus;
+            phy.yakname = name;
+            phy.heft = heft;
+            phy.yakcost = yakcost;
+            phy.yakrate = 1;
+            phy.yakunit = "錠";
+            ds.RPPSTMPHY.AddRPPSTMPHYRow(phy);
+            return info;
+        }
+    }
+}
