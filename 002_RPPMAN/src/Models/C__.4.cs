@@ -813,6 +813,7 @@ namespace RPPMAN.Models
 			// children or counts must be followed by a call here, or stale totals remain.
 			this._全点数計算 = new C受付全点数計算(this);
 			this._負担者別点数計算.Clear();
+			this.none負担者点数計算 = null;
 			this._保険単独分点数計算 = new C受付保険単独分点数計算(this);
 			this._患者負担金額計算 = new C受付患者負担金額計算(this);
 			this._レセプト一部負担金額計算 = new C受付レセプト一部負担金額計算(this);

@@ -311,9 +311,10 @@ namespace RPPMAN.Models
         {
             m_製剤 = null;
             this._全点数計算 = new C調剤全点数計算(this);
-            // Per-payer calculators are created lazily by Get負担者別点数計算 and dropped here; the
-            // null-payer calculator is kept across resets.
+            // Per-payer calculators are created lazily by Get負担者別点数計算 and dropped here, the
+            // null-payer one too.
             this._負担者別点数計算.Clear();
+            this.none負担者点数計算 = null;
             this._保険単独分点数計算 = new C調剤保険単独分点数計算(this);
             this._患者負担金額計算 = new C調剤患者負担金額計算(this);
             this._レセプト一部負担金額計算 = new C調剤レセプト一部負担金額計算(this);
