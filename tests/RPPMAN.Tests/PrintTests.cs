@@ -3,6 +3,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Linq;
+using RPPMAN.Enums;
+using RPPMAN.ModelInterfaces;
 using RPPMAN.Models;
 using RPPMAN.Print;
 using Xunit;
@@ -75,69 +77,125 @@ namespace RPPMAN.Tests
                 Assert.DoesNotContain(graphics.Texts, t => t.Text.Contains("%FILE"));
             }
         }
+    }
 
-        private class BeginArgs : IPrintEventArgs
+    // A receipt (領収書, LFC) of a reception loaded from recept.mdb as the reception list loads
+    // it: the template's %NAME, %JDTE and %PPAY become the patient, the dispensing date and the
+    // co-payment, and %FILE the calculation's lines with the drug and the totals.
+    [Collection("DataDirectory")]
+    public class ReceiptPrintTests : IClassFixture<ClaimData>, System.IDisposable
+    {
+        private readonly IConfig config;
+
+        public ReceiptPrintTests(ClaimData data)
         {
-            public PrintAction PrintAction => PrintAction.PrintToPreview;
-            public bool Cancel { set { } }
+            System.AppDomain.CurrentDomain.SetData("DataDirectory", data.Dir + "/");
+            data.Fill();
+            config = RPPCFG.Instance;
+            RPPCFG.Instance = new RPPCFG { YkkName = "テスト薬局" };
         }
 
-        private class PageArgs : IPrintPageEventArgs
+        public void Dispose()
         {
-            public PageArgs(IGraphics graphics, Rectangle margin, Rectangle page)
+            RPPCFG.Instance = config;
+        }
+
+        [Fact]
+        public void ReceiptOfARealReceptionFillsItsVariables()
+        {
+            var ds = new ReceptDataSet();
+            DBLoader.Load(new System.DateTime(2024, 7, 1), ds, _ => { }, _ => { }, _ => { });
+            var 受付 = new ModelSetForEdit(ds).患者List.Single().Children.Single();
+            var table = new ReceptDataSet.PRINTDataTable();
+            table.AddPRINTRow("LFC", 1, 600, 11, "%JDTE発行", "領収証書1");
+            table.AddPRINTRow("LFC", 5, 100, 22, "%PPAY.-", "領収証書1");
+            table.AddPRINTRow("LFC", 8, 100, 16, "%NAME様", "領収証書1");
+            table.AddPRINTRow("LFC", 10, 100, 11, "%FILE", "領収証書1");
+            table.AddPRINTRow("LFC", 14, 100, 11, "%BNAM", "領収証書1");
+
+            using (var document = new 領収書Document(受付, table.SelectByReportTypeAndPrintData("LFC", "領収証書1"), 印刷日付種別Types.調剤日, System.DateTime.Today, null))
+            using (var bmp = new Bitmap(827, 1169))
+            using (var g = Graphics.FromImage(bmp))
             {
-                Graphics = graphics;
-                MarginBounds = margin;
-                PageBounds = page;
+                var graphics = new RecordingGraphics(new GraphicsAdapter(g));
+                document.OnBeginPrint(new BeginArgs());
+                document.OnPrintPage(new PageArgs(graphics, new Rectangle(100, 100, 627, 969), new Rectangle(0, 0, 827, 1169)));
+
+                var texts = graphics.Texts.Select(t => t.Text).ToList();
+                Assert.Equal(new System.DateTime(2024, 7, 5).DateToFullString(), texts[0]);
+                Assert.Equal("発行", texts[1]);
+                Assert.Equal("\\" + 受付.患者負担金額計算.患者負担金額_10円単位, texts[2]);
+                Assert.Equal(".-", texts[3]);
+                Assert.Equal("山田　太郎", texts[4]);
+                Assert.Equal("様", texts[5]);
+                Assert.Contains(texts, t => t.Contains("ロキソニン錠６０ｍｇ"));
+                Assert.Contains(texts, t => t.StartsWith("合      計") && t.TrimEnd().EndsWith(受付.全点数計算.合計.ToString()));
+                Assert.Equal("テスト薬局", texts.Last());
             }
-
-            public IGraphics Graphics { get; }
-            public Rectangle MarginBounds { get; }
-            public Rectangle PageBounds { get; }
-            public bool HasMorePages { get; set; }
-            public PageSettings PageSettings => null;
-            public IPrintPageEventArgs ModifyBounds(Rectangle marginBounds, Rectangle pageBounds) => new PageArgs(Graphics, marginBounds, pageBounds);
         }
+    }
 
-        /// <summary>
-        /// Draws through the adapter and keeps each string with the point its origin lands on and
-        /// the vertical scale it is drawn at.
-        /// </summary>
-        private class RecordingGraphics : IGraphics
+    internal class BeginArgs : IPrintEventArgs
+    {
+        public PrintAction PrintAction => PrintAction.PrintToPreview;
+        public bool Cancel { set { } }
+    }
+
+    internal class PageArgs : IPrintPageEventArgs
+    {
+        public PageArgs(IGraphics graphics, Rectangle margin, Rectangle page)
         {
-            private readonly IGraphics g;
-            public readonly List<(string Text, PointF At, float Scale)> Texts = new List<(string, PointF, float)>();
-
-            public RecordingGraphics(IGraphics g) { this.g = g; }
-
-            private void Record(string str, float x, float y)
-            {
-                using (var m = g.Transform)
-                {
-                    var pts = new[] { new PointF(x, y) };
-                    m.TransformPoints(pts);
-                    Texts.Add((str, pts[0], m.Elements[3]));
-                }
-            }
-
-            public Matrix Transform { get => g.Transform; set => g.Transform = value; }
-            public void DrawString(string str, Font font, Brush brush, float x, float y) { Record(str, x, y); g.DrawString(str, font, brush, x, y); }
-            public void DrawString(string str, Font font, Brush brush, float x, float y, StringFormat format) { Record(str, x, y); g.DrawString(str, font, brush, x, y, format); }
-            public void DrawString(string str, Font font, Brush brush, RectangleF rect, StringFormat format) { Record(str, rect.X, rect.Y); g.DrawString(str, font, brush, rect, format); }
-            public void TranslateTransform(float dx, float dy) => g.TranslateTransform(dx, dy);
-            public void ScaleTransform(float sx, float sy) => g.ScaleTransform(sx, sy);
-            public void RotateTransform(float a) => g.RotateTransform(a);
-            public void TransformPoints(CoordinateSpace destSpace, CoordinateSpace srcSpace, PointF[] pts) => g.TransformPoints(destSpace, srcSpace, pts);
-            public void SetClip(RectangleF rect) => g.SetClip(rect);
-            public void ResetTransform() => g.ResetTransform();
-            public SizeF MeasureString(string str, Font font) => g.MeasureString(str, font);
-            public void FillRegion(Brush brush, Region region) => g.FillRegion(brush, region);
-            public void FillRectangle(Brush brush, float x, float y, float width, float height) => g.FillRectangle(brush, x, y, width, height);
-            public void DrawRectangle(Pen pen, Rectangle rect) => g.DrawRectangle(pen, rect);
-            public void DrawRectangle(Pen pen, float left, float top, float width, float height) => g.DrawRectangle(pen, left, top, width, height);
-            public void DrawLine(Pen pen, float x1, float y1, float x2, float y2) => g.DrawLine(pen, x1, y1, x2, y2);
-            public void DrawLine(Pen pen, PointF p1, PointF p2) => g.DrawLine(pen, p1, p2);
-            public void DrawImage(Image image, RectangleF destRect, RectangleF srcRect, GraphicsUnit srcUnit) => g.DrawImage(image, destRect, srcRect, srcUnit);
+            Graphics = graphics;
+            MarginBounds = margin;
+            PageBounds = page;
         }
+
+        public IGraphics Graphics { get; }
+        public Rectangle MarginBounds { get; }
+        public Rectangle PageBounds { get; }
+        public bool HasMorePages { get; set; }
+        public PageSettings PageSettings => null;
+        public IPrintPageEventArgs ModifyBounds(Rectangle marginBounds, Rectangle pageBounds) => new PageArgs(Graphics, marginBounds, pageBounds);
+    }
+
+    /// <summary>
+    /// Draws through the adapter and keeps each string with the point its origin lands on and
+    /// the vertical scale it is drawn at.
+    /// </summary>
+    internal class RecordingGraphics : IGraphics
+    {
+        private readonly IGraphics g;
+        public readonly List<(string Text, PointF At, float Scale)> Texts = new List<(string, PointF, float)>();
+
+        public RecordingGraphics(IGraphics g) { this.g = g; }
+
+        private void Record(string str, float x, float y)
+        {
+            using (var m = g.Transform)
+            {
+                var pts = new[] { new PointF(x, y) };
+                m.TransformPoints(pts);
+                Texts.Add((str, pts[0], m.Elements[3]));
+            }
+        }
+
+        public Matrix Transform { get => g.Transform; set => g.Transform = value; }
+        public void DrawString(string str, Font font, Brush brush, float x, float y) { Record(str, x, y); g.DrawString(str, font, brush, x, y); }
+        public void DrawString(string str, Font font, Brush brush, float x, float y, StringFormat format) { Record(str, x, y); g.DrawString(str, font, brush, x, y, format); }
+        public void DrawString(string str, Font font, Brush brush, RectangleF rect, StringFormat format) { Record(str, rect.X, rect.Y); g.DrawString(str, font, brush, rect, format); }
+        public void TranslateTransform(float dx, float dy) => g.TranslateTransform(dx, dy);
+        public void ScaleTransform(float sx, float sy) => g.ScaleTransform(sx, sy);
+        public void RotateTransform(float a) => g.RotateTransform(a);
+        public void TransformPoints(CoordinateSpace destSpace, CoordinateSpace srcSpace, PointF[] pts) => g.TransformPoints(destSpace, srcSpace, pts);
+        public void SetClip(RectangleF rect) => g.SetClip(rect);
+        public void ResetTransform() => g.ResetTransform();
+        public SizeF MeasureString(string str, Font font) => g.MeasureString(str, font);
+        public void FillRegion(Brush brush, Region region) => g.FillRegion(brush, region);
+        public void FillRectangle(Brush brush, float x, float y, float width, float height) => g.FillRectangle(brush, x, y, width, height);
+        public void DrawRectangle(Pen pen, Rectangle rect) => g.DrawRectangle(pen, rect);
+        public void DrawRectangle(Pen pen, float left, float top, float width, float height) => g.DrawRectangle(pen, left, top, width, height);
+        public void DrawLine(Pen pen, float x1, float y1, float x2, float y2) => g.DrawLine(pen, x1, y1, x2, y2);
+        public void DrawLine(Pen pen, PointF p1, PointF p2) => g.DrawLine(pen, p1, p2);
+        public void DrawImage(Image image, RectangleF destRect, RectangleF srcRect, GraphicsUnit srcUnit) => g.DrawImage(image, destRect, srcRect, srcUnit);
     }
 }

@@ -82,7 +82,7 @@ namespace RPPMAN.Models {
 
 				// The byte count here must use the same encoding as Split, or a chunk may exceed
 				// MaxBytes.
-				byte[] bytes = Encoding.Default.GetBytes(split);
+				byte[] bytes = Encoding.GetEncoding("Shift_JIS").GetBytes(split);
 				IntPtr pData = Marshal.AllocHGlobal(bytes.Length);
 				Marshal.Copy(bytes, 0, pData, bytes.Length);
 
@@ -137,7 +137,7 @@ namespace RPPMAN.Models {
 					yield break;
 				}
 
-				if (Encoding.Default.GetByteCount(text.Substring(start, length + 1)) <= MaxBytes) {
+				if (Encoding.GetEncoding("Shift_JIS").GetByteCount(text.Substring(start, length + 1)) <= MaxBytes) {
 					++length;
 				} else {
 					yield return text.Substring(start, length);

@@ -16,7 +16,7 @@ namespace RPPMAN.Print
     class 薬歴印刷Document : 受付Document
     {
         /// <summary>
-        /// Page height in lines; the other limits are byte widths in Encoding.Default, where
+        /// Page height in lines; the other limits are byte widths in Shift_JIS, where
         /// full-width characters count more than one byte.
         /// </summary>
         internal const int MED_PRINT_MAX_LINE = 57;
@@ -133,8 +133,8 @@ namespace RPPMAN.Print
 
                 // Names too long for one row print on two lines, with the doctor right-aligned by
                 // padding to MED_PRINT_MAX_CHAR bytes.
-                var 医療機関名byte = System.Text.Encoding.Default.GetByteCount(処方せん.医療機関.名称);
-                var 医師名byte = System.Text.Encoding.Default.GetByteCount(処方せん.医師.氏名);
+                var 医療機関名byte = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(処方せん.医療機関.名称);
+                var 医師名byte = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(処方せん.医師.氏名);
                 if (医療機関名byte > MED_PRINT_MAX_MEDNAME || 医師名byte > MED_PRINT_MAX_DOCNAME)
                 {
                     NewLine();
@@ -422,8 +422,8 @@ namespace RPPMAN.Print
             foreach (var 処方せん in 受付.Children)
             {
                 linenum += 1;
-                var 医療機関名byte = System.Text.Encoding.Default.GetByteCount(処方せん.医療機関.名称);
-                var 医師名byte = System.Text.Encoding.Default.GetByteCount(処方せん.医師.氏名);
+                var 医療機関名byte = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(処方せん.医療機関.名称);
+                var 医師名byte = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(処方せん.医師.氏名);
                 // Either name over its byte limit gives two lines, as in the drawing code.
                 if (医療機関名byte > MED_PRINT_MAX_MEDNAME)
                 {
@@ -471,7 +471,7 @@ namespace RPPMAN.Print
             var line_text = "";
             foreach (var c in text)
             {
-                if (System.Text.Encoding.Default.GetByteCount(line_text + c) > MED_PRINT_MAX_CHAR)
+                if (System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(line_text + c) > MED_PRINT_MAX_CHAR)
                 {
                     ret.Add(line_text);
                     line_text = "";
@@ -487,8 +487,8 @@ namespace RPPMAN.Print
         /// </summary>
         private static int Get剤形用法数量行数(I調剤 調剤)
         {
-            int 用法byte = System.Text.Encoding.Default.GetByteCount(調剤.処方.用法.服用回数);
-            int 時期byte = System.Text.Encoding.Default.GetByteCount(調剤.処方.用法.使用時期);
+            int 用法byte = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(調剤.処方.用法.服用回数);
+            int 時期byte = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(調剤.処方.用法.使用時期);
             if (用法byte + 時期byte > 26)
                 return 2;
             else
@@ -497,8 +497,8 @@ namespace RPPMAN.Print
 
         private void Draw剤形用法数量(I調剤 調剤, int infonum)
         {
-            int 用法byte = System.Text.Encoding.Default.GetByteCount(調剤.処方.用法.服用回数);
-            int 時期byte = System.Text.Encoding.Default.GetByteCount(調剤.処方.用法.使用時期);
+            int 用法byte = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(調剤.処方.用法.服用回数);
+            int 時期byte = System.Text.Encoding.GetEncoding("Shift_JIS").GetByteCount(調剤.処方.用法.使用時期);
             PutText(indent: 144, "{0})", infonum);
             PutText(indent: 180, "{0}", 調剤.処方.剤形.For薬歴());
 

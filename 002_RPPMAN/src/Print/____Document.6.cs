@@ -459,7 +459,17 @@ namespace RPPMAN.Print
 
         private string Get薬学管理料回数(RPPMAN.Enums.薬学管理料Types type)
         {
-            string kigou = m_受付.Get薬学管理料記号(type);
+            string kigou;
+            // Most of these types have no single management code, for which C受付 throws; they
+            // print no symbol.
+            try
+            {
+                kigou = m_受付.Get薬学管理料記号(type);
+            }
+            catch (NotSupportedException)
+            {
+                kigou = "";
+            }
             // Full-width A becomes ASCII, and any symbol ending in full-width B is reduced to "B"
             // alone, so each entry stays short in the fixed-width summary line.
             kigou = kigou.Replace('Ａ', 'A');
@@ -638,11 +648,11 @@ namespace RPPMAN.Print
 
             private static int Calc(IEnumerable<C明細Item> list, Func<C明細Item, string> func, int minWidth)
             {
-                // Width is the largest byte count in the system default encoding, so full-width
-                // characters count as two columns under a Japanese code page. minWidth is appended
+                // Width is the largest byte count in Shift_JIS, so full-width characters count as
+                // two columns. minWidth is appended
                 // so an empty list still yields the minimum, and a column is never narrower than
                 // it.
-                return list.Select(item => Encoding.Default.GetByteCount(func(item))).Concat(new[] { minWidth }).Max();
+                return list.Select(item => Encoding.GetEncoding("Shift_JIS").GetByteCount(func(item))).Concat(new[] { minWidth }).Max();
             }
 
             internal int GetBlockWidth()
