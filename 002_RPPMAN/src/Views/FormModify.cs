@@ -85,9 +85,8 @@ namespace RPPMAN.Views
             }
 
             // Containers and ElementHost are skipped because Enter also fires on them when a child
-            // gets focus, and they would be painted as well.
-            // ElementHost is told by its name, so the WPF interop assembly is not loaded where there
-            // is none (Mono).
+            // gets focus, and they would be painted as well. ElementHost is told by name, so the WPF
+            // interop type need not load where there is no WPF (Mono).
             if (!(control is ScrollableControl) && control.GetType().FullName != "System.Windows.Forms.Integration.ElementHost")
             {
                 control.Enter += Control_Enter;
