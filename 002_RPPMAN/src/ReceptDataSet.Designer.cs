@@ -1089,6 +1089,7 @@ namespace RPPMAN {
                 this.columnpatcod.Unique = true;
                 this.columnsabun.AllowDBNull = false;
                 this.columnsabun.DefaultValue = ((int)(0));
+                this.columnknpnam.MaxLength = 10;
                 this.column一部負担金区分.AllowDBNull = false;
                 this.column一部負担金区分.DefaultValue = ((int)(0));
                 this.column多数回該当.AllowDBNull = false;
@@ -1869,6 +1870,9 @@ namespace RPPMAN {
                 this.columnstmcode.AllowDBNull = false;
                 this.columnstmcode.Unique = true;
                 this.columncollected_amount.DefaultValue = ((int)(-1));
+                this.columnpayrte1.DefaultValue = ((short)(-1));
+                this.columnpayrte2.DefaultValue = ((short)(-1));
+                this.columnknpnam.MaxLength = 10;
                 this.column一部負担金区分.AllowDBNull = false;
                 this.column一部負担金区分.DefaultValue = ((int)(0));
                 this.column多数回該当.AllowDBNull = false;
@@ -2097,6 +2101,8 @@ namespace RPPMAN {
                 this.Constraints.Add(new global::System.Data.UniqueConstraint("Constraint1", new global::System.Data.DataColumn[] {
                                 this.columnpaycode}, true));
                 this.columnpaycode.AllowDBNull = false;
+                this.columnmedcode.DefaultValue = ((int)(0));
+                this.columndoccode.DefaultValue = ((int)(0));
                 this.columnpaycode.Unique = true;
                 this.column後発品変更不可.AllowDBNull = false;
                 this.column後発品変更不可.DefaultValue = ((bool)(false));
@@ -4698,7 +4704,7 @@ namespace RPPMAN {
             public string patank {
                 get {
                     if (this.IsNull(this.tablePATMAS.patankColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.patankColumn]));
@@ -4712,7 +4718,7 @@ namespace RPPMAN {
             public string patknj {
                 get {
                     if (this.IsNull(this.tablePATMAS.patknjColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.patknjColumn]));
@@ -4726,7 +4732,7 @@ namespace RPPMAN {
             public string patbdy {
                 get {
                     if (this.IsNull(this.tablePATMAS.patbdyColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.patbdyColumn]));
@@ -4740,7 +4746,7 @@ namespace RPPMAN {
             public string patsex {
                 get {
                     if (this.IsNull(this.tablePATMAS.patsexColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.patsexColumn]));
@@ -4754,7 +4760,7 @@ namespace RPPMAN {
             public string pattel {
                 get {
                     if (this.IsNull(this.tablePATMAS.pattelColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.pattelColumn]));
@@ -4768,7 +4774,7 @@ namespace RPPMAN {
             public string patad1 {
                 get {
                     if (this.IsNull(this.tablePATMAS.patad1Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.patad1Column]));
@@ -4782,7 +4788,7 @@ namespace RPPMAN {
             public string patad2 {
                 get {
                     if (this.IsNull(this.tablePATMAS.patad2Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.patad2Column]));
@@ -4796,7 +4802,7 @@ namespace RPPMAN {
             public string kennum {
                 get {
                     if (this.IsNull(this.tablePATMAS.kennumColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.kennumColumn]));
@@ -4810,7 +4816,7 @@ namespace RPPMAN {
             public string knpnam {
                 get {
                     if (this.IsNull(this.tablePATMAS.knpnamColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.knpnamColumn]));
@@ -4824,7 +4830,7 @@ namespace RPPMAN {
             public string ntenum {
                 get {
                     if (this.IsNull(this.tablePATMAS.ntenumColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.ntenumColumn]));
@@ -4838,7 +4844,7 @@ namespace RPPMAN {
             public string ntekbn {
                 get {
                     if (this.IsNull(this.tablePATMAS.ntekbnColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.ntekbnColumn]));
@@ -4894,7 +4900,7 @@ namespace RPPMAN {
             public string pbcrv1 {
                 get {
                     if (this.IsNull(this.tablePATMAS.pbcrv1Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.pbcrv1Column]));
@@ -4908,7 +4914,7 @@ namespace RPPMAN {
             public string pbcbab {
                 get {
                     if (this.IsNull(this.tablePATMAS.pbcbabColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.pbcbabColumn]));
@@ -4922,7 +4928,7 @@ namespace RPPMAN {
             public string limday {
                 get {
                     if (this.IsNull(this.tablePATMAS.limdayColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.limdayColumn]));
@@ -4936,7 +4942,7 @@ namespace RPPMAN {
             public string mfkchk {
                 get {
                     if (this.IsNull(this.tablePATMAS.mfkchkColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.mfkchkColumn]));
@@ -4950,7 +4956,7 @@ namespace RPPMAN {
             public string inflev {
                 get {
                     if (this.IsNull(this.tablePATMAS.inflevColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.inflevColumn]));
@@ -4964,7 +4970,7 @@ namespace RPPMAN {
             public string ropayrte {
                 get {
                     if (this.IsNull(this.tablePATMAS.ropayrteColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.ropayrteColumn]));
@@ -4978,7 +4984,7 @@ namespace RPPMAN {
             public string skpayrte {
                 get {
                     if (this.IsNull(this.tablePATMAS.skpayrteColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.skpayrteColumn]));
@@ -4992,7 +4998,7 @@ namespace RPPMAN {
             public string grpcod {
                 get {
                     if (this.IsNull(this.tablePATMAS.grpcodColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.grpcodColumn]));
@@ -5020,7 +5026,7 @@ namespace RPPMAN {
             public string mermo {
                 get {
                     if (this.IsNull(this.tablePATMAS.mermoColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.mermoColumn]));
@@ -5034,7 +5040,7 @@ namespace RPPMAN {
             public string patgrp {
                 get {
                     if (this.IsNull(this.tablePATMAS.patgrpColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.patgrpColumn]));
@@ -5071,7 +5077,7 @@ namespace RPPMAN {
             public string pbcpy2 {
                 get {
                     if (this.IsNull(this.tablePATMAS.pbcpy2Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.pbcpy2Column]));
@@ -5085,7 +5091,7 @@ namespace RPPMAN {
             public string pbcpy3 {
                 get {
                     if (this.IsNull(this.tablePATMAS.pbcpy3Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.pbcpy3Column]));
@@ -5099,7 +5105,7 @@ namespace RPPMAN {
             public string pbcpy4 {
                 get {
                     if (this.IsNull(this.tablePATMAS.pbcpy4Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.pbcpy4Column]));
@@ -5113,7 +5119,7 @@ namespace RPPMAN {
             public string pbcrv2 {
                 get {
                     if (this.IsNull(this.tablePATMAS.pbcrv2Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.pbcrv2Column]));
@@ -5127,7 +5133,7 @@ namespace RPPMAN {
             public string pbcrv3 {
                 get {
                     if (this.IsNull(this.tablePATMAS.pbcrv3Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.pbcrv3Column]));
@@ -5141,7 +5147,7 @@ namespace RPPMAN {
             public string pbcrv4 {
                 get {
                     if (this.IsNull(this.tablePATMAS.pbcrv4Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.pbcrv4Column]));
@@ -5155,7 +5161,7 @@ namespace RPPMAN {
             public string tokki {
                 get {
                     if (this.IsNull(this.tablePATMAS.tokkiColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.tokkiColumn]));
@@ -5214,7 +5220,7 @@ namespace RPPMAN {
             public string eda {
                 get {
                     if (this.IsNull(this.tablePATMAS.edaColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tablePATMAS.edaColumn]));
@@ -5432,7 +5438,7 @@ namespace RPPMAN {
             public string stmday {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.stmdayColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.stmdayColumn]));
@@ -5446,7 +5452,7 @@ namespace RPPMAN {
             public string yakpaychk {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.yakpaychkColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.yakpaychkColumn]));
@@ -5460,7 +5466,7 @@ namespace RPPMAN {
             public string tenc {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.tencColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.tencColumn]));
@@ -5474,7 +5480,7 @@ namespace RPPMAN {
             public string tenchk {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.tenchkColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.tenchkColumn]));
@@ -5488,7 +5494,7 @@ namespace RPPMAN {
             public string yakpay {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.yakpayColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.yakpayColumn]));
@@ -5502,7 +5508,7 @@ namespace RPPMAN {
             public string info {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.infoColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.infoColumn]));
@@ -5516,7 +5522,7 @@ namespace RPPMAN {
             public string houmax {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.houmaxColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.houmaxColumn]));
@@ -5530,7 +5536,7 @@ namespace RPPMAN {
             public string sidomax {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.sidomaxColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.sidomaxColumn]));
@@ -5544,7 +5550,7 @@ namespace RPPMAN {
             public string hounisu {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.hounisuColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.hounisuColumn]));
@@ -5558,7 +5564,7 @@ namespace RPPMAN {
             public string timfg {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.timfgColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.timfgColumn]));
@@ -5572,7 +5578,7 @@ namespace RPPMAN {
             public string manual {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.manualColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.manualColumn]));
@@ -5586,7 +5592,7 @@ namespace RPPMAN {
             public string hutan {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.hutanColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.hutanColumn]));
@@ -5600,7 +5606,7 @@ namespace RPPMAN {
             public string dpaychk {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.dpaychkColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.dpaychkColumn]));
@@ -5614,7 +5620,7 @@ namespace RPPMAN {
             public string pbchk {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.pbchkColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.pbchkColumn]));
@@ -5656,7 +5662,7 @@ namespace RPPMAN {
             public string patank {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.patankColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.patankColumn]));
@@ -5670,7 +5676,7 @@ namespace RPPMAN {
             public string patknj {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.patknjColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.patknjColumn]));
@@ -5684,7 +5690,7 @@ namespace RPPMAN {
             public string patbdy {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.patbdyColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.patbdyColumn]));
@@ -5698,7 +5704,7 @@ namespace RPPMAN {
             public string patsex {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.patsexColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.patsexColumn]));
@@ -5712,7 +5718,7 @@ namespace RPPMAN {
             public string pattel {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.pattelColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.pattelColumn]));
@@ -5726,7 +5732,7 @@ namespace RPPMAN {
             public string patad1 {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.patad1Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.patad1Column]));
@@ -5740,7 +5746,7 @@ namespace RPPMAN {
             public string patad2 {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.patad2Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.patad2Column]));
@@ -5754,7 +5760,7 @@ namespace RPPMAN {
             public string kennum {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.kennumColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.kennumColumn]));
@@ -5768,7 +5774,7 @@ namespace RPPMAN {
             public string knpnam {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.knpnamColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.knpnamColumn]));
@@ -5782,7 +5788,7 @@ namespace RPPMAN {
             public string ntenum {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.ntenumColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.ntenumColumn]));
@@ -5796,7 +5802,7 @@ namespace RPPMAN {
             public string ntekbn {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.ntekbnColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.ntekbnColumn]));
@@ -5852,7 +5858,7 @@ namespace RPPMAN {
             public string pbcrv1 {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.pbcrv1Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.pbcrv1Column]));
@@ -5866,7 +5872,7 @@ namespace RPPMAN {
             public string pbcbab {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.pbcbabColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.pbcbabColumn]));
@@ -5880,7 +5886,7 @@ namespace RPPMAN {
             public string limday {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.limdayColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.limdayColumn]));
@@ -5894,7 +5900,7 @@ namespace RPPMAN {
             public string mfkchk {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.mfkchkColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.mfkchkColumn]));
@@ -5908,7 +5914,7 @@ namespace RPPMAN {
             public string inflev {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.inflevColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.inflevColumn]));
@@ -5922,7 +5928,7 @@ namespace RPPMAN {
             public string ropayrte {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.ropayrteColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.ropayrteColumn]));
@@ -5936,7 +5942,7 @@ namespace RPPMAN {
             public string skpayrte {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.skpayrteColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.skpayrteColumn]));
@@ -5950,7 +5956,7 @@ namespace RPPMAN {
             public string grpcod {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.grpcodColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.grpcodColumn]));
@@ -5978,7 +5984,7 @@ namespace RPPMAN {
             public string patgrp {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.patgrpColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.patgrpColumn]));
@@ -6006,7 +6012,7 @@ namespace RPPMAN {
             public string pbcpy2 {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.pbcpy2Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.pbcpy2Column]));
@@ -6020,7 +6026,7 @@ namespace RPPMAN {
             public string pbcpy3 {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.pbcpy3Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.pbcpy3Column]));
@@ -6034,7 +6040,7 @@ namespace RPPMAN {
             public string pbcpy4 {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.pbcpy4Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.pbcpy4Column]));
@@ -6048,7 +6054,7 @@ namespace RPPMAN {
             public string pbcrv2 {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.pbcrv2Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.pbcrv2Column]));
@@ -6062,7 +6068,7 @@ namespace RPPMAN {
             public string pbcrv3 {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.pbcrv3Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.pbcrv3Column]));
@@ -6076,7 +6082,7 @@ namespace RPPMAN {
             public string pbcrv4 {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.pbcrv4Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.pbcrv4Column]));
@@ -6090,7 +6096,7 @@ namespace RPPMAN {
             public string tokki {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.tokkiColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.tokkiColumn]));
@@ -6168,7 +6174,7 @@ namespace RPPMAN {
             public string eda {
                 get {
                     if (this.IsNull(this.tableRPPSTMHIST.edaColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMHIST.edaColumn]));
@@ -6419,7 +6425,7 @@ namespace RPPMAN {
             public string medname {
                 get {
                     if (this.IsNull(this.tableRPPSTMBYOIN.mednameColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMBYOIN.mednameColumn]));
@@ -6447,7 +6453,7 @@ namespace RPPMAN {
             public string docname {
                 get {
                     if (this.IsNull(this.tableRPPSTMBYOIN.docnameColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMBYOIN.docnameColumn]));
@@ -6461,7 +6467,7 @@ namespace RPPMAN {
             public string outdate {
                 get {
                     if (this.IsNull(this.tableRPPSTMBYOIN.outdateColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMBYOIN.outdateColumn]));
@@ -6475,7 +6481,7 @@ namespace RPPMAN {
             public string chkfg_1 {
                 get {
                     if (this.IsNull(this.tableRPPSTMBYOIN.chkfg_1Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMBYOIN.chkfg_1Column]));
@@ -6661,7 +6667,7 @@ namespace RPPMAN {
             public string chkk1 {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.chkk1Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.chkk1Column]));
@@ -6675,7 +6681,7 @@ namespace RPPMAN {
             public string chkk2 {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.chkk2Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.chkk2Column]));
@@ -6689,7 +6695,7 @@ namespace RPPMAN {
             public string jikan {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.jikanColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.jikanColumn]));
@@ -6703,7 +6709,7 @@ namespace RPPMAN {
             public string keyi {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.keyiColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.keyiColumn]));
@@ -6717,7 +6723,7 @@ namespace RPPMAN {
             public string mermo {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.mermoColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.mermoColumn]));
@@ -6731,7 +6737,7 @@ namespace RPPMAN {
             public string part1 {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.part1Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.part1Column]));
@@ -6745,7 +6751,7 @@ namespace RPPMAN {
             public string part2 {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.part2Column)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.part2Column]));
@@ -6759,7 +6765,7 @@ namespace RPPMAN {
             public string taketime {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.taketimeColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.taketimeColumn]));
@@ -6773,7 +6779,7 @@ namespace RPPMAN {
             public string taketimes {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.taketimesColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.taketimesColumn]));
@@ -6787,7 +6793,7 @@ namespace RPPMAN {
             public string tokei {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.tokeiColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.tokeiColumn]));
@@ -6801,7 +6807,7 @@ namespace RPPMAN {
             public string tukinuketen {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.tukinuketenColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.tukinuketenColumn]));
@@ -6815,7 +6821,7 @@ namespace RPPMAN {
             public string zain {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.zainColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.zainColumn]));
@@ -6829,7 +6835,7 @@ namespace RPPMAN {
             public string takemode {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.takemodeColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.takemodeColumn]));
@@ -6843,7 +6849,7 @@ namespace RPPMAN {
             public string chkfg {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.chkfgColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.chkfgColumn]));
@@ -6857,7 +6863,7 @@ namespace RPPMAN {
             public string print_memo {
                 get {
                     if (this.IsNull(this.tableRPPSTMINFO.print_memoColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMINFO.print_memoColumn]));
@@ -6994,7 +7000,7 @@ namespace RPPMAN {
             public string knpplus {
                 get {
                     if (this.IsNull(this.tableRPPSTMPHY.knpplusColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMPHY.knpplusColumn]));
@@ -7008,7 +7014,7 @@ namespace RPPMAN {
             public string yakname {
                 get {
                     if (this.IsNull(this.tableRPPSTMPHY.yaknameColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMPHY.yaknameColumn]));
@@ -7022,7 +7028,7 @@ namespace RPPMAN {
             public string heft {
                 get {
                     if (this.IsNull(this.tableRPPSTMPHY.heftColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMPHY.heftColumn]));
@@ -7036,7 +7042,7 @@ namespace RPPMAN {
             public string yakcost {
                 get {
                     if (this.IsNull(this.tableRPPSTMPHY.yakcostColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMPHY.yakcostColumn]));
@@ -7078,7 +7084,7 @@ namespace RPPMAN {
             public string yakunit {
                 get {
                     if (this.IsNull(this.tableRPPSTMPHY.yakunitColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMPHY.yakunitColumn]));
@@ -7134,7 +7140,7 @@ namespace RPPMAN {
             public string kouhatu_code {
                 get {
                     if (this.IsNull(this.tableRPPSTMPHY.kouhatu_codeColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMPHY.kouhatu_codeColumn]));
@@ -7157,7 +7163,7 @@ namespace RPPMAN {
             public string ippanname {
                 get {
                     if (this.IsNull(this.tableRPPSTMPHY.ippannameColumn)) {
-                        return null;
+                        return string.Empty;
                     }
                     else {
                         return ((string)(this[this.tableRPPSTMPHY.ippannameColumn]));

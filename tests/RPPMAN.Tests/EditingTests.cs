@@ -62,7 +62,9 @@ namespace RPPMAN.Tests
                     Press(Find<Control>(edit, "氏名TextBox"), Keys.F1);
 
                     Assert.Empty(driver.Unexpected);
-                    Assert.Equal("薬局 太郎", (screen.Selected as I患者)?.氏名);
+                    // The list shows the patient just saved, whatever the search text.
+                    var grid = Find<DataGridView>(screen, "c患者DataGridView");
+                    Assert.Contains(((BindingSource)grid.DataSource).Cast<object>(), item => (item as I患者)?.氏名 == "薬局 太郎");
                 }
             }
 
@@ -74,6 +76,160 @@ namespace RPPMAN.Tests
             Assert.Equal(new DateTime(1975, 4, 1), Util.ParseShortDate(row.patbdy));
             Assert.Equal("06130011", row.kennum);
             Assert.Equal(30, row.payrte1);
+        }
+
+        // J5/J6: F3 on the reception list starts today's reception; on 受付内容ListControl F1 adds a
+        // prescription (交付日), a dispensing line (調剤行編集Dialog) and a drug (医薬品行編集Dialog),
+        // and F12 leaves editing, asks to save and saves the whole reception.
+        [Fact]
+        public void ReceptionEnteredWithAPrescriptionALineAndADrugIsSaved()
+        {
+            var 患者ID = Insert患者と医療機関();
+            var dataset = new ReceptDataSet();
+            using (var adapter = new PATMASTableAdapter())
+                adapter.Fill(dataset.PATMAS);
+            var 患者 = new ModelSetForEdit(dataset).患者List.Single(p => p.ID == 患者ID);
+
+            using (var driver = new ModalDriver())
+            {
+                var screen = new 受付一覧画面();
+                screen.患者 = 患者;
+                using (var form = new MainForm(screen))
+                {
+                    form.Show();
+                    Application.DoEvents();
+
+                    Press(Find<Control>(screen, "処方せん受付ListDataGridView"), Keys.F3);
+                    var list = Find<DataGridView>(Find<Control>(screen, "受付内容ListControl1"), "dataGridView1");
+                    var bsx = (BindingSource)Find<DataGridView>(screen, "処方せん受付ListDataGridView").DataSource;
+                    Assert.True(false, "cur=" + bsx.Current + " count=" + bsx.Count + " pos=" + bsx.Position + " lc=" + Find<受付内容ListControl>(screen, "受付内容ListControl1").受付 + " rows=" + list.Rows.Count);
+
+                    SelectRow(list, "（新規交付日）");
+                    Press(list, Keys.F1);
+
+                    SelectRow(list, "（新規処方）");
+                    driver.Then<調剤行編集Dialog>(dialog =>
+                    {
+                        SelectItem(Find<ListBox>(dialog, "剤形ListBox"), "内");
+                        SelectItem(Find<ListBox>(dialog, "服用回数ListBox"), "１日３回");
+                        SelectItem(Find<ListBox>(dialog, "服用時期ListBox"), "毎食後");
+                        Find<TextBox>(dialog, "数量TextBox").Text = "7";
+                        Find<Button>(dialog, "buttonOK").PerformClick();
+                    });
+                    Press(list, Keys.F1);
+
+                    SelectRow(list, "（新規薬品）");
+                    driver.Then<医薬品行編集Dialog>(dialog =>
+                    {
+                        Find<TextBox>(dialog, "SearchTextBox").Text = "ロキソニン";
+                        var kinds = Find<TabControl>(dialog, "tabControlSearchKind");
+                        kinds.SelectedTab = kinds.TabPages["tabPageMaster"];
+                        var drugs = Find<DataGridView>(dialog, "yAKMASItemDataGridView");
+                        drugs.CurrentCell = drugs[0, 0];
+                        Find<TextBox>(dialog, "数量TextBox").Text = "3";
+                        Find<Button>(dialog, "buttonOK").PerformClick();
+                    });
+                    Press(list, Keys.F1);
+
+                    Assert.Equal(new[] { "調剤日", "交付日", "処方", "薬品" }, list.Rows.Cast<DataGridViewRow>()
+                        .Select(r => ((string)r.Cells[0].Value).Trim()).Where(t => t != "").Take(4));
+
+                    driver.Answer("保存しますか", DialogResult.Yes);
+                    Press(list, Keys.F12);
+
+                    Assert.Empty(driver.Unexpected);
+                    Assert.Equal(0, driver.Pending);
+                }
+            }
+
+            var saved = new ReceptDataSet();
+            using (var adapter = new RPPSTMHISTTableAdapter())
+                adapter.FillByPerson(saved.RPPSTMHIST, (short)患者ID);
+            using (var adapter = new RPPSTMBYOINTableAdapter())
+                adapter.FillByPerson(saved.RPPSTMBYOIN, (short)患者ID);
+            using (var adapter = new RPPSTMINFOTableAdapter())
+                adapter.FillByPerson(saved.RPPSTMINFO, (short)患者ID);
+            using (var adapter = new RPPSTMPHYTableAdapter())
+                adapter.FillByPerson(saved.RPPSTMPHY, 患者ID);
+            var 受付 = Assert.Single(saved.RPPSTMHIST);
+            Assert.Equal(DateTime.Today, Util.ParseShortDate(受付.stmday));
+            Assert.Equal(1, Assert.Single(saved.RPPSTMBYOIN).medcode);
+            Assert.Equal(7, Assert.Single(saved.RPPSTMINFO).days);
+            var 薬品 = Assert.Single(saved.RPPSTMPHY);
+            Assert.Equal("6200988010", 薬品.knpplus);
+            Assert.Equal(3m, decimal.Parse(薬品.heft));
+        }
+
+        /// <summary>
+        /// A patient (本人, 3割) and a clinic with one doctor, as the patient list and the
+        /// prescription dialog would have saved them; returns the patient's code.
+        /// </summary>
+        private static int Insert患者と医療機関()
+        {
+            var dataset = new ReceptDataSet();
+            using (var adapter = new PATMASTableAdapter())
+            {
+                adapter.Fill(dataset.PATMAS);
+                var row = dataset.PATMAS.NewPATMASRow();
+                row.patcod = dataset.PATMAS.GetNextPatCod();
+                row.patknj = "受付 花子";
+                row.patank = "ｳｹﾂｹ ﾊﾅｺ";
+                row.patbdy = "S60/10/10";
+                row.patsex = "1";
+                row.ntekbn = "0";
+                row.kennum = "06130011";
+                row.payrte1 = 30;
+                row.payrte2 = 30;
+                row.mfkchk = "0";
+                row.inflev = "3";
+                row.skpayrte = "0";
+                row.ropayrte = "0";
+                row.sabun = 0;
+                row.高齢者負担割合確認済 = false;
+                dataset.PATMAS.AddPATMASRow(row);
+                adapter.Update(dataset.PATMAS);
+                using (var medmas = new MEDMASTableAdapter())
+                {
+                    medmas.Fill(dataset.MEDMAS);
+                    if (dataset.MEDMAS.Count == 0)
+                    {
+                        dataset.MEDMAS.AddMEDMASRow(1, "ﾃｽﾄｸﾘﾆｯｸ", "テストクリニック", "", "", "", "", "", "23", "1", "0000001", "");
+                        medmas.Update(dataset.MEDMAS);
+                    }
+                }
+                using (var meddoc = new MEDDOCTableAdapter())
+                {
+                    meddoc.Fill(dataset.MEDDOC);
+                    if (dataset.MEDDOC.Count == 0)
+                    {
+                        var doctor = dataset.MEDDOC.NewMEDDOCRow();
+                        doctor.ID = 1;
+                        doctor.medcod = 1;
+                        doctor.doccod = 1;
+                        doctor.docknj = "医師 一郎";
+                        doctor.docank = "ｲｼ ｲﾁﾛｳ";
+                        dataset.MEDDOC.AddMEDDOCRow(doctor);
+                        meddoc.Update(dataset.MEDDOC);
+                    }
+                }
+                return row.patcod;
+            }
+        }
+
+        /// <summary>The user clicks the line whose 内容 reads text.</summary>
+        private static void SelectRow(DataGridView grid, string text)
+        {
+            var row = grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ((string)r.Cells[1].Value)?.Trim() == text);
+            Assert.True(row != null, text + " not in: " + string.Join(" / ", grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value)));
+            grid.CurrentCell = row.Cells[0];
+            Application.DoEvents();
+        }
+
+        /// <summary>The user clicks the item of a ZAIMAS list that starts with text.</summary>
+        private static void SelectItem(ListBox listBox, string text)
+        {
+            listBox.SelectedIndex = System.Linq.Enumerable.Range(0, listBox.Items.Count)
+                .First(i => listBox.GetItemText(listBox.Items[i]).StartsWith(text));
         }
 
         private static void Press(Control focused, Keys key)

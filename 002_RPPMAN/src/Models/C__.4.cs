@@ -28,7 +28,16 @@ namespace RPPMAN.Models
 		private I受付レセプト一部負担金額計算 _レセプト一部負担金額計算;
 		private I受付国公費一部負担金額計算 _国公費一部負担金額計算;
 		private I受付保険一部負担金額計算 _保険一部負担金額計算;
-		private static readonly Enums.法別番号Types[] 公費上限金額対象法別番号;
+		// The subsidies with a monthly cap on the patient's share, kept on a 上限額管理票: 自立支援医療
+		// (更生・育成・精神通院), the hepatitis treatment grant, 小児慢性特定疾病 and 難病.
+		private static readonly Enums.法別番号Types[] 公費上限金額対象法別番号 = {
+			Enums.法別番号Types.公費_15_障害者自立支援法５８条自立支援医療_更正医療,
+			Enums.法別番号Types.公費_16_障害者自立支援法５８条自立支援医療_育成医療,
+			Enums.法別番号Types.公費_21_障害者自立支援法５８条自立支援医療_精神通院医療,
+			Enums.法別番号Types.公費_38_B型C型ウイルス肝炎インターフェロン治療医療費助成制度,
+			Enums.法別番号Types.公費_52_小児慢性特定疾患治療研究に係る医療の給付,
+			Enums.法別番号Types.公費_54_難病法,
+		};
 
 		public ModelInterfaces.I患者 患者
 		{

@@ -146,8 +146,11 @@ namespace RPPMAN.Models
                         var child = (TChild)Activator.CreateInstance(typeof(TChild),
                             BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
                             new object[] { ModelSet }, null);
-                        _children.Add(child);
+                        // Loaded before it is added, so the list's listeners (a bound grid, the
+                        // totals beside it) see the new line with its row.
+                        child.Parent = this;
                         child.Load(childRow);
+                        _children.Add(child);
                     }
                     else if (e.Action == DataRowAction.Rollback && e.Row.RowState == DataRowState.Detached)
                     {
@@ -174,9 +177,10 @@ namespace RPPMAN.Models
         #endregion
 
         /// <summary>
-        /// Children list that links each model it receives to this composite.
+        /// Children list that links each model it receives to this composite. It sorts (the
+        /// reception list sorts a patient's receptions by 調剤日 and ID) and finds by property.
         /// </summary>
-        private sealed class ChildList : BindingList<TChildInterface>
+        private sealed class ChildList : SortableBindingList<TChildInterface>
         {
             private readonly CompositeModelBase<TRow, TChild, TChildRow, TChildInterface> m_owner;
 

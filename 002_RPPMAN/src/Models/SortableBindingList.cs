@@ -139,7 +139,12 @@ namespace RPPMAN.Models
             }
             set
             {
-                throw new NotSupportedException();
+                // No filter is the one this list takes: a BindingSource may set its (empty) filter
+                // on every list it is given, as Mono's does.
+                if (!string.IsNullOrEmpty(value))
+                {
+                    throw new NotSupportedException();
+                }
             }
         }
 

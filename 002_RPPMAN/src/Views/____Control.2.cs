@@ -357,8 +357,8 @@ namespace RPPMAN.Views
             //
             // 薬学管理料ListBindingSource
             //
-            this.薬学管理料ListBindingSource.DataMember = "薬学管理料List";
             this.薬学管理料ListBindingSource.DataSource = this.処方せん受付ListBindingSource;
+            this.薬学管理料ListBindingSource.DataMember = "薬学管理料List";
             this.薬学管理料ListBindingSource.DataError += new BindingManagerDataErrorEventHandler(this.薬学管理料ListBindingSource_DataError);
             //
             // 処方せん受付ListBindingSource

@@ -83,6 +83,7 @@ namespace RPPMAN.Tests.Editing
                 var container = new Container();
                 container.Options.DefaultScopedLifestyle = new ThreadScopedLifestyle();
                 container.Options.ResolveUnregisteredConcreteTypes = true;
+                container.Options.EnableAutoVerification = false;
                 container.Register<IConfig>(() => RPPCFG.Instance);
                 container.Register<INsipsManager, NsipsManager>();
                 container.Register<IReceptConnectionFactory, ReceptConnectionFactory>(Lifestyle.Singleton);

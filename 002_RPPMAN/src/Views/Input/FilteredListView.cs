@@ -62,17 +62,26 @@ namespace RPPMAN.Views.Input
         protected virtual void Search(string filter)
         {
             m_searched = true;
+            var result = m_data.Where(item => IsMatch(item, filter)).ToList();
+            if (Count <= result.Count && this.SequenceEqual(result.Take(Count)))
+            {
+                // Only new matches (a row just added to the source): they are added as such, so
+                // the bound grid keeps its current row.
+                foreach (var item in result.Skip(Count))
+                {
+                    Add(item);
+                }
+                return;
+            }
+
             var raise = RaiseListChangedEvents;
             RaiseListChangedEvents = false;
             try
             {
                 ClearItems();
-                foreach (var item in m_data.ToList())
+                foreach (var item in result)
                 {
-                    if (IsMatch(item, filter))
-                    {
-                        Add(item);
-                    }
+                    Add(item);
                 }
             }
             finally

@@ -111,8 +111,8 @@ namespace RPPMAN.Views.Input
             // 
             // 服用回数BindingSource
             // 
-            this.服用回数BindingSource.DataMember = "ZAIMAS_ZAIMAS";
             this.服用回数BindingSource.DataSource = this.剤形BindingSource;
+            this.服用回数BindingSource.DataMember = "ZAIMAS_ZAIMAS";
             this.服用回数BindingSource.Filter = "bun_3 <> '-1' and zaikei <> ''";
             this.服用回数BindingSource.Sort = "bun_3 asc";
             this.服用回数BindingSource.DataError += new System.Windows.Forms.BindingManagerDataErrorEventHandler(this.服用回数BindingSource_DataError);
@@ -140,8 +140,8 @@ namespace RPPMAN.Views.Input
             // 
             // 使用時期BindingSource
             // 
-            this.使用時期BindingSource.DataMember = "ZAIMAS_ZAIMAS";
             this.使用時期BindingSource.DataSource = this.服用回数BindingSource;
+            this.使用時期BindingSource.DataMember = "ZAIMAS_ZAIMAS";
             this.使用時期BindingSource.Filter = "bun_3 <> '-1' and zaikei <> ''";
             this.使用時期BindingSource.Sort = "bun_3 asc";
             this.使用時期BindingSource.DataError += new System.Windows.Forms.BindingManagerDataErrorEventHandler(this.使用時期BindingSource_DataError);
@@ -266,8 +266,8 @@ namespace RPPMAN.Views.Input
             // 
             // 使用方法BindingSource
             // 
-            this.使用方法BindingSource.DataMember = "ZAIMAS_ZAIMAS";
             this.使用方法BindingSource.DataSource = this.使用時期BindingSource;
+            this.使用方法BindingSource.DataMember = "ZAIMAS_ZAIMAS";
             this.使用方法BindingSource.Filter = "bun_3 <> '-1' and zaikei <> ''";
             this.使用方法BindingSource.Sort = "bun_3 asc";
             this.使用方法BindingSource.DataError += new System.Windows.Forms.BindingManagerDataErrorEventHandler(this.使用方法BindingSource_DataError);

@@ -277,8 +277,8 @@ namespace RPPMAN.Views.Screens
             // 
             // 処方せん受付ListBindingSource
             // 
-            this.処方せん受付ListBindingSource.DataMember = "Children";
             this.処方せん受付ListBindingSource.DataSource = this.c患者BindingSource;
+            this.処方せん受付ListBindingSource.DataMember = "Children";
             this.処方せん受付ListBindingSource.DataError += new System.Windows.Forms.BindingManagerDataErrorEventHandler(this.処方せん受付ListBindingSource_DataError);
             this.処方せん受付ListBindingSource.CurrentChanged += new System.EventHandler(this.処方せん受付ListBindingSource_CurrentChanged);
             // 

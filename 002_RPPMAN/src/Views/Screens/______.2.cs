@@ -512,6 +512,9 @@ namespace RPPMAN.Views.Screens
                 var 患者 = modelset.患者List[0];
                 c患者BindingSource.Clear();
                 c患者BindingSource.Add(患者);
+                // The receptions' list is taken again from the patient just added; Mono's binding does
+                // not follow a first item by itself.
+                c患者BindingSource.CurrencyManager.Refresh();
                 処方せん受付ListBindingSource.Sort = "調剤日 ASC, ID ASC";
                 // After sorting by date and then ID, the last row is the most recent reception,
                 // and it is selected on open.
@@ -697,6 +700,9 @@ namespace RPPMAN.Views.Screens
             // Binding is suspended while the new reception is built, so the grid and edit control
             // do not see it half set up. Clearing the sort makes it append at the end, where
             // Position Count - 1 finds it.
+            // The add row goes first (編集 has none): a grid that adds its placeholder reception
+            // whenever the list moves (Mono's) would otherwise make that the current one.
+            処方せん受付ListDataGridView.AllowUserToAddRows = false;
             処方せん受付ListBindingSource.SuspendBinding();
             処方せん受付ListBindingSource.Sort = "";
 

@@ -142,6 +142,7 @@ namespace RPPMAN.Views.Screens
                 {
                     case Modes.一覧:
                         c患者DataGridView.Enabled = true;
+                        c患者DataGridView.AllowUserToAddRows = true;
                         c患者BindingNavigator.Enabled = true;
                         searchTextBox.Enabled = true;
                         患者編集Control1.IsEdit = false;
@@ -572,6 +573,9 @@ namespace RPPMAN.Views.Screens
             }
 
             ((CurrencyManager)BindingContext[c患者DataGridView.DataSource, c患者DataGridView.DataMember]).CancelCurrentEdit();
+            // No add row while the patient is edited (一覧 puts it back): a grid that adds its
+            // placeholder patient when the list moves (Mono's) would make that the current one.
+            c患者DataGridView.AllowUserToAddRows = false;
             var newRow = receptDataSet.PATMAS.NewPATMASRow();
             newRow.patcod = receptDataSet.PATMAS.GetNextPatCod();
             newRow.sabun = 0;

@@ -220,8 +220,8 @@ namespace RPPMAN.Views.Screens
             // 
             // 介護ListBindingSource
             // 
-            this.介護ListBindingSource.DataMember = "介護List";
             this.介護ListBindingSource.DataSource = this.c患者BindingSource;
+            this.介護ListBindingSource.DataMember = "介護List";
             this.介護ListBindingSource.DataError += new System.Windows.Forms.BindingManagerDataErrorEventHandler(this.介護ListBindingSource_DataError);
             this.介護ListBindingSource.CurrentChanged += new System.EventHandler(this.介護ListBindingSource_CurrentChanged);
             // 
