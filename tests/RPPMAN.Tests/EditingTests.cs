@@ -61,7 +61,7 @@ namespace RPPMAN.Tests
                     Find<TextBox>(edit, "一部負担金の割合TextBox").Text = "3";
                     Press(Find<Control>(edit, "氏名TextBox"), Keys.F1);
 
-                    Assert.Empty(driver.Unexpected);
+                    Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
                     // The list shows the patient just saved, whatever the search text.
                     var grid = Find<DataGridView>(screen, "c患者DataGridView");
                     Assert.Contains(((BindingSource)grid.DataSource).Cast<object>(), item => (item as I患者)?.氏名 == "薬局 太郎");
@@ -101,8 +101,6 @@ namespace RPPMAN.Tests
 
                     Press(Find<Control>(screen, "処方せん受付ListDataGridView"), Keys.F3);
                     var list = Find<DataGridView>(Find<Control>(screen, "受付内容ListControl1"), "dataGridView1");
-                    var bsx = (BindingSource)Find<DataGridView>(screen, "処方せん受付ListDataGridView").DataSource;
-                    Assert.True(false, "cur=" + bsx.Current + " count=" + bsx.Count + " pos=" + bsx.Position + " lc=" + Find<受付内容ListControl>(screen, "受付内容ListControl1").受付 + " rows=" + list.Rows.Count);
 
                     SelectRow(list, "（新規交付日）");
                     Press(list, Keys.F1);
@@ -113,10 +111,12 @@ namespace RPPMAN.Tests
                         SelectItem(Find<ListBox>(dialog, "剤形ListBox"), "内");
                         SelectItem(Find<ListBox>(dialog, "服用回数ListBox"), "１日３回");
                         SelectItem(Find<ListBox>(dialog, "服用時期ListBox"), "毎食後");
+                        SelectItem(Find<ListBox>(dialog, "使用方法ListBox"), "毎食後");
                         Find<TextBox>(dialog, "数量TextBox").Text = "7";
                         Find<Button>(dialog, "buttonOK").PerformClick();
                     });
                     Press(list, Keys.F1);
+                    Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
 
                     SelectRow(list, "（新規薬品）");
                     driver.Then<医薬品行編集Dialog>(dialog =>
@@ -134,10 +134,14 @@ namespace RPPMAN.Tests
                     Assert.Equal(new[] { "調剤日", "交付日", "処方", "薬品" }, list.Rows.Cast<DataGridViewRow>()
                         .Select(r => ((string)r.Cells[0].Value).Trim()).Where(t => t != "").Take(4));
 
+                    // On a holiday or out of hours the reception, still 時間内, warns that 時間加算 is
+                    // missing; the user goes on.
+                    if (!string.IsNullOrEmpty(Find<受付編集Control>(screen, "受付編集Control1").GetWarningText()))
+                        driver.Answer("警告があります", DialogResult.OK);
                     driver.Answer("保存しますか", DialogResult.Yes);
                     Press(list, Keys.F12);
 
-                    Assert.Empty(driver.Unexpected);
+                    Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
                     Assert.Equal(0, driver.Pending);
                 }
             }
@@ -151,6 +155,8 @@ namespace RPPMAN.Tests
                 adapter.FillByPerson(saved.RPPSTMINFO, (short)患者ID);
             using (var adapter = new RPPSTMPHYTableAdapter())
                 adapter.FillByPerson(saved.RPPSTMPHY, 患者ID);
+            Assert.True(new[] { saved.RPPSTMHIST.Count, saved.RPPSTMBYOIN.Count, saved.RPPSTMINFO.Count, saved.RPPSTMPHY.Count }.All(n => n == 1),
+                $"saved HIST {saved.RPPSTMHIST.Count}, BYOIN {saved.RPPSTMBYOIN.Count}, INFO {saved.RPPSTMINFO.Count}, PHY {saved.RPPSTMPHY.Count}");
             var 受付 = Assert.Single(saved.RPPSTMHIST);
             Assert.Equal(DateTime.Today, Util.ParseShortDate(受付.stmday));
             Assert.Equal(1, Assert.Single(saved.RPPSTMBYOIN).medcode);
@@ -228,8 +234,10 @@ namespace RPPMAN.Tests
         /// <summary>The user clicks the item of a ZAIMAS list that starts with text.</summary>
         private static void SelectItem(ListBox listBox, string text)
         {
-            listBox.SelectedIndex = System.Linq.Enumerable.Range(0, listBox.Items.Count)
-                .First(i => listBox.GetItemText(listBox.Items[i]).StartsWith(text));
+            var texts = listBox.Items.Cast<object>().Select(listBox.GetItemText).ToList();
+            var index = texts.FindIndex(t => t.StartsWith(text));
+            Assert.True(index >= 0, listBox.Name + ": " + text + " not in: " + string.Join(" / ", texts));
+            listBox.SelectedIndex = index;
         }
 
         private static void Press(Control focused, Keys key)

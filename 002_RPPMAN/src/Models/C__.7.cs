@@ -996,6 +996,10 @@ namespace RPPMAN.Models
             this.DataRow.chkk1 = chkk1.ToString();
             this.DataRow.chkk2 = "0";
             this.DataRow.i_patcod = (short)this.DataRow.RPPSTMBYOINRow.RPPSTMHISTRow.patcod;
+
+            // The drug lines are the 処方's children, not this model's: they write their patient
+            // code (p_patcod) here.
+            処方.Calc依存フィールド();
         }
         #endregion
         #region "全点数計算から移す"

@@ -513,6 +513,16 @@ namespace RPPMAN.Models
             return 名称;
         }
 
+        /// <summary>
+        /// The patient's code, by which a patient's drug lines are fetched (RPPSTMPHY.FillByPerson),
+        /// as C処方せん and C調剤 write theirs.
+        /// </summary>
+        public override void Calc依存フィールド()
+        {
+            base.Calc依存フィールド();
+            DataRow.p_patcod = DataRow.RPPSTMINFORow.RPPSTMBYOINRow.RPPSTMHISTRow.patcod;
+        }
+
         public override string GetWarningText()
         {
             return "";

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace RPPMAN.Views
@@ -30,12 +32,34 @@ namespace RPPMAN.Views
 
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
         {
+            try
+            {
+                var result = ShowOnWpfThread(text, caption, buttons, icon, defaultButton);
+                if (result != null)
+                {
+                    return result.Value;
+                }
+            }
+            catch (FileNotFoundException)
+            {
+                // WPFのない環境(Mono)。WPFのUIスレッドもないので、このスレッドで表示する。
+            }
+            return MessageBox.Show(text, caption, buttons, icon, defaultButton);
+        }
+
+        /// <summary>
+        /// WPFアプリケーションのUIスレッド以外から呼ばれたとき、そのスレッドで表示した結果。それ以外はnull。
+        /// WPFの型はこのメソッドだけが参照する(WPFのない環境では呼び出しがFileNotFoundExceptionになる)。
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static DialogResult? ShowOnWpfThread(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
+        {
             var application = System.Windows.Application.Current;
             if (application != null && !application.Dispatcher.CheckAccess())
             {
                 return application.Dispatcher.Invoke(() => MessageBox.Show(text, caption, buttons, icon, defaultButton));
             }
-            return MessageBox.Show(text, caption, buttons, icon, defaultButton);
+            return null;
         }
     }
 }

@@ -109,6 +109,9 @@ namespace RPPMAN.Views
 
                 if (value)
                 {
+                    // The list shows the current reception: one made while the source's binding
+                    // was suspended is not told by its CurrentChanged (Mono's).
+                    this.受付内容ListControl1.受付 = this.処方せん受付ListBindingSource.Current as ModelInterfaces.I受付;
                     // Focus moves only when editing is switched on.
                     this.受付内容ListControl1.Focus();
                 }

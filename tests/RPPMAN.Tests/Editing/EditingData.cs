@@ -42,6 +42,9 @@ namespace RPPMAN.Tests.Editing
                 File.Copy(file, Path.Combine(Dir, Path.GetFileName(file)));
             foreach (var mdb in new[] { "recept.mdb", "recept_master.mdb" })
                 File.Copy(Path.Combine(bin, "Install", mdb), Path.Combine(Dir, mdb));
+            // The image folders a first install makes (Startup.SetupDataFile).
+            foreach (var dir in new[] { "YAKIMG_ARCHIVE", "YAKIMG_NOW", "YAKIMG_JIHOU", "YAKIMG_OVERRIDE", "kaigo", "薬剤情報等" })
+                Directory.CreateDirectory(Path.Combine(Dir, dir));
             Use();
 
             OldMigration.Migrate(new Progress<ProgressInfo>());
@@ -84,7 +87,8 @@ namespace RPPMAN.Tests.Editing
                 container.Options.DefaultScopedLifestyle = new ThreadScopedLifestyle();
                 container.Options.ResolveUnregisteredConcreteTypes = true;
                 container.Options.EnableAutoVerification = false;
-                container.Register<IConfig>(() => RPPCFG.Instance);
+                // One instance, as Program registers it, that answers as RPPCFG.Instance (a test's).
+                container.RegisterInstance(new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IConfig>(new CurrentConfig()));
                 container.Register<INsipsManager, NsipsManager>();
                 container.Register<IReceptConnectionFactory, ReceptConnectionFactory>(Lifestyle.Singleton);
                 container.Register<IDirectoryProvider, DirectoryProvider>(Lifestyle.Singleton);
@@ -107,6 +111,14 @@ namespace RPPMAN.Tests.Editing
         public static IConfig NewConfig()
         {
             return new ProxyGenerator().CreateInterfaceProxyWithTarget<IConfig>(new RPPCFG(), new NoEPrescription());
+        }
+
+        private sealed class CurrentConfig : IInterceptor
+        {
+            public void Intercept(IInvocation invocation)
+            {
+                invocation.ReturnValue = invocation.Method.Invoke(RPPCFG.Instance, invocation.Arguments);
+            }
         }
 
         private sealed class NoEPrescription : IInterceptor

@@ -16,6 +16,7 @@ namespace RPPMAN.Tests.Editing
     {
         private readonly Queue<Func<Form, bool>> steps = new Queue<Func<Form, bool>>();
         private readonly HashSet<Form> seen = new HashSet<Form>();
+        private readonly Dictionary<Form, int> ticksOpen = new Dictionary<Form, int>();
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
 
         /// <summary>Dialogs no step was queued for, and exceptions of the message loop.</summary>
@@ -60,6 +61,22 @@ namespace RPPMAN.Tests.Editing
 
         private void Tick(object sender, EventArgs e)
         {
+            // A dialog a step acted on but that stayed open (its own check refused the input) is
+            // recorded and cancelled after 2 s, and hidden after 4 s.
+            foreach (var open in seen.Where(f => f.Visible).ToList())
+            {
+                ticksOpen.TryGetValue(open, out var ticks);
+                ticksOpen[open] = ++ticks;
+                if (ticks == 40)
+                {
+                    Unexpected.Add(open.GetType().Name + " stayed open: " + Errors(open));
+                    open.DialogResult = DialogResult.Cancel;
+                }
+                else if (ticks == 80)
+                {
+                    open.Hide();
+                }
+            }
             var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !seen.Contains(f));
             if (form == null)
             {
@@ -100,6 +117,19 @@ namespace RPPMAN.Tests.Editing
                 }
             }
             return form.Text;
+        }
+
+        /// <summary>The error marks a form's error providers show.</summary>
+        private static string Errors(Form form)
+        {
+            var providers = form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                .Select(f => f.GetValue(form)).OfType<ErrorProvider>().ToList();
+            var controls = new List<Control>();
+            void Walk(Control c) { controls.Add(c); foreach (Control child in c.Controls) Walk(child); }
+            Walk(form);
+            return string.Join(", ", from p in providers from c in controls
+                                     let error = p.GetError(c) where !string.IsNullOrEmpty(error)
+                                     select c.Name + " " + error);
         }
 
         public void Dispose()

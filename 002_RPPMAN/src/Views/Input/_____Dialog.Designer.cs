@@ -81,7 +81,6 @@ namespace RPPMAN.Views.Input
             this.剤形BindingSource.DataMember = "ZAIMAS";
             this.剤形BindingSource.DataSource = this.receptDataSet;
             this.剤形BindingSource.Filter = "bun_1 = 1 and bun_3 <> '-1'";
-            this.剤形BindingSource.Sort = "bun_3 asc";
             this.剤形BindingSource.DataError += new System.Windows.Forms.BindingManagerDataErrorEventHandler(this.剤形BindingSource_DataError);
             this.剤形BindingSource.CurrentChanged += new System.EventHandler(this.剤形BindingSource_CurrentChanged);
             // 
@@ -111,10 +110,9 @@ namespace RPPMAN.Views.Input
             // 
             // 服用回数BindingSource
             // 
-            this.服用回数BindingSource.DataSource = this.剤形BindingSource;
-            this.服用回数BindingSource.DataMember = "ZAIMAS_ZAIMAS";
-            this.服用回数BindingSource.Filter = "bun_3 <> '-1' and zaikei <> ''";
-            this.服用回数BindingSource.Sort = "bun_3 asc";
+            this.服用回数BindingSource.DataMember = "ZAIMAS";
+            this.服用回数BindingSource.DataSource = this.receptDataSet;
+            this.服用回数BindingSource.Filter = "1 = 0";
             this.服用回数BindingSource.DataError += new System.Windows.Forms.BindingManagerDataErrorEventHandler(this.服用回数BindingSource_DataError);
             this.服用回数BindingSource.CurrentChanged += new System.EventHandler(this.服用回数BindingSource_CurrentChanged);
             this.服用回数BindingSource.ListChanged += new System.ComponentModel.ListChangedEventHandler(this.服用回数BindingSource_ListChanged);
@@ -140,10 +138,9 @@ namespace RPPMAN.Views.Input
             // 
             // 使用時期BindingSource
             // 
-            this.使用時期BindingSource.DataSource = this.服用回数BindingSource;
-            this.使用時期BindingSource.DataMember = "ZAIMAS_ZAIMAS";
-            this.使用時期BindingSource.Filter = "bun_3 <> '-1' and zaikei <> ''";
-            this.使用時期BindingSource.Sort = "bun_3 asc";
+            this.使用時期BindingSource.DataMember = "ZAIMAS";
+            this.使用時期BindingSource.DataSource = this.receptDataSet;
+            this.使用時期BindingSource.Filter = "1 = 0";
             this.使用時期BindingSource.DataError += new System.Windows.Forms.BindingManagerDataErrorEventHandler(this.使用時期BindingSource_DataError);
             this.使用時期BindingSource.ListChanged += new System.ComponentModel.ListChangedEventHandler(this.使用時期BindingSource_ListChanged);
             // 
@@ -266,10 +263,9 @@ namespace RPPMAN.Views.Input
             // 
             // 使用方法BindingSource
             // 
-            this.使用方法BindingSource.DataSource = this.使用時期BindingSource;
-            this.使用方法BindingSource.DataMember = "ZAIMAS_ZAIMAS";
-            this.使用方法BindingSource.Filter = "bun_3 <> '-1' and zaikei <> ''";
-            this.使用方法BindingSource.Sort = "bun_3 asc";
+            this.使用方法BindingSource.DataMember = "ZAIMAS";
+            this.使用方法BindingSource.DataSource = this.receptDataSet;
+            this.使用方法BindingSource.Filter = "1 = 0";
             this.使用方法BindingSource.DataError += new System.Windows.Forms.BindingManagerDataErrorEventHandler(this.使用方法BindingSource_DataError);
             this.使用方法BindingSource.ListChanged += new System.ComponentModel.ListChangedEventHandler(this.使用方法BindingSource_ListChanged);
             // 

@@ -90,6 +90,16 @@ namespace RPPMAN.Views.Input
 
             Logger.Debug("調剤行編集Dialog:Fill");
             zAIMASTableAdapter.Fill(receptDataSet.ZAIMAS);
+            // The lists are sorted once they hold rows (Mono's BindingSource sorts only a list it has).
+            this.剤形BindingSource.Sort = "bun_3 asc";
+            this.服用回数BindingSource.Sort = "bun_3 asc";
+            this.使用時期BindingSource.Sort = "bun_3 asc";
+            this.使用方法BindingSource.Sort = "bun_3 asc";
+            // Each lower list shows the ZAIMAS_ZAIMAS children of the row picked above it.
+            剤形BindingSource.CurrentChanged += (_, e2) => FollowParent(剤形BindingSource, 服用回数BindingSource);
+            服用回数BindingSource.CurrentChanged += (_, e2) => FollowParent(服用回数BindingSource, 使用時期BindingSource);
+            使用時期BindingSource.CurrentChanged += (_, e2) => FollowParent(使用時期BindingSource, 使用方法BindingSource);
+            FollowParent(剤形BindingSource, 服用回数BindingSource);
             剤判定ComboBox.DataSource = _剤判定選択肢;
             Set全体日数Visible(false);
         }
@@ -590,34 +600,38 @@ namespace RPPMAN.Views.Input
         }
 
         /// <summary>
-        /// An empty child list disables its box. The filter "1 = 0" then empties the next level, so
-        /// each ListChanged disables every level below it.
+        /// Shows in child the rows the relation ZAIMAS_ZAIMAS hangs under parent's current row
+        /// (bun_1, bun_2 = its search_1, search_2), without rows of bun_3 '-1' or blank text; with
+        /// no current row, none. The lower lists are filtered views of the one ZAIMAS table rather
+        /// than relation members of the list above: Mono's BindingSource drops such a member
+        /// whenever the list above is empty for a moment.
+        /// </summary>
+        void FollowParent(BindingSource parent, BindingSource child)
+        {
+            var row = Util.GetCurrentRow<ReceptDataSet.ZAIMASRow>(parent);
+            var filter = row == null || row.IsNull("search_1") || row.IsNull("search_2")
+                ? "1 = 0"
+                : $"bun_1 = {row.search_1} and bun_2 = {row.search_2} and bun_3 <> '-1' and zaikei <> ''";
+            if (child.Filter != filter)
+            {
+                child.Filter = filter;
+            }
+        }
+
+        /// <summary>
+        /// An empty child list disables its box and empties the next level, so each ListChanged
+        /// disables every level below it.
         /// </summary>
         void 服用回数BindingSource_ListChanged(object sender, ListChangedEventArgs e)
         {
             服用回数ListBox.Enabled = 服用回数BindingSource.Count > 0;
-            if (服用回数ListBox.Enabled)
-            {
-                // Hides rows with bun_3 '-1' or blank text, matching the designer filters.
-                使用時期BindingSource.Filter = "bun_3 <> '-1' and zaikei <> ''";
-            }
-            else
-            {
-                使用時期BindingSource.Filter = "1 = 0";
-            }
+            FollowParent(服用回数BindingSource, 使用時期BindingSource);
         }
 
         void 使用時期BindingSource_ListChanged(object sender, ListChangedEventArgs e)
         {
             服用時期ListBox.Enabled = 使用時期BindingSource.Count > 0;
-            if (服用時期ListBox.Enabled)
-            {
-                使用方法BindingSource.Filter = "bun_3 <> '-1' and zaikei <> ''";
-            }
-            else
-            {
-                使用方法BindingSource.Filter = "1 = 0";
-            }
+            FollowParent(使用時期BindingSource, 使用方法BindingSource);
         }
 
         void 使用方法BindingSource_ListChanged(object sender, ListChangedEventArgs e)
