@@ -162,8 +162,9 @@ FROM (((RPPSTMHIST
         }
 
         // The claim screen shows the month's file as a tree: the pharmacy, each claim and the
-        // totals at the top, a claim's records under it once expanded, and finding a drug record
-        // expands its claim and prescription to select it.
+        // totals at the top, a claim's records under it once expanded (columns padded to their width
+        // in Shift_JIS, a full-width character taking 2), and finding a drug record expands its claim
+        // and prescription to select it.
         [Fact]
         public void ClaimScreenShowsTheFileAsATree()
         {
@@ -181,7 +182,7 @@ FROM (((RPPSTMHIST
                 var drug = form.Result[審査支払機関コード.社会保険診療報酬支払基金].OfType<C医薬品Record>().Single();
                 tree.SelectRecord(drug);
                 Assert.Same(drug, tree.SelectedNode.Tag);
-                Assert.Equal(new[] { "保険:01130012 1234・5678", "内服 １日３回食後服用 単位薬剤料:4", "受付回:1 調剤基本料: 45" },
+                Assert.Equal(new[] { "保険:01130012 1234・5678", "内服 １日３回食後服用     単位薬剤料:4", "受付回:1 調剤基本料: 45" },
                     tree.Nodes[1].Nodes.Cast<System.Windows.Forms.TreeNode>().Select(n => n.Text));
             }
         }
@@ -217,8 +218,9 @@ FROM (((RPPSTMHIST
             var model = new CHKModel();
             model.Calc("R06/07", "R06/07", text => { }, value => { }, max => { });
             Assert.Equal(14.50m * 3 * 7, model.Total);
-            // 金額順: amount, quantity (3 a day for 7 days) and the name narrowed for the list
-            Assert.Contains("305円     21.0錠ﾛｷｿﾆﾝ錠60mg", model.GetResult(CHKTypes.KEI1).ToString());
+            // 金額順: amount, quantity (3 a day for 7 days), the unit in 3 columns of Shift_JIS width
+            // (錠 takes 2) and the name narrowed for the list
+            Assert.Contains("305円     21.0錠 ﾛｷｿﾆﾝ錠60mg", model.GetResult(CHKTypes.KEI1).ToString());
             Assert.Contains("山田", model.GetResult(CHKTypes.KAN).ToString());
         }
 

@@ -135,6 +135,59 @@ namespace RPPMAN.Tests
         }
     }
 
+    // The paper claim (調剤報酬明細書) of the month's one claim as the claim screen prints it, from
+    // the claim records the month dialog made: the patient's name, the insurer number, the claim's
+    // total in the insurer's 請求 box, the drug line and, in the OCR area at the foot, the insurer
+    // record.
+    [Collection("DataDirectory")]
+    public class ClaimFormPrintTests : IClassFixture<ClaimData>, System.IDisposable
+    {
+        private readonly IConfig config;
+
+        public ClaimFormPrintTests(ClaimData data)
+        {
+            System.AppDomain.CurrentDomain.SetData("DataDirectory", data.Dir + "/");
+            data.Fill();
+            config = RPPCFG.Instance;
+            RPPCFG.Instance = new RPPCFG { 都道府県 = 都道府県コード.東京都, YkkCode = "1234567", YkkName = "テスト薬局" };
+        }
+
+        public void Dispose()
+        {
+            RPPCFG.Instance = config;
+        }
+
+        [Fact]
+        public void ClaimFormDrawsTheClaimRecords()
+        {
+            using (var form = new Views.MonthInputForm())
+            {
+                form.Calc(new System.DateTime(2024, 7, 1), true);
+                var claim = form.Result[審査支払機関コード.社会保険診療報酬支払基金].レセプトList.OfType<Records.Cレセプト共通Model>().Single();
+                using (var document = new 調剤報酬明細書Document(new[] { new C調剤報酬明細書Item(claim) }))
+                using (var bmp = new Bitmap(827, 1169))
+                using (var g = Graphics.FromImage(bmp))
+                {
+                    var graphics = new RecordingGraphics(new GraphicsAdapter(g));
+                    var settings = new PageSettings { PaperSize = new PaperSize("A4", 827, 1169) };
+                    var page = new PageArgs(graphics, new Rectangle(0, 0, 827, 1169), new Rectangle(0, 0, 827, 1169), settings);
+                    document.OnBeginPrint(new BeginArgs());
+                    document.OnPrintPage(page);
+
+                    Assert.False(page.HasMorePages);
+                    var texts = graphics.Texts.Select(t => t.Text).ToList();
+                    Assert.Contains("山田　太郎", texts);
+                    Assert.Contains("01130012", texts);
+                    Assert.Contains(texts, t => t.Contains("ロキソニン錠６０ｍｇ"));
+                    // 請求 of the insurer (row 60), right-aligned in 11 columns from column 7
+                    var total = graphics.Texts.Single(t => t.Text == "         97");
+                    Assert.Equal(60, (int)(total.At.Y / (明細書BaseDocument.PAPER_HEIGHT / 69)));
+                    Assert.Contains(texts, t => t.StartsWith("HO,01130012,"));
+                }
+            }
+        }
+    }
+
     internal class BeginArgs : IPrintEventArgs
     {
         public PrintAction PrintAction => PrintAction.PrintToPreview;
@@ -143,19 +196,20 @@ namespace RPPMAN.Tests
 
     internal class PageArgs : IPrintPageEventArgs
     {
-        public PageArgs(IGraphics graphics, Rectangle margin, Rectangle page)
+        public PageArgs(IGraphics graphics, Rectangle margin, Rectangle page, PageSettings settings = null)
         {
             Graphics = graphics;
             MarginBounds = margin;
             PageBounds = page;
+            PageSettings = settings;
         }
 
         public IGraphics Graphics { get; }
         public Rectangle MarginBounds { get; }
         public Rectangle PageBounds { get; }
         public bool HasMorePages { get; set; }
-        public PageSettings PageSettings => null;
-        public IPrintPageEventArgs ModifyBounds(Rectangle marginBounds, Rectangle pageBounds) => new PageArgs(Graphics, marginBounds, pageBounds);
+        public PageSettings PageSettings { get; }
+        public IPrintPageEventArgs ModifyBounds(Rectangle marginBounds, Rectangle pageBounds) => new PageArgs(Graphics, marginBounds, pageBounds, PageSettings);
     }
 
     /// <summary>

@@ -293,9 +293,9 @@ namespace RPPMAN
 		/// <returns></returns>
 		internal static int Get表示幅(string str)
 		{
-			// Width is the byte count in the system ANSI code page. On a Japanese system, a
-			// full-width character counts as 2 and a half-width character as 1.
-			return Encoding.Default.GetByteCount(str);
+			// Width is the byte count in Shift_JIS (the ANSI code page of the Japanese Windows the
+			// program is made for): a full-width character counts as 2 and a half-width one as 1.
+			return Encoding.GetEncoding("Shift_JIS").GetByteCount(str);
 		}
 		/// <summary>
 		/// 文字列の左のB部分を返す。全角文字列の途中で切らない。
@@ -305,14 +305,14 @@ namespace RPPMAN
 		/// <returns></returns>
 		internal static string LeftB(string str, int len)
 		{
-			byte[] b = Encoding.Default.GetBytes(str);
+			byte[] b = Encoding.GetEncoding("Shift_JIS").GetBytes(str);
 			if (b.Length <= len)
 			{
 				return str;
 			}
 			// A cut that splits a double-byte character decodes to a stray last character; the
 			// check below removes it if it is U+30FB.
-			var result = Encoding.Default.GetString(b, 0, len);
+			var result = Encoding.GetEncoding("Shift_JIS").GetString(b, 0, len);
 
 			// 途中で途切れている場合、置換文字になるため、切り捨てる。
 			if (result.Length > 0 && result[result.Length - 1] == '\u30fb')
@@ -359,7 +359,7 @@ namespace RPPMAN
 
 				// This is the number of extra columns the double-byte characters take beyond their
 				// character count.
-				int 拡張差 = Encoding.Default.GetBytes(Value).Length - Value.Length;
+				int 拡張差 = Encoding.GetEncoding("Shift_JIS").GetBytes(Value).Length - Value.Length;
 
 				// A positive number right-aligns and a negative one left-aligns. A value already
 				// as wide as the field or wider is returned without truncation.
@@ -503,7 +503,7 @@ namespace RPPMAN
 			// overflows starts the next part. An empty input returns one empty part.
 			foreach (char c in str)
 			{
-				int charLength = Encoding.Default.GetByteCount(new char[] { c });
+				int charLength = Encoding.GetEncoding("Shift_JIS").GetByteCount(new char[] { c });
 				partLength += charLength;
 				if (partLength > width)
 				{

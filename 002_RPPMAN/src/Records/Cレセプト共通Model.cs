@@ -414,6 +414,8 @@ namespace RPPMAN.Records
             set { Record.医療機関名称_所在地_所在地 = value; OnPropertyChanged(); }
         }
 
+        public IList<Cレセプト共通Record.保険医> 保険医List => Record.保険医List;
+
         public string 麻薬免許番号
         {
             get { return Record.麻薬免許番号; }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using RPPMAN.Enums;
 using RPPMAN.Models;
+using RPPMAN.Print;
 using RPPMAN.Records;
 using RPPMAN.Views.Screens;
 
@@ -13,6 +14,7 @@ namespace RPPMAN.Views
 	// レセプト作成画面
 	// 1か月分の請求ファイルを審査支払機関ごとにツリーで表示し、計算中の警告を上に並べ、
 	// 選んだレコードの項目をプロパティグリッドで直して、請求ファイル（RECEIPTY.CYO）に保存する。
+	// レセプトは調剤報酬明細書（紙のレセプト）としてプレビュー・印刷できる。
 	// ------------------------------------------------------------------------
 	public class CALCCSV画面 : RPPScreenBase
 	{
@@ -89,6 +91,8 @@ namespace RPPMAN.Views
 				keys.AddFunction(1, "保存", DoSave, true);
 				keys.AddFunction(3, "レコード削除", DoDelete);
 				keys.AddFunction(5, "明細書", Do明細書);
+				keys.AddFunction(6, "プレビュー", Doプレビュー);
+				keys.AddFunction(7, "印刷", Do印刷);
 			}
 			keys.AddFunction(12, "閉じる", DoClose);
 			return keys;
@@ -155,6 +159,62 @@ namespace RPPMAN.Views
 			var screen = new Screens.明細書画面.C明細書画面();
 			screen.SetData(file);
 			ShowChildScreen(screen);
+		}
+
+		/// <summary>
+		/// 選んでいるレセプトの調剤報酬明細書。レセプトの中を選んでいなければ、選んでいる審査支払機関のすべてのレセプトの
+		/// </summary>
+		private 調剤報酬明細書Document Create調剤報酬明細書()
+		{
+			var file = Get選択中のファイル();
+			if (file == null)
+			{
+				return null;
+			}
+			var record = treeView.SelectedNode?.Tag as ReceptRecord;
+			IReceptModelBase model = record != null ? file.GetRecordNode(record) : null;
+			while (model != null && !(model is Cレセプト共通Model))
+			{
+				model = model.Parent;
+			}
+			var list = model != null ? new[] { (Cレセプト共通Model)model } : file.レセプトList.OfType<Cレセプト共通Model>();
+			return new 調剤報酬明細書Document(list.Select(レセプト => new C調剤報酬明細書Item(レセプト)).ToList());
+		}
+
+		private void Doプレビュー()
+		{
+			using (var document = Create調剤報酬明細書())
+			using (var dialog = new PrintPreviewDialog())
+			{
+				if (document == null)
+				{
+					return;
+				}
+				dialog.Document = document;
+				dialog.Width = 1200;
+				dialog.Height = 950;
+				dialog.StartPosition = FormStartPosition.CenterScreen;
+				dialog.ShowDialog();
+			}
+		}
+
+		private void Do印刷()
+		{
+			using (var document = Create調剤報酬明細書())
+			using (var dialog = new PrintDialog())
+			{
+				if (document == null)
+				{
+					return;
+				}
+				dialog.Document = document;
+				dialog.AllowSomePages = true;
+				if (dialog.ShowDialog() != DialogResult.OK)
+				{
+					return;
+				}
+				document.Print();
+			}
 		}
 
 		private ReceptFileModel Get選択中のファイル()
