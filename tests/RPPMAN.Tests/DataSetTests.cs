@@ -181,7 +181,7 @@ namespace RPPMAN.Tests
             Assert.Equal((byte)10, patient.pbcpayrte1);
             Assert.Equal(new DateTime(2024, 5, 1, 10, 0, 0), patient.confirm_date);
             Assert.True(patient.Ispbcpayrte2Null());
-            Assert.Null(patient.patank);
+            Assert.True(patient.IsNull("patank"));
             Assert.Equal(-1, read.RPPSTMHIST[0].collected_amount);
             Assert.Equal("0001", read.RPPSTMINFO[0].chkfg);
             Assert.True(read.他病院負担額[0].Is患者負担金額Null());

@@ -146,6 +146,7 @@ namespace RPPMAN.Tests
                 }
             }
 
+            // Read back as 受付一覧画面 reads a patient's receptions (FillByPerson).
             var saved = new ReceptDataSet();
             using (var adapter = new RPPSTMHISTTableAdapter())
                 adapter.FillByPerson(saved.RPPSTMHIST, (short)患者ID);
@@ -155,8 +156,6 @@ namespace RPPMAN.Tests
                 adapter.FillByPerson(saved.RPPSTMINFO, (short)患者ID);
             using (var adapter = new RPPSTMPHYTableAdapter())
                 adapter.FillByPerson(saved.RPPSTMPHY, 患者ID);
-            Assert.True(new[] { saved.RPPSTMHIST.Count, saved.RPPSTMBYOIN.Count, saved.RPPSTMINFO.Count, saved.RPPSTMPHY.Count }.All(n => n == 1),
-                $"saved HIST {saved.RPPSTMHIST.Count}, BYOIN {saved.RPPSTMBYOIN.Count}, INFO {saved.RPPSTMINFO.Count}, PHY {saved.RPPSTMPHY.Count}");
             var 受付 = Assert.Single(saved.RPPSTMHIST);
             Assert.Equal(DateTime.Today, Util.ParseShortDate(受付.stmday));
             Assert.Equal(1, Assert.Single(saved.RPPSTMBYOIN).medcode);
