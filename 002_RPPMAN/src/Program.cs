@@ -80,6 +80,15 @@ namespace RPPMAN
                 }
             }
 
+            Start();
+        }
+
+        /// <summary>
+        /// The part of Main that needs the WPF shell, kept in a method of its own so that Main,
+        /// and with it the maintenance mode, runs where WPF cannot be loaded.
+        /// </summary>
+        private static void Start()
+        {
             try {
                 // The data directory is set before the container is built, so services created
                 // during Bootstrap already see it.
