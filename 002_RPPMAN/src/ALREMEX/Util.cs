@@ -221,7 +221,7 @@ namespace RPPMAN
 		/// </summary>
 		/// <param name="d">日付</param>
 		/// <returns>和暦文字列</returns>
-		public static string DateToShortString(DateTime d)
+		public static string DateToShortString(this DateTime d)
 		{
 			if (d == DateTime.MinValue) return "";
 			// The result is the era letter followed by a two-digit year. Example: 31 Dec 2015
