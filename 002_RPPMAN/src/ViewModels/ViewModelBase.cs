@@ -86,20 +86,39 @@ namespace RPPMAN.ViewModels
             // Throws InvalidCastException when the command does not implement IRelayCommand.
             var relayCommand = (IRelayCommand)command;
 
-            if (Application.Current == null || Application.Current.Dispatcher.CheckAccess())
-                relayCommand.NotifyCanExecuteChanged();
-            else
-                Application.Current.Dispatcher.Invoke(() => relayCommand.NotifyCanExecuteChanged());
+            InvokeOnUIThread(relayCommand.NotifyCanExecuteChanged);
         }
 
         protected void NotifyCanExecuteChanged<T>(ICommand command)
         {
             var relayCommand = (IRelayCommand<T>)command;
 
+            InvokeOnUIThread(relayCommand.NotifyCanExecuteChanged);
+        }
+
+        /// <summary>
+        /// Runs the action on the UI thread, or directly where there is no WPF at all (Mono):
+        /// the WPF types are named only in the method below, whose call then fails to load.
+        /// </summary>
+        private static void InvokeOnUIThread(Action action)
+        {
+            try
+            {
+                InvokeOnWpfThread(action);
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+                action();
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void InvokeOnWpfThread(Action action)
+        {
             if (Application.Current == null || Application.Current.Dispatcher.CheckAccess())
-                relayCommand.NotifyCanExecuteChanged();
+                action();
             else
-                Application.Current.Dispatcher.Invoke(() => relayCommand.NotifyCanExecuteChanged());
+                Application.Current.Dispatcher.Invoke(action);
         }
     }
 }

@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using RPPMAN.Enums;
+using RPPMAN.Factories;
+using RPPMAN.ModelInterfaces;
+using RPPMAN.Models;
+using RPPMAN.Tests.Editing;
+using RPPMAN.ViewModels;
+using Xunit;
+
+namespace RPPMAN.Tests
+{
+    // Start-up behind the expiry check: the steps Startup.Run takes on its worker thread, each
+    // through Startup's own (private) method, on a data folder of a first install. Run itself
+    // stops at the expiry date (使用期限, past today), which stays in force.
+    [Collection("DataDirectory")]
+    public class StartupTests : IDisposable
+    {
+        private readonly string root;
+        private readonly string install;
+        private readonly string dataDir;
+        private readonly IConfig config;
+        private readonly Startup startup;
+        private readonly List<string> progress = new List<string>();
+
+        public StartupTests()
+        {
+            root = Path.Combine(Path.GetTempPath(), "rppman-startup-" + Guid.NewGuid().ToString("N"));
+            // SetupDataFile takes the install folder from the entry assembly (none in a test host)
+            // and joins it with '\': the folder is given here as it gives it, and its files are
+            // where Mono, which reads '\' as a plain character, looks for them.
+            install = root + "/install\\";
+            dataDir = root + "/data/";
+            Directory.CreateDirectory(dataDir);
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (var file in Directory.GetFiles(bin, "*.csv").Concat(Directory.GetFiles(bin, "*.DAT"))
+                .Concat(Directory.GetFiles(bin, "*.xml")).Concat(Directory.GetFiles(Path.Combine(bin, "Install"), "*.mdb"))
+                .Concat(new[] { Path.Combine(bin, "RPPCFG.txt"), Path.Combine(bin, "MasterTimestamp.txt") }))
+                File.Copy(file, install + Path.GetFileName(file));
+            Util.SetDataDirectory(dataDir);
+            config = RPPCFG.Instance;
+            RPPCFG.Instance = new RPPCFG();
+            // The timestamps of MasterTimestamp.txt are read once a process; this install's are read.
+            typeof(Startup).GetField("_masterTimestampMap", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            startup = new Startup(new ProgressLog(progress));
+        }
+
+        public void Dispose()
+        {
+            RPPCFG.Instance = config;
+            Directory.Delete(root, true);
+        }
+
+        private void Step(string name, params object[] args)
+        {
+            var method = typeof(Startup).GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic,
+                null, args.Select(a => a.GetType()).ToArray(), null);
+            try
+            {
+                method.Invoke(method.IsStatic ? null : startup, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        // A first start: the masters are copied with the dates of MasterTimestamp.txt, RPPCFG.txt
+        // and the empty recept.mdb beside them; the database is taken to the current schema, the
+        // start counted (and the database compacted, the count being 0), the 介護領収書 template
+        // written, and the masters answer.
+        [Fact]
+        public void FirstStartCopiesTheInstallMigratesAndLoadsTheMasters()
+        {
+            Step("CopyMasterFiles", install);
+            Step("CopyDataFile", install);
+
+            Assert.Equal(new DateTime(2024, 6, 1), File.GetLastWriteTime(dataDir + "調剤行為マスター2024.csv"));
+            Assert.Equal(File.ReadAllBytes(install + "医薬品マスター.csv"), File.ReadAllBytes(dataDir + "医薬品マスター.csv"));
+            Assert.True(File.Exists(dataDir + "shouni.mdb"));
+            Assert.Equal(File.ReadAllBytes(install + "RPPCFG.txt"), File.ReadAllBytes(dataDir + "RPPCFG.txt"));
+
+            using (var driver = new ModalDriver())
+            {
+                Step("CheckFiles");
+                OldMigration.Migrate(new ProgressLog(progress));
+                var messages = new List<string>();
+                using (var migrator = new Migrator(new ProgressLog(progress), (message, icon) => messages.Add(message)))
+                    migrator.Run();
+                Step("CompactMDB");
+                Step("CheckFiles2");
+                Step("UpdateYAKSUB");
+                Step("UpdatePrintTemplate");
+                Assert.Empty(messages);
+                Assert.Empty(driver.Unexpected);
+            }
+
+            Assert.Equal(new object[] { 42 }, Query("SELECT version FROM SCHEMA_INFO"));
+            Assert.Equal(new object[] { "1" }, Query("SELECT cnt FROM RPPUSECNT WHERE ID = 1"));
+            Assert.Contains("データベース最適化", progress);
+            Assert.False(File.Exists(dataDir + "tempdb.mdb"));
+            Assert.Equal(new object[] { "%NAME 様" }, Query("SELECT PRINT_SETTING FROM PRINT WHERE REPORT_TYPE = '介護領収書' AND PRINT_ID = 7"));
+            var date = new DateTime(2024, 7, 1);
+            Assert.Equal(45, C調剤行為マスター.FromCode(調剤基本料コード.調剤基本料１, date).Get点数());
+            Assert.Equal("ロキソニン錠６０ｍｇ", C医薬品マスター.FromCode(620098801, date).漢字名称);
+            Assert.Equal("淡紅色", C薬品形状マスター.FromCode("1149019F1560").色);
+        }
+
+        // A later start: a master is copied again only when the install's date is newer than the
+        // copy's, whatever its content, except 調剤行為マスター2022.csv, replaced whenever it bears
+        // one of the two dates of a former faulty copy; the start counter runs modulo 7 and the
+        // database is compacted only when it was 0.
+        [Fact]
+        public void LaterStartReplacesOnlyOutdatedMastersAndCompactsEverySeventhStart()
+        {
+            Step("CopyMasterFiles", install);
+            Step("CopyDataFile", install);
+            OldMigration.Migrate(new ProgressLog(progress));
+            foreach (var name in new[] { "医薬品マスター.csv", "特定器材マスター2022.csv", "調剤行為マスター2022.csv" })
+                File.WriteAllText(dataDir + name, "changed");
+            File.SetLastWriteTime(dataDir + "特定器材マスター2022.csv", new DateTime(2022, 3, 31));
+            File.SetLastWriteTime(dataDir + "調剤行為マスター2022.csv", new DateTime(2023, 2, 1, 2, 0, 0));
+            using (DbConnection conn = new ReceptConnectionFactory().Connect())
+            using (var cmd = conn.CreateCommand())
+            {
+                cmd.CommandText = "UPDATE RPPUSECNT SET cnt = '6' WHERE ID = 1";
+                cmd.ExecuteNonQuery();
+            }
+
+            Step("CopyMasterFiles", install);
+            Step("CompactMDB");
+
+            Assert.Equal("changed", File.ReadAllText(dataDir + "医薬品マスター.csv"));
+            Assert.Equal(File.ReadAllBytes(install + "特定器材マスター2022.csv"), File.ReadAllBytes(dataDir + "特定器材マスター2022.csv"));
+            Assert.Equal(new DateTime(2022, 4, 1), File.GetLastWriteTime(dataDir + "特定器材マスター2022.csv"));
+            Assert.Equal(File.ReadAllBytes(install + "調剤行為マスター2022.csv"), File.ReadAllBytes(dataDir + "調剤行為マスター2022.csv"));
+            Assert.Equal(new object[] { "0" }, Query("SELECT cnt FROM RPPUSECNT WHERE ID = 1"));
+            Assert.Contains("起動回数:6", progress);
+            Assert.DoesNotContain("データベース最適化", progress);
+        }
+
+        internal static List<object> Query(string sql)
+        {
+            var values = new List<object>();
+            using (DbConnection conn = new ReceptConnectionFactory().Connect())
+            using (var cmd = conn.CreateCommand())
+            {
+                cmd.CommandText = sql;
+                using (var reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                        values.Add(reader.GetValue(0));
+                }
+            }
+            return values;
+        }
+    }
+
+    /// <summary>Records the texts a step reports.</summary>
+    internal sealed class ProgressLog : IProgress<ProgressInfo>
+    {
+        private readonly List<string> texts;
+
+        public ProgressLog(List<string> texts)
+        {
+            this.texts = texts;
+        }
+
+        public void Report(ProgressInfo value)
+        {
+            lock (texts)
+                texts.Add(value.Text);
+        }
+    }
+}
