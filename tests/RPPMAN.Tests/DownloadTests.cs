@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using HtmlAgilityPack;
 using Ionic.Zip;
@@ -179,6 +180,67 @@ namespace RPPMAN.Tests
             {
                 File.Move(sites.File(特定器材Zip) + ".away", sites.File(特定器材Zip));
             }
+        }
+
+        // The maintenance mode (--dump-master-timestamp FOLDER): the two masters take the date of
+        // their own page (医薬品 the R07 one, 特定器材 the R06 one), every other install file its
+        // time in the folder; the file is copied to the working folder, and start-up reads the
+        // dates back from it. (The mode's other step, CreateKaihiXml, signs the membership-fee
+        // file and is not run.)
+        [Fact]
+        public void MaintenanceModeWritesThePagesDatesToMasterTimestamp()
+        {
+            File.SetLastWriteTime(sites.File(医薬品Zip), new DateTime(2025, 6, 1));
+            File.SetLastWriteTime(sites.File(特定器材Zip), new DateTime(2025, 4, 1));
+            File.WriteAllText(dataDir + "yak_code.csv", "");
+            File.SetLastWriteTime(dataDir + "yak_code.csv", new DateTime(2025, 1, 15, 10, 30, 0));
+            var work = Directory.CreateDirectory(dataDir + "work").FullName;
+            var cwd = Environment.CurrentDirectory;
+            var cache = typeof(Startup).GetField("_masterTimestampMap", BindingFlags.Static | BindingFlags.NonPublic);
+            var read = typeof(Startup).GetMethod("GetMasterTimestamp", BindingFlags.Static | BindingFlags.NonPublic);
+            Environment.CurrentDirectory = work;
+            try
+            {
+                Startup.DumpMasterTimestamp(dataDir);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
+
+            var lines = File.ReadAllLines(dataDir + "MasterTimestamp.txt");
+            Assert.Equal(29, lines.Length);
+            Assert.Equal("recept_master.mdb", lines[0].Split('\t')[0]);
+            Assert.Contains("医薬品マスター.csv\t2025/06/01 0:00:00", lines);
+            Assert.Contains("特定器材マスター.csv\t2025/04/01 0:00:00", lines);
+            Assert.Contains("yak_code.csv\t2025/01/15 10:30:00", lines);
+            Assert.Equal(lines, File.ReadAllLines(Path.Combine(work, "MasterTimestamp.txt")));
+            cache.SetValue(null, null);
+            try
+            {
+                Assert.Equal(new DateTime(2025, 6, 1), read.Invoke(null, new object[] { dataDir, "医薬品マスター.csv" }));
+            }
+            finally
+            {
+                cache.SetValue(null, null);
+            }
+        }
+
+        // マスター管理: the list of the two pages, each master once, out of date where the data
+        // folder has no copy; the update, forced update and revert stay shut for this version
+        // (IsExpired), with the notice why, while the 改定分 download stays open.
+        [Fact]
+        public void MasterManagementListsThePagesAndKeepsTheUpdateShutForThisVersion()
+        {
+            var screen = new ManageMasterViewModel(() => new MasterUpdater(progress), () => new RevisionsDownloader(progress), new CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger());
+            Assert.True(SpinWait.SpinUntil(() => screen.Message == "本バージョンでは改定未対応のためマスター更新できません。", TimeSpan.FromSeconds(30)), screen.Message);
+
+            Assert.Equal(new[] { "医薬品マスター.csv", "特定器材マスター.csv" }, screen.Items.Select(item => item.MasterFile));
+            Assert.All(screen.Items, item => Assert.Equal("✔", item.NeedUpdate));
+            Assert.False(screen.UpdateMasterCommand.CanExecute(null));
+            Assert.False(screen.ForceUpdateMasterCommand.CanExecute(null));
+            Assert.False(screen.RevertMasterCommand.CanExecute(null));
+            Assert.True(screen.DownloadRevisionsCommand.CanExecute(null));
         }
 
         // 改定分: the csv is stored as it is, the zip's first entry as a csv of the zip's name, both

@@ -11,6 +11,7 @@ using RPPMAN.ModelInterfaces;
 using RPPMAN.Models;
 using RPPMAN.Tests.Editing;
 using RPPMAN.ViewModels;
+using RPPMAN.Views;
 using Xunit;
 
 namespace RPPMAN.Tests
@@ -158,6 +159,105 @@ namespace RPPMAN.Tests
                 }
             }
             return values;
+        }
+    }
+
+    // Exit with backup: the backup settings as the first start's BackupConfigDialog stores them,
+    // and the copy Shutdown.Run makes of recept.mdb before the program ends. Run's last step, the
+    // toasts' shutdown, is WPF: its backup step is called.
+    [Collection("DataDirectory")]
+    public class ShutdownTests : IDisposable
+    {
+        private readonly string dataDir;
+        private readonly string backup;
+        private readonly IConfig config;
+
+        public ShutdownTests()
+        {
+            dataDir = Path.Combine(Path.GetTempPath(), "rppman-shutdown-" + Guid.NewGuid().ToString("N")) + "/";
+            backup = dataDir + "backup";
+            Directory.CreateDirectory(dataDir);
+            var bin = AppDomain.CurrentDomain.BaseDirectory;
+            File.Copy(Path.Combine(bin, "RPPCFG.txt"), dataDir + "RPPCFG.txt");
+            File.Copy(Path.Combine(bin, "Install", "recept.mdb"), dataDir + "recept.mdb");
+            Util.SetDataDirectory(dataDir);
+            config = RPPCFG.Instance;
+            RPPCFG.Instance = new RPPCFG();
+        }
+
+        public void Dispose()
+        {
+            RPPCFG.Instance = config;
+            Directory.Delete(dataDir, true);
+        }
+
+        private static bool Backup()
+        {
+            var shutdown = Activator.CreateInstance(typeof(Shutdown), true);
+            return (bool)typeof(Shutdown).GetMethod("Backup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(shutdown, null);
+        }
+
+        // The dialog makes the folder and stores the three settings; at exit recept.mdb is copied
+        // there as recept{today}.mdb (an earlier copy of the day replaced), and of the copies the
+        // newest BACKUP_COUNT are kept, other files left alone.
+        [Fact]
+        public void ExitCopiesTheDataToTheBackupFolderAndKeepsTheNewestCopies()
+        {
+            using (var dialog = new BackupConfigDialog())
+            {
+                dialog.Show();
+                Find<CheckBox>(dialog, "checkBoxEnable").Checked = true;
+                Find<TextBox>(dialog, "textBoxFolder").Text = backup;
+                Find<NumericUpDown>(dialog, "numericUpDownCount").Value = 2;
+                Find<Button>(dialog, "buttonOK").PerformClick();
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
+            var saved = new RPPCFG();
+            Assert.True(saved.EnableBackup);
+            Assert.Equal(backup, saved.BackupFolder);
+            Assert.Equal(2, saved.BackupCount);
+            Assert.True(saved.IsBackupConfigured);
+
+            var today = Path.Combine(backup, "recept" + DateTime.Today.ToString("yyyyMMdd") + ".mdb");
+            foreach (var (name, days) in new[] { ("recept20240101.mdb", -30), ("recept20240102.mdb", -20), (Path.GetFileName(today), -1), ("memo.mdb", -40) })
+            {
+                File.WriteAllText(Path.Combine(backup, name), name);
+                File.SetLastWriteTime(Path.Combine(backup, name), DateTime.Now.AddDays(days));
+            }
+            File.SetLastWriteTime(dataDir + "recept.mdb", DateTime.Now);
+
+            Assert.True(Backup());
+
+            Assert.Equal(File.ReadAllBytes(dataDir + "recept.mdb"), File.ReadAllBytes(today));
+            Assert.Equal(new[] { "memo.mdb", "recept20240102.mdb", Path.GetFileName(today) },
+                Directory.GetFiles(backup).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
+        }
+
+        // A backup that fails asks what to do: 中止 keeps the program open, 無視 lets it end; with
+        // backup off nothing is asked or copied.
+        [Fact]
+        public void FailedBackupLetsTheUserKeepTheProgramOpenOrEndIt()
+        {
+            var blocked = dataDir + "file";
+            File.WriteAllText(blocked, "");
+            RPPCFG.Instance.EnableBackup = true;
+            RPPCFG.Instance.BackupFolder = blocked + "/backup";
+            using (var driver = new ModalDriver())
+            {
+                driver.Answer("データのバックアップに失敗しました。", DialogResult.Abort);
+                Assert.False(Backup());
+                driver.Answer("データのバックアップに失敗しました。", DialogResult.Ignore);
+                Assert.True(Backup());
+                RPPCFG.Instance.EnableBackup = false;
+                Assert.True(Backup());
+                Assert.Equal(0, driver.Pending);
+                Assert.Empty(driver.Unexpected);
+            }
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
         }
     }
 
