@@ -261,6 +261,113 @@ namespace RPPMAN.Tests
         }
     }
 
+    // The tools of the main menu over a first install's data folder (EditingData): print
+    // settings, dosage settings, self-pay drugs and devices.
+    [Collection("DataDirectory")]
+    public class ToolsTests : IClassFixture<EditingData>, IDisposable
+    {
+        private const int WM_KEYDOWN = 0x100;
+
+        private readonly IConfig config;
+
+        public ToolsTests(EditingData data)
+        {
+            data.Use();
+            config = RPPCFG.Instance;
+            RPPCFG.Instance = EditingData.NewConfig();
+        }
+
+        public void Dispose()
+        {
+            RPPCFG.Instance = config;
+        }
+
+        // 印刷設定: a report type's ひな形 is shown as "indent|size|text" lines; the edited lines are
+        // saved when the screen closes (F12, "save?" answered yes), renumbered, a text keeping its
+        // own '|' and a line without two '|' dropped, and the screen shows them again when opened.
+        [Fact]
+        public void PrintTemplateEditedOnTheScreenIsSavedAndShownAgain()
+        {
+            using (var driver = new ModalDriver())
+            {
+                var screen = new Views.Screens.各印刷設定画面();
+                using (var form = new MainForm(screen))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    Assert.Equal("LFC", Find<ComboBox>(screen, "comboBox種別").SelectedValue);
+                    Assert.Equal("領収証書1", Find<ComboBox>(screen, "comboBox書式").Text);
+                    var text = Find<TextBox>(screen, "textBox内容");
+                    Assert.Equal(new[] { "0600|11|%JDTE発行", "0350|22|領収証" }, text.Lines.Take(2));
+
+                    text.Lines = new[] { "0600|11|%JDTE発行", "0350|22|領収書", "no line", "0100|16|%NAME|様" };
+                    driver.Answer("データが変更されています。保存しますか?", DialogResult.Yes);
+                    Press(text, Keys.F12);
+                    Assert.False(form.Visible);
+                }
+                Assert.Empty(driver.Unexpected);
+            }
+            var saved = new ReceptDataSet();
+            new ReceptDataSetTableAdapters.PRINTTableAdapter().Fill(saved.PRINT);
+            Assert.Equal(new[] { "1 600 11 %JDTE発行", "2 350 22 領収書", "3 100 16 %NAME|様" },
+                saved.PRINT.SelectByReportTypeAndPrintData("LFC", "領収証書1").Select(r => $"{r.PRINT_ID} {r.SPACE_SIZE} {r.FONT_SIZE} {r.PRINT_SETTING}"));
+
+            using (var screen = new Views.Screens.各印刷設定画面())
+            {
+                Assert.Equal(new[] { "0600|11|%JDTE発行", "0350|22|領収書", "0100|16|%NAME|様" }, Find<TextBox>(screen, "textBox内容").Lines);
+            }
+        }
+
+        // A changed ひな形 is asked about once when another type is chosen: yes saves it under its
+        // own type and the other type's ひな形 is shown; no drops the change.
+        [Fact]
+        public void ChangedTemplateIsSavedUnderItsOwnTypeWhenAnotherIsChosen()
+        {
+            var before = new ReceptDataSet();
+            new ReceptDataSetTableAdapters.PRINTTableAdapter().Fill(before.PRINT);
+            Func<ReceptDataSet, string, IEnumerable<string>> lines = (data, reportType) =>
+                data.PRINT.Where(r => r.REPORT_TYPE == reportType).OrderBy(r => r.PRINT_ID).Select(r => $"{r.SPACE_SIZE:0000}|{r.FONT_SIZE}|{r.PRINT_SETTING}");
+            using (var driver = new ModalDriver())
+            using (var screen = new Views.Screens.各印刷設定画面())
+            {
+                var type = Find<ComboBox>(screen, "comboBox種別");
+                var text = Find<TextBox>(screen, "textBox内容");
+                type.SelectedValue = "LFS";
+                text.Lines = new[] { "0000|11|変更した指導文書" };
+                driver.Answer("データが変更されています。保存しますか?", DialogResult.Yes);
+                type.SelectedValue = "LFI";
+                Application.DoEvents();
+
+                Assert.Equal("相互作用1", Find<ComboBox>(screen, "comboBox書式").Text);
+                Assert.Equal(lines(before, "LFI"), text.Lines);
+
+                text.Lines = new[] { "0000|11|捨てる変更" };
+                driver.Answer("データが変更されています。保存しますか?", DialogResult.No);
+                type.SelectedValue = "LFS";
+                Application.DoEvents();
+
+                Assert.Equal(new[] { "0000|11|変更した指導文書" }, text.Lines);
+                Assert.Equal(0, driver.Pending);
+                Assert.Empty(driver.Unexpected);
+            }
+            var saved = new ReceptDataSet();
+            new ReceptDataSetTableAdapters.PRINTTableAdapter().Fill(saved.PRINT);
+            Assert.Equal(new[] { "0000|11|変更した指導文書" }, lines(saved, "LFS"));
+            Assert.Equal(lines(before, "LFI"), lines(saved, "LFI"));
+        }
+
+        private static void Press(Control focused, Keys key)
+        {
+            var msg = Message.Create(focused.Handle, WM_KEYDOWN, (IntPtr)key, IntPtr.Zero);
+            focused.PreProcessMessage(ref msg);
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+    }
+
     /// <summary>Records the texts a step reports.</summary>
     internal sealed class ProgressLog : IProgress<ProgressInfo>
     {

@@ -243,6 +243,8 @@ namespace RPPMAN.Views.Screens
                     seq++;
                 }
             }
+            // The text is now in the data set: it is not written again under the next selection.
+            this.m_is内容Modified = false;
         }
 
         private void textBox内容_TextChanged(object sender, EventArgs e)
