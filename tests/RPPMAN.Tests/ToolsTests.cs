@@ -101,11 +101,11 @@ namespace RPPMAN.Tests
                 Assert.Empty(driver.Unexpected);
             }
 
-            Assert.Equal(new object[] { 42 }, Query("SELECT version FROM SCHEMA_INFO"));
-            Assert.Equal(new object[] { "1" }, Query("SELECT cnt FROM RPPUSECNT WHERE ID = 1"));
+            Assert.Equal(new object[] { 42 }, Db.Query("SELECT version FROM SCHEMA_INFO"));
+            Assert.Equal(new object[] { "1" }, Db.Query("SELECT cnt FROM RPPUSECNT WHERE ID = 1"));
             Assert.Contains("データベース最適化", progress);
             Assert.False(File.Exists(dataDir + "tempdb.mdb"));
-            Assert.Equal(new object[] { "%NAME 様" }, Query("SELECT PRINT_SETTING FROM PRINT WHERE REPORT_TYPE = '介護領収書' AND PRINT_ID = 7"));
+            Assert.Equal(new object[] { "%NAME 様" }, Db.Query("SELECT PRINT_SETTING FROM PRINT WHERE REPORT_TYPE = '介護領収書' AND PRINT_ID = 7"));
             var date = new DateTime(2024, 7, 1);
             Assert.Equal(45, C調剤行為マスター.FromCode(調剤基本料コード.調剤基本料１, date).Get点数());
             Assert.Equal("ロキソニン錠６０ｍｇ", C医薬品マスター.FromCode(620098801, date).漢字名称);
@@ -140,25 +140,9 @@ namespace RPPMAN.Tests
             Assert.Equal(File.ReadAllBytes(install + "特定器材マスター2022.csv"), File.ReadAllBytes(dataDir + "特定器材マスター2022.csv"));
             Assert.Equal(new DateTime(2022, 4, 1), File.GetLastWriteTime(dataDir + "特定器材マスター2022.csv"));
             Assert.Equal(File.ReadAllBytes(install + "調剤行為マスター2022.csv"), File.ReadAllBytes(dataDir + "調剤行為マスター2022.csv"));
-            Assert.Equal(new object[] { "0" }, Query("SELECT cnt FROM RPPUSECNT WHERE ID = 1"));
+            Assert.Equal(new object[] { "0" }, Db.Query("SELECT cnt FROM RPPUSECNT WHERE ID = 1"));
             Assert.Contains("起動回数:6", progress);
             Assert.DoesNotContain("データベース最適化", progress);
-        }
-
-        internal static List<object> Query(string sql)
-        {
-            var values = new List<object>();
-            using (DbConnection conn = new ReceptConnectionFactory().Connect())
-            using (var cmd = conn.CreateCommand())
-            {
-                cmd.CommandText = sql;
-                using (var reader = cmd.ExecuteReader())
-                {
-                    while (reader.Read())
-                        values.Add(reader.GetValue(0));
-                }
-            }
-            return values;
         }
     }
 
@@ -356,6 +340,101 @@ namespace RPPMAN.Tests
             Assert.Equal(lines(before, "LFI"), lines(saved, "LFI"));
         }
 
+        // 用法設定: an entry of the ZAIMAS tree picked, its name and 用法コード set (kept in
+        // kaisi_pos as the code's number) and saved; a later change closed without saving is not
+        // kept, and the tree shows the saved entry with its code.
+        [Fact]
+        public void DosageEntryNamedAndCodedIsSavedToZAIMAS()
+        {
+            using (var dialog = new 用法設定Dialog())
+            {
+                dialog.Show();
+                Application.DoEvents();
+                var その他 = Node(dialog, "内    服", "その他");
+                Find<TreeView>(dialog, "treeView").SelectedNode = その他;
+                Find<TextBox>(dialog, "txt名称").Text = "その他の用法";
+                Find<ComboBox>(dialog, "combo用法コード").SelectedValue = "900";
+                Assert.Equal("その他の用法  [900]", その他.Text);
+                Find<Button>(dialog, "btnOK").PerformClick();
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
+            using (var dialog = new 用法設定Dialog())
+            {
+                dialog.Show();
+                Application.DoEvents();
+                Find<TreeView>(dialog, "treeView").SelectedNode = Node(dialog, "内    服", "その他の用法  [900]");
+                Assert.Equal("900", Find<ComboBox>(dialog, "combo用法コード").SelectedValue);
+                Find<TextBox>(dialog, "txt名称").Text = "保存しない";
+                Find<Button>(dialog, "btnCancel").PerformClick();
+            }
+            var saved = new ReceptDataSet();
+            new ReceptDataSetTableAdapters.ZAIMASTableAdapter().Fill(saved.ZAIMAS);
+            var row = saved.ZAIMAS.Single(r => r.zaikei == "その他の用法");
+            Assert.Equal("900", row.kaisi_pos);
+            Assert.Equal(用法コード.v未コード化用法, (用法コード)int.Parse(row.kaisi_pos));
+        }
+
+        // 自費医薬品・特定器材: a self-pay drug entered on its tab is added under this month's 自費
+        // code (99, 和暦 year and month, a counter), a device picked from the 特定器材マスター under
+        // its code and the next letter; the list shows both, the drug is edited, and both are
+        // deleted from YAKSUB20.
+        [Fact]
+        public void SelfPayDrugAndDeviceAreAddedEditedAndDeleted()
+        {
+            var messenger = new CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger();
+            var list = new ViewModels.Input.YAKSUBEdit.ItemListViewModel(YAKMASList.Sub, messenger);
+            var resets = 0;
+            list.CollectionChanged += (_, e) => resets++;
+            var drug = new ViewModels.Input.YAKSUBEdit.自費医薬品ViewModel(messenger);
+            Assert.False(drug.SaveCommand.CanExecute(null));
+            drug.名称 = "自費サプリメント";
+            drug.単価 = "120.5";
+            drug.単位名 = "包";
+            Assert.True(drug.SaveCommand.CanExecute(null));
+            drug.SaveCommand.Execute(null);
+            Assert.Equal("自費サプリメントを追加しました", drug.Status);
+            new ViewModels.Input.YAKSUBEdit.特定器材MasterListViewModel().Single(m => m.IsMatch("針折れ"))
+                .AddToYAKSUB("注射針（針折れ防止）", "本", null);
+
+            var code = DateTime.Today.ToString("99yyMM", Util.Get和暦Culture()) + "0010";
+            var 自費 = list.Single(item => item.Item.knpplus == code);
+            Assert.True(自費.Is自費医薬品);
+            Assert.Equal("(自費医薬品)", 自費.一般名);
+            Assert.Equal("120.50", 自費.薬価);
+            var 器材 = list.Single(item => item.Item.knpplus == "710010094A");
+            Assert.True(器材.Is特定器材);
+            Assert.Equal("17.00", 器材.薬価);
+            Assert.True(器材.IsMatch("針折れ"));
+            Assert.False(自費.IsMatch("針折れ"));
+
+            drug.EditingItem = 自費;
+            Assert.Equal("保存", drug.SaveCommandLabel);
+            drug.単価 = "abc";
+            Assert.False(drug.SaveCommand.CanExecute(null));
+            drug.単価 = "130";
+            drug.SaveCommand.Execute(null);
+            Assert.Equal(new object[] { "自費サプリメント", 130d, 1, "包" }, Db.Row("SELECT yakname, yakcost, yakrate, yakunit FROM YAKSUB20 WHERE knpplus = '" + code + "'"));
+            Assert.Equal(new object[] { "注射針（針折れ防止）" }, Db.Query("SELECT yakname FROM YAKSUB20 WHERE knpplus = '710010094A'"));
+
+            自費.Remove();
+            器材.Remove();
+            Assert.Empty(Db.Query("SELECT knpplus FROM YAKSUB20 WHERE knpplus IN ('" + code + "', '710010094A')"));
+            Assert.DoesNotContain(list, item => item.Item.knpplus == code || item.Item.knpplus == "710010094A");
+            Assert.True(resets >= 4);
+        }
+
+        private static TreeNode Node(Control dialog, params string[] path)
+        {
+            var nodes = Find<TreeView>(dialog, "treeView").Nodes;
+            TreeNode node = null;
+            foreach (var text in path)
+            {
+                node = nodes.Cast<TreeNode>().Single(n => n.Text == text);
+                nodes = node.Nodes;
+            }
+            return node;
+        }
+
         private static void Press(Control focused, Keys key)
         {
             var msg = Message.Create(focused.Handle, WM_KEYDOWN, (IntPtr)key, IntPtr.Zero);
@@ -365,6 +444,45 @@ namespace RPPMAN.Tests
         private static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).Single();
+        }
+    }
+
+    /// <summary>Reads recept.mdb of the data folder.</summary>
+    internal static class Db
+    {
+        /// <summary>The first column of every row of a query.</summary>
+        internal static List<object> Query(string sql)
+        {
+            var values = new List<object>();
+            using (DbConnection conn = new ReceptConnectionFactory().Connect())
+            using (var cmd = conn.CreateCommand())
+            {
+                cmd.CommandText = sql;
+                using (var reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                        values.Add(reader.GetValue(0));
+                }
+            }
+            return values;
+        }
+
+        /// <summary>The columns of the one row of a query.</summary>
+        internal static object[] Row(string sql)
+        {
+            using (DbConnection conn = new ReceptConnectionFactory().Connect())
+            using (var cmd = conn.CreateCommand())
+            {
+                cmd.CommandText = sql;
+                using (var reader = cmd.ExecuteReader())
+                {
+                    Assert.True(reader.Read(), sql);
+                    var values = new object[reader.FieldCount];
+                    reader.GetValues(values);
+                    Assert.False(reader.Read(), sql);
+                    return values;
+                }
+            }
         }
     }
 
