@@ -84,6 +84,7 @@ namespace RPPMAN.Tests
         private readonly DownloadSites sites;
         private readonly string dataDir;
         private readonly Progress progress = new Progress();
+        private readonly string previousDataDir = Util.GetDataDirectory();
 
         private class Progress : IProgress<ProgressInfo>
         {
@@ -103,6 +104,7 @@ namespace RPPMAN.Tests
 
         public void Dispose()
         {
+            Util.SetDataDirectory(previousDataDir);
             Directory.Delete(dataDir, true);
         }
 

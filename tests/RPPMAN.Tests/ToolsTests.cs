@@ -4,12 +4,14 @@ using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using RPPMAN.Enums;
 using RPPMAN.Factories;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Models;
 using RPPMAN.Tests.Editing;
+using RPPMAN.Tests.Tools;
 using RPPMAN.ViewModels;
 using RPPMAN.Views;
 using Xunit;
@@ -26,6 +28,7 @@ namespace RPPMAN.Tests
         private readonly string install;
         private readonly string dataDir;
         private readonly IConfig config;
+        private readonly string previousDataDir = Util.GetDataDirectory();
         private readonly Startup startup;
         private readonly List<string> progress = new List<string>();
 
@@ -53,6 +56,8 @@ namespace RPPMAN.Tests
 
         public void Dispose()
         {
+            // The folder and settings of the test before are given back (some tests read them).
+            Util.SetDataDirectory(previousDataDir);
             RPPCFG.Instance = config;
             Directory.Delete(root, true);
         }
@@ -110,6 +115,8 @@ namespace RPPMAN.Tests
             Assert.Equal(45, C調剤行為マスター.FromCode(調剤基本料コード.調剤基本料１, date).Get点数());
             Assert.Equal("ロキソニン錠６０ｍｇ", C医薬品マスター.FromCode(620098801, date).漢字名称);
             Assert.Equal("淡紅色", C薬品形状マスター.FromCode("1149019F1560").色);
+            Assert.Equal(17.00m, C特定器材マスター.FromCode(710010093).新又は現金額);
+            Assert.Contains(C相互作用マスター.From基金コード(620098801), x => x.基金コード2 == 613330003);
         }
 
         // A later start: a master is copied again only when the install's date is newer than the
@@ -155,6 +162,7 @@ namespace RPPMAN.Tests
         private readonly string dataDir;
         private readonly string backup;
         private readonly IConfig config;
+        private readonly string previousDataDir = Util.GetDataDirectory();
 
         public ShutdownTests()
         {
@@ -171,6 +179,8 @@ namespace RPPMAN.Tests
 
         public void Dispose()
         {
+            // The folder and settings of the test before are given back (some tests read them).
+            Util.SetDataDirectory(previousDataDir);
             RPPCFG.Instance = config;
             Directory.Delete(dataDir, true);
         }
@@ -245,20 +255,20 @@ namespace RPPMAN.Tests
         }
     }
 
-    // The tools of the main menu over a first install's data folder (EditingData): print
+    // The tools of the main menu over a first install's data folder (ToolsData): print
     // settings, dosage settings, self-pay drugs and devices.
     [Collection("DataDirectory")]
-    public class ToolsTests : IClassFixture<EditingData>, IDisposable
+    public class ToolsTests : IClassFixture<ToolsData>, IDisposable
     {
         private const int WM_KEYDOWN = 0x100;
 
         private readonly IConfig config;
 
-        public ToolsTests(EditingData data)
+        public ToolsTests(ToolsData data)
         {
             data.Use();
             config = RPPCFG.Instance;
-            RPPCFG.Instance = EditingData.NewConfig();
+            RPPCFG.Instance = new RPPCFG();
         }
 
         public void Dispose()
@@ -439,6 +449,173 @@ namespace RPPMAN.Tests
         {
             var msg = Message.Create(focused.Handle, WM_KEYDOWN, (IntPtr)key, IntPtr.Zero);
             focused.PreProcessMessage(ref msg);
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+    }
+
+    // The statistics of the tools menu over the receptions of ToolsData: the generic-drug ratio
+    // and its 加算, the お薬手帳 ratio, DASN.
+    [Collection("DataDirectory")]
+    public class StatisticsTests : IClassFixture<ToolsData>, IDisposable
+    {
+        private readonly IConfig config;
+        private readonly List<string> errors = new List<string>();
+
+        public StatisticsTests(ToolsData data)
+        {
+            data.Use();
+            config = RPPCFG.Instance;
+            RPPCFG.Instance = new RPPCFG();
+        }
+
+        public void Dispose()
+        {
+            RPPCFG.Instance = config;
+        }
+
+        /// <summary>The problems a calculation reports (the WPF list that shows them stays shut).</summary>
+        private sealed class Errors : I後発品割合Errors
+        {
+            private readonly List<string> list;
+
+            public Errors(List<string> list)
+            {
+                this.list = list;
+            }
+
+            public void Add(string 薬品名, DateTime 調剤日, string knpplus, string message)
+            {
+                lock (list)
+                    list.Add(薬品名 + " " + message);
+            }
+
+            public void Show()
+            {
+            }
+        }
+
+        // 後発品調剤体制加算: each month's row shows the share of the three months before it and the
+        // 加算 that share reaches (2024-08: 126 of 147 = 85.71%, 加算2 of 28 points; 2024-05: 0%,
+        // 減算 of -5), the current month's row is added with the 加算 its share selects (none:
+        // no receptions) and saved at once, and the 加算 chosen for a month is saved on OK.
+        [Fact]
+        public void GenericDrugRatioShowsEachMonthsShareAndTheAdditionItReaches()
+        {
+            using (var adapter = new ReceptDataSetTableAdapters.KOUMODETableAdapter())
+            {
+                var table = new ReceptDataSet.KOUMODEDataTable();
+                adapter.Fill(table);
+                foreach (var month in new[] { new DateTime(2024, 8, 1), new DateTime(2024, 5, 1) })
+                {
+                    var row = table.NewKOUMODERow();
+                    row.year_month = month;
+                    row.enabled = 0;
+                    table.AddKOUMODERow(row);
+                }
+                adapter.Update(table);
+            }
+            var thisMonth = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            using (var driver = new ModalDriver())
+            using (var dialog = new 後発品調剤体制加算Dialog(() => new Errors(errors)))
+            {
+                dialog.Show();
+                var grid = Find<DataGridView>(dialog, "kOUMODEDataGridView");
+                Func<DataGridViewRow, ReceptDataSet.KOUMODERow> koumode = r => (ReceptDataSet.KOUMODERow)((System.Data.DataRowView)r.DataBoundItem).Row;
+                // The months are calculated on a thread of the dialog that waits on the form.
+                var until = DateTime.Now.AddSeconds(60);
+                while (grid.Rows.Cast<DataGridViewRow>().Any(r => koumode(r).CalcedRate == null) && DateTime.Now < until)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                Func<DateTime, string[]> cells = month => grid.Rows.Cast<DataGridViewRow>().Single(r => koumode(r).year_month == month)
+                    .Cells.Cast<DataGridViewCell>().Skip(1).Select(c => (string)c.FormattedValue).ToArray();
+
+                Assert.Equal(new[] { "令和 6年 8月", "126.00", "147.00", "147.00", "100.00%", "85.71%", "２ 28点" }, cells(new DateTime(2024, 8, 1)));
+                Assert.Equal(new[] { "0.00%", "減 -5点" }, cells(new DateTime(2024, 5, 1)).Skip(5));
+                Assert.Equal("  0点", cells(thisMonth)[6]);
+                Assert.Equal(new object[] { 0 }, Db.Query("SELECT enabled FROM KOUMODE WHERE year_month = #" + thisMonth.ToString("yyyy-MM-dd") + "#"));
+
+                grid.Rows.Cast<DataGridViewRow>().Single(r => koumode(r).year_month == new DateTime(2024, 8, 1)).Cells["enabled"].Value = 2;
+                Find<Button>(dialog, "buttonOK").PerformClick();
+                Assert.Empty(driver.Unexpected);
+            }
+            Assert.Equal(new object[] { 2 }, Db.Query("SELECT enabled FROM KOUMODE WHERE year_month = #2024-08-01#"));
+            Assert.Empty(errors);
+        }
+
+        // 後発医薬品使用割合 of a term: the share, the quantities, and for each line of the revision
+        // in force three months after the start the generics still needed (90%: 147 × 0.9 - 126 =
+        // 6.3, shown as 7); the お薬手帳 share of the same term beside it.
+        [Fact]
+        public void TermRatioShowsTheShareAndTheGenericsEachLineStillNeeds()
+        {
+            using (var dialog = new 後発医薬品使用割合Dialog(() => new Errors(errors)))
+            {
+                dialog.Show();
+                Find<DateTimePicker>(dialog, "dateTimePicker開始日").Value = new DateTime(2024, 5, 1);
+                Find<DateTimePicker>(dialog, "dateTimePicker終了日").Value = new DateTime(2024, 7, 31);
+                Find<Button>(dialog, "buttonCalc").PerformClick();
+
+                Assert.StartsWith("85.71%", Find<TextBox>(dialog, "textBox使用割合").Text);
+                Assert.StartsWith("100.00%", Find<TextBox>(dialog, "textBox対象割合").Text);
+                Assert.StartsWith("126.00", Find<TextBox>(dialog, "textBox後発品使用数量").Text);
+                Assert.Equal("147.00 ", Find<TextBox>(dialog, "textBox総医薬品使用数量").Text);
+                Assert.Equal(new[] { "80%ライン:", "85%ライン:", "90%ライン:" }, new[] { "label後発1", "label後発2", "label後発3" }.Select(n => Find<Label>(dialog, n).Text));
+                Assert.Equal(new[] { "OK", "OK", "7" }, new[] { "textBox後発1目標", "textBox後発2目標", "textBox後発3目標" }.Select(n => Find<TextBox>(dialog, n).Text));
+                Assert.Equal("50.00%", Find<TextBox>(dialog, "textBox手帳あり割合").Text);
+            }
+            Assert.Empty(errors);
+        }
+
+        // 手帳割合: a row per month from the month after the first reception to this one, each
+        // the お薬手帳 share of its three months before, calculated in the background: 2024-08 has
+        // one visit with a 手帳 and one without (50%, a warning), 2024-05 none flagged (no share).
+        [Fact]
+        public void NotebookRatioListsEachMonthsShare()
+        {
+            var list = new ViewModels.手帳割合.ItemListViewModel(new CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger()).ToList();
+            Assert.Equal("令和 6年 5月", list.First().年月);
+            Assert.Equal((DateTime.Today.Year - 2024) * 12 + DateTime.Today.Month - 5 + 1, list.Count);
+            Assert.True(SpinWait.SpinUntil(() => list[0].手帳あり受付回数 != "-", TimeSpan.FromSeconds(60)));
+
+            var august = list[3];
+            Assert.Equal("令和 6年 8月", august.年月);
+            Assert.Equal(new[] { "1", "2", "3", "50.00%" }, new[] { august.手帳あり受付回数, august.対象受付回数, august.全受付回数, august.手帳あり割合 });
+            Assert.True(august.IsWarn);
+            Assert.Equal(new[] { "0", "0", "1", "-" }, new[] { list[0].手帳あり受付回数, list[0].対象受付回数, list[0].全受付回数, list[0].手帳あり割合 });
+            Assert.False(list[0].IsWarn);
+        }
+
+        // DASN (処方せん受付の集計): a month's receptions by patient and by clinic, and the month's
+        // number of prescriptions, on the screen.
+        [Fact]
+        public void DasnCountsTheMonthsPrescriptionsByPatientAndClinic()
+        {
+            var screen = new Views.Screens.DASN画面();
+            using (var form = new MainForm(screen))
+            {
+                form.Show();
+                Application.DoEvents();
+                Find<TextBox>(screen, "txtBeginDate").Text = "R06/07";
+                Find<TextBox>(screen, "txtEndDate").Text = "R06/07";
+                Find<Button>(screen, "btnCalc").PerformClick();
+                var lines = Find<TextBox>(screen, "txtResult").Lines.Select(l => l.TrimEnd()).ToArray();
+                form.Close();
+
+                Assert.Equal(new[]
+                {
+                    "患者番号=    1 山田　太郎      令和06年07月05日 テスト医院",
+                    "患者番号=    1 山田　太郎      令和06年07月12日 テスト医院",
+                    "患者番号=    1 山田　太郎      令和06年07月19日 テスト医院",
+                }, lines.Skip(2).Take(3));
+                Assert.Contains("   テスト医院                     ････････    3枚", lines);
+                Assert.Equal("令和  6年  7月の処方せん枚数の合計       ･･･   3枚", lines.Last(l => l != ""));
+            }
         }
 
         private static T Find<T>(Control parent, string name) where T : Control
