@@ -163,6 +163,28 @@ namespace RPPMAN.Tests
             Assert.All(rows, item => Assert.False(item.NeedUpdate));
         }
 
+        // How a row of the download page is read: the last link names the master (the suffix
+        // "(新レイアウト版)" dropped; a link to an R05 file or to another master is not taken), the
+        // third cell its date (元年 read as 1); a date that cannot be read never asks for an
+        // update, a master missing from the data folder always does.
+        [Fact]
+        public void PageRowsNameTheirMasterAndDate()
+        {
+            var doc = new HtmlAgilityPack.HtmlDocument();
+            doc.LoadHtml("<table>"
+                + "<tr><td>1</td><td>医薬品</td><td>令和 元年 5月 1日</td><td><a href='y.zip'>医薬品マスター(新レイアウト版)</a></td></tr>"
+                + "<tr><td>2</td><td>医薬品</td><td>令和 7年 4月 1日</td><td><a href='R05/y.zip'>医薬品マスター</a></td></tr>"
+                + "<tr><td>3</td><td>特定器材</td><td>近日公開</td><td><a href='old.zip'>旧版</a> <a href='t.zip'>特定器材マスター</a></td></tr>"
+                + "<tr><td>4</td><td>傷病名</td><td>令和 7年 4月 1日</td><td><a href='b.zip'>傷病名マスター</a></td></tr>"
+                + "</table>");
+            var rows = doc.DocumentNode.SelectNodes("//tr").Select(tr => new MasterUpdater.DownloadItem(tr)).ToArray();
+
+            Assert.Equal(new[] { "医薬品マスター.csv", null, "特定器材マスター.csv", null }, rows.Select(row => row.MasterFile));
+            Assert.Equal(new DateTime(2019, 5, 1), rows[0].LastModified);
+            Assert.Equal(DateTime.MinValue, rows[2].LastModified);
+            Assert.Equal(new[] { true, false, false, false }, rows.Select(row => row.NeedUpdate));
+        }
+
         // A file the site no longer has: the HTTP error reaches the caller (Execute shows it)
         // instead of leaving it waiting for the callback that failed.
         [Fact]
@@ -243,6 +265,37 @@ namespace RPPMAN.Tests
             Assert.False(screen.ForceUpdateMasterCommand.CanExecute(null));
             Assert.False(screen.RevertMasterCommand.CanExecute(null));
             Assert.True(screen.DownloadRevisionsCommand.CanExecute(null));
+        }
+
+        // マスター管理 when the site answers with an error: the user is told the HTTP status, and
+        // the list stays empty, every master command shut.
+        [Fact]
+        public void MasterManagementTellsTheSitesErrorAndListsNothing()
+        {
+            var page = sites.File("shinryohoshu/kaitei/doKaiteiR07/page.txt");
+            File.Move(page, page + ".away");
+            try
+            {
+                using (var driver = new Editing.ModalDriver())
+                {
+                    driver.Answer("診療報酬情報提供サービスからエラーが返されました。\n(コード:NotFound)", System.Windows.Forms.DialogResult.OK);
+                    var screen = new ManageMasterViewModel(() => new MasterUpdater(progress), () => new RevisionsDownloader(progress), new CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger());
+                    var until = DateTime.Now.AddSeconds(30);
+                    while (driver.Pending > 0 && DateTime.Now < until)
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    Assert.Equal(0, driver.Pending);
+                    Assert.Empty(driver.Unexpected);
+                    Assert.Null(screen.Items);
+                    Assert.False(screen.ForceUpdateMasterCommand.CanExecute(null));
+                }
+            }
+            finally
+            {
+                File.Move(page + ".away", page);
+            }
         }
 
         // 改定分: the csv is stored as it is, the zip's first entry as a csv of the zip's name, both

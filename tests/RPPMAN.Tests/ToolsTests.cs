@@ -548,6 +548,22 @@ namespace RPPMAN.Tests
             Assert.Empty(errors);
         }
 
+        // The 加算 a share selects: a share just under a line (79.996%) does not reach it, the
+        // share being cut, not rounded, to 0.01%, and a reception with no insurer (自費) is not
+        // counted; that share is above the 減算 line (50%), so neither applies.
+        [Fact]
+        public void ShareJustUnderALineSelectsNoAddition()
+        {
+            var row = new ReceptDataSet.KOUMODEDataTable().NewKOUMODERow();
+            row.year_month = new DateTime(2025, 1, 1);
+
+            Assert.Equal(0, row.CalcEnabled(new Errors(errors)));
+            Assert.Equal(19999d, row.後発品数量);
+            Assert.Equal(25000d, row.対象数量);
+            Assert.Equal(0.79996, row.CalcedRate.Value, 10);
+            Assert.Empty(errors);
+        }
+
         // 後発医薬品使用割合 of a term: the share, the quantities, and for each line of the revision
         // in force three months after the start the generics still needed (90%: 147 × 0.9 - 126 =
         // 6.3, shown as 7); the お薬手帳 share of the same term beside it.

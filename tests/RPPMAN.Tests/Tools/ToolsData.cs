@@ -13,7 +13,8 @@ namespace RPPMAN.Tests.Tools
     ///   R06/07/12 カロナール錠300 (a generic) 6錠 14日 = 84, 薬剤服用歴 (手帳あり) flagged;
     ///   R06/07/19 カロナール錠300 3錠 14日 = 42, 薬剤名 (手帳なし) flagged.
     /// Their generic share is 126 / 147 = 85.71%. R06/04/10 ロキソニン錠60mg 3錠 7日 alone makes the
-    /// share of February to April 0.
+    /// share of February to April 0. In October カロナール 19999 and ロキソニン 5001 make 79.996%,
+    /// beside a self-paid (no insurer) カロナール 1000.
     /// </summary>
     public sealed class ToolsData : IDisposable
     {
@@ -90,6 +91,9 @@ namespace RPPMAN.Tests.Tools
             AddReception(ds, patient, 2, "R06/07/12", Info(31), "620000033", "カロナール錠３００　３００ｍｇ", "6", 14, "7.90", 1);
             AddReception(ds, patient, 3, "R06/07/19", Info(34), "620000033", "カロナール錠３００　３００ｍｇ", "3", 14, "7.90", 1);
             AddReception(ds, patient, 4, "R06/04/10", Info(-1), "620098801", "ロキソニン錠６０ｍｇ", "3", 7, "14.50", 0);
+            AddReception(ds, patient, 5, "R06/10/01", Info(-1), "620000033", "カロナール錠３００　３００ｍｇ", "19999", 1, "7.90", 1);
+            AddReception(ds, patient, 6, "R06/10/02", Info(-1), "620098801", "ロキソニン錠６０ｍｇ", "5001", 1, "14.50", 0);
+            AddReception(ds, patient, 7, "R06/10/03", Info(-1), "620000033", "カロナール錠３００　３００ｍｇ", "1000", 1, "7.90", 1, "");
 
             var manager = new TableAdapterManager
             {
@@ -107,7 +111,7 @@ namespace RPPMAN.Tests.Tools
 
         /// <summary>One reception of one prescription of one drug taken 毎食後 for some days.</summary>
         private static void AddReception(ReceptDataSet ds, ReceptDataSet.PATMASRow patient, int code, string day, string info,
-            string knpplus, string yakname, string heft, int days, string yakcost, int kouflag)
+            string knpplus, string yakname, string heft, int days, string yakcost, int kouflag, string kennum = null)
         {
             var hist = ds.RPPSTMHIST.NewRPPSTMHISTRow();
             hist.stmcode = code;
@@ -117,7 +121,7 @@ namespace RPPMAN.Tests.Tools
             hist.patank = patient.patank;
             hist.patbdy = patient.patbdy;
             hist.patsex = patient.patsex;
-            hist.kennum = patient.kennum;
+            hist.kennum = kennum ?? patient.kennum;
             hist.ntenum = patient.ntenum;
             hist.ntekbn = patient.ntekbn;
             hist.payrte1 = patient.payrte1;
