@@ -445,6 +445,42 @@ namespace RPPMAN.Tests
             return node;
         }
 
+        // Cancelling the question keeps the type and the changed text on the screen; the change
+        // is asked about again, and saved, when the screen closes.
+        [Fact]
+        public void CancelledQuestionKeepsTheChangeOnTheScreen()
+        {
+            using (var driver = new ModalDriver())
+            {
+                var screen = new Views.Screens.各印刷設定画面();
+                using (var form = new MainForm(screen))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    var type = Find<ComboBox>(screen, "comboBox種別");
+                    var text = Find<TextBox>(screen, "textBox内容");
+                    type.SelectedValue = "LFD";
+                    text.Lines = new[] { "0000|11|変更した薬剤情報" };
+                    driver.Answer("データが変更されています。保存しますか?", DialogResult.Cancel);
+                    type.SelectedValue = "LFB";
+                    Application.DoEvents();
+
+                    Assert.Equal("LFD", type.SelectedValue);
+                    Assert.Equal("薬剤情報1", Find<ComboBox>(screen, "comboBox書式").Text);
+                    Assert.Equal(new[] { "0000|11|変更した薬剤情報" }, text.Lines);
+
+                    driver.Answer("データが変更されています。保存しますか?", DialogResult.Yes);
+                    Press(text, Keys.F12);
+                    Assert.False(form.Visible);
+                }
+                Assert.Equal(0, driver.Pending);
+                Assert.Empty(driver.Unexpected);
+            }
+            var saved = new ReceptDataSet();
+            new ReceptDataSetTableAdapters.PRINTTableAdapter().Fill(saved.PRINT);
+            Assert.Equal(new[] { "変更した薬剤情報" }, saved.PRINT.Where(r => r.REPORT_TYPE == "LFD").Select(r => r.PRINT_SETTING));
+        }
+
         private static void Press(Control focused, Keys key)
         {
             var msg = Message.Create(focused.Handle, WM_KEYDOWN, (IntPtr)key, IntPtr.Zero);
@@ -632,6 +668,30 @@ namespace RPPMAN.Tests
                 Assert.Contains("   テスト医院                     ････････    3枚", lines);
                 Assert.Equal("令和  6年  7月の処方せん枚数の合計       ･･･   3枚", lines.Last(l => l != ""));
             }
+        }
+
+        // DASN's CSV of a term given by days: a prescription counts as generic when it holds a
+        // generic (2 of the 3 of 1 to 19 July), the shares per clinic and in all, and the file is
+        // named by the term's days.
+        [Fact]
+        public void DasnCsvCountsGenericPrescriptionsOfATermOfDays()
+        {
+            var model = new DASNModel();
+            model.Calc("R06/07/01", "R06/07/19", text => { }, value => { }, max => { });
+            var csv = new CSV();
+            model.WriteCSV(csv, DASNTypes.DASN1);
+            var lines = csv.ToString().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+
+            Assert.Equal("DASNMED240701_240719.CSV", model.GetCSVFileName(DASNTypes.DASN1));
+            Assert.Contains("令和 6年 7月 1日から", lines[0]);
+            Assert.Contains("令和 6年 7月19日まで", lines[0]);
+            Assert.Equal(new[] { "テスト医院", "3", "2", "100.00", "66.67" }, Cells(lines[2]));
+            Assert.Equal(new[] { "枚数の総合計", "3", "2", "100.0", "66.67" }, Cells(lines[3]));
+        }
+
+        private static string[] Cells(string line)
+        {
+            return line.Split(',').Select(cell => cell.Trim('"')).ToArray();
         }
 
         private static T Find<T>(Control parent, string name) where T : Control
