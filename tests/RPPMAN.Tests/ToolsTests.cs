@@ -113,7 +113,7 @@ namespace RPPMAN.Tests
             Assert.Equal(new object[] { "%NAME 様" }, Db.Query("SELECT PRINT_SETTING FROM PRINT WHERE REPORT_TYPE = '介護領収書' AND PRINT_ID = 7"));
             var date = new DateTime(2024, 7, 1);
             Assert.Equal(45, C調剤行為マスター.FromCode(調剤基本料コード.調剤基本料１, date).Get点数());
-            Assert.Equal("ロキソニン錠６０ｍｇ", C医薬品マスター.FromCode(620098801, date).漢字名称);
+            Assert.Equal("ロキソプロフェンＮａ錠６０ｍｇ", C医薬品マスター.FromCode(620098801, date).一般名.名称);
             Assert.Equal("淡紅色", C薬品形状マスター.FromCode("1149019F1560").色);
             Assert.Equal(17.00m, C特定器材マスター.FromCode(710010093).新又は現金額);
             Assert.Contains(C相互作用マスター.From基金コード(620098801), x => x.基金コード2 == 613330003);
