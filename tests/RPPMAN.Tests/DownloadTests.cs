@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using HtmlAgilityPack;
 using Ionic.Zip;
@@ -83,6 +84,7 @@ namespace RPPMAN.Tests
         private readonly DownloadSites sites;
         private readonly string dataDir;
         private readonly Progress progress = new Progress();
+        private readonly string previousDataDir = Util.GetDataDirectory();
 
         private class Progress : IProgress<ProgressInfo>
         {
@@ -102,6 +104,7 @@ namespace RPPMAN.Tests
 
         public void Dispose()
         {
+            Util.SetDataDirectory(previousDataDir);
             Directory.Delete(dataDir, true);
         }
 
@@ -160,6 +163,28 @@ namespace RPPMAN.Tests
             Assert.All(rows, item => Assert.False(item.NeedUpdate));
         }
 
+        // How a row of the download page is read: the last link names the master (the suffix
+        // "(新レイアウト版)" dropped; a link to an R05 file or to another master is not taken), the
+        // third cell its date (元年 read as 1); a date that cannot be read never asks for an
+        // update, a master missing from the data folder always does.
+        [Fact]
+        public void PageRowsNameTheirMasterAndDate()
+        {
+            var doc = new HtmlAgilityPack.HtmlDocument();
+            doc.LoadHtml("<table>"
+                + "<tr><td>1</td><td>医薬品</td><td>令和 元年 5月 1日</td><td><a href='y.zip'>医薬品マスター(新レイアウト版)</a></td></tr>"
+                + "<tr><td>2</td><td>医薬品</td><td>令和 7年 4月 1日</td><td><a href='R05/y.zip'>医薬品マスター</a></td></tr>"
+                + "<tr><td>3</td><td>特定器材</td><td>近日公開</td><td><a href='old.zip'>旧版</a> <a href='t.zip'>特定器材マスター</a></td></tr>"
+                + "<tr><td>4</td><td>傷病名</td><td>令和 7年 4月 1日</td><td><a href='b.zip'>傷病名マスター</a></td></tr>"
+                + "</table>");
+            var rows = doc.DocumentNode.SelectNodes("//tr").Select(tr => new MasterUpdater.DownloadItem(tr)).ToArray();
+
+            Assert.Equal(new[] { "医薬品マスター.csv", null, "特定器材マスター.csv", null }, rows.Select(row => row.MasterFile));
+            Assert.Equal(new DateTime(2019, 5, 1), rows[0].LastModified);
+            Assert.Equal(DateTime.MinValue, rows[2].LastModified);
+            Assert.Equal(new[] { true, false, false, false }, rows.Select(row => row.NeedUpdate));
+        }
+
         // A file the site no longer has: the HTTP error reaches the caller (Execute shows it)
         // instead of leaving it waiting for the callback that failed.
         [Fact]
@@ -178,6 +203,98 @@ namespace RPPMAN.Tests
             finally
             {
                 File.Move(sites.File(特定器材Zip) + ".away", sites.File(特定器材Zip));
+            }
+        }
+
+        // The maintenance mode (--dump-master-timestamp FOLDER): the two masters take the date of
+        // their own page (医薬品 the R07 one, 特定器材 the R06 one), every other install file its
+        // time in the folder; the file is copied to the working folder, and start-up reads the
+        // dates back from it. (The mode's other step, CreateKaihiXml, signs the membership-fee
+        // file and is not run.)
+        [Fact]
+        public void MaintenanceModeWritesThePagesDatesToMasterTimestamp()
+        {
+            File.SetLastWriteTime(sites.File(医薬品Zip), new DateTime(2025, 6, 1));
+            File.SetLastWriteTime(sites.File(特定器材Zip), new DateTime(2025, 4, 1));
+            File.WriteAllText(dataDir + "yak_code.csv", "");
+            File.SetLastWriteTime(dataDir + "yak_code.csv", new DateTime(2025, 1, 15, 10, 30, 0));
+            var work = Directory.CreateDirectory(dataDir + "work").FullName;
+            var cwd = Environment.CurrentDirectory;
+            var cache = typeof(Startup).GetField("_masterTimestampMap", BindingFlags.Static | BindingFlags.NonPublic);
+            var read = typeof(Startup).GetMethod("GetMasterTimestamp", BindingFlags.Static | BindingFlags.NonPublic);
+            Environment.CurrentDirectory = work;
+            try
+            {
+                Startup.DumpMasterTimestamp(dataDir);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
+
+            var lines = File.ReadAllLines(dataDir + "MasterTimestamp.txt");
+            Assert.Equal(29, lines.Length);
+            Assert.Equal("recept_master.mdb", lines[0].Split('\t')[0]);
+            Assert.Contains("医薬品マスター.csv\t2025/06/01 0:00:00", lines);
+            Assert.Contains("特定器材マスター.csv\t2025/04/01 0:00:00", lines);
+            Assert.Contains("yak_code.csv\t2025/01/15 10:30:00", lines);
+            Assert.Equal(lines, File.ReadAllLines(Path.Combine(work, "MasterTimestamp.txt")));
+            cache.SetValue(null, null);
+            try
+            {
+                Assert.Equal(new DateTime(2025, 6, 1), read.Invoke(null, new object[] { dataDir, "医薬品マスター.csv" }));
+            }
+            finally
+            {
+                cache.SetValue(null, null);
+            }
+        }
+
+        // マスター管理: the list of the two pages, each master once, out of date where the data
+        // folder has no copy; the update, forced update and revert stay shut for this version
+        // (IsExpired), with the notice why, while the 改定分 download stays open.
+        [Fact]
+        public void MasterManagementListsThePagesAndKeepsTheUpdateShutForThisVersion()
+        {
+            var screen = new ManageMasterViewModel(() => new MasterUpdater(progress), () => new RevisionsDownloader(progress), new CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger());
+            Assert.True(SpinWait.SpinUntil(() => screen.Message == "本バージョンでは改定未対応のためマスター更新できません。", TimeSpan.FromSeconds(30)), screen.Message);
+
+            Assert.Equal(new[] { "医薬品マスター.csv", "特定器材マスター.csv" }, screen.Items.Select(item => item.MasterFile));
+            Assert.All(screen.Items, item => Assert.Equal("✔", item.NeedUpdate));
+            Assert.False(screen.UpdateMasterCommand.CanExecute(null));
+            Assert.False(screen.ForceUpdateMasterCommand.CanExecute(null));
+            Assert.False(screen.RevertMasterCommand.CanExecute(null));
+            Assert.True(screen.DownloadRevisionsCommand.CanExecute(null));
+        }
+
+        // マスター管理 when the site answers with an error: the user is told the HTTP status, and
+        // the list stays empty, every master command shut.
+        [Fact]
+        public void MasterManagementTellsTheSitesErrorAndListsNothing()
+        {
+            var page = sites.File("shinryohoshu/kaitei/doKaiteiR07/page.txt");
+            File.Move(page, page + ".away");
+            try
+            {
+                using (var driver = new Editing.ModalDriver())
+                {
+                    driver.Answer("診療報酬情報提供サービスからエラーが返されました。\n(コード:NotFound)", System.Windows.Forms.DialogResult.OK);
+                    var screen = new ManageMasterViewModel(() => new MasterUpdater(progress), () => new RevisionsDownloader(progress), new CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger());
+                    var until = DateTime.Now.AddSeconds(30);
+                    while (driver.Pending > 0 && DateTime.Now < until)
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    Assert.Equal(0, driver.Pending);
+                    Assert.Empty(driver.Unexpected);
+                    Assert.Null(screen.Items);
+                    Assert.False(screen.ForceUpdateMasterCommand.CanExecute(null));
+                }
+            }
+            finally
+            {
+                File.Move(page + ".away", page);
             }
         }
 
