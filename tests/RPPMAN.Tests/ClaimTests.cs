@@ -16,9 +16,9 @@ using Xunit;
 
 namespace RPPMAN.Tests
 {
-    // The install folder with the sample masters, recept_master.mdb as the build made it and a
-    // recept.mdb of the current schema (the DataSet tests' Jet/recept_current.mdb), as the claim
-    // jobs find them. The tests begin behind the menu's checks (expiry, password, membership fee)
+    // The install folder with the sample masters, recept_master.mdb as the build made it and the
+    // shipped recept.mdb migrated to the current schema (MigratedDatabase), as the claim jobs find
+    // them. The tests begin behind the menu's checks (expiry, password, membership fee)
     // and call the screens' own code.
     public class ClaimData : IDisposable
     {
@@ -33,7 +33,7 @@ namespace RPPMAN.Tests
                 .Concat(new[] { Path.Combine(bin, "地域公費.xml"), Path.Combine(bin, "RPPCFG.txt") }))
                 File.Copy(file, Path.Combine(Dir, Path.GetFileName(file)));
             File.Copy(Path.Combine(bin, "Install", "recept_master.mdb"), Path.Combine(Dir, "recept_master.mdb"));
-            File.Copy(Path.Combine(bin, "Jet", "recept_current.mdb"), Path.Combine(Dir, "recept.mdb"));
+            MigratedDatabase.CopyTo(Dir);
         }
 
         public void Dispose()
@@ -45,29 +45,12 @@ namespace RPPMAN.Tests
 
         /// <summary>
         /// One patient's July 2024 reception (a clinic's prescription of one drug for 7 days, its
-        /// info flags marking 長期投与), and the RPPALL query of the shipped recept.mdb that the
-        /// drug statistics read; added once, with the data directory already set.
+        /// info flags marking 長期投与); added once, with the data directory already set.
         /// </summary>
         public void Fill()
         {
             if (m_filled) return;
             m_filled = true;
-            using (DbConnection conn = new ReceptConnectionFactory().Connect())
-            using (var cmd = conn.CreateCommand())
-            {
-                // As 002_RPPMAN/install/recept.sql creates it.
-                cmd.CommandText = @"CREATE VIEW RPPALL AS
-SELECT RPPSTMHIST.stmcode, RPPSTMHIST.stmday, RPPSTMHIST.patcod, PATMAS.patknj,
-       RPPSTMBYOIN.paycode, RPPSTMINFO.infocode, RPPSTMINFO.days,
-       RPPSTMPHY.phycode, RPPSTMPHY.knpplus, RPPSTMPHY.yakname, RPPSTMPHY.heft,
-       RPPSTMPHY.yakcost, RPPSTMPHY.yakrate, RPPSTMPHY.yakunit
-FROM (((RPPSTMHIST
-    INNER JOIN RPPSTMBYOIN ON RPPSTMBYOIN.r_stmcode = RPPSTMHIST.stmcode)
-    INNER JOIN RPPSTMINFO ON RPPSTMINFO.r_paycode = RPPSTMBYOIN.paycode)
-    INNER JOIN RPPSTMPHY ON RPPSTMPHY.r_infocode = RPPSTMINFO.infocode)
-    LEFT JOIN PATMAS ON PATMAS.patcod = RPPSTMHIST.patcod";
-                cmd.ExecuteNonQuery();
-            }
             ClaimTests.AddReceptions();
         }
     }

@@ -1,14 +1,17 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.IO;
 using System.Linq;
+using RPPMAN.Factories;
 using RPPMAN.ReceptDataSetTableAdapters;
 using Xunit;
 
 namespace RPPMAN.Tests
 {
-    // The typed DataSet and its table adapters on the Jet stand-in, against a copy of the current
-    // recept.mdb schema (DataSet/recept_current.sql) in a data directory of the test's own.
+    // The typed DataSet and its table adapters on the Jet stand-in, against a copy of the shipped
+    // recept.mdb migrated to the current schema (MigratedDatabase) in a data directory of the
+    // test's own.
     [Collection("DataDirectory")]
     public class DataSetTests : IDisposable
     {
@@ -18,8 +21,19 @@ namespace RPPMAN.Tests
         {
             dataDir = Path.Combine(Path.GetTempPath(), "rppman-dataset-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dataDir);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Jet", "recept_current.mdb"), Path.Combine(dataDir, "recept.mdb"));
+            MigratedDatabase.CopyTo(dataDir);
             AppDomain.CurrentDomain.SetData("DataDirectory", dataDir + "\\");
+            // The tables the migrations fill (the print templates, the printer row, the ZAIMAS
+            // dosage lists) start empty here, so each test sees only its own rows.
+            using (DbConnection conn = new ReceptConnectionFactory().Connect())
+            using (var cmd = conn.CreateCommand())
+            {
+                foreach (var table in new[] { "PRINT", "PRINTER", "ZAIMAS" })
+                {
+                    cmd.CommandText = "DELETE FROM " + table;
+                    cmd.ExecuteNonQuery();
+                }
+            }
         }
 
         public void Dispose()

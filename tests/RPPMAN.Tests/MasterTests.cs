@@ -11,8 +11,8 @@ namespace RPPMAN.Tests
 {
     // The install folder as Startup.CopyMasterFiles leaves it in the data folder: the sample masters
     // of 002_RPPMAN/install that the build copied beside the tests, recept_master.mdb as the build
-    // made it, and a migrated recept.mdb (the DataSet tests' Jet/recept_current.mdb) for the masters
-    // that read the pharmacy's own rows. The masters keep what they load for the whole process, so
+    // made it, and a migrated recept.mdb (MigratedDatabase) for the masters that read the
+    // pharmacy's own rows. The masters keep what they load for the whole process, so
     // every test class that reads them must use these same files.
     public class MasterData : IDisposable
     {
@@ -27,7 +27,7 @@ namespace RPPMAN.Tests
                 .Concat(new[] { Path.Combine(bin, "地域公費.xml"), Path.Combine(bin, "RPPCFG.txt") }))
                 File.Copy(file, Path.Combine(Dir, Path.GetFileName(file)));
             File.Copy(Path.Combine(bin, "Install", "recept_master.mdb"), Path.Combine(Dir, "recept_master.mdb"));
-            File.Copy(Path.Combine(bin, "Jet", "recept_current.mdb"), Path.Combine(Dir, "recept.mdb"));
+            MigratedDatabase.CopyTo(Dir);
         }
 
         public void Dispose()

@@ -26,7 +26,7 @@ namespace RPPMAN.Tests
                 .Concat(new[] { Path.Combine(bin, "地域公費.xml"), Path.Combine(bin, "RPPCFG.txt") }))
                 File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
             File.Copy(Path.Combine(bin, "Install", "recept_master.mdb"), Path.Combine(dir, "recept_master.mdb"));
-            File.Copy(Path.Combine(bin, "Jet", "recept_current.mdb"), Path.Combine(dir, "recept.mdb"));
+            MigratedDatabase.CopyTo(dir);
             AppDomain.CurrentDomain.SetData("DataDirectory", dir + "/");
             config = RPPCFG.Instance;
             RPPCFG.Instance = new RPPCFG();

@@ -1,17 +1,15 @@
 using System;
-using System.Text;
-using RPPMAN.Models.PrescriptionProtocol;
-using RPPMAN.Models.PrescriptionXML;
-using Xunit;
-#if ONLINE_ROUNDTRIP
 using System.IO;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Moq;
 using RPPMAN.ModelInterfaces;
+using RPPMAN.Models.PrescriptionProtocol;
+using RPPMAN.Models.PrescriptionXML;
 using RPPMAN.Models.資格確認;
 using RPPMAN.Tests.Online;
-#endif
+using Xunit;
 
 namespace RPPMAN.Tests
 {
@@ -67,7 +65,6 @@ namespace RPPMAN.Tests
             Assert.NotEqual(ESigService.VerifyReasonCode.NONE, Assert.Single(verified.VerifyResults).ReasonCode);
         }
 
-#if ONLINE_ROUNDTRIP
         static CancellationToken Timeout() => new CancellationTokenSource(TimeSpan.FromSeconds(60)).Token;
 
         // 資格確認: the request file goes to the link application's folder, the stand-in answers
@@ -157,6 +154,5 @@ namespace RPPMAN.Tests
                 Assert.Null(res.MessageBody.PrescriptionInfo);
             }
         }
-#endif
     }
 }

@@ -86,20 +86,32 @@ namespace RPPMAN.ViewModels
             // Throws InvalidCastException when the command does not implement IRelayCommand.
             var relayCommand = (IRelayCommand)command;
 
-            if (Application.Current == null || Application.Current.Dispatcher.CheckAccess())
+            if (!HasWpf || CheckAccess())
                 relayCommand.NotifyCanExecuteChanged();
             else
-                Application.Current.Dispatcher.Invoke(() => relayCommand.NotifyCanExecuteChanged());
+                Invoke(() => relayCommand.NotifyCanExecuteChanged());
         }
+
+        /// <summary>
+        /// There is an Application only where WPF is loaded. The WPF types are named only in the
+        /// two methods below, so that a run without WPF (Mono) never loads them.
+        /// </summary>
+        protected static bool HasWpf => AppDomain.CurrentDomain.GetAssemblies().Any(a => a.GetName().Name == "PresentationFramework");
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static bool CheckAccess() => Application.Current == null || Application.Current.Dispatcher.CheckAccess();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void Invoke(Action action) => Application.Current.Dispatcher.Invoke(action);
 
         protected void NotifyCanExecuteChanged<T>(ICommand command)
         {
             var relayCommand = (IRelayCommand<T>)command;
 
-            if (Application.Current == null || Application.Current.Dispatcher.CheckAccess())
+            if (!HasWpf || CheckAccess())
                 relayCommand.NotifyCanExecuteChanged();
             else
-                Application.Current.Dispatcher.Invoke(() => relayCommand.NotifyCanExecuteChanged());
+                Invoke(() => relayCommand.NotifyCanExecuteChanged());
         }
     }
 }

@@ -1,4 +1,3 @@
-#if ONLINE_ROUNDTRIP
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -71,4 +70,3 @@ namespace RPPMAN.Tests.Online
         }
     }
 }
-#endif
