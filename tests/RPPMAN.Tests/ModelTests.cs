@@ -138,7 +138,7 @@ namespace RPPMAN.Tests
             }
         }
 
-        private static ReceptDataSet.RPPSTMHISTRow AddReception(ReceptDataSet ds, int stmcode, string stmday)
+        internal static ReceptDataSet.RPPSTMHISTRow AddReception(ReceptDataSet ds, int stmcode, string stmday)
         {
             var patient = ds.PATMAS.FindBypatcod(1);
             if (patient == null)
@@ -179,7 +179,7 @@ namespace RPPMAN.Tests
             return hist;
         }
 
-        private static ReceptDataSet.RPPSTMHISTRow AddLine(ReceptDataSet.RPPSTMHISTRow hist, int code, int days, string knpplus, string name, string heft, string yakcost)
+        internal static ReceptDataSet.RPPSTMHISTRow AddLine(ReceptDataSet.RPPSTMHISTRow hist, int code, int days, string knpplus, string name, string heft, string yakcost)
         {
             AddLine(hist.GetRPPSTMBYOINRows().Single(), code, days, knpplus, name, heft, yakcost);
             return hist;

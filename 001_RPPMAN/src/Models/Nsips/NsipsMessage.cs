@@ -477,7 +477,7 @@ namespace RPPMAN.Models.Nsips
 			{
 				if (公費.Get種別() == 法別番号Types.公費_12_生活保護法１５条医療扶助)
 					return 0;
-				給付 = Math.Max(給付, 公費.Get給付割合(false, 受付.調剤日));
+				給付 = Math.Max(給付, 公費.Get給付割合(false, 受付.調剤日) * 10);
 			}
 			return Decimal.ToInt32(100 - 給付 * 10);
 		}

@@ -172,11 +172,7 @@ namespace RPPMAN.Models.Nsips
         [Field(49, Length = 4)]
         public Iレセプト種別 保険種別コード { get; set; }
 
-        /// <summary>
-        /// With Format "00" the string overload calls string.Format("00", v), which ignores the
-        /// value and always writes the literal text "00".
-        /// </summary>
-        [Field(50, Length = 2, Format = "00")]
+        [Field(50, Length = 2)]
         public string 被保険者証枝番 { get; set; }
     }
 }
