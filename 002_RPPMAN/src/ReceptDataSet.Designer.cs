@@ -2673,6 +2673,8 @@ namespace RPPMAN {
                 this.columnyakunit.MaxLength = 4;
                 this.columnis_ippan.AllowDBNull = false;
                 this.columnis_ippan.DefaultValue = ((bool)(false));
+                this.columnyakrate.DefaultValue = ((int)(0));
+                this.columnkouflag.DefaultValue = ((int)(0));
             }
 
             public RPPSTMPHYRow NewRPPSTMPHYRow() {

@@ -99,8 +99,8 @@ namespace RPPMAN.Tests
             Assert.Equal(new[] { "2", code, "1", "B", "20240705", "20240705", "1234567", "テスト医院", "医師　一郎" }, Fields(records[2], 1, 2, 3, 4, 5, 8, 13, 15, 25));
             // 用法: RP 1, 内服 by days, 7 days, 3 times a day, one drug
             Assert.Equal(new[] { "3", "1", "１日３回　毎食後", "2", "1", "7", "3", "1" }, Fields(records[3], 1, 2, 4, 9, 10, 11, 12, 14));
-            // 薬品: the drug of RP 1 with its codes, 3 a day at 14.5 yen, 1 a time
-            Assert.Equal(new[] { "4", "1", "1", "1", "1149019F1560", "620098801", "ロキソニン錠６０ｍｇ", "3", "14.5", "1" }, Fields(records[4], 1, 2, 3, 4, 5, 6, 9, 17, 25, 36));
+            // 薬品: the drug of RP 1 with its codes, 3 錠 a day at 14.5 yen, 1 a time
+            Assert.Equal(new[] { "4", "1", "1", "1", "1149019F1560", "620098801", "ロキソニン錠６０ｍｇ", "3", "錠", "14.5", "1" }, Fields(records[4], 1, 2, 3, 4, 5, 6, 9, 17, 19, 25, 36));
             // 調剤録: 薬剤料 28, 薬剤調製料 24, 97 points, 290 yen to pay
             Assert.Equal(new[] { "5", "28", "24", "97", "290" }, Fields(records[5], 1, 2, 3, 13, 14));
             // 調剤録明細 of RP 1: 調製料 24 + 薬剤料 28 for 7 days
