@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using CommunityToolkit.Mvvm.Messaging;
+using Moq;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ModelInterfaces.PrescriptionCSV;
 using RPPMAN.Models;
@@ -19,12 +20,12 @@ namespace RPPMAN.Tests
     // model names WPF types in its signatures, so it does not load here; the tests start after
     // it. The data folder is a first install's (EditingData).
     [Collection("DataDirectory")]
-    public class PrescriptionTests : IClassFixture<EditingData>, IDisposable
+    public class PrescriptionTests : IClassFixture<PrescriptionData>, IDisposable
     {
         private readonly IConfig config;
 
-        // A clinic's prescription for the patient of ClaimTests.AddReceptions: カロナール錠３００ 2錠
-        // a day, 14 days, issued 2024-07-05 (in 和暦 as 5060705).
+        // A prescription of the clinic of ClaimTests.AddReceptions for its patient: カロナール錠３００
+        // 2錠 a day, 14 days, issued 2024-07-05 (in 和暦 as 5060705).
         internal const string Csv =
             "JAHIS10\r\n" +
             "1,1,1234567,13,テスト医院\r\n" +
@@ -40,9 +41,9 @@ namespace RPPMAN.Tests
             "111,1,1,,1日2回朝夕食後,2\r\n" +
             "201,1,1,1,2,620000033,カロナール錠３００,2,1,錠\r\n";
 
-        public PrescriptionTests(EditingData data)
+        public PrescriptionTests(PrescriptionData data)
         {
-            data.Use();
+            data.Editing.Use();
             config = RPPCFG.Instance;
             RPPCFG.Instance = EditingData.NewConfig();
         }
@@ -59,7 +60,6 @@ namespace RPPMAN.Tests
         [Fact]
         public void ImportedPrescriptionIsSavedWithTheReception()
         {
-            ClaimTests.AddReceptions();
             var ds = Receptions.Load(1);
             using (var set = new ModelSetForEdit(ds))
             {
@@ -84,6 +84,72 @@ namespace RPPMAN.Tests
             Assert.Equal(new object[] { "620000033", 2m, 7.9m, "錠" }, new object[] { phy.knpplus.Substring(0, 9), decimal.Parse(phy.heft), decimal.Parse(phy.yakcost), phy.yakunit });
         }
 
+        // The parser: a line it cannot read (an unknown record, a date that is none) is an error
+        // of that line and the others load, a date in either notation; a text that does not open
+        // with a JAHIS or SJ version stops after its first line (not a prescription).
+        [Fact]
+        public void ParserKeepsTheLinesItReadsAndStopsAtAForeignHeader()
+        {
+            var csv = PrescriptionCSV.Parse("JAHIS10\r\n99,1\r\n13,19750401\r\n51,R060705\r\n" + Csv.Substring(Csv.IndexOf("101,")), new EditDataFactory());
+
+            Assert.Equal(new[] { "2行目", "4行目" }, csv.ErrorText.Split('\n').Select(line => line.Split(' ')[0]));
+            Assert.Equal(new DateTime(1975, 4, 1), csv.患者生年月日);
+            Assert.Equal(DateTime.MinValue, csv.処方せん交付年月日);
+            Assert.Equal("620000033", csv.剤List.Single().薬品情報List.Single().薬品コード);
+
+            var other = PrescriptionCSV.Parse("QRCODE01\r\n" + Csv, new EditDataFactory());
+            Assert.False(other.Records.OfType<ModelInterfaces.PrescriptionCSV.Records.IVersionRecord>().Single().Is処方せん);
+            Assert.Single(other.Records);
+            Assert.False(other.HasErrors);
+        }
+
+        // The prescription row of the dialog: the clinic and the doctor must be found, and a
+        // refill (64) must say which use it is, which a split record (63) does.
+        [Theory]
+        [InlineData("", "", "")]
+        [InlineData("64,3\r\n", "", "リフィル処方せんです\n何回目の使用か入力してください")]
+        [InlineData("64,3\r\n63,3,2\r\n", "", "")]
+        [InlineData("", "1,1,7654321,13,別の医院\r\n", "医療機関を選択してください|医師を選択してください")]
+        public void PrescriptionRowNeedsClinicDoctorAndTheUseOfARefill(string extra, string clinic, string error)
+        {
+            var text = Csv.Replace("51,", extra + "51,");
+            if (clinic != "")
+                text = text.Replace("1,1,1234567,13,テスト医院\r\n", clinic);
+            var row = new 処方せんViewModel(PrescriptionCSV.Parse(text, (System.Collections.Generic.IEnumerable<I患者>)null, new EditDataFactory()), null, new I処方せん[0], new StrongReferenceMessenger());
+
+            var errors = new[] { "医療機関", "医師", "処方せん" }.SelectMany(name => row.GetErrors(name).Cast<string>());
+            Assert.Equal(error, string.Join("|", errors));
+        }
+
+        // From the patient list the patient is found by the card, then the birth date, the name
+        // and the kana, each narrowing what the ones before left (or skipped when it would leave
+        // none): one patient must remain, found by two of them at least.
+        [Theory]
+        [InlineData("太郎 花子", "山田　太郎")] // the card finds both, the birth date the one
+        [InlineData("太郎 太郎", null)] // two alike
+        [InlineData("一郎", null)] // the birth date alone
+        public void PatientIsFoundByTwoOfCardBirthDateAndName(string patients, string found)
+        {
+            var list = patients.Split(' ').Select(name => Patient(name)).ToList();
+
+            var csv = PrescriptionCSV.Parse(Csv, list, new EditDataFactory());
+
+            Assert.Equal(found, csv.EditData.処方せん受付.患者?.氏名);
+        }
+
+        private static I患者 Patient(string name)
+        {
+            switch (name)
+            {
+                case "太郎":
+                    return Mock.Of<I患者>(p => p.保険者番号 == "01130012" && p.被保険者記号 == "１２３４" && p.被保険者番号 == "5678" && p.生年月日 == new DateTime(1975, 4, 1) && p.氏名 == "山田　太郎" && p.フリガナ == "ﾔﾏﾀﾞ ﾀﾛｳ");
+                case "花子":
+                    return Mock.Of<I患者>(p => p.保険者番号 == "01130012" && p.被保険者記号 == "1234" && p.被保険者番号 == "5678" && p.生年月日 == new DateTime(1982, 3, 10) && p.氏名 == "山田　花子" && p.フリガナ == "ﾔﾏﾀﾞ ﾊﾅｺ");
+                default:
+                    return Mock.Of<I患者>(p => p.保険者番号 == "06130011" && p.被保険者記号 == "12" && p.被保険者番号 == "345" && p.生年月日 == new DateTime(1975, 4, 1) && p.氏名 == "佐藤　一郎" && p.フリガナ == "ｻﾄｳ ｲﾁﾛｳ");
+            }
+        }
+
         /// <summary>
         /// The rows 処方せん取込DialogViewModel lists for a prescription: the patient, the
         /// prescription (no reception was taken today), then each line and its drugs.
@@ -99,6 +165,25 @@ namespace RPPMAN.Tests
                 foreach (var 薬品 in 剤.薬品情報List)
                     yield return new 薬品ViewModel(薬品, null, messenger);
             }
+        }
+    }
+
+    /// <summary>
+    /// A first install's data folder (EditingData) holding the receptions of
+    /// ClaimTests.AddReceptions: a patient, a clinic with its doctor, a reception of July 2024.
+    /// </summary>
+    public sealed class PrescriptionData : IDisposable
+    {
+        public EditingData Editing { get; } = new EditingData();
+
+        public PrescriptionData()
+        {
+            ClaimTests.AddReceptions();
+        }
+
+        public void Dispose()
+        {
+            Editing.Dispose();
         }
     }
 }
