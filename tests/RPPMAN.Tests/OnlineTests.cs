@@ -1,14 +1,26 @@
 using System;
+using System.Data.Common;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using CommunityToolkit.Mvvm.Input;
+using CommunityToolkit.Mvvm.Messaging;
 using Moq;
+using RPPMAN.Factories;
 using RPPMAN.ModelInterfaces;
+using RPPMAN.Models;
+using RPPMAN.Models.DispensingCSV;
+using RPPMAN.Models.PrescriptionCSV;
 using RPPMAN.Models.PrescriptionProtocol;
 using RPPMAN.Models.PrescriptionXML;
 using RPPMAN.Models.資格確認;
+using RPPMAN.Providers;
+using RPPMAN.ReceptDataSetTableAdapters;
+using RPPMAN.Tests.Editing;
 using RPPMAN.Tests.Online;
+using RPPMAN.ViewModels.電子処方せん;
 using Xunit;
 
 namespace RPPMAN.Tests
@@ -20,10 +32,29 @@ namespace RPPMAN.Tests
     {
     }
 
+    // The round trips with the OQS stand-in (資格確認 and the 電子処方箋 messages) and the signing
+    // module. The e-prescription jobs run on a copy of a first install's recept.mdb with the masters
+    // of EditingData, from the reception the prescription is taken into; they start behind the
+    // menu's checks, and the licence keeps refusing (OqsStub).
     [Collection("Online")]
-    public class OnlineTests
+    public class OnlineTests : IClassFixture<EditingData>, IDisposable
     {
         const string Organization = "1341234567";
+        const string AccessCode = "4826391057";
+        const string PrescriptionId = "7d1f7a52-3c4e-4b1a-9a7e-0b6f1c2d3e41";
+
+        private readonly EditingData data;
+        private readonly IConfig config = RPPCFG.Instance;
+
+        public OnlineTests(EditingData data)
+        {
+            this.data = data;
+        }
+
+        public void Dispose()
+        {
+            RPPCFG.Instance = config;
+        }
 
         static string DispensingDocument(string csv)
         {
@@ -153,6 +184,180 @@ namespace RPPMAN.Tests
                 Assert.Equal(ResultItemLevel.Error, res.ResultList.Level());
                 Assert.Null(res.MessageBody.PrescriptionInfo);
             }
+        }
+
+        // Job: 電子処方箋 受付. The prescription fetched by its access code is stored (a row of
+        // ElectronicPrescription, 調剤中, and its file), read into today's reception and saved,
+        // and its row then points at the reception's prescription.
+        [Fact]
+        public async Task ReceivedPrescriptionIsStoredAndLinkedToItsReception()
+        {
+            using (var oqs = Start())
+            {
+                var paycode = await Receive(oqs);
+
+                var row = Rows(oqs.Config).FindByPrescriptionId(PrescriptionId);
+                Assert.Equal(new object[] { PrescriptionStatus.調剤中, AccessCode, new DateTime(2024, 4, 1), paycode }, new object[] { row.Status, row.AccessCode, row.IssueDate, row.StmByoinId });
+                Assert.Equal(PrescriptionId, row.PrescriptionXML.Prescription.PrescriptionId);
+                var byoin = Receptions.Load(1).RPPSTMBYOIN.Single(r => r.paycode == paycode);
+                Assert.Equal("620098801", byoin.GetRPPSTMINFORows().Single().GetRPPSTMPHYRows().Single().knpplus.Substring(0, 9));
+            }
+        }
+
+        // Job: 調剤結果登録 (the reception list's F5). The reception's dispensing is signed and sent as
+        // a new result, whose id the service writes into the XML it returns, kept by the row and
+        // the file; a second registration changes that result under its id (調剤結果変更).
+        [Fact]
+        public async Task DispensingResultIsRegisteredThenChanged()
+        {
+            using (var oqs = Start())
+            {
+                var paycode = await Receive(oqs);
+                var rows = Rows(oqs.Config);
+                var registerer = new 調剤結果Registerer(oqs.Config, rows, new DispensingCSVDrugCodeNameMapper());
+                var 受付 = TodaysReception();
+
+                Assert.True(registerer.HasRegisterTarget(受付));
+                Assert.NotEqual(ResultItemLevel.Error, (await registerer.Register(受付, Timeout())).Level());
+                var row = rows.FindByStmByoinId(paycode);
+                Assert.Equal(PrescriptionStatus.調剤済, row.Status);
+                Assert.Equal(row.DispensingResultId, row.DispensingXML.DispensingId);
+                Assert.Equal(PrescriptionId, row.DispensingXML.Dispensing.ReferencePrescription.PrescriptionId);
+
+                Assert.NotEqual(ResultItemLevel.Error, (await registerer.Register(受付, Timeout())).Level());
+                Assert.Equal(row.DispensingResultId, rows.FindByStmByoinId(paycode).DispensingResultId);
+            }
+        }
+
+        // Job: 重複投薬等チェック (the reception list's F9). The dialog's view model sends each of the
+        // reception's prescriptions, the same clinic's data included; a drug whose registered
+        // dispensing still lasts comes back as a 重複投薬 result.
+        [Fact]
+        public async Task DuplicateCheckFindsTheDrugStillInUse()
+        {
+            using (var oqs = Start())
+            {
+                await Receive(oqs);
+                var mapper = new DispensingCSVDrugCodeNameMapper();
+                await new 調剤結果Registerer(oqs.Config, Rows(oqs.Config), mapper).Register(TodaysReception(), Timeout());
+
+                var vm = new 重複投薬チェックDialogViewModel(new StrongReferenceMessenger(), oqs.Config, mapper)
+                {
+                    受付 = TodaysReception(),
+                    IsSameMedicalInstitutionAlert = true,
+                };
+                await ((IAsyncRelayCommand)vm.FetchCommand).ExecuteAsync(null);
+
+                var result = Assert.Single(vm.CheckResultBody.CheckResultList);
+                Assert.Equal("重複投薬", result.MessageCategory);
+                Assert.Contains("ロキソ", result.PastPharmaceuticalName);
+            }
+        }
+
+        // Job: the list of dispensed e-prescriptions (the 電子処方せん dialog). A search by
+        // registration date first fetches the results registered in those days (リスト, then 取得
+        // of each) and stores them, so a data folder that had none lists the prescription as
+        // dispensed, with its result.
+        [Fact]
+        public async Task SearchByRegistrationDateFetchesTheRegisteredResults()
+        {
+            using (var oqs = Start())
+            {
+                await Receive(oqs);
+                await new 調剤結果Registerer(oqs.Config, Rows(oqs.Config), new DispensingCSVDrugCodeNameMapper()).Register(TodaysReception(), Timeout());
+                // Another terminal's data folder: no row, no result file.
+                using (DbConnection conn = new ReceptConnectionFactory().Connect())
+                using (var cmd = conn.CreateCommand())
+                {
+                    cmd.CommandText = "DELETE FROM ElectronicPrescription";
+                    cmd.ExecuteNonQuery();
+                }
+                Directory.Delete(Path.Combine(Util.GetDataDirectory(), "調剤済電子処方せん"), true);
+
+                var messenger = new StrongReferenceMessenger();
+                var editData = new EditDataFactory();
+                var vm = new 電子処方せんDialogViewModel(oqs.Config, messenger, Rows(oqs.Config),
+                    () => new PrescriptionViewModel(messenger, null, editData, null, () => new ResultListDialogViewModel(messenger)));
+                Assert.True(SpinWait.SpinUntil(() => !vm.Loading, 30000));
+                Assert.Empty(vm.電子処方せんList);
+                vm.RegisterDateRange.StartDate = DateTime.Today;
+                vm.RegisterDateRange.EndDate = DateTime.Today;
+                await ((IAsyncRelayCommand)vm.SearchCommand).ExecuteAsync(null);
+
+                var item = Assert.Single(vm.電子処方せんList);
+                Assert.Equal("調剤済", item.Status);
+                Assert.Equal(PrescriptionId, item.Details.Single(d => d.Label == "処方せんID").Text);
+                Assert.NotEmpty(item.Details.Single(d => d.Label == "調剤結果ID").Text);
+            }
+        }
+
+        /// <summary>
+        /// The stand-in on copies of the fixture's databases, its config the program's own.
+        /// </summary>
+        private OqsStub Start()
+        {
+            var oqs = new OqsStub(data.Dir);
+            RPPCFG.Instance = oqs.Config;
+            return oqs;
+        }
+
+        private static PrescriptionDBRowFactory Rows(IConfig config)
+        {
+            return new PrescriptionDBRowFactory(config, new ReceptConnectionFactory(), new DirectoryProvider(), new EditDataFactory());
+        }
+
+        /// <summary>
+        /// 処方せん受付 as the program joins it: the prescription fetched by its access code for the
+        /// patient's new reception of today and stored (処方せん取込DialogViewModel.LoadResponse),
+        /// its rows valid as the dialog lists them, then copied into the reception with its id,
+        /// priced and saved, and the row attached (受付一覧画面). The patient and the clinic are
+        /// those of ClaimTests.AddReceptions, with the prescription's doctor added. Returns the
+        /// reception's prescription code (paycode).
+        /// </summary>
+        private static async Task<int> Receive(OqsStub oqs)
+        {
+            ClaimTests.AddReceptions();
+            var doctors = new ReceptDataSet.MEDDOCDataTable();
+            var doctor = doctors.NewMEDDOCRow();
+            doctor.ID = 2;
+            doctor.medcod = 1;
+            doctor.doccod = 2;
+            doctor.docknj = "手洲都　医師";
+            doctor.docank = "ﾃｽﾄ ｲｼ";
+            doctors.AddMEDDOCRow(doctor);
+            using (var adapter = new MEDDOCTableAdapter())
+                adapter.Update(doctors);
+
+            var rows = Rows(oqs.Config);
+            var ds = Receptions.Load(1);
+            using (var set = new ModelSetForEdit(ds))
+            {
+                var 患者 = set.患者List.Single();
+                var 受付 = 患者.NewChild();
+                ((IPersonModelBase)受付).SetPersonData(患者);
+                受付.調剤日 = DateTime.Today;
+                var response = await 処方せん受付Request.SendAsync(oqs.Config, 受付, AccessCode, Timeout());
+                Assert.True(response.ResultList.Level() == ResultItemLevel.None, string.Join("\n", response.ResultList.Select(x => x.Code + " " + x.Message)) + "|" + 受付.保険者番号 + "|" + 受付.被保険者記号 + "|" + 受付.被保険者番号 + "|" + 受付.枝番);
+                var info = response.MessageBody.PrescriptionInfo;
+                rows.FindByPrescriptionId(response.MessageBody.PrescriptionId).SavePrescription(AccessCode, info);
+                var csv = PrescriptionCSV.Parse(PrescriptionXML.Parse(info).Prescription.PrescriptionDocument, 受付, new EditDataFactory());
+                csv.EditData.電子処方せんID = response.MessageBody.PrescriptionId;
+                Assert.All(PrescriptionTests.Items(csv).ToList(), item => Assert.False(item.HasErrors, item.GetType().Name));
+
+                var imported = csv.EditData.同一内容で新規作成(受付);
+                imported.電子処方せんID = csv.EditData.電子処方せんID;
+                imported.薬価更新(受付.調剤日);
+                受付.Calc依存フィールド();
+                Receptions.Save(ds);
+                rows.Attach(受付);
+                return imported.DataRow.paycode;
+            }
+        }
+
+        /// <summary>The patient's reception of today, as the reception list loads it.</summary>
+        private static I受付 TodaysReception()
+        {
+            return new ModelSetForEdit(Receptions.Load(1)).患者List.Single().Children.Single(r => r.調剤日 == DateTime.Today);
         }
     }
 }

@@ -63,7 +63,10 @@ namespace RPPMAN.Tests
             var ds = Receptions.Load(1);
             using (var set = new ModelSetForEdit(ds))
             {
-                var 受付 = set.患者List.Single().NewChild();
+                // A new reception (F3), its 調剤日 changed by the user.
+                var 患者 = set.患者List.Single();
+                var 受付 = 患者.NewChild();
+                ((IPersonModelBase)受付).SetPersonData(患者);
                 受付.調剤日 = new DateTime(2024, 7, 19);
                 var csv = PrescriptionCSV.Parse(Csv, 受付, new EditDataFactory());
                 Assert.False(csv.HasErrors, csv.ErrorText);
@@ -154,7 +157,7 @@ namespace RPPMAN.Tests
         /// The rows 処方せん取込DialogViewModel lists for a prescription: the patient, the
         /// prescription (no reception was taken today), then each line and its drugs.
         /// </summary>
-        private static System.Collections.Generic.IEnumerable<I処方せんItemViewModel> Items(IPrescriptionCSV csv)
+        internal static System.Collections.Generic.IEnumerable<I処方せんItemViewModel> Items(IPrescriptionCSV csv)
         {
             var messenger = new StrongReferenceMessenger();
             yield return new 患者ViewModel(csv, null, null, messenger);

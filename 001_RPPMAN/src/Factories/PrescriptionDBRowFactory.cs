@@ -137,7 +137,9 @@ namespace RPPMAN.Factories
             // request needs a full date range. Local search still runs either way.
             if (registerDateStart.HasValue && registerDateEnd.HasValue)
             {
-                await this.FetchAsync(registerDateStart.Value, registerDateEnd.Value, token);
+                // The end day is included, as in the local search below: the list runs to its
+                // last second.
+                await this.FetchAsync(registerDateStart.Value, registerDateEnd.Value.Date.AddDays(1).AddSeconds(-1), token);
             }
 
             return this.Search(status, issueDateStart, issueDateEnd, dispensingDateStart, dispensingDateEnd, registerDateStart, registerDateEnd);

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using Castle.DynamicProxy;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Models;
 
@@ -9,8 +10,11 @@ namespace RPPMAN.Tests.Online
 {
     /// <summary>
     /// Runs the OQS stand-in (stubs/OQS, built beside the tests) on fresh temp folders with a copy
-    /// of its sample register, and points the program's config at them: an RPPCFG.txt in a temp
-    /// data directory with the link folders and the pharmacy code.
+    /// of its sample register, and points the program's config at them: a new install's
+    /// RPPCFG.txt (or a copy of a given data folder's files, when the test needs its databases and
+    /// masters) in a temp data directory, with the link folders and the pharmacy code added. The licence file
+    /// (config.xml) the code reads for the signing module's organization is a customer's signed
+    /// one, which a test has not: Config answers what the code answers without a licence.
     /// </summary>
     sealed class OqsStub : IDisposable
     {
@@ -22,7 +26,7 @@ namespace RPPMAN.Tests.Online
         public string ResultFolder { get; }
         public IConfig Config { get; }
 
-        public OqsStub()
+        public OqsStub(string dataFolder = null)
         {
             root = Path.Combine(Path.GetTempPath(), "rppman-oqs-" + Guid.NewGuid().ToString("N"));
             RequestFolder = Path.Combine(root, "request");
@@ -42,15 +46,22 @@ namespace RPPMAN.Tests.Online
             process.OutputDataReceived += (s, e) => { };
             process.BeginOutputReadLine();
 
-            File.WriteAllText(Path.Combine(root, "RPPCFG.txt"),
-                "KENcode = 13\r\n" +
+            if (dataFolder == null)
+                File.Copy(Path.Combine(here, "RPPCFG.txt"), Path.Combine(root, "RPPCFG.txt"));
+            else
+            {
+                foreach (var file in Directory.GetFiles(dataFolder))
+                    File.Copy(file, Path.Combine(root, Path.GetFileName(file)));
+            }
+            File.AppendAllText(Path.Combine(root, "RPPCFG.txt"),
+                "\r\nKENcode = 13\r\n" +
                 "YKKCODE = 1234567\r\n" +
                 "資格確認_連携使用 = 1\r\n" +
                 $"資格確認_連携要求Folder = {RequestFolder}\r\n" +
                 $"資格確認_連携結果Folder = {ResultFolder}\r\n",
                 Encoding.GetEncoding("Shift_JIS"));
             AppDomain.CurrentDomain.SetData("DataDirectory", root + Path.DirectorySeparatorChar);
-            Config = new RPPCFG();
+            Config = new ProxyGenerator().CreateInterfaceProxyWithTarget<IConfig>(new RPPCFG(), new NoLicence());
         }
 
         public void Dispose()
@@ -66,6 +77,20 @@ namespace RPPMAN.Tests.Online
                 AppDomain.CurrentDomain.SetData("DataDirectory", dataDirectory);
                 process.Dispose();
                 Directory.Delete(root, true);
+            }
+        }
+
+        private sealed class NoLicence : IInterceptor
+        {
+            public void Intercept(IInvocation invocation)
+            {
+                if (invocation.Method.Name == "get_ModuleOrganization")
+                {
+                    var config = (IConfig)invocation.InvocationTarget;
+                    invocation.ReturnValue = string.Format("{0:00}4{1}", (int)config.都道府県, config.YkkCode);
+                    return;
+                }
+                invocation.Proceed();
             }
         }
     }
