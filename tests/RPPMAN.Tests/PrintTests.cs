@@ -135,6 +135,55 @@ namespace RPPMAN.Tests
         }
     }
 
+    // The reception's statement of fees (調剤明細書, 受付印刷 F11) of a reception loaded from
+    // recept.mdb: the patient and each fee of the calculation on its line, with its points.
+    [Collection("DataDirectory")]
+    public class StatementPrintTests : IClassFixture<ClaimData>, System.IDisposable
+    {
+        private readonly IConfig config;
+
+        public StatementPrintTests(ClaimData data)
+        {
+            System.AppDomain.CurrentDomain.SetData("DataDirectory", data.Dir + "/");
+            data.Fill();
+            config = RPPCFG.Instance;
+            RPPCFG.Instance = new RPPCFG { YkkName = "テスト薬局" };
+        }
+
+        public void Dispose()
+        {
+            RPPCFG.Instance = config;
+        }
+
+        [Fact]
+        public void StatementListsTheFeesOfTheReception()
+        {
+            var ds = new ReceptDataSet();
+            DBLoader.Load(new System.DateTime(2024, 7, 1), ds, _ => { }, _ => { }, _ => { });
+            var 受付 = new ModelSetForEdit(ds).患者List.Single().Children.Single();
+
+            using (var document = new 調剤明細書Document(受付, 印刷日付種別Types.調剤日, System.DateTime.Today))
+            using (var bmp = new Bitmap(827, 1169))
+            using (var g = Graphics.FromImage(bmp))
+            {
+                var graphics = new RecordingGraphics(new GraphicsAdapter(g));
+                var page = new PageArgs(graphics, new Rectangle(0, 0, 827, 1169), new Rectangle(0, 0, 827, 1169), new PageSettings { PaperSize = new PaperSize("A4", 827, 1169) });
+                document.OnBeginPrint(new BeginArgs());
+                document.OnPrintPage(page);
+
+                var texts = graphics.Texts;
+                // The points column (right-aligned, from column 35) of the line of a label.
+                string Points(string label) => texts.Single(t => t.At.Y == texts.Single(x => x.Text == label).At.Y && t.At.X > 600 && t.At.X < 690).Text.Trim();
+                Assert.Contains(texts, t => t.Text == "山田　太郎");
+                Assert.Contains(texts, t => t.Text == "2024/07/05");
+                Assert.Equal("45", Points("調剤基本料"));
+                Assert.Equal("24", Points("  内服薬"));
+                Assert.Contains(texts, t => t.Text == "ロキソニン錠６０ｍｇ 1日3錠");
+                Assert.Equal("28", Points("          ×7日分"));
+            }
+        }
+    }
+
     // The paper claim (調剤報酬明細書) of the month's one claim as the claim screen prints it, from
     // the claim records the month dialog made: the patient's name, the insurer number, the claim's
     // total in the insurer's 請求 box, the drug line and, in the OCR area at the foot, the insurer
