@@ -20,6 +20,7 @@ using RPPMAN.Providers;
 using RPPMAN.ReceptDataSetTableAdapters;
 using RPPMAN.Tests.Editing;
 using RPPMAN.Tests.Online;
+using RPPMAN.ViewModels;
 using RPPMAN.ViewModels.電子処方せん;
 using Xunit;
 
@@ -147,6 +148,41 @@ namespace RPPMAN.Tests
                 Assert.Equal(処理結果区分.異常終了, res.Header.SegmentOfResult);
                 Assert.Equal("EOQS0001", res.Header.ErrorCode.Code);
                 Assert.Null(res.Body);
+            }
+        }
+
+        // The other answers of 資格確認 as the program reads them: a card lost before the day, with
+        // the person's newer qualification beside it (its reason of loss read from its code); no
+        // one for a card; the limit certificate only with the patient's consent.
+        [Fact]
+        public async Task QualificationAnswersLossNoOneAndTheLimitCertificate()
+        {
+            using (var oqs = new OqsStub())
+            {
+                QualificationConfirmSearchInfo Search(string insurer, string symbol, string number, string branch, DateTime birth) => new QualificationConfirmSearchInfo
+                {
+                    QualificationConfirmationDate = new DateTime(2025, 1, 10),
+                    InsurerNumber = insurer,
+                    InsuredCardSymbol = symbol,
+                    InsuredIdentificationNumber = number,
+                    InsuredBranchNumber = branch,
+                    Birthdate = birth,
+                };
+
+                var lost = (await 資格確認Request.SendAsync(oqs.Config, Search("  138057", "杉並", "12345", null, new DateTime(1955, 1, 1)), Timeout())).Body;
+                Assert.Equal(資格有効性.無効_新しい資格あり, lost.QualificationValidity);
+                Assert.Equal(new[] { false, true }, lost.ResultList.Select(r => r.IsValid));
+                Assert.Equal(資格喪失事由.医療保険等の資格取得, lost.ResultList.First().ReasonOfLoss);
+                Assert.Equal("06135678", lost.ResultList.Last().InsurerNumber);
+
+                var none = (await 資格確認Request.SendAsync(oqs.Config, Search("01130012", "1234", "9999", "00", new DateTime(1980, 5, 15)), Timeout())).Body;
+                Assert.Equal(資格有効性.該当資格なし, none.QualificationValidity);
+                Assert.Empty(none.ResultList ?? System.Linq.Enumerable.Empty<ResultOfQualificationConfirmation>());
+
+                var search = Search("01130012", "1234", "5678", "00", new DateTime(1980, 5, 15));
+                Assert.Null(Assert.Single((await 資格確認Request.SendAsync(oqs.Config, search, Timeout())).Body.ResultList).LimitApplicationCertificateRelatedInfo);
+                search.LimitApplicationCertificateRelatedConsFlg = 限度額適用認定証同意フラグ.同意;
+                Assert.NotNull(Assert.Single((await 資格確認Request.SendAsync(oqs.Config, search, Timeout())).Body.ResultList).LimitApplicationCertificateRelatedInfo);
             }
         }
 
@@ -288,6 +324,37 @@ namespace RPPMAN.Tests
                 Assert.Equal("調剤済", item.Status);
                 Assert.Equal(PrescriptionId, item.Details.Single(d => d.Label == "処方せんID").Text);
                 Assert.NotEmpty(item.Details.Single(d => d.Label == "調剤結果ID").Text);
+            }
+        }
+
+        // A row command of the 電子処方せん dialog changes the local state only when the service
+        // agrees: 受付取消 of the accepted prescription makes it 未受付 (取消成功); the same from a
+        // row still showing it 調剤中 is refused (取消失敗) and leaves the row as it is.
+        [Fact]
+        public async Task CancelOfReceptionChangesTheRowOnlyWhenTheServiceAgrees()
+        {
+            using (var oqs = Start())
+            {
+                await Receive(oqs);
+                var rows = Rows(oqs.Config);
+                var stale = rows.FindByPrescriptionId(PrescriptionId);
+                var messenger = new StrongReferenceMessenger();
+                var titles = new System.Collections.Generic.List<string>();
+                PrescriptionViewModel Row(IPrescriptionDBRow row)
+                {
+                    var vm = new PrescriptionViewModel(messenger, null, new EditDataFactory(), null, () => new ResultListDialogViewModel(messenger)) { Row = row };
+                    messenger.Register<ShowChildScreenMessage<IResultListDialogViewModel>, string>(vm, vm.Token, (_, m) => titles.Add(m.ViewModel.Title));
+                    return vm;
+                }
+
+                var current = Row(rows.FindByPrescriptionId(PrescriptionId));
+                await ((IAsyncRelayCommand)current.受付取消Command).ExecuteAsync(null);
+                Assert.Equal(PrescriptionStatus.未受付, rows.FindByPrescriptionId(PrescriptionId).Status);
+                Assert.False(current.受付取消Command.CanExecute(null));
+
+                await ((IAsyncRelayCommand)Row(stale).受付取消Command).ExecuteAsync(null);
+                Assert.Equal(new[] { "取消成功", "取消失敗" }, titles);
+                Assert.Equal(PrescriptionStatus.未受付, rows.FindByPrescriptionId(PrescriptionId).Status);
             }
         }
 
