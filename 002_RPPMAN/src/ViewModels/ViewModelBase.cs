@@ -96,7 +96,7 @@ namespace RPPMAN.ViewModels
         /// There is an Application only where WPF is loaded. The WPF types are named only in the
         /// two methods below, so that a run without WPF (Mono) never loads them.
         /// </summary>
-        protected static bool HasWpf => AppDomain.CurrentDomain.GetAssemblies().Any(a => a.GetName().Name == "PresentationFramework");
+        private static bool HasWpf => AppDomain.CurrentDomain.GetAssemblies().Any(a => a.GetName().Name == "PresentationFramework");
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static bool CheckAccess() => Application.Current == null || Application.Current.Dispatcher.CheckAccess();
