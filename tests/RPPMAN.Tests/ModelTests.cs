@@ -26,7 +26,7 @@ namespace RPPMAN.Tests
                 .Concat(new[] { Path.Combine(bin, "地域公費.xml"), Path.Combine(bin, "RPPCFG.txt") }))
                 File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
             File.Copy(Path.Combine(bin, "Install", "recept_master.mdb"), Path.Combine(dir, "recept_master.mdb"));
-            File.Copy(Path.Combine(bin, "Jet", "recept_current.mdb"), Path.Combine(dir, "recept.mdb"));
+            MigratedDatabase.CopyTo(dir);
             AppDomain.CurrentDomain.SetData("DataDirectory", dir + "/");
             config = RPPCFG.Instance;
             RPPCFG.Instance = new RPPCFG();
@@ -138,7 +138,7 @@ namespace RPPMAN.Tests
             }
         }
 
-        private static ReceptDataSet.RPPSTMHISTRow AddReception(ReceptDataSet ds, int stmcode, string stmday)
+        internal static ReceptDataSet.RPPSTMHISTRow AddReception(ReceptDataSet ds, int stmcode, string stmday)
         {
             var patient = ds.PATMAS.FindBypatcod(1);
             if (patient == null)
@@ -179,7 +179,7 @@ namespace RPPMAN.Tests
             return hist;
         }
 
-        private static ReceptDataSet.RPPSTMHISTRow AddLine(ReceptDataSet.RPPSTMHISTRow hist, int code, int days, string knpplus, string name, string heft, string yakcost)
+        internal static ReceptDataSet.RPPSTMHISTRow AddLine(ReceptDataSet.RPPSTMHISTRow hist, int code, int days, string knpplus, string name, string heft, string yakcost)
         {
             AddLine(hist.GetRPPSTMBYOINRows().Single(), code, days, knpplus, name, heft, yakcost);
             return hist;

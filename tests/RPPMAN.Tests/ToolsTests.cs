@@ -36,10 +36,11 @@ namespace RPPMAN.Tests
         {
             root = Path.Combine(Path.GetTempPath(), "rppman-startup-" + Guid.NewGuid().ToString("N"));
             // SetupDataFile takes the install folder from the entry assembly (none in a test host)
-            // and joins it with '\': the folder is given here as it gives it, and its files are
-            // where Mono, which reads '\' as a plain character, looks for them.
+            // and joins it with '\': the folder is given here as it gives it (MONO_IOMAP=all reads
+            // the '\' as '/').
             install = root + "/install\\";
             dataDir = root + "/data/";
+            Directory.CreateDirectory(root + "/install");
             Directory.CreateDirectory(dataDir);
             var bin = AppDomain.CurrentDomain.BaseDirectory;
             foreach (var file in Directory.GetFiles(bin, "*.csv").Concat(Directory.GetFiles(bin, "*.DAT"))

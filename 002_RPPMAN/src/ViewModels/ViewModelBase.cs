@@ -86,39 +86,32 @@ namespace RPPMAN.ViewModels
             // Throws InvalidCastException when the command does not implement IRelayCommand.
             var relayCommand = (IRelayCommand)command;
 
-            InvokeOnUIThread(relayCommand.NotifyCanExecuteChanged);
+            if (!HasWpf || CheckAccess())
+                relayCommand.NotifyCanExecuteChanged();
+            else
+                Invoke(() => relayCommand.NotifyCanExecuteChanged());
         }
+
+        /// <summary>
+        /// There is an Application only where WPF is loaded. The WPF types are named only in the
+        /// two methods below, so that a run without WPF (Mono) never loads them.
+        /// </summary>
+        private static bool HasWpf => AppDomain.CurrentDomain.GetAssemblies().Any(a => a.GetName().Name == "PresentationFramework");
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static bool CheckAccess() => Application.Current == null || Application.Current.Dispatcher.CheckAccess();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void Invoke(Action action) => Application.Current.Dispatcher.Invoke(action);
 
         protected void NotifyCanExecuteChanged<T>(ICommand command)
         {
             var relayCommand = (IRelayCommand<T>)command;
 
-            InvokeOnUIThread(relayCommand.NotifyCanExecuteChanged);
-        }
-
-        /// <summary>
-        /// Runs the action on the UI thread, or directly where there is no WPF at all (Mono):
-        /// the WPF types are named only in the method below, whose call then fails to load.
-        /// </summary>
-        private static void InvokeOnUIThread(Action action)
-        {
-            try
-            {
-                InvokeOnWpfThread(action);
-            }
-            catch (System.IO.FileNotFoundException)
-            {
-                action();
-            }
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void InvokeOnWpfThread(Action action)
-        {
-            if (Application.Current == null || Application.Current.Dispatcher.CheckAccess())
-                action();
+            if (!HasWpf || CheckAccess())
+                relayCommand.NotifyCanExecuteChanged();
             else
-                Application.Current.Dispatcher.Invoke(action);
+                Invoke(() => relayCommand.NotifyCanExecuteChanged());
         }
     }
 }
