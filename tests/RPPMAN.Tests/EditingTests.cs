@@ -78,6 +78,63 @@ namespace RPPMAN.Tests
             Assert.Equal(30, row.payrte1);
         }
 
+        // J1/J2: on the patient list a saved patient is changed through 患者編集Control (F6, F1
+        // saves), found by the search text box and deleted (Del, confirmed); a patient with a
+        // reception is not deleted.
+        [Fact]
+        public void PatientEditedSearchedAndDeletedOnThePatientListChangesPATMAS()
+        {
+            var 患者ID = Insert患者と医療機関();
+            var 受付有ID = Insert患者と医療機関();
+            var dataset = new ReceptDataSet();
+            var hist = dataset.RPPSTMHIST.NewRPPSTMHISTRow();
+            hist.stmcode = dataset.RPPSTMHIST.GetNextStmCode();
+            hist.stmday = "R07/04/01";
+            hist.patcod = (short)受付有ID;
+            dataset.RPPSTMHIST.AddRPPSTMHISTRow(hist);
+            using (var adapter = new RPPSTMHISTTableAdapter())
+                adapter.Update(dataset.RPPSTMHIST);
+
+            using (var driver = new ModalDriver())
+            {
+                var screen = new 患者一覧画面();
+                using (var form = new MainForm(screen))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    var search = Find<TextBox>(screen, "searchTextBox");
+                    var grid = Find<DataGridView>(screen, "c患者DataGridView");
+                    var edit = Find<Control>(screen, "患者編集Control1");
+
+                    search.Text = "ｳｹﾂｹ";
+                    SelectPatient(grid, 受付有ID);
+                    driver.Answer("受付データが存在しますので削除できません", DialogResult.OK);
+                    Press(grid, Keys.Delete);
+                    Assert.NotNull(Find患者(受付有ID));
+
+                    SelectPatient(grid, 患者ID);
+                    Press(grid, Keys.F6);
+                    Find<TextBox>(edit, "氏名TextBox").Text = "編集 次郎";
+                    Find<TextBox>(edit, "TelTextBox").Text = "03-1234-5678";
+                    Press(Find<Control>(edit, "氏名TextBox"), Keys.F1);
+                    Assert.Equal("編集 次郎", Find患者(患者ID).patknj);
+                    Assert.Equal("03-1234-5678", Find患者(患者ID).pattel);
+
+                    search.Text = "1234-5678";
+                    Assert.Equal(new[] { 患者ID }, ((BindingSource)grid.DataSource).Cast<I患者>().Select(p => p.ID));
+
+                    SelectPatient(grid, 患者ID);
+                    driver.Answer("削除してよろしいですか", DialogResult.Yes);
+                    Press(grid, Keys.Delete);
+                    Assert.Null(Find患者(患者ID));
+                    Assert.Empty(((BindingSource)grid.DataSource).Cast<I患者>());
+
+                    Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
+                    Assert.Equal(0, driver.Pending);
+                }
+            }
+        }
+
         // J5/J6: F3 on the reception list starts today's reception; on 受付内容ListControl F1 adds a
         // prescription (交付日), a dispensing line (調剤行編集Dialog) and a drug (医薬品行編集Dialog),
         // and F12 leaves editing, asks to save and saves the whole reception.
@@ -183,6 +240,7 @@ namespace RPPMAN.Tests
                 row.patsex = "1";
                 row.ntekbn = "0";
                 row.kennum = "06130011";
+                row.ntenum = "12･345";
                 row.payrte1 = 30;
                 row.payrte2 = 30;
                 row.mfkchk = "0";
@@ -219,6 +277,24 @@ namespace RPPMAN.Tests
                 }
                 return row.patcod;
             }
+        }
+
+        /// <summary>The patient's PATMAS row as saved, or null.</summary>
+        private static ReceptDataSet.PATMASRow Find患者(int 患者ID)
+        {
+            var table = new ReceptDataSet.PATMASDataTable();
+            using (var adapter = new PATMASTableAdapter())
+                adapter.Fill(table);
+            return table.FirstOrDefault(r => r.patcod == 患者ID);
+        }
+
+        /// <summary>The user clicks the patient's line of the list.</summary>
+        private static void SelectPatient(DataGridView grid, int 患者ID)
+        {
+            var row = grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (r.DataBoundItem as I患者)?.ID == 患者ID);
+            Assert.True(row != null, 患者ID + " not listed");
+            grid.CurrentCell = row.Cells[0];
+            Application.DoEvents();
         }
 
         /// <summary>The user clicks the line whose 内容 reads text.</summary>

@@ -699,7 +699,11 @@ namespace RPPMAN.Views.Screens
         {
             // Any new search releases the patient pinned after creation.
             _新規患者ID = -1;
+            // No add row while the list is searched again: a grid whose add row is current when
+            // its empty list gets rows (Mono's) makes that row a new patient and fails.
+            c患者DataGridView.AllowUserToAddRows = false;
             c患者BindingSource.Filter = searchTextBox.Text;
+            c患者DataGridView.AllowUserToAddRows = true;
             UpdateFunctionKeys();
         }
 
