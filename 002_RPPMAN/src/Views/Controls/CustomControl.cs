@@ -576,6 +576,21 @@ namespace RPPMAN.Views.Controls
             get { return this.txtEndDate.Text; }
         }
 
+        /// <summary>
+        /// 終わりの年月日が初めの年月日より過去か（日付として比べる。年月だけの終わりは月末まで）
+        /// </summary>
+        public bool IsEndBeforeBegin
+        {
+            get
+            {
+                DateTime begin, end;
+                Util.TryParseShortDate(BeginDate, out begin);
+                Util.TryParseShortDate(EndDate, out end);
+                if (EndDate.Length == 6 && end != DateTime.MinValue) end = end.AddMonths(1).AddDays(-1);
+                return end < begin;
+            }
+        }
+
         private void txtBeginDate_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Return)

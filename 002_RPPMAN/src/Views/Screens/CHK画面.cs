@@ -75,8 +75,7 @@ namespace RPPMAN.Views.Screens
 		private void btnCalc_Click(object sender, EventArgs e)
 		{
 			if (!termInput.ValidateChildren()) return;
-			// 年月日を日付として比べる（和暦の文字列のままでは元号の境目で順序が狂う）
-			if (Get終わり(termInput.EndDate) < Get始め(termInput.BeginDate))
+			if (termInput.IsEndBeforeBegin)
 			{
 				RPPMessageBox.Show("終わりの年月日が初めの年月日より過去になっています", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
@@ -87,20 +86,6 @@ namespace RPPMAN.Views.Screens
 			groupCHKType.Enabled = true;
 			UpdateResult();
 			SelectNextControl(ActiveControl, true, true, true, true);
-		}
-
-		private static DateTime Get始め(string text)
-		{
-			DateTime d;
-			Util.TryParseShortDate(text, out d);
-			return d;
-		}
-
-		private static DateTime Get終わり(string text)
-		{
-			var d = Get始め(text);
-			// 年月だけなら月末まで
-			return text.Length == 6 && d != DateTime.MinValue ? d.AddMonths(1).AddDays(-1) : d;
 		}
 
 		private void radio_CheckedChanged(object sender, EventArgs e)

@@ -77,12 +77,7 @@ namespace RPPMAN.Views.Screens
 		private void btnCalc_Click(object sender, EventArgs e)
 		{
 			if (!termInput.ValidateChildren()) return;
-			DateTime begin, end;
-			Util.TryParseShortDate(termInput.BeginDate, out begin);
-			Util.TryParseShortDate(termInput.EndDate, out end);
-			// 年月だけの終わりは月末まで
-			if (termInput.EndDate.Length == 6 && end != DateTime.MinValue) end = end.AddMonths(1).AddDays(-1);
-			if (end < begin)
+			if (termInput.IsEndBeforeBegin)
 			{
 				RPPMessageBox.Show("終わりの年月日が初めの年月日より過去になっています", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
