@@ -38,12 +38,19 @@ namespace RPPMAN.Tests
         }
 
         // J2: F5 on the patient list starts a patient, the fields are typed into 患者編集Control and
-        // F1 (OK) saves it to PATMAS; the list then shows it.
+        // F1 (OK) saves it to PATMAS; the list then shows it. A birth year past the calendar's end
+        // first fails the limit's calculation, shown in the error dialog with the version.
         [Fact]
         public void PatientRegisteredOnThePatientListIsSavedToPATMAS()
         {
             using (var driver = new ModalDriver())
             {
+                string error = null;
+                driver.Then<ErrorDialog>(dialog =>
+                {
+                    error = Find<TextBox>(dialog, "textBox1").Text;
+                    Find<Button>(dialog, "buttonContinue").PerformClick();
+                });
                 var screen = new 患者一覧画面();
                 using (var form = new MainForm(screen))
                 {
@@ -54,6 +61,9 @@ namespace RPPMAN.Tests
                     var edit = Find<Control>(screen, "患者編集Control1");
                     Find<TextBox>(edit, "フリガナTextBox").Text = "ﾔｯｷｮｸ ﾀﾛｳ";
                     Find<TextBox>(edit, "氏名TextBox").Text = "薬局 太郎";
+                    Find<TextBox>(edit, "生年月日TextBox").Text = "9999/04/01";
+                    Assert.Contains("Version:" + Util.GetVersion(), error);
+                    Assert.Contains("ArgumentOutOfRangeException", error);
                     Find<TextBox>(edit, "生年月日TextBox").Text = "S50/04/01";
                     Find<TextBox>(edit, "保険者番号TextBox").Text = "06130011";
                     Find<TextBox>(edit, "被保険者記号TextBox").Text = "12";

@@ -77,13 +77,14 @@ namespace RPPMAN.Tests
             }
         }
 
-        // A first start: the masters are copied with the dates of MasterTimestamp.txt, RPPCFG.txt
-        // and the empty recept.mdb beside them; the database is taken to the current schema, the
-        // start counted (and the database compacted, the count being 0), the 介護領収書 template
-        // written, and the masters answer.
+        // A first start, not installed by ClickOnce (no desktop shortcut is made): the masters are
+        // copied with the dates of MasterTimestamp.txt, RPPCFG.txt and the empty recept.mdb beside
+        // them; the database is taken to the current schema, the start counted (and the database
+        // compacted, the count being 0), the 介護領収書 template written, and the masters answer.
         [Fact]
         public void FirstStartCopiesTheInstallMigratesAndLoadsTheMasters()
         {
+            Step("CheckForShortcut");
             Step("CopyMasterFiles", install);
             Step("CopyDataFile", install);
 
