@@ -137,7 +137,8 @@ namespace RPPMAN.Tests
 
         // J5/J6: F3 on the reception list starts today's reception; on 受付内容ListControl F1 adds a
         // prescription (交付日), a dispensing line (調剤行編集Dialog) and a drug (医薬品行編集Dialog),
-        // and F12 leaves editing, asks to save and saves the whole reception.
+        // and F12 leaves editing, asks to save and saves the whole reception; F1 on the patient list
+        // opens 受付一覧画面 again with the reception, its lines and its points.
         [Fact]
         public void ReceptionEnteredWithAPrescriptionALineAndADrugIsSaved()
         {
@@ -146,6 +147,7 @@ namespace RPPMAN.Tests
             using (var adapter = new PATMASTableAdapter())
                 adapter.Fill(dataset.PATMAS);
             var 患者 = new ModelSetForEdit(dataset).患者List.Single(p => p.ID == 患者ID);
+            string 点数;
 
             using (var driver = new ModalDriver())
             {
@@ -195,9 +197,32 @@ namespace RPPMAN.Tests
                     // missing; the user goes on.
                     if (!string.IsNullOrEmpty(Find<受付編集Control>(screen, "受付編集Control1").GetWarningText()))
                         driver.Answer("警告があります", DialogResult.OK);
+                    点数 = Find<Label>(screen, "label合計").Text;
+                    Assert.EndsWith("点", 点数);
                     driver.Answer("保存しますか", DialogResult.Yes);
                     Press(list, Keys.F12);
 
+                    Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
+                    Assert.Equal(0, driver.Pending);
+                }
+
+                var patients = new 患者一覧画面();
+                using (var form = new MainForm(patients))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    Find<TextBox>(patients, "searchTextBox").Text = "ｳｹﾂｹ";
+                    var grid = Find<DataGridView>(patients, "c患者DataGridView");
+                    SelectPatient(grid, 患者ID);
+                    driver.Then<MainForm>(child =>
+                    {
+                        var list = Find<DataGridView>(child, "dataGridView1");
+                        Assert.Equal(new[] { "調剤日", "交付日", "処方", "薬品" }, list.Rows.Cast<DataGridViewRow>()
+                            .Select(r => ((string)r.Cells[0].Value).Trim()).Where(t => t != "").Take(4));
+                        Assert.Equal(点数, Find<Label>(child, "label合計").Text);
+                        child.DialogResult = DialogResult.Cancel;
+                    });
+                    Press(grid, Keys.F1);
                     Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
                     Assert.Equal(0, driver.Pending);
                 }

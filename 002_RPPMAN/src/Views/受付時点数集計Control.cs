@@ -61,7 +61,9 @@ namespace RPPMAN.Views
 
         private void UpdateValues()
         {
-            var 受付 = m_dataSource?.Current as I受付;
+            // Mono's BindingSource tells of a new list while its position is still -1, where
+            // Current throws; the reception comes with the position's change.
+            var 受付 = m_dataSource?.Position >= 0 ? m_dataSource.Current as I受付 : null;
             if (受付 == null)
             {
                 label調剤技術料.Text = "";
