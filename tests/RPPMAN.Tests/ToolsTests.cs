@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Enums;
 using RPPMAN.Factories;
 using RPPMAN.ModelInterfaces;
@@ -13,6 +14,8 @@ using RPPMAN.Models;
 using RPPMAN.Tests.Editing;
 using RPPMAN.Tests.Tools;
 using RPPMAN.ViewModels;
+using RPPMAN.ViewModels.Input;
+using RPPMAN.ViewModels.Input.薬学管理料;
 using RPPMAN.Views;
 using Xunit;
 
@@ -257,7 +260,7 @@ namespace RPPMAN.Tests
     }
 
     // The tools of the main menu over a first install's data folder (ToolsData): print
-    // settings, dosage settings, self-pay drugs and devices.
+    // settings, dosage settings, self-pay drugs and devices, 基本設定.
     [Collection("DataDirectory")]
     public class ToolsTests : IClassFixture<ToolsData>, IDisposable
     {
@@ -480,6 +483,71 @@ namespace RPPMAN.Tests
             var saved = new ReceptDataSet();
             new ReceptDataSetTableAdapters.PRINTTableAdapter().Fill(saved.PRINT);
             Assert.Equal(new[] { "変更した薬剤情報" }, saved.PRINT.Where(r => r.REPORT_TYPE == "LFD").Select(r => r.PRINT_SETTING));
+        }
+
+        // 基本設定 (menu 6) on a new install, its view model built as Program.Bootstrap's container
+        // builds it: an empty backup count keeps OK disabled with its message; the pharmacy code,
+        // 調剤基本料, backup folder and QR reader (this machine's last serial port, if any) changed
+        // are written to RPPCFG.txt by OK. The 薬学管理料 dialogs' view models of the same container
+        // load a reception's fee, R06 for its date and R04 for the same reception in 令和4年.
+        [Fact]
+        public void BasicSettingsChangedAreSavedToRPPCFGByOK()
+        {
+            var file = Util.GetDataDirectory() + "RPPCFG.txt";
+            var before = File.ReadAllBytes(file);
+            var backup = Path.Combine(Util.GetDataDirectory(), "backup");
+            Directory.CreateDirectory(backup);
+            var container = new SimpleInjector.Container();
+            container.Options.DefaultScopedLifestyle = new SimpleInjector.Lifestyles.ThreadScopedLifestyle();
+            container.Options.EnableAutoVerification = false;
+            container.RegisterInstance<IMessenger>(WeakReferenceMessenger.Default);
+            container.RegisterInstance<IConfig>(RPPCFG.Instance);
+            container.Register<IConfigDialogViewModel, ConfigDialogViewModel>(SimpleInjector.Lifestyle.Scoped);
+            container.Register<I薬学管理料R04編集DialogViewModel, 薬学管理料R04編集DialogViewModel>(SimpleInjector.Lifestyle.Scoped);
+            container.Register<I薬学管理料R06編集DialogViewModel, 薬学管理料R06編集DialogViewModel>(SimpleInjector.Lifestyle.Scoped);
+            var results = new List<bool>();
+            try
+            {
+                // The scope is left open: ending it disposes the view model, whose Dispose asks
+                // WPF's Application, which Mono has not.
+                SimpleInjector.Lifestyles.ThreadScopedLifestyle.BeginScope(container);
+                var vm = (ConfigDialogViewModel)container.GetInstance<IConfigDialogViewModel>();
+                WeakReferenceMessenger.Default.Register<DialogResultMessage, string>(results, vm.Token, (r, m) => results.Add(m.DialogResult));
+                vm.薬局コード = "12-34567";
+                vm.調剤基本料 = vm.調剤基本料List.Single(x => x.Code == 調剤基本料コード.調剤基本料１);
+                vm.ReaderDevice = vm.ReaderDeviceList.Last();
+                vm.EnableBackup = true;
+                vm.BackupFolder = backup;
+                vm.BackupCount = null;
+                Assert.False(vm.CloseCommand.CanExecute(true));
+                Assert.Equal(new[] { "1以上の数を入力してください。" }, vm.GetErrors(nameof(vm.BackupCount)).Cast<string>());
+                vm.BackupCount = 3;
+                Assert.True(vm.CloseCommand.CanExecute(true));
+                vm.CloseCommand.Execute(true);
+
+                Assert.Equal(new[] { true }, results);
+                var saved = new RPPCFG();
+                Assert.Equal("1234567", saved.YkkCode);
+                Assert.Equal((int)調剤基本料コード.調剤基本料１, saved.BasModeH30);
+                Assert.Equal(vm.ReaderDevice.Caption, saved.ReaderDevice);
+                Assert.True(saved.EnableBackup);
+                Assert.Equal(backup, saved.BackupFolder);
+                Assert.Equal(3, saved.BackupCount);
+
+                var 受付 = new ModelSetForEdit(Online.Receptions.Load(1)).患者List.Single().Children.Single(r => r.調剤日 == new DateTime(2024, 7, 12));
+                var r06 = (薬学管理料R06編集DialogViewModel)container.GetInstance<I薬学管理料R06編集DialogViewModel>();
+                r06.LoadFromModel(受付);
+                Assert.Equal("３月以内再度処方箋・手帳あり", r06.Selected服薬管理指導料.ToString());
+                受付.調剤日 = new DateTime(2023, 7, 12);
+                var r04 = (薬学管理料R04編集DialogViewModel)container.GetInstance<I薬学管理料R04編集DialogViewModel>();
+                r04.LoadFromModel(受付);
+                Assert.Equal("３月以内再度処方箋・手帳あり", r04.Selected服薬管理指導料.ToString());
+            }
+            finally
+            {
+                WeakReferenceMessenger.Default.UnregisterAll(results);
+                File.WriteAllBytes(file, before);
+            }
         }
 
         private static void Press(Control focused, Keys key)

@@ -25,7 +25,8 @@ namespace RPPMAN.ViewModels
 
         private readonly Dictionary<string, string> errors = new Dictionary<string, string>();
 
-        public ViewModelBase(IMessenger messenger) : base(messenger)
+        // Given no messenger, a view model gets the default one, as ObservableRecipient() does.
+        public ViewModelBase(IMessenger messenger) : base(messenger ?? WeakReferenceMessenger.Default)
         {
         }
 
