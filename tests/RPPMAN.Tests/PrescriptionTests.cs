@@ -1,22 +1,23 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using CommunityToolkit.Mvvm.Messaging;
 using Moq;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ModelInterfaces.PrescriptionCSV;
 using RPPMAN.Models;
 using RPPMAN.Models.PrescriptionCSV;
-using RPPMAN.ReceptDataSetTableAdapters;
 using RPPMAN.Tests.Editing;
-using RPPMAN.Tests.Online;
 using RPPMAN.ViewModels.Input.処方せん取込;
+using RPPMAN.Views;
+using RPPMAN.Views.Screens;
 using Xunit;
 
 namespace RPPMAN.Tests
 {
     // 処方せん取込: the prescription CSV of the 院外処方箋 2次元シンボル (JAHIS) read by PrescriptionCSV
-    // into its edit data, as 処方せん取込DialogViewModel reads the QR text, and copied into a
-    // reception as the reception list does when the dialog closes with OK. The dialog's view
+    // into its edit data, as 処方せん取込DialogViewModel reads the QR text, and made into a
+    // reception as the patient list does when the dialog closes with OK. The dialog's view
     // model names WPF types in its signatures, so it does not load here; the tests start after
     // it. The data folder is a first install's (EditingData).
     [Collection("DataDirectory")]
@@ -53,38 +54,44 @@ namespace RPPMAN.Tests
             RPPCFG.Instance = config;
         }
 
-        // Job: 処方せん取込. The CSV read against the patient's new reception finds the patient, the
-        // clinic and the doctor (MEDMAS/MEDDOC) and the drug in the master, so every row the
-        // dialog lists is valid and OK may be pressed; copied into the reception and priced as of
-        // its 調剤日, it is saved with it as its prescription, line and drug.
+        // Job: 処方せん取込 from the patient list (F3). The CSV, with a second drug, read against
+        // 患者一覧画面's patients as the dialog reads it, finds the patient, the clinic, the doctor
+        // and the drugs, so every row the dialog lists is valid and OK may be pressed; then
+        // 受付一覧画面.Create受付From makes and saves today's reception of it, and the patient's
+        // 受付一覧画面 opened again (F1) shows it with its prescription, both drugs and its points.
         [Fact]
         public void ImportedPrescriptionIsSavedWithTheReception()
         {
-            var ds = Receptions.Load(1);
-            using (var set = new ModelSetForEdit(ds))
+            using (var driver = new ModalDriver())
             {
-                // A new reception (F3), its 調剤日 changed by the user.
-                var 患者 = set.患者List.Single();
-                var 受付 = 患者.NewChild();
-                ((IPersonModelBase)受付).SetPersonData(患者);
-                受付.調剤日 = new DateTime(2024, 7, 19);
-                var csv = PrescriptionCSV.Parse(Csv, 受付, new EditDataFactory());
-                Assert.False(csv.HasErrors, csv.ErrorText);
-                Assert.All(Items(csv), item => Assert.False(item.HasErrors, item.GetType().Name));
+                var patients = new 患者一覧画面();
+                using (var form = new MainForm(patients))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    var csv = PrescriptionCSV.Parse(Csv + "201,1,2,1,2,620098801,ロキソニン錠６０ｍｇ,3,1,錠\r\n", ((ViewModels.Input.患者選択.I患者マスタ)patients).Items, new EditDataFactory());
+                    Assert.False(csv.HasErrors, csv.ErrorText);
+                    Assert.All(Items(csv), item => Assert.False(item.HasErrors, item.GetType().Name));
+                    using (var screen = new 受付一覧画面())
+                        screen.Create受付From(csv.EditData);
 
-                var imported = csv.EditData.同一内容で新規作成(受付);
-                imported.薬価更新(受付.調剤日);
-                受付.Calc依存フィールド();
-                Receptions.Save(ds);
+                    EditingTests.Find<TextBox>(patients, "searchTextBox").Text = "ﾔﾏﾀﾞ";
+                    var grid = EditingTests.Find<DataGridView>(patients, "c患者DataGridView");
+                    EditingTests.SelectPatient(grid, 1);
+                    driver.Then<MainForm>(child =>
+                    {
+                        var list = EditingTests.Find<DataGridView>(child, "dataGridView1");
+                        Assert.Equal(new[] { "交付日 R06/07/05 テスト医院 医師　一郎", "処方 1) 内服 １日２回　朝夕食後 14日", "薬品 ｶﾛﾅｰﾙ錠300 300mg 2錠", "薬品 ﾛｷｿﾆﾝ錠60mg 3錠" },
+                            list.Rows.Cast<DataGridViewRow>().Skip(1).Take(4).Select(r => string.Join(" ", r.Cells.Cast<DataGridViewCell>().Select(c => ((string)c.FormattedValue).Trim())).Trim()));
+                        // 7.9 x 2 + 14.5 x 3 = 59.3 yen a day is 6 points, for 14 days.
+                        Assert.Equal("84点", EditingTests.Find<Label>(child, "label薬剤料").Text);
+                        child.DialogResult = DialogResult.Cancel;
+                    });
+                    EditingTests.Press(grid, Keys.F1);
+                    Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
+                    Assert.Equal(0, driver.Pending);
+                }
             }
-
-            var saved = Receptions.Load(1);
-            var byoin = saved.RPPSTMHIST.Single(r => r.stmday == "R06/07/19").GetRPPSTMBYOINRows().Single();
-            Assert.Equal(new object[] { 1, 1, "R06/07/05" }, new object[] { byoin.medcode, byoin.doccode, byoin.outdate });
-            var info = byoin.GetRPPSTMINFORows().Single();
-            var phy = info.GetRPPSTMPHYRows().Single();
-            Assert.Equal(new object[] { 14, "１日２回", "朝夕食後" }, new object[] { info.days, info.taketimes, info.taketime });
-            Assert.Equal(new object[] { "620000033", 2m, 7.9m, "錠" }, new object[] { phy.knpplus.Substring(0, 9), decimal.Parse(phy.heft), decimal.Parse(phy.yakcost), phy.yakunit });
         }
 
         // The parser: a line it cannot read (an unknown record, a date that is none) is an error

@@ -554,6 +554,9 @@ namespace RPPMAN.Views.Screens
 
             // The new ID is read after UpdateAll, since it is stored by the save. The dataset is
             // reloaded, and the row is then located by that ID, not by position.
+            // The dependent fields (the patient's code on the prescription, line and drug rows
+            // among them) are written first, as SaveConfirm does.
+            newReceipt.Calc依存フィールド();
             Ioc.Default.GetService<INsipsManager>().Send(newReceipt);
             tableAdapterManager.UpdateAll(receptDataSet);
             int id = newReceipt.ID;
