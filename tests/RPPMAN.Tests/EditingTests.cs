@@ -79,13 +79,13 @@ namespace RPPMAN.Tests
         }
 
         // J1/J2: on the patient list a saved patient is changed through 患者編集Control (F6, F1
-        // saves), found by the search text box and deleted (Del, confirmed); a patient with a
-        // reception is not deleted.
+        // saves), found by the search text box and deleted (Del, confirmed) from the last line of a
+        // longer list; a patient with a reception is not deleted.
         [Fact]
         public void PatientEditedSearchedAndDeletedOnThePatientListChangesPATMAS()
         {
-            var 患者ID = Insert患者と医療機関();
             var 受付有ID = Insert患者と医療機関();
+            var 患者ID = Insert患者と医療機関();
             var dataset = new ReceptDataSet();
             var hist = dataset.RPPSTMHIST.NewRPPSTMHISTRow();
             hist.stmcode = dataset.RPPSTMHIST.GetNextStmCode();
@@ -123,11 +123,16 @@ namespace RPPMAN.Tests
                     search.Text = "1234-5678";
                     Assert.Equal(new[] { 患者ID }, ((BindingSource)grid.DataSource).Cast<I患者>().Select(p => p.ID));
 
+                    // Deleted from the last line of the list searched again.
+                    search.Text = "ｳｹﾂｹ";
+                    Assert.Equal(患者ID, ((BindingSource)grid.DataSource).Cast<I患者>().Last().ID);
                     SelectPatient(grid, 患者ID);
                     driver.Answer("削除してよろしいですか", DialogResult.Yes);
                     Press(grid, Keys.Delete);
                     Assert.Null(Find患者(患者ID));
-                    Assert.Empty(((BindingSource)grid.DataSource).Cast<I患者>());
+                    var listed = ((BindingSource)grid.DataSource).Cast<I患者>().Select(p => p.ID).ToList();
+                    Assert.Contains(受付有ID, listed);
+                    Assert.DoesNotContain(患者ID, listed);
 
                     Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
                     Assert.Equal(0, driver.Pending);

@@ -74,6 +74,12 @@ namespace RPPMAN.Views.Input
                 return;
             }
 
+            // Lines past the new end go one by one: Mono's CurrencyManager moves its position back
+            // on a delete, while on a reset it reads the current line at the old position first.
+            while (Count > result.Count)
+            {
+                RemoveAt(Count - 1);
+            }
             var raise = RaiseListChangedEvents;
             RaiseListChangedEvents = false;
             try

@@ -627,7 +627,11 @@ namespace RPPMAN.Views.Screens
             }
 
             // The deletion is written to the database at once, not held for an edit session.
+            // No add row while the list loses the line: a grid (Mono's) whose current line goes
+            // moves to the next one, and the add row made current becomes a new patient.
+            c患者DataGridView.AllowUserToAddRows = false;
             患者.Delete();
+            c患者DataGridView.AllowUserToAddRows = true;
             pATMASTableAdapter.Update(receptDataSet.PATMAS);
         }
 
