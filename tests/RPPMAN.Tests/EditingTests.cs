@@ -38,7 +38,8 @@ namespace RPPMAN.Tests
         }
 
         // J2: F5 on the patient list starts a patient, the fields are typed into 患者編集Control and
-        // F1 (OK) saves it to PATMAS; the list then shows it.
+        // F1 (OK) saves it to PATMAS; the list then shows it and is back in list mode. Two patients
+        // are registered one after the other, the list not searched.
         [Fact]
         public void PatientRegisteredOnThePatientListIsSavedToPATMAS()
         {
@@ -49,22 +50,26 @@ namespace RPPMAN.Tests
                 {
                     form.Show();
                     Application.DoEvents();
-
-                    Press(Find<Control>(screen, "c患者DataGridView"), Keys.F5);
-                    var edit = Find<Control>(screen, "患者編集Control1");
-                    Find<TextBox>(edit, "フリガナTextBox").Text = "ﾔｯｷｮｸ ﾀﾛｳ";
-                    Find<TextBox>(edit, "氏名TextBox").Text = "薬局 太郎";
-                    Find<TextBox>(edit, "生年月日TextBox").Text = "S50/04/01";
-                    Find<TextBox>(edit, "保険者番号TextBox").Text = "06130011";
-                    Find<TextBox>(edit, "被保険者記号TextBox").Text = "12";
-                    Find<TextBox>(edit, "被保険者番号TextBox").Text = "345";
-                    Find<TextBox>(edit, "一部負担金の割合TextBox").Text = "3";
-                    Press(Find<Control>(edit, "氏名TextBox"), Keys.F1);
-
-                    Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
-                    // The list shows the patient just saved, whatever the search text.
                     var grid = Find<DataGridView>(screen, "c患者DataGridView");
-                    Assert.Contains(((BindingSource)grid.DataSource).Cast<object>(), item => (item as I患者)?.氏名 == "薬局 太郎");
+
+                    foreach (var (フリガナ, 氏名) in new[] { ("ﾔｯｷｮｸ ﾀﾛｳ", "薬局 太郎"), ("ﾔｯｷｮｸ ｼﾞﾛｳ", "薬局 次郎") })
+                    {
+                        Press(grid, Keys.F5);
+                        var edit = Find<Control>(screen, "患者編集Control1");
+                        Find<TextBox>(edit, "フリガナTextBox").Text = フリガナ;
+                        Find<TextBox>(edit, "氏名TextBox").Text = 氏名;
+                        Find<TextBox>(edit, "生年月日TextBox").Text = "S50/04/01";
+                        Find<TextBox>(edit, "保険者番号TextBox").Text = "06130011";
+                        Find<TextBox>(edit, "被保険者記号TextBox").Text = "12";
+                        Find<TextBox>(edit, "被保険者番号TextBox").Text = "345";
+                        Find<TextBox>(edit, "一部負担金の割合TextBox").Text = "3";
+                        Press(Find<Control>(edit, "氏名TextBox"), Keys.F1);
+
+                        Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
+                        // The list shows the patient just saved, whatever the search text.
+                        Assert.Contains(((BindingSource)grid.DataSource).Cast<object>(), item => (item as I患者)?.氏名 == 氏名);
+                        Assert.True(grid.Enabled, "still in edit mode");
+                    }
                 }
             }
 
@@ -76,6 +81,7 @@ namespace RPPMAN.Tests
             Assert.Equal(new DateTime(1975, 4, 1), Util.ParseShortDate(row.patbdy));
             Assert.Equal("06130011", row.kennum);
             Assert.Equal(30, row.payrte1);
+            Assert.Single(table, r => r.patknj == "薬局 次郎");
         }
 
         // J1/J2: on the patient list a saved patient is changed through 患者編集Control (F6, F1

@@ -55,6 +55,9 @@ namespace RPPMAN.Views.Screens
             var pos = c患者BindingSource.Position;
 
             c患者BindingSource.SuspendBinding();
+            // .NET's SuspendBinding takes the position off the list; Mono's keeps it, and its grid
+            // fails where the reloaded list is shorter: the first line is kept instead.
+            c患者BindingSource.Position = 0;
 
             // ClearBeforeFill is set, so Fill replaces the table's rows. The old model set is
             // disposed before a new one wraps them.
