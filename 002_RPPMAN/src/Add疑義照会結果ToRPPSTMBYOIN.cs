@@ -11,12 +11,11 @@ namespace RPPMAN
 
         /// <summary>
         /// The result of the 疑義照会 on the prescription, one line per inquiry; it is sent with the
-        /// dispensing result of a 電子処方せん. Kept non-null as an empty string.
+        /// dispensing result of a 電子処方せん. Null where there was no inquiry.
         /// </summary>
         internal override void Up()
         {
-            Execute("ALTER TABLE RPPSTMBYOIN ADD COLUMN 疑義照会結果 longtext NOT NULL DEFAULT ''");
-            Execute("UPDATE RPPSTMBYOIN SET 疑義照会結果 = ? WHERE 疑義照会結果 IS NULL", "");
+            Execute("ALTER TABLE RPPSTMBYOIN ADD COLUMN 疑義照会結果 longtext");
         }
 
         internal override void Down()

@@ -2108,8 +2108,6 @@ namespace RPPMAN {
                 this.column後発品変更不可.DefaultValue = ((bool)(false));
                 this.column指示種別.AllowDBNull = false;
                 this.column指示種別.DefaultValue = ((int)(0));
-                this.column疑義照会結果.AllowDBNull = false;
-                this.column疑義照会結果.DefaultValue = ((string)(""));
             }
 
             public RPPSTMBYOINRow NewRPPSTMBYOINRow() {
@@ -6542,7 +6540,12 @@ namespace RPPMAN {
 
             public string 疑義照会結果 {
                 get {
-                    return ((string)(this[this.tableRPPSTMBYOIN.疑義照会結果Column]));
+                    if (this.IsNull(this.tableRPPSTMBYOIN.疑義照会結果Column)) {
+                        return null;
+                    }
+                    else {
+                        return ((string)(this[this.tableRPPSTMBYOIN.疑義照会結果Column]));
+                    }
                 }
                 set {
                     this[this.tableRPPSTMBYOIN.疑義照会結果Column] = value;

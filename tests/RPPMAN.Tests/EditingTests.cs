@@ -90,8 +90,8 @@ namespace RPPMAN.Tests
         [Fact]
         public void PatientEditedSearchedAndDeletedOnThePatientListChangesPATMAS()
         {
-            var 受付有ID = Insert患者と医療機関();
-            var 患者ID = Insert患者と医療機関();
+            var 受付有ID = Insert患者();
+            var 患者ID = Insert患者();
             var dataset = new ReceptDataSet();
             var hist = dataset.RPPSTMHIST.NewRPPSTMHISTRow();
             hist.stmcode = dataset.RPPSTMHIST.GetNextStmCode();
@@ -147,17 +147,19 @@ namespace RPPMAN.Tests
         }
 
         // J5/J6: F3 on the reception list starts today's reception; on 受付内容ListControl F1 adds a
-        // prescription (交付日), a dispensing line (調剤行編集Dialog) and a drug (医薬品行編集Dialog),
-        // and F12 leaves editing, asks to save and saves the whole reception; F1 on the patient list
-        // opens 受付一覧画面 again with the reception, its lines and its points.
+        // prescription (交付日, with a new clinic and doctor), a dispensing line (調剤行編集Dialog)
+        // and two drugs (医薬品行編集Dialog), and F12 leaves editing, asks to save and saves the
+        // whole reception; F1 on the patient list opens 受付一覧画面 again with the reception, its
+        // lines and its points.
         [Fact]
-        public void ReceptionEnteredWithAPrescriptionALineAndADrugIsSaved()
+        public void ReceptionEnteredWithAPrescriptionALineAndTwoDrugsIsSaved()
         {
-            var 患者ID = Insert患者と医療機関();
+            var 患者ID = Insert患者();
             var dataset = new ReceptDataSet();
             using (var adapter = new PATMASTableAdapter())
                 adapter.Fill(dataset.PATMAS);
             var 患者 = new ModelSetForEdit(dataset).患者List.Single(p => p.ID == 患者ID);
+            var 行 = new[] { "調剤日", "交付日", "処方", "薬品", "薬品" };
             string 点数;
 
             using (var driver = new ModalDriver())
@@ -188,21 +190,22 @@ namespace RPPMAN.Tests
                     Press(list, Keys.F1);
                     Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
 
-                    SelectRow(list, "（新規薬品）");
-                    driver.Then<医薬品行編集Dialog>(dialog =>
+                    foreach (var (薬品名, 数量) in new[] { ("ロキソニン", "3"), ("カロナール", "2") })
                     {
-                        Find<TextBox>(dialog, "SearchTextBox").Text = "ロキソニン";
-                        var kinds = Find<TabControl>(dialog, "tabControlSearchKind");
-                        kinds.SelectedTab = kinds.TabPages["tabPageMaster"];
-                        var drugs = Find<DataGridView>(dialog, "yAKMASItemDataGridView");
-                        drugs.CurrentCell = drugs[0, 0];
-                        Find<TextBox>(dialog, "数量TextBox").Text = "3";
-                        Find<Button>(dialog, "buttonOK").PerformClick();
-                    });
-                    Press(list, Keys.F1);
-
-                    Assert.Equal(new[] { "調剤日", "交付日", "処方", "薬品" }, list.Rows.Cast<DataGridViewRow>()
-                        .Select(r => ((string)r.Cells[0].Value).Trim()).Where(t => t != "").Take(4));
+                        SelectRow(list, "（新規薬品）");
+                        driver.Then<医薬品行編集Dialog>(dialog =>
+                        {
+                            Find<TextBox>(dialog, "SearchTextBox").Text = 薬品名;
+                            var kinds = Find<TabControl>(dialog, "tabControlSearchKind");
+                            kinds.SelectedTab = kinds.TabPages["tabPageMaster"];
+                            var drugs = Find<DataGridView>(dialog, "yAKMASItemDataGridView");
+                            drugs.CurrentCell = drugs[0, 0];
+                            Find<TextBox>(dialog, "数量TextBox").Text = 数量;
+                            Find<Button>(dialog, "buttonOK").PerformClick();
+                        });
+                        Press(list, Keys.F1);
+                    }
+                    Assert.Equal(行, Kinds(list));
 
                     // On a holiday or out of hours the reception, still 時間内, warns that 時間加算 is
                     // missing; the user goes on.
@@ -227,9 +230,7 @@ namespace RPPMAN.Tests
                     SelectPatient(grid, 患者ID);
                     driver.Then<MainForm>(child =>
                     {
-                        var list = Find<DataGridView>(child, "dataGridView1");
-                        Assert.Equal(new[] { "調剤日", "交付日", "処方", "薬品" }, list.Rows.Cast<DataGridViewRow>()
-                            .Select(r => ((string)r.Cells[0].Value).Trim()).Where(t => t != "").Take(4));
+                        Assert.Equal(行, Kinds(Find<DataGridView>(child, "dataGridView1")));
                         Assert.Equal(点数, Find<Label>(child, "label合計").Text);
                         child.DialogResult = DialogResult.Cancel;
                     });
@@ -251,18 +252,23 @@ namespace RPPMAN.Tests
                 adapter.FillByPerson(saved.RPPSTMPHY, 患者ID);
             var 受付 = Assert.Single(saved.RPPSTMHIST);
             Assert.Equal(DateTime.Today, Util.ParseShortDate(受付.stmday));
-            Assert.Equal(1, Assert.Single(saved.RPPSTMBYOIN).medcode);
+            using (var adapter = new MEDMASTableAdapter())
+                adapter.Fill(saved.MEDMAS);
+            using (var adapter = new MEDDOCTableAdapter())
+                adapter.Fill(saved.MEDDOC);
+            var 処方せん = Assert.Single(saved.RPPSTMBYOIN);
+            Assert.Equal(saved.MEDMAS.Rows.Cast<ReceptDataSet.MEDMASRow>().Single(r => r.medknj == "新規クリニック").medcod, 処方せん.medcode);
+            Assert.Equal(saved.MEDDOC.Rows.Cast<ReceptDataSet.MEDDOCRow>().Single(r => r.docknj == "新規 一郎").doccod, 処方せん.doccode);
+            Assert.Null(処方せん.疑義照会結果);
             Assert.Equal(7, Assert.Single(saved.RPPSTMINFO).days);
-            var 薬品 = Assert.Single(saved.RPPSTMPHY);
-            Assert.Equal("6200988010", 薬品.knpplus);
-            Assert.Equal(3m, decimal.Parse(薬品.heft));
+            Assert.Equal(new[] { ("6200988010", 3m), ("6200000330", 2m) },
+                saved.RPPSTMPHY.Select(r => (r.knpplus, decimal.Parse(r.heft))));
         }
 
         /// <summary>
-        /// A patient (本人, 3割) and a clinic with one doctor, as the patient list and the
-        /// prescription dialog would have saved them; returns the patient's code.
+        /// A patient (本人, 3割) as the patient list would have saved it; returns its code.
         /// </summary>
-        private static int Insert患者と医療機関()
+        private static int Insert患者()
         {
             var dataset = new ReceptDataSet();
             using (var adapter = new PATMASTableAdapter())
@@ -287,30 +293,6 @@ namespace RPPMAN.Tests
                 row.高齢者負担割合確認済 = false;
                 dataset.PATMAS.AddPATMASRow(row);
                 adapter.Update(dataset.PATMAS);
-                using (var medmas = new MEDMASTableAdapter())
-                {
-                    medmas.Fill(dataset.MEDMAS);
-                    if (dataset.MEDMAS.Count == 0)
-                    {
-                        dataset.MEDMAS.AddMEDMASRow(1, "ﾃｽﾄｸﾘﾆｯｸ", "テストクリニック", "", "", "", "", "", "23", "1", "0000001", "");
-                        medmas.Update(dataset.MEDMAS);
-                    }
-                }
-                using (var meddoc = new MEDDOCTableAdapter())
-                {
-                    meddoc.Fill(dataset.MEDDOC);
-                    if (dataset.MEDDOC.Count == 0)
-                    {
-                        var doctor = dataset.MEDDOC.NewMEDDOCRow();
-                        doctor.ID = 1;
-                        doctor.medcod = 1;
-                        doctor.doccod = 1;
-                        doctor.docknj = "医師 一郎";
-                        doctor.docank = "ｲｼ ｲﾁﾛｳ";
-                        dataset.MEDDOC.AddMEDDOCRow(doctor);
-                        meddoc.Update(dataset.MEDDOC);
-                    }
-                }
                 return row.patcod;
             }
         }
@@ -331,6 +313,12 @@ namespace RPPMAN.Tests
             Assert.True(row != null, 患者ID + " not listed");
             grid.CurrentCell = row.Cells[0];
             Application.DoEvents();
+        }
+
+        /// <summary>The kinds of line (調剤日, 交付日, ...) 受付内容ListControl shows.</summary>
+        private static string[] Kinds(DataGridView list)
+        {
+            return list.Rows.Cast<DataGridViewRow>().Select(r => ((string)r.Cells[0].Value).Trim()).Where(t => t != "").ToArray();
         }
 
         /// <summary>The user clicks the line whose 内容 reads text.</summary>

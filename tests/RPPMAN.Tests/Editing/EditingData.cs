@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Castle.DynamicProxy;
 using CommunityToolkit.Mvvm.DependencyInjection;
+using CommunityToolkit.Mvvm.Messaging;
 using RPPMAN.Factories;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.ModelInterfaces.PrescriptionCSV;
@@ -12,6 +13,7 @@ using RPPMAN.Models.PrescriptionCSV;
 using RPPMAN.Providers;
 using RPPMAN.ReceptDataSetTableAdapters;
 using RPPMAN.ViewModels;
+using RPPMAN.ViewModels.Input;
 using RPPMAN.Views;
 using RPPMAN.Views.Input;
 using RPPMAN.Views.Input.薬学管理料;
@@ -136,12 +138,17 @@ namespace RPPMAN.Tests.Editing
     }
 
     /// <summary>
-    /// Stands in for the WPF 処方せん行編集Dialog: the user confirms today's prescription from the
-    /// first clinic and doctor of the reception's MEDMAS and MEDDOC, and it is written to the line
-    /// as the dialog's view model writes it.
+    /// Stands in for the WPF 処方せん行編集Dialog: the user registers a new clinic and its doctor
+    /// (through the dialog's 医療機関ViewModelList and 医師ViewModelList, as its 新規 and 登録
+    /// commands do) and confirms today's prescription with no 疑義照会, and it is written to the
+    /// line as the dialog's view model writes it.
     /// </summary>
     internal sealed class 処方せん行編集StandIn : I処方せん行編集Dialog
     {
+        private I受付 受付;
+        private 医療機関ViewModel 医療機関;
+        private 医師ViewModel 医師;
+
         public event EventHandler ValueChanged;
 
         public 受付内容ListControl OwnerControl { get; set; }
@@ -150,6 +157,7 @@ namespace RPPMAN.Tests.Editing
 
         public void NewData(I受付 parent)
         {
+            受付 = parent;
         }
 
         public void LoadFromModel(I処方せん model)
@@ -158,20 +166,36 @@ namespace RPPMAN.Tests.Editing
 
         public bool? ShowDialog()
         {
+            var 医療機関List = new 医療機関ViewModelList(WeakReferenceMessenger.Default);
+            医療機関List.Load(受付.MEDMAS);
+            医療機関 = 医療機関List.AddNew();
+            医療機関.フリガナ = "ｼﾝｷ ｸﾘﾆｯｸ";
+            医療機関.医療機関名 = "新規クリニック";
+            医療機関.都道府県 = "13";
+            医療機関.点数表 = "1";
+            医療機関.コード = "1234567";
+            医療機関List.SaveChanges();
+            var 医師List = new 医師ViewModelList(WeakReferenceMessenger.Default);
+            医師List.Load(受付.MEDDOC);
+            医師 = 医師List.AddNew(int.Parse(医療機関.ID));
+            医師.フリガナ = "ｼﾝｷ ｲﾁﾛｳ";
+            医師.医師名 = "新規 一郎";
+            医師List.SaveChanges();
             return true;
         }
 
         public void SaveToModel(I処方せん model)
         {
-            var 受付 = model.処方せん受付;
-            var 医療機関行 = ((ReceptDataSet.MEDMASDataTable)受付.MEDMAS)[0];
-            var 医師行 = ((ReceptDataSet.MEDDOCDataTable)受付.MEDDOC)[0];
+            var 医療機関行 = 医療機関.Row;
+            var 医師行 = 医師.Row;
             model.処方日 = DateTime.Today;
             model.医療機関.DataRow.MEDMASRow = 医療機関行;
             model.医療機関.DataRow.medname = 医療機関行.medknj;
             model.医師.DataRow.MEDDOCRowParent = 医師行;
             model.医師.氏名 = 医師行.docknj;
             model.医師.フリガナ = 医師行.docank;
+            // No 疑義照会: the view model's NewData leaves it null.
+            model.疑義照会結果 = null;
         }
 
         public void Dispose()
