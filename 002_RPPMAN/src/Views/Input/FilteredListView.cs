@@ -74,12 +74,20 @@ namespace RPPMAN.Views.Input
                 return;
             }
 
-            // Lines past the new end go one by one: Mono's CurrencyManager moves its position back
-            // on a delete, while on a reset it reads the current line at the old position first.
-            while (Count > result.Count)
+            // One line gone (a row just deleted from the source): it is removed as such, so the
+            // bound CurrencyManager moves its position off it (Mono's, on a reset, reads the
+            // current line at the old position first).
+            int gone = 0;
+            while (gone < result.Count && Equals(this[gone], result[gone]))
             {
-                RemoveAt(Count - 1);
+                gone++;
             }
+            if (Count == result.Count + 1 && this.Skip(gone + 1).SequenceEqual(result.Skip(gone)))
+            {
+                RemoveAt(gone);
+                return;
+            }
+
             var raise = RaiseListChangedEvents;
             RaiseListChangedEvents = false;
             try
