@@ -38,8 +38,9 @@ namespace RPPMAN.Tests
         }
 
         // J2: F5 on the patient list starts a patient, the fields are typed into 患者編集Control and
-        // F1 (OK) saves it to PATMAS; the list then shows it. A birth year past the calendar's end
-        // first fails the limit's calculation, shown in the error dialog with the version.
+        // F1 (OK) saves it to PATMAS; the list then shows it and is back in list mode. Two patients
+        // are registered one after the other, the list not searched. A birth year past the
+        // calendar's end first fails the limit's calculation, shown in the error dialog with the version.
         [Fact]
         public void PatientRegisteredOnThePatientListIsSavedToPATMAS()
         {
@@ -56,25 +57,32 @@ namespace RPPMAN.Tests
                 {
                     form.Show();
                     Application.DoEvents();
-
-                    Press(Find<Control>(screen, "c患者DataGridView"), Keys.F5);
-                    var edit = Find<Control>(screen, "患者編集Control1");
-                    Find<TextBox>(edit, "フリガナTextBox").Text = "ﾔｯｷｮｸ ﾀﾛｳ";
-                    Find<TextBox>(edit, "氏名TextBox").Text = "薬局 太郎";
-                    Find<TextBox>(edit, "生年月日TextBox").Text = "9999/04/01";
-                    Assert.Contains("Version:" + Util.GetVersion(), error);
-                    Assert.Contains("ArgumentOutOfRangeException", error);
-                    Find<TextBox>(edit, "生年月日TextBox").Text = "S50/04/01";
-                    Find<TextBox>(edit, "保険者番号TextBox").Text = "06130011";
-                    Find<TextBox>(edit, "被保険者記号TextBox").Text = "12";
-                    Find<TextBox>(edit, "被保険者番号TextBox").Text = "345";
-                    Find<TextBox>(edit, "一部負担金の割合TextBox").Text = "3";
-                    Press(Find<Control>(edit, "氏名TextBox"), Keys.F1);
-
-                    Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
-                    // The list shows the patient just saved, whatever the search text.
                     var grid = Find<DataGridView>(screen, "c患者DataGridView");
-                    Assert.Contains(((BindingSource)grid.DataSource).Cast<object>(), item => (item as I患者)?.氏名 == "薬局 太郎");
+
+                    foreach (var (フリガナ, 氏名) in new[] { ("ﾔｯｷｮｸ ﾀﾛｳ", "薬局 太郎"), ("ﾔｯｷｮｸ ｼﾞﾛｳ", "薬局 次郎") })
+                    {
+                        Press(grid, Keys.F5);
+                        var edit = Find<Control>(screen, "患者編集Control1");
+                        Find<TextBox>(edit, "フリガナTextBox").Text = フリガナ;
+                        Find<TextBox>(edit, "氏名TextBox").Text = 氏名;
+                        if (error == null)
+                        {
+                            Find<TextBox>(edit, "生年月日TextBox").Text = "9999/04/01";
+                            Assert.Contains("Version:" + Util.GetVersion(), error);
+                            Assert.Contains("ArgumentOutOfRangeException", error);
+                        }
+                        Find<TextBox>(edit, "生年月日TextBox").Text = "S50/04/01";
+                        Find<TextBox>(edit, "保険者番号TextBox").Text = "06130011";
+                        Find<TextBox>(edit, "被保険者記号TextBox").Text = "12";
+                        Find<TextBox>(edit, "被保険者番号TextBox").Text = "345";
+                        Find<TextBox>(edit, "一部負担金の割合TextBox").Text = "3";
+                        Press(Find<Control>(edit, "氏名TextBox"), Keys.F1);
+
+                        Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
+                        // The list shows the patient just saved, whatever the search text.
+                        Assert.Contains(((BindingSource)grid.DataSource).Cast<object>(), item => (item as I患者)?.氏名 == 氏名);
+                        Assert.True(grid.Enabled, "still in edit mode");
+                    }
                 }
             }
 
@@ -86,16 +94,17 @@ namespace RPPMAN.Tests
             Assert.Equal(new DateTime(1975, 4, 1), Util.ParseShortDate(row.patbdy));
             Assert.Equal("06130011", row.kennum);
             Assert.Equal(30, row.payrte1);
+            Assert.Single(table, r => r.patknj == "薬局 次郎");
         }
 
         // J1/J2: on the patient list a saved patient is changed through 患者編集Control (F6, F1
-        // saves), found by the search text box and deleted (Del, confirmed); a patient with a
-        // reception is not deleted.
+        // saves), found by the search text box and deleted (Del, confirmed) from the last line of a
+        // longer list; a patient with a reception is not deleted.
         [Fact]
         public void PatientEditedSearchedAndDeletedOnThePatientListChangesPATMAS()
         {
-            var 患者ID = Insert患者と医療機関();
-            var 受付有ID = Insert患者と医療機関();
+            var 受付有ID = Insert患者();
+            var 患者ID = Insert患者();
             var dataset = new ReceptDataSet();
             var hist = dataset.RPPSTMHIST.NewRPPSTMHISTRow();
             hist.stmcode = dataset.RPPSTMHIST.GetNextStmCode();
@@ -133,11 +142,16 @@ namespace RPPMAN.Tests
                     search.Text = "1234-5678";
                     Assert.Equal(new[] { 患者ID }, ((BindingSource)grid.DataSource).Cast<I患者>().Select(p => p.ID));
 
+                    // Deleted from the last line of the list searched again.
+                    search.Text = "ｳｹﾂｹ";
+                    Assert.Equal(患者ID, ((BindingSource)grid.DataSource).Cast<I患者>().Last().ID);
                     SelectPatient(grid, 患者ID);
                     driver.Answer("削除してよろしいですか", DialogResult.Yes);
                     Press(grid, Keys.Delete);
                     Assert.Null(Find患者(患者ID));
-                    Assert.Empty(((BindingSource)grid.DataSource).Cast<I患者>());
+                    var listed = ((BindingSource)grid.DataSource).Cast<I患者>().Select(p => p.ID).ToList();
+                    Assert.Contains(受付有ID, listed);
+                    Assert.DoesNotContain(患者ID, listed);
 
                     Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
                     Assert.Equal(0, driver.Pending);
@@ -146,17 +160,19 @@ namespace RPPMAN.Tests
         }
 
         // J5/J6: F3 on the reception list starts today's reception; on 受付内容ListControl F1 adds a
-        // prescription (交付日), a dispensing line (調剤行編集Dialog) and a drug (医薬品行編集Dialog),
-        // and F12 leaves editing, asks to save and saves the whole reception; F1 on the patient list
-        // opens 受付一覧画面 again with the reception, its lines and its points.
+        // prescription (交付日, with a new clinic and doctor), a dispensing line (調剤行編集Dialog)
+        // and two drugs (医薬品行編集Dialog), and F12 leaves editing, asks to save and saves the
+        // whole reception; F1 on the patient list opens 受付一覧画面 again with the reception, its
+        // lines and its points.
         [Fact]
-        public void ReceptionEnteredWithAPrescriptionALineAndADrugIsSaved()
+        public void ReceptionEnteredWithAPrescriptionALineAndTwoDrugsIsSaved()
         {
-            var 患者ID = Insert患者と医療機関();
+            var 患者ID = Insert患者();
             var dataset = new ReceptDataSet();
             using (var adapter = new PATMASTableAdapter())
                 adapter.Fill(dataset.PATMAS);
             var 患者 = new ModelSetForEdit(dataset).患者List.Single(p => p.ID == 患者ID);
+            var 行 = new[] { "調剤日", "交付日", "処方", "薬品", "薬品" };
             string 点数;
 
             using (var driver = new ModalDriver())
@@ -187,21 +203,22 @@ namespace RPPMAN.Tests
                     Press(list, Keys.F1);
                     Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
 
-                    SelectRow(list, "（新規薬品）");
-                    driver.Then<医薬品行編集Dialog>(dialog =>
+                    foreach (var (薬品名, 数量) in new[] { ("ロキソニン", "3"), ("カロナール", "2") })
                     {
-                        Find<TextBox>(dialog, "SearchTextBox").Text = "ロキソニン";
-                        var kinds = Find<TabControl>(dialog, "tabControlSearchKind");
-                        kinds.SelectedTab = kinds.TabPages["tabPageMaster"];
-                        var drugs = Find<DataGridView>(dialog, "yAKMASItemDataGridView");
-                        drugs.CurrentCell = drugs[0, 0];
-                        Find<TextBox>(dialog, "数量TextBox").Text = "3";
-                        Find<Button>(dialog, "buttonOK").PerformClick();
-                    });
-                    Press(list, Keys.F1);
-
-                    Assert.Equal(new[] { "調剤日", "交付日", "処方", "薬品" }, list.Rows.Cast<DataGridViewRow>()
-                        .Select(r => ((string)r.Cells[0].Value).Trim()).Where(t => t != "").Take(4));
+                        SelectRow(list, "（新規薬品）");
+                        driver.Then<医薬品行編集Dialog>(dialog =>
+                        {
+                            Find<TextBox>(dialog, "SearchTextBox").Text = 薬品名;
+                            var kinds = Find<TabControl>(dialog, "tabControlSearchKind");
+                            kinds.SelectedTab = kinds.TabPages["tabPageMaster"];
+                            var drugs = Find<DataGridView>(dialog, "yAKMASItemDataGridView");
+                            drugs.CurrentCell = drugs[0, 0];
+                            Find<TextBox>(dialog, "数量TextBox").Text = 数量;
+                            Find<Button>(dialog, "buttonOK").PerformClick();
+                        });
+                        Press(list, Keys.F1);
+                    }
+                    Assert.Equal(行, Kinds(list));
 
                     // On a holiday or out of hours the reception, still 時間内, warns that 時間加算 is
                     // missing; the user goes on.
@@ -226,9 +243,7 @@ namespace RPPMAN.Tests
                     SelectPatient(grid, 患者ID);
                     driver.Then<MainForm>(child =>
                     {
-                        var list = Find<DataGridView>(child, "dataGridView1");
-                        Assert.Equal(new[] { "調剤日", "交付日", "処方", "薬品" }, list.Rows.Cast<DataGridViewRow>()
-                            .Select(r => ((string)r.Cells[0].Value).Trim()).Where(t => t != "").Take(4));
+                        Assert.Equal(行, Kinds(Find<DataGridView>(child, "dataGridView1")));
                         Assert.Equal(点数, Find<Label>(child, "label合計").Text);
                         child.DialogResult = DialogResult.Cancel;
                     });
@@ -250,18 +265,23 @@ namespace RPPMAN.Tests
                 adapter.FillByPerson(saved.RPPSTMPHY, 患者ID);
             var 受付 = Assert.Single(saved.RPPSTMHIST);
             Assert.Equal(DateTime.Today, Util.ParseShortDate(受付.stmday));
-            Assert.Equal(1, Assert.Single(saved.RPPSTMBYOIN).medcode);
+            using (var adapter = new MEDMASTableAdapter())
+                adapter.Fill(saved.MEDMAS);
+            using (var adapter = new MEDDOCTableAdapter())
+                adapter.Fill(saved.MEDDOC);
+            var 処方せん = Assert.Single(saved.RPPSTMBYOIN);
+            Assert.Equal(saved.MEDMAS.Rows.Cast<ReceptDataSet.MEDMASRow>().Single(r => r.medknj == "新規クリニック").medcod, 処方せん.medcode);
+            Assert.Equal(saved.MEDDOC.Rows.Cast<ReceptDataSet.MEDDOCRow>().Single(r => r.docknj == "新規 一郎").doccod, 処方せん.doccode);
+            Assert.Null(処方せん.疑義照会結果);
             Assert.Equal(7, Assert.Single(saved.RPPSTMINFO).days);
-            var 薬品 = Assert.Single(saved.RPPSTMPHY);
-            Assert.Equal("6200988010", 薬品.knpplus);
-            Assert.Equal(3m, decimal.Parse(薬品.heft));
+            Assert.Equal(new[] { ("6200988010", 3m), ("6200000330", 2m) },
+                saved.RPPSTMPHY.Select(r => (r.knpplus, decimal.Parse(r.heft))));
         }
 
         /// <summary>
-        /// A patient (本人, 3割) and a clinic with one doctor, as the patient list and the
-        /// prescription dialog would have saved them; returns the patient's code.
+        /// A patient (本人, 3割) as the patient list would have saved it; returns its code.
         /// </summary>
-        private static int Insert患者と医療機関()
+        private static int Insert患者()
         {
             var dataset = new ReceptDataSet();
             using (var adapter = new PATMASTableAdapter())
@@ -286,30 +306,6 @@ namespace RPPMAN.Tests
                 row.高齢者負担割合確認済 = false;
                 dataset.PATMAS.AddPATMASRow(row);
                 adapter.Update(dataset.PATMAS);
-                using (var medmas = new MEDMASTableAdapter())
-                {
-                    medmas.Fill(dataset.MEDMAS);
-                    if (dataset.MEDMAS.Count == 0)
-                    {
-                        dataset.MEDMAS.AddMEDMASRow(1, "ﾃｽﾄｸﾘﾆｯｸ", "テストクリニック", "", "", "", "", "", "23", "1", "0000001", "");
-                        medmas.Update(dataset.MEDMAS);
-                    }
-                }
-                using (var meddoc = new MEDDOCTableAdapter())
-                {
-                    meddoc.Fill(dataset.MEDDOC);
-                    if (dataset.MEDDOC.Count == 0)
-                    {
-                        var doctor = dataset.MEDDOC.NewMEDDOCRow();
-                        doctor.ID = 1;
-                        doctor.medcod = 1;
-                        doctor.doccod = 1;
-                        doctor.docknj = "医師 一郎";
-                        doctor.docank = "ｲｼ ｲﾁﾛｳ";
-                        dataset.MEDDOC.AddMEDDOCRow(doctor);
-                        meddoc.Update(dataset.MEDDOC);
-                    }
-                }
                 return row.patcod;
             }
         }
@@ -330,6 +326,12 @@ namespace RPPMAN.Tests
             Assert.True(row != null, 患者ID + " not listed");
             grid.CurrentCell = row.Cells[0];
             Application.DoEvents();
+        }
+
+        /// <summary>The kinds of line (調剤日, 交付日, ...) 受付内容ListControl shows.</summary>
+        private static string[] Kinds(DataGridView list)
+        {
+            return list.Rows.Cast<DataGridViewRow>().Select(r => ((string)r.Cells[0].Value).Trim()).Where(t => t != "").ToArray();
         }
 
         /// <summary>The user clicks the line whose 内容 reads text.</summary>

@@ -74,6 +74,20 @@ namespace RPPMAN.Views.Input
                 return;
             }
 
+            // One line gone (a row just deleted from the source): it is removed as such, so the
+            // bound CurrencyManager moves its position off it (Mono's, on a reset, reads the
+            // current line at the old position first).
+            int gone = 0;
+            while (gone < result.Count && Equals(this[gone], result[gone]))
+            {
+                gone++;
+            }
+            if (Count == result.Count + 1 && this.Skip(gone + 1).SequenceEqual(result.Skip(gone)))
+            {
+                RemoveAt(gone);
+                return;
+            }
+
             var raise = RaiseListChangedEvents;
             RaiseListChangedEvents = false;
             try

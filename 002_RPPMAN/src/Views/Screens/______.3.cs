@@ -55,6 +55,9 @@ namespace RPPMAN.Views.Screens
             var pos = c患者BindingSource.Position;
 
             c患者BindingSource.SuspendBinding();
+            // .NET's SuspendBinding takes the position off the list; Mono's keeps it, and its grid
+            // fails where the reloaded list is shorter: the first line is kept instead.
+            c患者BindingSource.Position = 0;
 
             // ClearBeforeFill is set, so Fill replaces the table's rows. The old model set is
             // disposed before a new one wraps them.
@@ -627,7 +630,11 @@ namespace RPPMAN.Views.Screens
             }
 
             // The deletion is written to the database at once, not held for an edit session.
+            // No add row while the list loses the line: a grid (Mono's) whose current line goes
+            // moves to the next one, and the add row made current becomes a new patient.
+            c患者DataGridView.AllowUserToAddRows = false;
             患者.Delete();
+            c患者DataGridView.AllowUserToAddRows = true;
             pATMASTableAdapter.Update(receptDataSet.PATMAS);
         }
 
