@@ -261,7 +261,7 @@ namespace RPPMAN.Tests
         /// A patient (本人, 3割) and a clinic with one doctor, as the patient list and the
         /// prescription dialog would have saved them; returns the patient's code.
         /// </summary>
-        private static int Insert患者と医療機関()
+        internal static int Insert患者と医療機関()
         {
             var dataset = new ReceptDataSet();
             using (var adapter = new PATMASTableAdapter())
@@ -324,7 +324,7 @@ namespace RPPMAN.Tests
         }
 
         /// <summary>The user clicks the patient's line of the list.</summary>
-        private static void SelectPatient(DataGridView grid, int 患者ID)
+        internal static void SelectPatient(DataGridView grid, int 患者ID)
         {
             var row = grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (r.DataBoundItem as I患者)?.ID == 患者ID);
             Assert.True(row != null, 患者ID + " not listed");
@@ -350,14 +350,14 @@ namespace RPPMAN.Tests
             listBox.SelectedIndex = index;
         }
 
-        private static void Press(Control focused, Keys key)
+        internal static void Press(Control focused, Keys key)
         {
             var msg = Message.Create(focused.Handle, WM_KEYDOWN, (IntPtr)key, IntPtr.Zero);
             Assert.True(focused.PreProcessMessage(ref msg), key + " was not taken");
             Application.DoEvents();
         }
 
-        private static T Find<T>(Control parent, string name) where T : Control
+        internal static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)Assert.Single(parent.Controls.Find(name, true));
         }

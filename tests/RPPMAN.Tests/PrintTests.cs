@@ -1,12 +1,21 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
 using RPPMAN.Enums;
 using RPPMAN.ModelInterfaces;
 using RPPMAN.Models;
+using RPPMAN.Models.DispensingCSV;
 using RPPMAN.Print;
+using RPPMAN.Tests.Editing;
+using RPPMAN.Tests.Online;
+using RPPMAN.Views;
+using RPPMAN.Views.Screens;
 using Xunit;
 
 namespace RPPMAN.Tests
@@ -233,6 +242,183 @@ namespace RPPMAN.Tests
                     Assert.Equal(60, (int)(total.At.Y / (明細書BaseDocument.PAPER_HEIGHT / 69)));
                     Assert.Contains(texts, t => t.StartsWith("HO,01130012,"));
                 }
+            }
+        }
+    }
+
+    // The prints of a saved reception of two drugs as the pharmacist makes them on 受付一覧画面: F8
+    // opens 受付印刷Control's print mode, each kind's key shows it and F1 prints it through the print
+    // dialog (OK) to the installed printer, the PDF queue of stubs/Printer, whose PDF holds the
+    // patient and the reception's points, amount or drugs; F12 and F7 then print the e-お薬手帳,
+    // whose QR code holds the reception's JAHIS text; and 患者一覧画面's F8, F6 the 手帳印刷.
+    [Collection("DataDirectory")]
+    public class ReceptionPrintTests : IClassFixture<EditingData>, System.IDisposable
+    {
+        private static readonly string PdfFolder = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), "PDF");
+
+        private readonly IConfig config;
+
+        public ReceptionPrintTests(EditingData data)
+        {
+            data.Use();
+            config = RPPCFG.Instance;
+            RPPCFG.Instance = EditingData.NewConfig();
+            // The e-お薬手帳's JAHIS text carries the pharmacy's code, which a new install lacks.
+            RPPCFG.Instance.YkkCode = "1234567";
+        }
+
+        public void Dispose()
+        {
+            RPPCFG.Instance = config;
+        }
+
+        [Fact]
+        public void ReceptionPrintsReachThePrinterFromThePrintModes()
+        {
+            var 患者ID = EditingTests.Insert患者と医療機関();
+            var ds = Receptions.Load(患者ID);
+            var hist = ds.RPPSTMHIST.NewRPPSTMHISTRow();
+            hist.stmcode = ds.RPPSTMHIST.GetNextStmCode();
+            hist.stmday = System.DateTime.Today.DateToShortString();
+            hist.patcod = (short)患者ID;
+            hist.info = new string('0', 40);
+            ds.RPPSTMHIST.AddRPPSTMHISTRow(hist);
+            var byoin = ds.RPPSTMBYOIN.NewRPPSTMBYOINRow();
+            byoin.paycode = ds.RPPSTMBYOIN.GetNextPayCode();
+            byoin.RPPSTMHISTRow = hist;
+            byoin.b_patcod = (short)患者ID;
+            byoin.medcode = 1;
+            byoin.doccode = 1;
+            byoin.medname = "テストクリニック";
+            byoin.docname = "医師 一郎";
+            byoin.outdate = hist.stmday;
+            ds.RPPSTMBYOIN.AddRPPSTMBYOINRow(byoin);
+            var info = ds.RPPSTMINFO.NewRPPSTMINFORow();
+            info.infocode = ds.RPPSTMINFO.GetNextInfoCode();
+            info.RPPSTMBYOINRow = byoin;
+            info.i_patcod = (short)患者ID;
+            info.days = 7;
+            info.zain = "----";
+            info.takemode = "内服";
+            info.taketimes = "１日３回";
+            info.taketime = "毎食後";
+            ds.RPPSTMINFO.AddRPPSTMINFORow(info);
+            var phycode = ds.RPPSTMPHY.GetNextPhyCode();
+            foreach (var (knpplus, yakname, yakcost) in new[] { ("6200988010", "ロキソニン錠６０ｍｇ", "14.50"), ("6200000330", "カロナール錠３００　３００ｍｇ", "7.90") })
+            {
+                var phy = ds.RPPSTMPHY.NewRPPSTMPHYRow();
+                phy.phycode = phycode++;
+                phy.RPPSTMINFORow = info;
+                phy.p_patcod = 患者ID;
+                phy.knpplus = knpplus;
+                phy.yakname = yakname;
+                phy.heft = "3";
+                phy.yakcost = yakcost;
+                phy.yakrate = 1;
+                phy.yakunit = "錠";
+                ds.RPPSTMPHY.AddRPPSTMPHYRow(phy);
+            }
+            var 患者 = new ModelSetForEdit(ds).患者List.Single(p => p.ID == 患者ID);
+            var 受付 = 患者.Children.Single();
+            ((IPersonModelBase)受付).SetPersonData(患者);
+            Receptions.Save(ds);
+
+            using (var driver = new ModalDriver())
+            {
+                void Print(Control focused, System.Func<string, bool> isMine, string what)
+                {
+                    var before = Directory.Exists(PdfFolder) ? Directory.GetFiles(PdfFolder) : new string[0];
+                    driver.Then<Form>(dialog => ((Button)dialog.AcceptButton).PerformClick());
+                    EditingTests.Press(focused, Keys.F1);
+                    Assert.True(driver.Unexpected.Count == 0, what + ": " + string.Join("\n", driver.Unexpected));
+                    // Another print may land in the folder meanwhile: the new PDF that isMine.
+                    var watch = Stopwatch.StartNew();
+                    while (!(Directory.Exists(PdfFolder) && Directory.GetFiles(PdfFolder, "*.pdf").Except(before).Any(isMine)))
+                    {
+                        Assert.True(watch.Elapsed < System.TimeSpan.FromMinutes(1), what + " was not printed");
+                        System.Threading.Thread.Sleep(200);
+                    }
+                }
+                // The patient's name, and each figure not as a part of a longer number.
+                System.Func<string, bool> Holds(params object[] figures) => pdf =>
+                {
+                    var text = Run("pdftotext", "-q -raw \"" + pdf + "\" -");
+                    return text.Replace(" ", "").Contains(患者.氏名.Replace(" ", ""))
+                        && figures.All(f => Regex.IsMatch(text, "(?<![0-9])" + Regex.Escape(f.ToString()) + "(?![0-9])"));
+                };
+
+                var screen = new 受付一覧画面();
+                screen.患者 = 患者;
+                using (var form = new MainForm(screen))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    var grid = EditingTests.Find<Control>(screen, "処方せん受付ListDataGridView");
+                    EditingTests.Press(grid, Keys.F8);
+                    var 点数 = 受付.全点数計算;
+                    foreach (var (key, figures) in new[]
+                    {
+                        (Keys.F4, new object[] { 点数.合計 }),                                              // 領収書
+                        (Keys.F11, new object[] { 点数.調剤基本料_基本点 }),                               // 調剤明細書
+                        (Keys.F3, new object[] { "薬価：14.50円" }),                                       // 薬剤情報
+                        (Keys.F9, new object[] { 点数.合計 + "点", 受付.患者負担金額計算.患者負担金額_10円単位 + "円" }), // 薬歴
+                        (Keys.F5, new object[] { "ロキソニン錠６０ｍｇ" }),                                // お薬手帳
+                    })
+                    {
+                        EditingTests.Press(grid, key);
+                        Print(grid, Holds(figures), key.ToString());
+                    }
+
+                    EditingTests.Press(grid, Keys.F12);
+                    EditingTests.Press(grid, Keys.F7);
+                    var qrcode = new QRCode();
+                    qrcode.Encode(new DispensingCSV(受付, RPPCFG.Instance).ToString());
+                    Print(grid, pdf => ShowsQRCode(pdf, qrcode), "e-お薬手帳");
+                }
+
+                var patients = new 患者一覧画面();
+                using (var form = new MainForm(patients))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    EditingTests.Find<TextBox>(patients, "searchTextBox").Text = "ｳｹﾂｹ";
+                    var grid = EditingTests.Find<DataGridView>(patients, "c患者DataGridView");
+                    EditingTests.SelectPatient(grid, 患者ID);
+                    EditingTests.Press(grid, Keys.F8);
+                    EditingTests.Press(grid, Keys.F6);
+                    Print(grid, Holds(患者.保険者番号), "手帳印刷");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The page, read at 100 dpi (a pixel a page unit), shows the QR code's first symbol where
+        /// the e-お薬手帳 draws it: 8 units inside the margins of an inch, 2 units a module.
+        /// </summary>
+        private static bool ShowsQRCode(string pdf, QRCode qrcode)
+        {
+            var image = Path.GetTempFileName();
+            Run("pdftoppm", "-q -r 100 -gray -singlefile \"" + pdf + "\" \"" + image + "\"");
+            var bytes = File.Exists(image + ".pgm") ? File.ReadAllBytes(image + ".pgm") : new byte[0];
+            File.Delete(image);
+            File.Delete(image + ".pgm");
+            // P5 WIDTH HEIGHT 255, then a byte a pixel.
+            var header = System.Text.Encoding.ASCII.GetString(bytes, 0, System.Math.Min(bytes.Length, 20)).Split(new[] { ' ', '\n' }, 5);
+            if (header.Length < 5 || header[0] != "P5" || int.Parse(header[2]) < 110 + 2 * qrcode.Width)
+                return false;
+            int width = int.Parse(header[1]), pixels = bytes.Length - int.Parse(header[1]) * int.Parse(header[2]);
+            return System.Linq.Enumerable.Range(0, qrcode.Width * qrcode.Width).All(i =>
+                (bytes[pixels + (109 + i / qrcode.Width * 2) * width + 109 + i % qrcode.Width * 2] < 128) == ((qrcode[0][i] & 1) != 0));
+        }
+
+        private static string Run(string tool, string arguments)
+        {
+            var info = new ProcessStartInfo(tool, arguments) { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var process = Process.Start(info))
+            {
+                var output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
             }
         }
     }

@@ -146,6 +146,9 @@ namespace RPPMAN.Views
       {
         if (DialogResult.OK == p.ShowDialog())
         {
+          // Mono's preview leaves its own controller on the document, which would print into the
+          // preview again; .NET's puts back the one before, by default this one.
+          doc.PrintController = new PrintControllerWithStatusDialog(new StandardPrintController());
           doc.Print();
         }
       }

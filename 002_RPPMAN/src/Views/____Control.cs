@@ -94,6 +94,10 @@ namespace RPPMAN.Views
             comboBox情報レベル.DropDownStyle = ComboBoxStyle.DropDownList;
             comboBox情報レベル.AutoSize = false;
             comboBox情報レベル.Width = 32;
+            // Its own BindingContext makes the choices and the first selection now, before the
+            // handler below is attached: Mono's combo box would otherwise select them only when the
+            // control is first shown, raising SelectedIndexChanged before a reception is assigned.
+            comboBox情報レベル.BindingContext = new BindingContext();
             comboBox情報レベル.DataSource = C指導文マスター.情報レベル選択肢;
             comboBox情報レベル.SelectedIndexChanged += comboBox情報レベル_SelectedIndexChanged;
             panel情報レベル.Controls.Add(comboBox情報レベル);
