@@ -281,7 +281,7 @@ namespace RPPMAN.Tests
         /// <summary>
         /// A patient (本人, 3割) as the patient list would have saved it; returns its code.
         /// </summary>
-        private static int Insert患者()
+        internal static int Insert患者()
         {
             var dataset = new ReceptDataSet();
             using (var adapter = new PATMASTableAdapter())
