@@ -5249,11 +5249,11 @@ namespace RPPMAN {
 
             public int confirm_result {
                 get {
-                    try {
-                        return ((int)(this[this.tablePATMAS.confirm_resultColumn]));
+                    if (this.IsNull(this.tablePATMAS.confirm_resultColumn)) {
+                        return 0;
                     }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("テーブル \'PATMAS\' にある列 \'confirm_result\' の値は DBNull です。", e);
+                    else {
+                        return ((int)(this[this.tablePATMAS.confirm_resultColumn]));
                     }
                 }
                 set {

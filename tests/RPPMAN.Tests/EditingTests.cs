@@ -315,14 +315,14 @@ namespace RPPMAN.Tests
             listBox.SelectedIndex = index;
         }
 
-        private static void Press(Control focused, Keys key)
+        internal static void Press(Control focused, Keys key)
         {
             var msg = Message.Create(focused.Handle, WM_KEYDOWN, (IntPtr)key, IntPtr.Zero);
             Assert.True(focused.PreProcessMessage(ref msg), key + " was not taken");
             Application.DoEvents();
         }
 
-        private static T Find<T>(Control parent, string name) where T : Control
+        internal static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)Assert.Single(parent.Controls.Find(name, true));
         }

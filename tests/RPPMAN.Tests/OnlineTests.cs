@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using Moq;
@@ -21,7 +22,10 @@ using RPPMAN.ReceptDataSetTableAdapters;
 using RPPMAN.Tests.Editing;
 using RPPMAN.Tests.Online;
 using RPPMAN.ViewModels;
+using RPPMAN.ViewModels.Input.患者選択;
 using RPPMAN.ViewModels.電子処方せん;
+using RPPMAN.Views;
+using RPPMAN.Views.Screens;
 using Xunit;
 
 namespace RPPMAN.Tests
@@ -99,32 +103,64 @@ namespace RPPMAN.Tests
 
         static CancellationToken Timeout() => new CancellationTokenSource(TimeSpan.FromSeconds(60)).Token;
 
-        // 資格確認: the request file goes to the link application's folder, the stand-in answers
-        // from its register, and the result is read back into the program's classes.
+        // Job: 資格確認 of a patient registered on 患者一覧画面 (F5, F1) and not yet confirmed. The card
+        // is typed into 資格確認要求DialogViewModel, the stand-in answers from its register, and the
+        // result is applied through 資格確認結果反映DialogViewModel and saved by the screen. The
+        // dialogs are WPF and 資格確認患者選択DialogViewModel names WPF's CollectionViewSource, so the
+        // test does what its OK does: the view models and the screen's I患者マスタ.
         [Fact]
-        public async Task QualificationRoundTrip()
+        public async Task QualificationOfARegisteredPatientIsAppliedAndSaved()
         {
-            using (var oqs = new OqsStub())
+            using (var oqs = Start())
             {
-                var search = new QualificationConfirmSearchInfo
+                RPPCFG.Instance = EditingData.NewConfig();
+                var screen = new 患者一覧画面();
+                using (var driver = new ModalDriver())
+                using (var form = new MainForm(screen))
                 {
-                    QualificationConfirmationDate = new DateTime(2025, 1, 10),
-                    InsurerNumber = "01130012",
-                    InsuredCardSymbol = "1234",
-                    InsuredIdentificationNumber = "5678",
-                    InsuredBranchNumber = "00",
-                    Birthdate = new DateTime(1980, 5, 15),
-                };
+                    form.Show();
+                    Application.DoEvents();
+                    EditingTests.Press(EditingTests.Find<Control>(screen, "c患者DataGridView"), Keys.F5);
+                    var edit = EditingTests.Find<Control>(screen, "患者編集Control1");
+                    EditingTests.Find<TextBox>(edit, "フリガナTextBox").Text = "ﾔﾏﾀﾞ ﾀﾛｳ";
+                    EditingTests.Find<TextBox>(edit, "氏名TextBox").Text = "山田 太郎";
+                    EditingTests.Find<TextBox>(edit, "生年月日TextBox").Text = "S55/05/15";
+                    EditingTests.Find<TextBox>(edit, "保険者番号TextBox").Text = "01130012";
+                    EditingTests.Find<TextBox>(edit, "被保険者記号TextBox").Text = "1234";
+                    EditingTests.Find<TextBox>(edit, "被保険者番号TextBox").Text = "5678";
+                    EditingTests.Find<TextBox>(edit, "一部負担金の割合TextBox").Text = "3";
+                    EditingTests.Press(EditingTests.Find<Control>(edit, "氏名TextBox"), Keys.F1);
 
-                var res = await 資格確認Request.SendAsync(oqs.Config, search, Timeout());
+                    var request = new 資格確認要求DialogViewModel(new StrongReferenceMessenger())
+                    {
+                        SearchInfo = new QualificationConfirmSearchInfo { QualificationConfirmationDate = DateTime.Today },
+                        保険者番号 = "01130012", 記号 = "1234", 番号 = "5678", 枝番 = "00", 生年月日 = "S55/05/15",
+                    };
+                    request.CloseCommand.Execute(true);
+                    // Sent off the screen's thread: Mono's WinForms context posts every continuation
+                    // to the thread that first made one, here another test's.
+                    var sent = Task.Run(() => 資格確認Request.SendAsync(RPPCFG.Instance, request.SearchInfo, Timeout()));
+                    Assert.True(SpinWait.SpinUntil(() => sent.IsCompleted, 60000));
+                    var res = await sent;
+                    Assert.Equal(資格有効性.有効, res.Body.QualificationValidity);
+                    Assert.Empty(Directory.GetFiles(oqs.RequestFolder));
 
-                Assert.Equal(資格有効性.有効, res.Body.QualificationValidity);
-                var result = Assert.Single(res.Body.ResultList);
-                Assert.Equal("山田　太郎", result.Name);
-                Assert.Equal(new DateTime(2025, 1, 10), result.資格確認日);
-                Assert.True(result.IsValid);
-                Assert.Empty(Directory.GetFiles(oqs.RequestFolder));
-                Assert.Equal(oqs.ResultFolder, res.FileInfo.DirectoryName);
+                    var 患者 = ((I患者マスタ)screen).Items.Single(p => p.氏名 == "山田 太郎");
+                    var apply = new 資格確認結果反映DialogViewModel(new StrongReferenceMessenger(), RPPCFG.Instance, null) { 患者 = 患者 };
+                    apply.Set資格確認結果(res, new[] { Assert.Single(res.Body.ResultList) });
+                    Assert.True(apply.HasDiff);
+                    患者.Apply資格確認(apply.ApplyDiffList);
+                    患者.Calc依存フィールド();
+                    ((I患者マスタ)screen).SaveChanges();
+                    Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
+                }
+
+                var table = new ReceptDataSet.PATMASDataTable();
+                using (var adapter = new PATMASTableAdapter())
+                    adapter.Fill(table);
+                var row = Assert.Single(table);
+                Assert.Equal(new object[] { "01130012", "1234･5678", "00", DateTime.Today, 1 },
+                    new object[] { row.kennum, row.ntenum, row.eda, row.confirm_date, row.confirm_result });
             }
         }
 
