@@ -552,11 +552,11 @@ namespace RPPMAN.Views.Screens
                 newReceipt = 処方せん.処方せん受付.同一内容で新規作成();
             }
 
-            // The new ID is read after UpdateAll, since it is stored by the save. The dataset is
-            // reloaded, and the row is then located by that ID, not by position.
             // The dependent fields (the patient's code on the prescription, line and drug rows
             // among them) are written first, as SaveConfirm does.
             newReceipt.Calc依存フィールド();
+            // The new ID is read after UpdateAll, since it is stored by the save. The dataset is
+            // reloaded, and the row is then located by that ID, not by position.
             Ioc.Default.GetService<INsipsManager>().Send(newReceipt);
             tableAdapterManager.UpdateAll(receptDataSet);
             int id = newReceipt.ID;
