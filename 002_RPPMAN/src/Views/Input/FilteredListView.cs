@@ -77,15 +77,14 @@ namespace RPPMAN.Views.Input
             // One line gone (a row just deleted from the source): it is removed as such, so the
             // bound CurrencyManager moves its position off it (Mono's, on a reset, reads the
             // current line at the old position first).
-            int gone = 0;
-            while (gone < result.Count && Equals(this[gone], result[gone]))
+            if (Count == result.Count + 1)
             {
-                gone++;
-            }
-            if (Count == result.Count + 1 && this.Skip(gone + 1).SequenceEqual(result.Skip(gone)))
-            {
-                RemoveAt(gone);
-                return;
+                var gone = this.Zip(result, (item, match) => Equals(item, match)).TakeWhile(same => same).Count();
+                if (this.Skip(gone + 1).SequenceEqual(result.Skip(gone)))
+                {
+                    RemoveAt(gone);
+                    return;
+                }
             }
 
             var raise = RaiseListChangedEvents;
