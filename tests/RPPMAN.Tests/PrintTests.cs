@@ -321,6 +321,8 @@ namespace RPPMAN.Tests
             var 患者 = new ModelSetForEdit(ds).患者List.Single(p => p.ID == 患者ID);
             var 受付 = 患者.Children.Single();
             ((IPersonModelBase)受付).SetPersonData(患者);
+            // 服薬管理指導料２, whose master row gives no receipt display symbol.
+            受付.Set薬学管理料回数(薬学管理料Types.服薬管理指導料_ホ, 1);
             Receptions.Save(ds);
 
             using (var driver = new ModalDriver())
@@ -356,9 +358,10 @@ namespace RPPMAN.Tests
                     var grid = EditingTests.Find<Control>(screen, "処方せん受付ListDataGridView");
                     EditingTests.Press(grid, Keys.F8);
                     var 点数 = 受付.全点数計算;
+                    // The receipt's share (¥530.-) reads \53 .- in the PDF, whose large 0 carries no text.
                     foreach (var (key, figures) in new[]
                     {
-                        (Keys.F4, new object[] { 点数.合計 }),                                              // 領収書
+                        (Keys.F4, new object[] { 点数.合計, "\\" + 受付.患者負担金額計算.患者負担金額_10円単位 / 10 }), // 領収書
                         (Keys.F11, new object[] { 点数.調剤基本料_基本点 }),                               // 調剤明細書
                         (Keys.F3, new object[] { "薬価：14.50円" }),                                       // 薬剤情報
                         (Keys.F9, new object[] { 点数.合計 + "点", 受付.患者負担金額計算.患者負担金額_10円単位 + "円" }), // 薬歴

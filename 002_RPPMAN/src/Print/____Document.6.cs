@@ -433,12 +433,12 @@ namespace RPPMAN.Print
         {
             // Only the first medication-history-type management fee is shown. The "歴" character is
             // removed and the text is converted to narrow (half-width) characters under locale
-            // 1041.
+            // 1041. A fee without a display symbol shows its count alone.
             I薬学管理料 r薬学管理料 = m_受付.全点数計算.薬学管理料List.FirstOrDefault(x => Is薬歴管理指導料等(x));
             if (r薬学管理料 == null) return string.Empty;
 
             return Microsoft.VisualBasic.Strings.StrConv(
-                $"{r薬学管理料.記号.Replace("歴", "")}{r薬学管理料.回数}",
+                $"{r薬学管理料.記号?.Replace("歴", "")}{r薬学管理料.回数}",
                 Microsoft.VisualBasic.VbStrConv.Narrow,
                 1041);
         }
