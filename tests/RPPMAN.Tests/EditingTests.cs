@@ -40,12 +40,26 @@ namespace RPPMAN.Tests
         // J2: F5 on the patient list starts a patient, the fields are typed into 患者編集Control and
         // F1 (OK) saves it to PATMAS; the list then shows it and is back in list mode. Two patients
         // are registered one after the other, the list not searched. A birth year past the
-        // calendar's end first fails the limit's calculation, shown in the error dialog with the version.
+        // calendar's end first fails the limit's calculation, shown in the error dialog with the version,
+        // and an empty name is refused. The list opened from the menu, nothing listed, closes with F12.
         [Fact]
         public void PatientRegisteredOnThePatientListIsSavedToPATMAS()
         {
+            // 基本設定 has given the 調剤基本料 and this month's 加算 is chosen, so the menu asks nothing first.
+            RPPCFG.Instance.BasModeH30 = (int)Enums.調剤基本料コード.調剤基本料１;
+            var koumode = new ReceptDataSet.KOUMODEDataTable();
+            var month = koumode.NewKOUMODERow();
+            month.year_month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            month.enabled = 0;
+            koumode.AddKOUMODERow(month);
+            using (var adapter = new KOUMODETableAdapter())
+                adapter.Update(koumode);
             using (var driver = new ModalDriver())
             {
+                driver.Then<MainForm>(form => Press(Find<Control>(form, "c患者DataGridView"), Keys.F12));
+                new ViewModels.MainWindowViewModel(null, null, null, null, null, null, RPPCFG.Instance, null).処方せん編集Command.Execute(null);
+                Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
+
                 string error = null;
                 driver.Then<ErrorDialog>(dialog =>
                 {
@@ -70,6 +84,12 @@ namespace RPPMAN.Tests
                             Find<TextBox>(edit, "生年月日TextBox").Text = "9999/04/01";
                             Assert.Contains("Version:" + Util.GetVersion(), error);
                             Assert.Contains("ArgumentOutOfRangeException", error);
+                            Find<TextBox>(edit, "生年月日TextBox").Text = "S50/04/01";
+                            Find<TextBox>(edit, "氏名TextBox").Text = "";
+                            driver.Answer("入力に問題があります", DialogResult.OK);
+                            Press(Find<Control>(edit, "氏名TextBox"), Keys.F1);
+                            Assert.Equal(0, driver.Pending);
+                            Find<TextBox>(edit, "氏名TextBox").Text = 氏名;
                         }
                         Find<TextBox>(edit, "生年月日TextBox").Text = "S50/04/01";
                         Find<TextBox>(edit, "保険者番号TextBox").Text = "06130011";

@@ -48,6 +48,16 @@ namespace RPPMAN.Views
         }
 
         /// <summary>
+        /// フォーム直下のコントロール(画面)だけを検証する。Mono のフォームは閉じるときにこれを呼び、
+        /// 全コントロールの検証に失敗すると閉じない。AutoValidate = Disable で保存時にだけ自分で検証する
+        /// 編集コントロール(患者編集Control)の空欄でも閉じられなくなる。.NET は閉じるときに呼ばない。
+        /// </summary>
+        public override bool ValidateChildren()
+        {
+            return ValidateChildren(ValidationConstraints.ImmediateChildren);
+        }
+
+        /// <summary>
         /// 画面のGetFunctionKeysからキーバーを作り直す。
         /// </summary>
         internal void UpdateFunctionKeys()
