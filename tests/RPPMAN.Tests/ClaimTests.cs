@@ -193,32 +193,59 @@ namespace RPPMAN.Tests
             Assert.Equal("123-456", RPPCFG.Instance.Password);
         }
 
-        // 薬品使用量: the month's drugs from RPPALL, by amount (price × quantity ÷ rate × days)
-        // and per patient; the total weighs each line by its days.
+        // 薬品使用量 on CHK画面: the month's drugs from RPPALL, by amount (price × quantity ÷ rate ×
+        // days) and per patient, previewed and then printed; the total weighs each line by its days.
         [Fact]
         public void DrugStatisticsTotalTheMonthsDrugs()
         {
-            var model = new CHKModel();
-            model.Calc("R06/07", "R06/07", text => { }, value => { }, max => { });
-            Assert.Equal(14.50m * 3 * 7, model.Total);
-            // 金額順: amount, quantity (3 a day for 7 days), the unit in 3 columns of Shift_JIS width
-            // (錠 takes 2) and the name narrowed for the list
-            Assert.Contains("305円     21.0錠 ﾛｷｿﾆﾝ錠60mg", model.GetResult(CHKTypes.KEI1).ToString());
-            Assert.Contains("山田", model.GetResult(CHKTypes.KAN).ToString());
+            var screen = new Views.Screens.CHK画面();
+            using (var driver = new Tests.Editing.ModalDriver())
+            using (var form = new MainForm(screen))
+            {
+                var result = Calc(form, screen);
+                // 金額順: amount, quantity (3 a day for 7 days), the unit in 3 columns of Shift_JIS width
+                // (錠 takes 2) and the name narrowed for the list
+                Assert.Contains("305円     21.0錠 ﾛｷｿﾆﾝ錠60mg", result.Text);
+                Assert.Matches("合計金額 +305円", result.Text);   // 14.50 × 3 × 7 = 304.5
+                ReceptionPrintTests.PreviewThenPrint(driver, result, "305", "21.0");
+                EditingTests.Find<RadioButton>(screen, "radioKAN").Checked = true;
+                Assert.Contains("山田", result.Text);
+            }
         }
 
-        // 長期投与/お薬手帳/服薬指導: a reception counts for a list when its info flag is set, so
-        // the patient is on the 長期投与 list and not on the お薬手帳 one.
+        // 長期投与/お薬手帳/服薬指導 on Note画面: a reception counts for a list when its info flag is
+        // set, so the patient is on the 長期投与 list, previewed and then printed, and not on the
+        // お薬手帳 one.
         [Fact]
         public void NoteListsFollowTheReceptionFlags()
         {
+            var screen = new Views.Screens.Note画面();
+            using (var driver = new Tests.Editing.ModalDriver())
+            using (var form = new MainForm(screen))
+            {
+                var result = Calc(form, screen);
+                EditingTests.Find<RadioButton>(screen, "radioNAME").Checked = true;
+                Assert.Contains("山田", result.Text);
+                ReceptionPrintTests.PreviewThenPrint(driver, result, "山田");
+                EditingTests.Find<RadioButton>(screen, "radioBOOK").Checked = true;
+                Assert.DoesNotContain("山田", result.Text);
+            }
             using (var model = new NoteModel())
             {
                 model.Calc("R06/07", "R06/07");
-                Assert.Contains("山田", model.GetResult(true, NoteTypes.LONG, NoteSortTypes.NAME));
-                Assert.DoesNotContain("山田", model.GetResult(true, NoteTypes.BOOK, NoteSortTypes.NAME));
                 Assert.Equal("長期投与240701_240731.CSV", model.GetCSVFileName(true, NoteTypes.LONG, NoteSortTypes.NAME));
             }
+        }
+
+        /// <summary>The statistics screen shown, July 2024 calculated; its result box.</summary>
+        private static TextBox Calc(Form form, Control screen)
+        {
+            form.Show();
+            Application.DoEvents();
+            EditingTests.Find<TextBox>(screen, "txtBeginDate").Text = "R06/07";
+            EditingTests.Find<TextBox>(screen, "txtEndDate").Text = "R06/07";
+            EditingTests.Find<Button>(screen, "btnCalc").PerformClick();
+            return EditingTests.Find<TextBox>(screen, "txtResult");
         }
 
         // A returned-claim file: each returned claim is stored with its 医療機関, 保険者番号 and

@@ -329,22 +329,16 @@ namespace RPPMAN.Tests
             {
                 void Print(Control focused, System.Func<string, bool> isMine, string what)
                 {
-                    var before = Directory.Exists(PdfFolder) ? Directory.GetFiles(PdfFolder) : new string[0];
+                    var before = Pdfs();
                     driver.Then<Form>(dialog => ((Button)dialog.AcceptButton).PerformClick());
                     EditingTests.Press(focused, Keys.F1);
                     Assert.True(driver.Unexpected.Count == 0, what + ": " + string.Join("\n", driver.Unexpected));
-                    // Another print may land in the folder meanwhile: the new PDF that isMine.
-                    var watch = Stopwatch.StartNew();
-                    while (!(Directory.Exists(PdfFolder) && Directory.GetFiles(PdfFolder, "*.pdf").Except(before).Any(isMine)))
-                    {
-                        Assert.True(watch.Elapsed < System.TimeSpan.FromMinutes(1), what + " was not printed");
-                        System.Threading.Thread.Sleep(200);
-                    }
+                    WaitForPdf(before, isMine, what);
                 }
                 // The patient's name, and each figure not as a part of a longer number.
                 System.Func<string, bool> Holds(params object[] figures) => pdf =>
                 {
-                    var text = Run("pdftotext", "-q -raw \"" + pdf + "\" -");
+                    var text = PdfText(pdf);
                     return text.Replace(" ", "").Contains(患者.氏名.Replace(" ", ""))
                         && figures.All(f => Regex.IsMatch(text, "(?<![0-9])" + Regex.Escape(f.ToString()) + "(?![0-9])"));
                 };
@@ -392,6 +386,43 @@ namespace RPPMAN.Tests
                     Print(grid, Holds(患者.保険者番号), "手帳印刷");
                 }
             }
+        }
+
+        /// <summary>The PDFs the queue has written.</summary>
+        internal static string[] Pdfs() => Directory.Exists(PdfFolder) ? Directory.GetFiles(PdfFolder, "*.pdf") : new string[0];
+
+        /// <summary>Waits for a PDF not among before that isMine (another print may land meanwhile).</summary>
+        private static void WaitForPdf(string[] before, System.Func<string, bool> isMine, string what)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!Pdfs().Except(before).Any(isMine))
+            {
+                Assert.True(watch.Elapsed < System.TimeSpan.FromMinutes(1), what + " was not printed");
+                System.Threading.Thread.Sleep(200);
+            }
+        }
+
+        private static string PdfText(string pdf) => Run("pdftotext", "-q -raw \"" + pdf + "\" -");
+
+        /// <summary>
+        /// A statistics screen's F1 previews its document (the pages drawn, then the preview closed)
+        /// and F2 prints the same document through the print dialog (OK): one PDF, with each text.
+        /// </summary>
+        internal static void PreviewThenPrint(ModalDriver driver, Control focused, params string[] texts)
+        {
+            var before = Pdfs();
+            driver.Then<PrintPreviewDialog>(preview =>
+            {
+                preview.PrintPreviewControl.Refresh();
+                Assert.NotEqual(0, ((RPPPrintDocument)preview.Document).PageCount);
+                preview.Close();
+            });
+            driver.Then<Form>(dialog => ((Button)dialog.AcceptButton).PerformClick());
+            EditingTests.Press(focused, Keys.F1);
+            EditingTests.Press(focused, Keys.F2);
+            Assert.True(driver.Unexpected.Count == 0, string.Join("\n", driver.Unexpected));
+            WaitForPdf(before, pdf => texts.All(PdfText(pdf).Contains), "the print after the preview");
+            Assert.Single(Pdfs().Except(before));
         }
 
         /// <summary>

@@ -714,11 +714,12 @@ namespace RPPMAN.Tests
         }
 
         // DASN (処方せん受付の集計): a month's receptions by patient and by clinic, and the month's
-        // number of prescriptions, on the screen.
+        // number of prescriptions, on the screen, previewed and then printed.
         [Fact]
         public void DasnCountsTheMonthsPrescriptionsByPatientAndClinic()
         {
             var screen = new Views.Screens.DASN画面();
+            using (var driver = new ModalDriver())
             using (var form = new MainForm(screen))
             {
                 form.Show();
@@ -727,6 +728,7 @@ namespace RPPMAN.Tests
                 Find<TextBox>(screen, "txtEndDate").Text = "R06/07";
                 Find<Button>(screen, "btnCalc").PerformClick();
                 var lines = Find<TextBox>(screen, "txtResult").Lines.Select(l => l.TrimEnd()).ToArray();
+                ReceptionPrintTests.PreviewThenPrint(driver, Find<TextBox>(screen, "txtResult"), "テスト医院", "3枚");
                 form.Close();
 
                 Assert.Equal(new[]

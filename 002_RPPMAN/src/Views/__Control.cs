@@ -146,10 +146,11 @@ namespace RPPMAN.Views
       {
         if (DialogResult.OK == p.ShowDialog())
         {
-          // Mono's preview leaves its own controller on the document, which would print into the
-          // preview again; .NET's puts back the one before, by default this one.
+          // Mono's preview keeps a status-dialog controller it finds on the document, and leaves its own
+          // there: the print sets the printer's and leaves a plain one, which the next preview replaces.
           doc.PrintController = new PrintControllerWithStatusDialog(new StandardPrintController());
           doc.Print();
+          doc.PrintController = new StandardPrintController();
         }
       }
     }

@@ -154,7 +154,11 @@ namespace RPPMAN.Views.Screens
 			dlg.AllowSelection = true;
 			dlg.AllowPrintToFile = true;
 			if (dlg.ShowDialog() != DialogResult.OK) return;
+			// Mono's preview keeps a status-dialog controller it finds on the document, and leaves its own
+			// there: the print sets the printer's and leaves a plain one, which the next preview replaces.
+			m_document.PrintController = new PrintControllerWithStatusDialog(new StandardPrintController());
 			m_document.Print();
+			m_document.PrintController = new StandardPrintController();
         }
 
 		/// <summary>
