@@ -389,7 +389,7 @@ namespace RPPMAN.Tests
         }
 
         /// <summary>The PDFs the queue has written.</summary>
-        internal static string[] Pdfs() => Directory.Exists(PdfFolder) ? Directory.GetFiles(PdfFolder, "*.pdf") : new string[0];
+        private static string[] Pdfs() => Directory.Exists(PdfFolder) ? Directory.GetFiles(PdfFolder, "*.pdf") : new string[0];
 
         /// <summary>Waits for a PDF not among before that isMine (another print may land meanwhile).</summary>
         private static void WaitForPdf(string[] before, System.Func<string, bool> isMine, string what)
