@@ -49,8 +49,9 @@ namespace RPPMAN.Views
 
         /// <summary>
         /// フォーム直下のコントロール(画面)だけを検証する。Mono のフォームは閉じるときにこれを呼び、
-        /// 全コントロールの検証に失敗すると閉じない。AutoValidate = Disable で保存時にだけ自分で検証する
-        /// 編集コントロール(患者編集Control)の空欄でも閉じられなくなる。.NET は閉じるときに呼ばない。
+        /// 中のコントロールが一つでも検証に失敗すると閉じない。そのままでは、AutoValidate = Disable で
+        /// 保存時にだけ自分で検証する編集コントロール(患者編集Control)の空欄でも閉じられなくなる。
+        /// .NET は閉じるときに呼ばない。
         /// </summary>
         public override bool ValidateChildren()
         {
