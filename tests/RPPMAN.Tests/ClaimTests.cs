@@ -238,7 +238,7 @@ namespace RPPMAN.Tests
         }
 
         /// <summary>The statistics screen shown, July 2024 calculated; its result box.</summary>
-        private static TextBox Calc(Form form, Control screen)
+        internal static TextBox Calc(Form form, Control screen)
         {
             form.Show();
             Application.DoEvents();

@@ -722,13 +722,9 @@ namespace RPPMAN.Tests
             using (var driver = new ModalDriver())
             using (var form = new MainForm(screen))
             {
-                form.Show();
-                Application.DoEvents();
-                Find<TextBox>(screen, "txtBeginDate").Text = "R06/07";
-                Find<TextBox>(screen, "txtEndDate").Text = "R06/07";
-                Find<Button>(screen, "btnCalc").PerformClick();
-                var lines = Find<TextBox>(screen, "txtResult").Lines.Select(l => l.TrimEnd()).ToArray();
-                ReceptionPrintTests.PreviewThenPrint(driver, Find<TextBox>(screen, "txtResult"), "テスト医院", "3枚");
+                var result = ClaimTests.Calc(form, screen);
+                var lines = result.Lines.Select(l => l.TrimEnd()).ToArray();
+                ReceptionPrintTests.PreviewThenPrint(driver, result, "テスト医院", "3枚");
                 form.Close();
 
                 Assert.Equal(new[]
