@@ -10,6 +10,14 @@ export DEBIAN_FRONTEND=noninteractive
 apt-get install -y cups printer-driver-cups-pdf fonts-ipafont-gothic fonts-ipafont-mincho fonts-ocr-b
 install -m 644 fonts.conf /etc/fonts/conf.d/65-rppman-windows-fonts.conf
 fc-cache -f >/dev/null
+# cairo names each font subset of a print by its family (every one IPAGothic), and Ghostscript's
+# pdfwrite takes fonts of one name for one font: a glyph whose number another subset has used
+# already becomes a bitmap of a Type 3 font, with no text. cups-pdf's Ghostscript call is its
+# default with a definefont run before the print that names each font by its key (f-0-0, f-0-1, ...).
+sed -i '/^GSCall /d' /etc/cups/cups-pdf.conf
+cat >> /etc/cups/cups-pdf.conf <<'EOF'
+GSCall %s -q -dCompatibilityLevel=%s -dNOPAUSE -dBATCH -dSAFER -sDEVICE=pdfwrite -sOutputFile="%s" -dAutoRotatePages=/PageByPage -dAutoFilterColorImages=false -dColorImageFilter=/FlateEncode -dPDFSETTINGS=/prepress -c "/definefont { dup /FontName 3 index put //definefont } bind def" -f %s
+EOF
 # Without systemd (a container) the scheduler is not started by the package.
 running() { lpstat -r 2>/dev/null | grep -q '^scheduler is running'; }
 if ! running; then

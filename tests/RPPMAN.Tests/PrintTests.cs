@@ -352,10 +352,10 @@ namespace RPPMAN.Tests
                     var grid = EditingTests.Find<Control>(screen, "処方せん受付ListDataGridView");
                     EditingTests.Press(grid, Keys.F8);
                     var 点数 = 受付.全点数計算;
-                    // The receipt's share (¥530.-) reads \53 .- in the PDF, whose large 0 carries no text.
+                    // The receipt's share is drawn as \530, the Japanese font's ¥530.
                     foreach (var (key, figures) in new[]
                     {
-                        (Keys.F4, new object[] { 点数.合計, "\\" + 受付.患者負担金額計算.患者負担金額_10円単位 / 10 }), // 領収書
+                        (Keys.F4, new object[] { 点数.合計, "\\" + 受付.患者負担金額計算.患者負担金額_10円単位 }), // 領収書
                         (Keys.F11, new object[] { 点数.調剤基本料_基本点 }),                               // 調剤明細書
                         (Keys.F3, new object[] { "薬価：14.50円" }),                                       // 薬剤情報
                         (Keys.F9, new object[] { 点数.合計 + "点", 受付.患者負担金額計算.患者負担金額_10円単位 + "円" }), // 薬歴
