@@ -49,7 +49,7 @@ namespace RPPMAN.Enums
 
         private static TAttribute GetAttribute<TAttribute>(this Enum self) where TAttribute : Attribute
         {
-            var attributes = self.GetType().GetField(self.ToString()).GetCustomAttributes(typeof(TAttribute), false).Cast<TAttribute>();
+            var attributes = self.GetType().GetField(self.ToString())?.GetCustomAttributes(typeof(TAttribute), false).Cast<TAttribute>();
             return attributes?.Count() > 0 ? attributes.First() : null;
         }
     }
