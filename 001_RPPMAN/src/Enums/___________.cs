@@ -27,12 +27,12 @@ namespace RPPMAN.Enums
         }
 
         /// <summary>
-        /// The lookup fails for values with no named field, such as combined flags or undefined
+        /// The lookup returns null for values with no named field, such as combined flags or undefined
         /// numbers, because GetField returns null for them.
         /// </summary>
         private static TAttribute GetAttribute<TAttribute>(this Enum self) where TAttribute : Attribute
         {
-            var attributes = self.GetType().GetField(self.ToString()).GetCustomAttributes(typeof(TAttribute), false).Cast<TAttribute>();
+            var attributes = self.GetType().GetField(self.ToString())?.GetCustomAttributes(typeof(TAttribute), false).Cast<TAttribute>();
             return attributes?.Count() > 0 ? attributes.First() : null;
         }
     }
