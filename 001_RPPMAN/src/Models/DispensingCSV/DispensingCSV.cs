@@ -234,15 +234,15 @@ namespace RPPMAN.Models.DispensingCSV
 					sno++;
 				}
 
-				// Each non-empty CRLF line of the inquiry result becomes its own 511 record with
+				// Each non-empty CRLF or LF line of the inquiry result becomes its own 511 record with
 				// fixed number 999.
 				if (Is電子処方せん && !String.IsNullOrWhiteSpace(処方せん.疑義照会結果))
 				{
-					foreach (var item in 処方せん.疑義照会結果.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
+					foreach (var item in 処方せん.疑義照会結果.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries))
 					{
 						sb.AppendFormat("511,{0},{1}\r\n",
 							999,
-							item);
+							Escape(item));
 					}
 				}
 			}
