@@ -176,9 +176,10 @@ namespace RPPMAN.Models.PrescriptionCSV
 				var lineNo = 0;
 				while (!parser.EndOfData)
 				{
-					var fields = new RecordFields(parser.ReadFields());
+					RecordFields fields = null;
 					try
 					{
+						fields = new RecordFields(parser.ReadFields());
 						var record = ParseRecord(fields);
 						records.Add(record);
 						// A non-numeric first field whose text does not look like a prescription
@@ -192,7 +193,7 @@ namespace RPPMAN.Models.PrescriptionCSV
 					{
 						// A failing line is skipped and recorded with its zero-based index;
 						// reading continues.
-						errors.Add(new ErrorInfo(lineNo, fields, ex));
+						errors.Add(new ErrorInfo(lineNo, fields ?? new RecordFields(new[] { parser.ErrorLine }), ex));
 					}
 					// Counts every line that produces fields, including failed ones, so error
 					// indices match line positions. This holds only while no field spans several
