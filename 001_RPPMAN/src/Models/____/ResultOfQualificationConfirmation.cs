@@ -408,6 +408,18 @@ namespace RPPMAN.Models.資格確認
             {
                 x.Add(new XElement(nameof(PersonalFamilyClassification), Parse.Format(this.PersonalFamilyClassification.Value)));
             }
+            if (this.NameOfOther != null)
+            {
+                x.Add(new XElement(nameof(NameOfOther), this.NameOfOther));
+            }
+            if (this.NameOfOtherKana != null)
+            {
+                x.Add(new XElement(nameof(NameOfOtherKana), this.NameOfOtherKana));
+            }
+            if (this.Sex2 != 性別.未設定)
+            {
+                x.Add(new XElement(nameof(Sex2), Parse.Format(this.Sex2)));
+            }
             if (this.InsuredCertificateIssuanceDate != null)
             {
                 // Dates are written as yyyyMMdd, for example 20240401.
