@@ -67,6 +67,24 @@ namespace RPPMAN.Tests
             }
         }
 
+        // 高額療養費: a 70歳未満 patient whose claim carries 多低 (24, 低所得 多数回該当) pays up to
+        // 24,600 yen. 1,000円×3錠 → 300点×28 = 8,400点 of drugs; 3割 of the 8,498点 is 25,494 yen, above
+        // that cap (and under the 35,400 yen of a first 低所得 month).
+        [Fact]
+        public void RepeatCaseLowIncomePatientPaysUpToItsCap()
+        {
+            var ds = new ReceptDataSet();
+            var hist = AddReception(ds, 1, "R06/07/05");
+            AddLine(hist.GetRPPSTMBYOINRows().Single(), 1, 28, "999000011", "自家登録薬", "3", "1000.00").GetRPPSTMPHYRows().Single().yakrule = 0;
+            hist.tokki = "24";
+
+            using (var set = new ModelSetForEdit(ds))
+            {
+                var 受付 = set.患者List.Single().Children.Single();
+                Assert.Equal(24600, 受付.患者負担金額計算.患者負担金額_1円単位);
+            }
+        }
+
         // 薬剤調製料 注1: a psychotropic adds 8 points to the dispensing (向精神薬加算). A drug the
         // drug master does not hold is read by its stored class (yakrule 3: 向).
         //   45 + 24 + 4 (調剤管理料 7日分以下) + 8 + 薬剤料 10円×1錠 → 1点×7 = 88点

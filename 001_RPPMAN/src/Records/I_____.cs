@@ -351,9 +351,9 @@ namespace RPPMAN.Records
                 {
                     case レセプト特記事項コード.多上: return 上位多数回該当自己負担限度額;
                     case レセプト特記事項コード.多一: return 一般多数回該当自己負担限度額;
-                    // 多低 maps to the ordinary low-income limit 35400, not the 24600 repeat-case
-                    // one.
-                    case レセプト特記事項コード.多低: return 低所自己負担限度額;
+                    // 多低 maps to the repeat-case low-income limit 24600, as the flag path does
+                    // for 低所.
+                    case レセプト特記事項コード.多低: return 低所多数回該当自己負担限度額;
                     case レセプト特記事項コード.多ア: return 区分ア多数回該当自己負担限度額;
                     case レセプト特記事項コード.多イ: return 区分イ多数回該当自己負担限度額;
                     case レセプト特記事項コード.多ウ: return 区分ウ多数回該当自己負担限度額;
