@@ -46,9 +46,8 @@ namespace RPPMAN
 
         internal override void Down()
         {
-            // The column is dropped before days are multiplied back. The integer remainder is
-            // lost, so 9 times 3 gives 27, not 28.
-            Execute("ALTER TABLE RPPSTMINFO DROP COLUMN 全体日数");
+            // Days are restored from the saved total before the column is dropped, so the integer
+            // remainder is kept: 28 stays 28, not 9 times 3.
             var infos = CreateEmptyList(new { paycode = 0, 分割指示回数 = 0 });
             using (OleDbCommand getCmd = new OleDbCommand())
             {
@@ -71,12 +70,13 @@ namespace RPPMAN
                 using (OleDbCommand updateCmd = new OleDbCommand())
                 {
                     updateCmd.Connection = m_conn;
-                    updateCmd.CommandText = "UPDATE RPPSTMINFO set days = days * ? WHERE r_paycode = ?";
+                    updateCmd.CommandText = "UPDATE RPPSTMINFO set days = IIF(全体日数 IS NULL, days * ?, 全体日数) WHERE r_paycode = ?";
                     updateCmd.Parameters.AddWithValue("@分割指示回数", item.分割指示回数);
                     updateCmd.Parameters.AddWithValue("@paycode", item.paycode);
                     updateCmd.ExecuteNonQuery();
                 }
             }
+            Execute("ALTER TABLE RPPSTMINFO DROP COLUMN 全体日数");
         }
 
         private List<T> CreateEmptyList<T>(T template)
