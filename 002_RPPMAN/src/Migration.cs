@@ -197,9 +197,9 @@ namespace RPPMAN
 					{
 						var y = yak.Rows[0];
 						// The insert has no column list, so the values must stay in the same order
-						// as the CREATE TABLE columns above. Text values are quoted and numeric
-						// values are not.
-						Execute($"insert into YAKSUB20 values('{y["knpplus"]}', '{y["manyvol"]}', '{y["yakname"]}', {y["yakcost"]}, {y["yakrate"]}, {y["yakrule"]}, {y["yakflag"]}, '{y["yakunit"]}', {y["sidcode"]}, {y["itacode"]})");
+						// as the CREATE TABLE columns above. Values are passed as positional
+						// parameters; text values as their text, so a null one is stored as ''.
+						Execute("insert into YAKSUB20 values(?, ?, ?, ?, ?, ?, ?, ?, ?, ?)", new object[] { y["knpplus"].ToString(), y["manyvol"].ToString(), y["yakname"].ToString(), y["yakcost"], y["yakrate"], y["yakrule"], y["yakflag"], y["yakunit"].ToString(), y["sidcode"], y["itacode"] });
 					}
 					progress.Value++;
 					m_progress.Report(progress);
@@ -366,7 +366,8 @@ namespace RPPMAN
 
 		internal override void Down()
 		{
-			Execute("SELECT * INTO ZAIMAS FROM ZAIMASOLD");
+			Execute("DELETE FROM ZAIMAS");
+			Execute("INSERT INTO ZAIMAS SELECT * FROM ZAIMASOLD");
 			Execute("DROP TABLE ZAIMASOLD");
 		}
 
