@@ -105,6 +105,25 @@ namespace RPPMAN.Tests
             }
         }
 
+        // 重複投薬・相互作用等防止加算 (place 22) needs its comment (摘要): without one the reception
+        // warns; a 後発医薬品 count (place 110) needs none.
+        [Fact]
+        public void DuplicateMedicationAdditionWithoutItsCommentWarns()
+        {
+            var ds = new ReceptDataSet();
+            var hist = AddLine(AddReception(ds, 1, "R06/07/05"), 1, 14, "620098801", "ロキソニン錠６０ｍｇ", "3", "14.50");
+            hist.info = hist.info.Substring(0, 22) + "1" + hist.info.Substring(23);
+            var other = AddLine(AddReception(ds, 2, "R06/07/12"), 2, 14, "620098801", "ロキソニン錠６０ｍｇ", "3", "14.50");
+            other.info = other.info.PadRight(110, '0') + "1";
+
+            using (var set = new ModelSetForEdit(ds))
+            {
+                var 受付 = set.患者List.Single().Children;
+                Assert.Equal("重複投薬・相互作用等防止加算に必要な摘要がありません", 受付[0].GetWarningText());
+                Assert.Equal("", 受付[1].GetWarningText());
+            }
+        }
+
         // The claim's model set registers one 処方 for the same line in a patient's receptions of
         // the month (the statement lists it once); the editing set keeps each line its own.
         [Fact]

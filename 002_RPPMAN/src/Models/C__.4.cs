@@ -1712,7 +1712,7 @@ namespace RPPMAN.Models
 			}
 
 			// Receptions on the same date are ordered by stmcode.
-			l_diff = this.DataRow.stmcode.CompareTo(other.DataRow.stmcode);
+			l_diff = this.ID.CompareTo(other.ID);
 			if (l_diff != 0)
 			{
 				return l_diff;
@@ -1792,10 +1792,10 @@ namespace RPPMAN.Models
 		}
 		public DateTime 前回居宅療養管理指導日()
 		{
-			// Returns the earliest such date in the month. It is DateTime.MinValue when there is
+			// Returns the most recent such date in the month. It is DateTime.MinValue when there is
 			// none.
 			return (from u in this.月内前回までの居宅療養管理指導受付()
-					orderby u.調剤日
+					orderby u.調剤日 descending
 					select u.調剤日).FirstOrDefault<DateTime>();
 		}
 		public override string DumpSelf()
@@ -2007,7 +2007,7 @@ namespace RPPMAN.Models
 		}
 		private bool Is重複投薬相互作用等防止加算の摘要不足()
 		{
-			return this.Get薬学管理料回数(Enums.薬学管理料Types.後発医薬品) > 0 && !this.Has重複投薬相互作用等防止加算の摘要();
+			return (this.Get薬学管理料回数(Enums.薬学管理料Types.重複投薬相互作用等防止加算) > 0 || this.Get薬学管理料回数(Enums.薬学管理料Types.重複投薬相互作用等防止加算_残薬調整) > 0) && !this.Has重複投薬相互作用等防止加算の摘要();
 		}
 		private bool Has重複投薬相互作用等防止加算の摘要()
 		{
