@@ -97,7 +97,7 @@ namespace RPPMAN.Models
             if (string.IsNullOrWhiteSpace(保険者番号))
             {
                 var type = "";
-                if (公費負担者番号.StartsWith("12"))
+                if ((公費負担者番号 != null) && 公費負担者番号.StartsWith("12"))
                 {
                     type = "生活  保護";
                 }
@@ -173,7 +173,7 @@ namespace RPPMAN.Models
 
             // A public-expense number beginning 12 overrides only the display name; the rates and
             // group found above stay.
-            if (公費負担者番号.StartsWith("12"))
+            if ((公費負担者番号 != null) && 公費負担者番号.StartsWith("12"))
             {
                 result.Name = "生活  保護";             // 1205401  1229801 協会けんぽ
             }
