@@ -207,12 +207,14 @@ namespace RPPMAN.Models
         private static ReceptDataSet.V3SIDSUBDataTable _table = null;
 
         private static EventWaitHandle _wait = null;
+        private static readonly object _loadLock = new object();
 
         internal static void StartLoading()
         {
             using (var reader = new StreamReader(Util.GetDataDirectory() + "V3_SIDOU.DAT", System.Text.Encoding.GetEncoding("Shift_JIS"))) { }
 
-            _wait = new EventWaitHandle(false, EventResetMode.ManualReset);
+            var wait = new EventWaitHandle(false, EventResetMode.ManualReset);
+            _wait = wait;
             var thr = new Thread(() =>
             {
                 _list = new List<C指導文マスター>();
@@ -221,21 +223,32 @@ namespace RPPMAN.Models
 
                 LoadSidou();
 
-                _wait.Set();
-                _wait = null;
+                wait.Set();
+                lock (_loadLock)
+                {
+                    if (_wait == wait)
+                    {
+                        _wait = null;
+                    }
+                }
             });
             thr.Start();
         }
 
         private static void WaitLoading()
         {
-            if (_list == null)
+            EventWaitHandle wait;
+            lock (_loadLock)
             {
-                StartLoading();
+                if (_list == null && _wait == null)
+                {
+                    StartLoading();
+                }
+                wait = _wait;
             }
-            if (_wait != null)
+            if (wait != null)
             {
-                _wait.WaitOne();
+                wait.WaitOne();
             }
         }
 
