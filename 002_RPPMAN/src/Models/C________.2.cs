@@ -88,8 +88,9 @@ namespace RPPMAN.Models
 		/// </summary>
 		static void WaitLoading()
 		{
-			if (_list == null) StartLoading();
-			if (_wait != null) _wait.WaitOne();
+			if (_wait == null && _list == null) StartLoading();
+			var wait = _wait;
+			if (wait != null) wait.WaitOne();
 		}
 
 		static void LoadCSV()
