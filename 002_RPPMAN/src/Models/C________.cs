@@ -173,6 +173,7 @@ namespace RPPMAN.Models
         private static ReceptDataSet.PILSUBDataTable _masterTable;
 
         private static EventWaitHandle _wait = null;
+        private static readonly object _loadLock = new object();
 
         /// <summary>
         /// The empty using block opens and closes the file on the calling thread, so a missing or
@@ -204,13 +205,17 @@ namespace RPPMAN.Models
         /// </summary>
         private static void WaitLoading()
         {
-            if (_list == null)
+            lock (_loadLock)
             {
-                StartLoading();
+                if (_list == null && _wait == null)
+                {
+                    StartLoading();
+                }
             }
-            if (_wait != null)
+            var wait = _wait;
+            if (wait != null)
             {
-                _wait.WaitOne();
+                wait.WaitOne();
             }
         }
 
