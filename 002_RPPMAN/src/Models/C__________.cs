@@ -57,12 +57,18 @@ namespace RPPMAN.Models
             m_wait = new System.Threading.EventWaitHandle(false, System.Threading.EventResetMode.ManualReset);
             Task.Run(() =>
             {
-                Load();
-                m_wait.Set();
-                // Clearing the handle after Set lets later callers skip waiting; m_codemap is
-                // already assigned before loading, so a caller can only tell the load is finished
-                // by this field.
-                m_wait = null;
+                try
+                {
+                    Load();
+                }
+                finally
+                {
+                    m_wait.Set();
+                    // Clearing the handle after Set lets later callers skip waiting; m_codemap is
+                    // already assigned before loading, so a caller can only tell the load is finished
+                    // by this field.
+                    m_wait = null;
+                }
             });
         }
 
@@ -72,8 +78,9 @@ namespace RPPMAN.Models
             if (m_codemap == null)
                 StartLoading();
 
-            if (m_wait != null)
-                m_wait.WaitOne();
+            var wait = m_wait;
+            if (wait != null)
+                wait.WaitOne();
         }
 
         static void Load()
