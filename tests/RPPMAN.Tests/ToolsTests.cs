@@ -740,7 +740,7 @@ namespace RPPMAN.Tests
 
         // DASN's CSV of a term given by days: a prescription counts as generic when it holds a
         // generic (2 of the 3 of 1 to 19 July), the shares per clinic and in all, and the file is
-        // named by the term's days.
+        // named by the term's days; the per-date list (DHIZUKE) puts its total under 本日の枚数.
         [Fact]
         public void DasnCsvCountsGenericPrescriptionsOfATermOfDays()
         {
@@ -755,6 +755,9 @@ namespace RPPMAN.Tests
             Assert.Contains("令和 6年 7月19日まで", lines[0]);
             Assert.Equal(new[] { "テスト医院", "3", "2", "100.00", "66.67" }, Cells(lines[2]));
             Assert.Equal(new[] { "枚数の総合計", "3", "2", "100.0", "66.67" }, Cells(lines[3]));
+            var dhizuke = new CSV();
+            model.WriteCSV(dhizuke, DASNTypes.DHIZUKE);
+            Assert.Equal(new[] { "枚数の総合計", "", "", "", "", "3枚" }, Cells(dhizuke.ToString().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Last()));
         }
 
         private static string[] Cells(string line)

@@ -52,6 +52,8 @@ namespace RPPMAN.Models
             csv.Add("枚数の総合計");
             csv.Add("");
             csv.Add("");
+            csv.Add("");
+            csv.Add("");
             // Only the count column gets a grand total; no overall points or amounts row is
             // written.
             csv.Add(string.Format("{0}枚", m_model.GetTotalCount()));
