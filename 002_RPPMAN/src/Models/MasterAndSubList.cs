@@ -49,15 +49,20 @@ namespace RPPMAN.Models {
 			m_wait = new EventWaitHandle(false, EventResetMode.ManualReset);
 
 			var thread = new Thread(() => {
-				m_master = new ImplT();
-				m_master.Load(Properties.Settings.Default.ReceptMasterConnectionString, MasterAndSubList<ImplT, ItemT>.Types.Master);
+				try {
+					m_master = new ImplT();
+					m_master.Load(Properties.Settings.Default.ReceptMasterConnectionString, MasterAndSubList<ImplT, ItemT>.Types.Master);
 
-				m_sub = new ImplT();
-				m_sub.Load(Properties.Settings.Default.ReceptConnectionString, MasterAndSubList<ImplT, ItemT>.Types.Sub);
-
-				m_wait.Set();
-				// Clearing the handle after Set makes later waits return at once.
-				m_wait = null;
+					m_sub = new ImplT();
+					m_sub.Load(Properties.Settings.Default.ReceptConnectionString, MasterAndSubList<ImplT, ItemT>.Types.Sub);
+				} catch (Exception) {
+					// A failed load leaves nothing loaded, so the next access loads again.
+					Reset();
+				} finally {
+					m_wait.Set();
+					// Clearing the handle after Set makes later waits return at once.
+					m_wait = null;
+				}
 			});
 			thread.Start();
 		}
