@@ -242,6 +242,7 @@ namespace RPPMAN.Models
             get
             {
                 string n = DataRow.ntenum;
+                if (string.IsNullOrEmpty(n)) return "";
                 if (n.Contains("･")) return n.Split('･')[0];
                 if (n.Contains("・")) return n.Split('・')[0];
                 return "";
