@@ -57,8 +57,9 @@ namespace RPPMAN.Tests
         // Job: 処方せん取込 from the patient list (F3). The CSV, with a second drug, read against
         // 患者一覧画面's patients as the dialog reads it, finds the patient, the clinic, the doctor
         // and the drugs, so every row the dialog lists is valid and OK may be pressed; then
-        // 受付一覧画面.Create受付From makes and saves today's reception of it, and the patient's
-        // 受付一覧画面 opened again (F1) shows it with its prescription, both drugs and its points.
+        // 受付一覧画面.Create受付From makes and saves today's reception of it, the first of a split in
+        // three (63) saved as a 分割指示, and the patient's 受付一覧画面 opened again (F1) shows it
+        // with its prescription, both drugs and its points.
         [Fact]
         public void ImportedPrescriptionIsSavedWithTheReception()
         {
@@ -69,11 +70,12 @@ namespace RPPMAN.Tests
                 {
                     form.Show();
                     Application.DoEvents();
-                    var csv = PrescriptionCSV.Parse(Csv + "201,1,2,1,2,620098801,ロキソニン錠６０ｍｇ,3,1,錠\r\n", ((ViewModels.Input.患者選択.I患者マスタ)patients).Items, new EditDataFactory());
+                    var csv = PrescriptionCSV.Parse(Csv.Replace("51,", "63,3,1\r\n51,") + "201,1,2,1,2,620098801,ロキソニン錠６０ｍｇ,3,1,錠\r\n", ((ViewModels.Input.患者選択.I患者マスタ)patients).Items, new EditDataFactory());
                     Assert.False(csv.HasErrors, csv.ErrorText);
                     Assert.All(Items(csv), item => Assert.False(item.HasErrors, item.GetType().Name));
                     using (var screen = new 受付一覧画面())
                         screen.Create受付From(csv.EditData);
+                    Assert.Equal(new object[] { 1 }, Db.Query("SELECT 指示種別 FROM RPPSTMBYOIN WHERE 分割指示回数 = 3 AND 分割回 = 1"));
 
                     EditingTests.Find<TextBox>(patients, "searchTextBox").Text = "ﾔﾏﾀﾞ";
                     var grid = EditingTests.Find<DataGridView>(patients, "c患者DataGridView");

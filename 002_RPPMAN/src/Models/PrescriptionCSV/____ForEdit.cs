@@ -151,6 +151,7 @@ namespace RPPMAN.Models.PrescriptionCSV
             var dest_処方せん = dest_受付.NewChild();
             dest_処方せん.処方日 = this.処方日;
             dest_処方せん.後発品変更不可 = this.後発品変更不可;
+            dest_処方せん.指示種別 = this.指示種別;
             dest_処方せん.分割指示回数 = this.分割指示回数;
             dest_処方せん.分割回 = this.分割回;
             // medcode and doccode are set inside a single WithoutConstraints call, so the pair is
