@@ -100,7 +100,7 @@ namespace RPPMAN.Models
 
         public void Load()
         {
-            m_data = new Dictionary<string, string>();
+            var data = new Dictionary<string, string>();
             // The file is read as Shift_JIS. If it is missing, the exception goes to the caller of
             // Get or Set.
             using (StreamReader sr = new StreamReader(Util.GetDataDirectory() + "RPPCFG.txt", Encoding.GetEncoding("Shift_JIS")))
@@ -120,10 +120,11 @@ namespace RPPMAN.Models
                         {
                             cfgVal = cfgVal.Split(new[] { ';' }, 2)[0];
                         }
-                        m_data[cfgKey.Trim()] = cfgVal.Trim();
+                        data[cfgKey.Trim()] = cfgVal.Trim();
                     }
                 }
             }
+            m_data = data;
         }
 
         private void Save()
@@ -136,6 +137,7 @@ namespace RPPMAN.Models
             }
             try
             {
+                var pending = new Dictionary<string, string>(changes);
                 using (var input = new StreamReader(Util.GetDataDirectory() + "RPPCFG.txt", Encoding.GetEncoding("Shift_JIS")))
                 {
                     using (var output = new StreamWriter(Util.GetDataDirectory() + "RPPCFG.Instance.new", false, Encoding.GetEncoding("Shift_JIS")))
@@ -146,14 +148,14 @@ namespace RPPMAN.Models
                             var match = Regex.Match(lineIn, @"^(\S+)\s*\=");
                             // Lines that are not settings, and keys left unchanged, are copied as
                             // they are, so order and comments survive.
-                            if (!match.Success || !changes.ContainsKey(match.Groups[1].Value))
+                            if (!match.Success || !pending.ContainsKey(match.Groups[1].Value))
                             {
                                 output.WriteLine(lineIn);
                             }
                             else
                             {
                                 string key = match.Groups[1].Value;
-                                string val = changes[key];
+                                string val = pending[key];
                                 string comment = "";
                                 // The text from the first ';' onward, with its leading spaces, is
                                 // kept as the line's comment. This matches how Load cuts comments
@@ -167,19 +169,19 @@ namespace RPPMAN.Models
                                 output.WriteLine(lineIn);
                                 // Keys are removed as they are written, so only keys not yet in
                                 // the file are appended below.
-                                changes.Remove(key);
+                                pending.Remove(key);
                             }
                         }
-                        foreach (var pair in changes)
+                        foreach (var pair in pending)
                         {
                             output.WriteLine(pair.Key + " = " + pair.Value);
                         }
-                        changes.Clear();
                     }
                 }
                 // The file is written to a temporary copy first and then swapped in, keeping the
                 // previous file as .bak. A failed write leaves RPPCFG.txt untouched.
                 File.Replace(Util.GetDataDirectory() + "RPPCFG.Instance.new", Util.GetDataDirectory() + "RPPCFG.txt", Util.GetDataDirectory() + "RPPCFG.Instance.bak");
+                changes.Clear();
             }
             catch (SystemException e)
             {
