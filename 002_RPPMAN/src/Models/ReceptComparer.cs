@@ -32,7 +32,7 @@ namespace RPPMAN.Models
                 hashCode ^= obj.Children.SequenceHashCode();
             hashCode ^= obj.コメントList.SequenceHashCode();
             // Uses only the first 調剤, so 調剤List must not be empty.
-            hashCode ^= obj.調剤List.First().公費除外.GetHashCode();
+            hashCode ^= obj.調剤List.First().Get負担者().SequenceHashCode();
             return hashCode;
         }
 
