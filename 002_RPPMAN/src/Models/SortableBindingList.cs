@@ -20,6 +20,11 @@ namespace RPPMAN.Models
             }
         }
 
+        protected override void ApplySortCore(PropertyDescriptor prop, ListSortDirection direction)
+        {
+            ((IBindingListView)this).ApplySort(new ListSortDescriptionCollection(new[] { new ListSortDescription(prop, direction) }));
+        }
+
         bool IBindingListView.SupportsAdvancedSorting
         {
             get
