@@ -740,7 +740,8 @@ namespace RPPMAN.Tests
 
         // DASN's CSV of a term given by days: a prescription counts as generic when it holds a
         // generic (2 of the 3 of 1 to 19 July), the shares per clinic and in all, and the file is
-        // named by the term's days; the per-date list (DHIZUKE) puts its total under 本日の枚数.
+        // named by the term's days; the per-date list (DHIZUKE) puts its total under 本日の枚数, and
+        // the 地域支援体制加算 list (TIIKI) of a term without receptions counts none.
         [Fact]
         public void DasnCsvCountsGenericPrescriptionsOfATermOfDays()
         {
@@ -758,6 +759,11 @@ namespace RPPMAN.Tests
             var dhizuke = new CSV();
             model.WriteCSV(dhizuke, DASNTypes.DHIZUKE);
             Assert.Equal(new[] { "枚数の総合計", "", "", "", "", "3枚" }, Cells(dhizuke.ToString().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Last()));
+
+            model.Calc("R06/01/01", "R06/01/31", text => { }, value => { }, max => { });
+            var tiiki = new CSV();
+            model.WriteCSV(tiiki, DASNTypes.TIIKI);
+            Assert.Contains("受付回数,0", tiiki.ToString());
         }
 
         private static string[] Cells(string line)

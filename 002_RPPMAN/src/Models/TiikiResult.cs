@@ -31,6 +31,16 @@ namespace RPPMAN.Models
             // The aggregation list is reset on every call, so repeated Calc calls do not pile up
             // receipt counts.
             m_data.Clear();
+            在宅患者訪問薬剤管理指導料等の実績回数 = 0;
+            居宅療養管理指導等の実績回数 = 0;
+            服薬情報等提供料等の実績回数 = 0;
+            時間外加算等の実績回数 = 0;
+            麻薬の実績回数 = 0;
+            重複相互の実績回数 = 0;
+            かかりつけの実績回数 = 0;
+            外来服薬支援料１の実績回数 = 0;
+            服用薬剤調整支援料の実績回数 = 0;
+            在宅1人の実績回数 = 0;
             foreach (DASNModel.DASNItem item in model.List)
             {
                 //基本料判定用の集計サイクルにいたら集計
@@ -762,13 +772,21 @@ namespace RPPMAN.Models
         internal int TopCount()
         {
             // Reads the first sorted entry, so Sort must have run after the last Add. With no
-            // counted items the sorted list is empty and this index throws.
+            // counted items the sorted list is empty and zero is returned.
+            if (m_sorted.Count == 0)
+            {
+                return 0;
+            }
             return ((StmCount)m_sorted[0]).Count;
         }
 
         // 最大集計値の名称
         internal string TopName()
         {
+            if (m_sorted.Count == 0)
+            {
+                return string.Empty;
+            }
             return ((StmCount)m_sorted[0]).medname;
         }
 
@@ -782,8 +800,12 @@ namespace RPPMAN.Models
         internal double TopRate()
         {
             // Share of the largest group in all counted receipts. With 3,000 of 12,000 it gives
-            // 0.25, shown as 25.00%. With zero counted receipts the list is empty and the index
-            // throws before the division.
+            // 0.25, shown as 25.00%. With zero counted receipts the list is empty and zero is
+            // returned.
+            if (m_sorted.Count == 0)
+            {
+                return 0.0;
+            }
             return (double)((StmCount)m_sorted[0]).Count / m_total;
         }
 
