@@ -68,30 +68,36 @@ namespace RPPMAN.Models
             return CodeArray[0];
         }
 
+        private static readonly object m_startLoadingLock = new object();
+
         /// <summary>
         ///   yjコードファイルのロードを別スレッドで開始する
         /// </summary>
         internal static void StartLoading()
         {
-            // A second call while loading, or after data is filled, starts no new thread.
-            if (m_wait != null)
+            lock (m_startLoadingLock)
             {
-                return;    // 実行中!!
+                // A second call while loading, or after data is filled, starts no new thread.
+                if (m_wait != null)
+                {
+                    return;    // 実行中!!
+                }
+                if (data.Count > 0)
+                {
+                    return;    // 実行済
+                }
+                EventWaitHandle wait = new EventWaitHandle(false, EventResetMode.ManualReset);
+                m_wait = wait;
+                Thread t = new Thread(() =>
+                {
+                    Load();
+                    // Signal before clearing m_wait, so a waiter that already copied the handle is
+                    // released, and Loaded turns true only once the handle is gone.
+                    wait.Set();
+                    m_wait = null;
+                });
+                t.Start();
             }
-            if (data.Count > 0)
-            {
-                return;    // 実行済
-            }
-            m_wait = new EventWaitHandle(false, EventResetMode.ManualReset);
-            Thread t = new Thread(() =>
-            {
-                Load();
-                // Signal before clearing m_wait, so a waiter that already copied the handle is
-                // released, and Loaded turns true only once the handle is gone.
-                m_wait.Set();
-                m_wait = null;
-            });
-            t.Start();
         }
 
         private static void WaitLoading()
