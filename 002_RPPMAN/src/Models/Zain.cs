@@ -245,7 +245,7 @@ namespace RPPMAN.Models
         {
             internal Enums.剤形コード Get剤形()
             {
-                return Models.Zain.Get剤形(TakeMode);
+                return string.IsNullOrEmpty(TakeMode) ? Enums.剤形コード.不明 : Models.Zain.Get剤形(TakeMode);
             }
 
             internal abstract C用法 Get用法();
