@@ -147,23 +147,26 @@ namespace RPPMAN.Models
         /// <summary>薬価基準医薬品コードデータを非同期でバックグラウンドで読み込みを開始する</summary>
         internal static void StartLoading()
         {
-            // もし既に読み込み済みの場合は中止する
-            if (m_wait != null) return;
-
-            // 全薬価基準コード一覧を読み込む（結構時間がかかる）
-            using (var reader = new StreamReader(Util.GetDataDirectory() + "医薬品マスター.csv", Encoding.GetEncoding("Shift_JIS"))) { }
-            // The handle is created before the thread starts, so a caller arriving during the load
-            // waits on it rather than starting a second load.
-            m_wait = new EventWaitHandle(false, EventResetMode.ManualReset);
-            var thread = new Thread(() =>
+            lock (m_list)
             {
-                医薬品マスターCSV読み込み();
-                // Signal first, then clear. A waiter that already holds the handle is released,
-                // and later callers see null and skip waiting.
-                m_wait.Set();
-                m_wait = null;
-            });
-            thread.Start();
+                // もし既に読み込み済みの場合は中止する
+                if (m_wait != null) return;
+
+                // 全薬価基準コード一覧を読み込む（結構時間がかかる）
+                using (var reader = new StreamReader(Util.GetDataDirectory() + "医薬品マスター.csv", Encoding.GetEncoding("Shift_JIS"))) { }
+                // The handle is created before the thread starts, so a caller arriving during the load
+                // waits on it rather than starting a second load.
+                m_wait = new EventWaitHandle(false, EventResetMode.ManualReset);
+                var thread = new Thread(() =>
+                {
+                    医薬品マスターCSV読み込み();
+                    // Signal first, then clear. A waiter that already holds the handle is released,
+                    // and later callers see null and skip waiting.
+                    m_wait.Set();
+                    m_wait = null;
+                });
+                thread.Start();
+            }
         }
 
 
@@ -175,8 +178,9 @@ namespace RPPMAN.Models
                 StartLoading();
 
             // データの読み込みが完了するまで待つ
-            if (m_wait != null)
-                m_wait.WaitOne();
+            var wait = m_wait;
+            if (wait != null)
+                wait.WaitOne();
         }
 
         /// <summary>医薬品マスターCSVを読み込む</summary>
