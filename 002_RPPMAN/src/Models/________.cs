@@ -75,8 +75,9 @@ namespace RPPMAN.Models
                 StartLoading();
 
             // データの読み込みが完了するまで待つ
-            if (m_wait != null)
-                m_wait.WaitOne();
+            var wait = m_wait;
+            if (wait != null)
+                wait.WaitOne();
         }
 
         /// <summary>特定器材マスターCSVを読み込む</summary>
