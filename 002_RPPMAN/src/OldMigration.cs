@@ -91,6 +91,9 @@ namespace RPPMAN
                 m_conn = conn;
 
                 if (target_version == CurrentVersion()) {
+                    conn.Close();
+                    OleDbConnection.ReleaseObjectPool();
+                    GC.Collect();
                     return;
                 }
 
@@ -109,6 +112,9 @@ namespace RPPMAN
                         if (current >= MIGRATION_TABLE.Length) {
                             RPPMessageBox.Show("データベース構造が本バージョンより新しいRPPMANによって更新されています。\n新バージョンで追加された項目などは本バージョンでは考慮されないため、このままデータ登録などの操作を行うと不整合が発生する恐れがあります。",
                                 "RPPMAN", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                            conn.Close();
+                            OleDbConnection.ReleaseObjectPool();
+                            GC.Collect();
                             return;
                         }
                         MIGRATION_TABLE[current].Down();
