@@ -97,10 +97,10 @@ namespace RPPMAN
             if (yactemptable.Rows.Count == 0 || !yactemptable.Rows[0]["PRINT_SETTING"].ToString().Equals("薬剤服用歴記録"))
             {
                 Execute("DELETE * FROM PRINT WHERE REPORT_TYPE='LFB'  ");
-                Execute("INSERT INTO PRINT(REPORT_TYPE,PRINT_ID,SPACE_SIZE,FONT_SIZE,PRINT_SETTING) VALUES('LFB',1,300,22,'薬剤服用歴記録')");
-                Execute("INSERT INTO PRINT(REPORT_TYPE,PRINT_ID,SPACE_SIZE,FONT_SIZE,PRINT_SETTING) VALUES('LFB',2,0,11,'氏名  %NAME')");
-                Execute("INSERT INTO PRINT(REPORT_TYPE,PRINT_ID,SPACE_SIZE,FONT_SIZE,PRINT_SETTING) VALUES('LFB',3,0,11,'')");
-                Execute("INSERT INTO PRINT(REPORT_TYPE,PRINT_ID,SPACE_SIZE,FONT_SIZE,PRINT_SETTING) VALUES('LFB',4,0,11,'%FILE')");
+                Execute("INSERT INTO PRINT(REPORT_TYPE,PRINT_ID,SPACE_SIZE,FONT_SIZE,PRINT_SETTING,PRINT_DATA) VALUES('LFB',1,300,22,'薬剤服用歴記録','薬歴印刷1')");
+                Execute("INSERT INTO PRINT(REPORT_TYPE,PRINT_ID,SPACE_SIZE,FONT_SIZE,PRINT_SETTING,PRINT_DATA) VALUES('LFB',2,0,11,'氏名  %NAME','薬歴印刷1')");
+                Execute("INSERT INTO PRINT(REPORT_TYPE,PRINT_ID,SPACE_SIZE,FONT_SIZE,PRINT_SETTING,PRINT_DATA) VALUES('LFB',3,0,11,'','薬歴印刷1')");
+                Execute("INSERT INTO PRINT(REPORT_TYPE,PRINT_ID,SPACE_SIZE,FONT_SIZE,PRINT_SETTING,PRINT_DATA) VALUES('LFB',4,0,11,'%FILE','薬歴印刷1')");
             }
 
             // 薬歴のプリンタ設定が無い場合、初期データを挿入
@@ -143,19 +143,19 @@ namespace RPPMAN
         /// </summary>
         private static void InsertUserTable()
         {
-            // All statements share one try, so once a table or column already exists the remaining
-            // statements, including the PRINT reload and the rppusecnt row insert, are skipped and
-            // the failure is only logged.
+            // Table and column changes are run one by one, so one that already exists is logged
+            // and the remaining statements, including the PRINT reload and the rppusecnt row
+            // insert, still run.
             m_progress.Report(new ProgressInfo("InsertUserTable()"));
 
             // ここにテーブルデータ挿入を記述
             try
             { 
-                Execute("CREATE TABLE SIDSUB( sidcode long, medtype char(50), medeffect memo, medsideeffect memo, medreciprocity memo, mednotice memo, PRIMARY KEY(sidcode))");
-                Execute("CREATE TABLE PILSUB( knpplus char(10), yakname char(50), pilcol char(50), piltyp char(50), pilcod char(50), pilpak char(50), PRIMARY KEY(knpplus))");
-                Execute("CREATE TABLE INTSUB( code long, actid long, id long, item3 char(17), item4 char(17), item5 char(31), item6 char(8), item7 char(23), PRIMARY KEY(code))");
-                Execute("ALTER TABLE PATMAS ADD COLUMN yprint long");
-                Execute("ALTER TABLE RPPSTMHIST ADD COLUMN printfg long");
+                TryExecute("CREATE TABLE SIDSUB( sidcode long, medtype char(50), medeffect memo, medsideeffect memo, medreciprocity memo, mednotice memo, PRIMARY KEY(sidcode))");
+                TryExecute("CREATE TABLE PILSUB( knpplus char(10), yakname char(50), pilcol char(50), piltyp char(50), pilcod char(50), pilpak char(50), PRIMARY KEY(knpplus))");
+                TryExecute("CREATE TABLE INTSUB( code long, actid long, id long, item3 char(17), item4 char(17), item5 char(31), item6 char(8), item7 char(23), PRIMARY KEY(code))");
+                TryExecute("ALTER TABLE PATMAS ADD COLUMN yprint long");
+                TryExecute("ALTER TABLE RPPSTMHIST ADD COLUMN printfg long");
                 // Every existing template row is removed before the defaults are loaded, so any
                 // user edits to PRINT are replaced here.
                 Execute("DELETE FROM PRINT");
@@ -364,7 +364,7 @@ namespace RPPMAN
 
                 // cnt is widened to text so it can hold the file update time string compared in
                 // Up.
-                Execute("ALTER TABLE rppusecnt ALTER COLUMN cnt char(50) ");
+                TryExecute("ALTER TABLE rppusecnt ALTER COLUMN cnt char(50) ");
                 // This second row is what makes Up see more than one rppusecnt row on the next run
                 // and not call InsertUserTable again.
                 Execute("INSERT INTO rppusecnt(id) values(2)");
@@ -492,6 +492,21 @@ namespace RPPMAN
             // Null becomes an empty string; every single quote is doubled, so "a'b" becomes
             // "a''b".
             return value == null ? "" : value.Replace("'", "''");
+        }
+
+        /// <summary>
+        /// SQLを実行し、失敗時はログのみ出力する
+        /// </summary>
+        private static void TryExecute(string sql)
+        {
+            try
+            {
+                Execute(sql);
+            }
+            catch (Exception ex)
+            {
+                Logger.Debug(ex);
+            }
         }
 
         /// <summary>
