@@ -108,6 +108,9 @@ public class 介護保険ControlBase : UserControl
             | BindingFlags.DeclaredOnly // 親クラスで定義されたフィールドを対象としない
             | BindingFlags.NonPublic))
         {
+            // "_" で始まるフィールドはUI要素
+            if (fieldInfo.Name.StartsWith("_")) { continue; }
+
             var control = fieldInfo.GetValue(this);
 
             Binding binding = new()
