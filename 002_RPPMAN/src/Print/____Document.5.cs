@@ -70,8 +70,8 @@ namespace RPPMAN.Print
                     DrawMultiLine("[注    意]", 指導文.Get注意(m_受付));
                 }
             }
-            // The generic-alternative section is not counted by Get医薬品文章行数, so its lines fall
-            // outside the padding computed below.
+            // The generic-alternative section is counted by Get医薬品文章行数, so its lines fall
+            // within the padding computed below.
             Draw後発医薬品情報(医薬品);
 
             if (m_受付.先発品印字)
@@ -126,6 +126,10 @@ namespace RPPMAN.Print
                     {
                         line_num += regex.Matches(指導文.Get注意(m_受付)).Count + 1;
                     }
+                }
+                if (医薬品.処方.剤形 != Enums.剤形コード.注射剤)
+                {
+                    line_num += regex.Matches(医薬品.Get後発医薬品情報(m_受付.調剤日)).Count + 1;
                 }
                 if (m_受付.先発品印字)
                 {
