@@ -351,7 +351,7 @@ namespace RPPMAN.Print
                     case 2:
                         // When the name ends in a full-width bracketed part, the break comes
                         // before the bracket and the second line is indented.
-                        var match = Regex.Match(項目名, "(.+)(（.+）)");
+                        var match = Regex.Match(項目名, "(.+)(（.+）)$");
                         if (match.Success)
                         {
                             return new[] { match.Groups[1].Value, "　　" + match.Groups[2].Value };
