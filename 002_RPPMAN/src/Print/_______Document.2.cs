@@ -486,7 +486,7 @@ namespace RPPMAN.Print
 				float num = 6f * CHAR_PITCH * 2f - (float)e.MarginBounds.Left;
 				float num2 = 55f * LINE_PITCH - (float)e.MarginBounds.Top;
 				float num3 = 68f * CHAR_PITCH * 2f - (float)e.MarginBounds.Left;
-				float num4 = 58f * LINE_PITCH + (float)e.MarginBounds.Top;
+				float num4 = 58f * LINE_PITCH - (float)e.MarginBounds.Top;
 				float num5 = (float)Math.Ceiling((float)lines.Count() / 5f);
 				if (num5 == 0f)
 				{
