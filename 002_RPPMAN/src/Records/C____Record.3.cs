@@ -88,10 +88,13 @@ namespace RPPMAN.Records
 			// edits to a slot raise this record's change notice.
 			set
 			{
+				var copies = new 加算料[value.Count];
+				for (int i = 0; i < value.Count; i++)
+				{ copies[i] = value[i] == null ? null : new 加算料(this, value[i]); }
 				for (int i = 0; i < m_加算料.Count; i++)
 				{ m_加算料[i] = null; }
-				for (int i = 0; i < value.Count; i++)
-				{ m_加算料[i] = new 加算料(this, value[i]); }
+				for (int i = 0; i < copies.Length; i++)
+				{ m_加算料[i] = copies[i]; }
 			}
 		}
 
