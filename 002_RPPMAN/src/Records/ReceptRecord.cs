@@ -212,6 +212,9 @@ namespace RPPMAN.Records
 					++i;
 				}
 			}
+			if (fields.Count == 0) {
+				++i;
+			}
 			return fields;
 		}
 
