@@ -126,6 +126,19 @@ namespace RPPMAN.Tests
             Assert.Equal(written, File.ReadAllBytes(path));
         }
 
+        // The claims' extra data as SaveInfo writes it to receptinfo.xml (XmlSerializer on a file
+        // stream, indented) reads back with an injection's 特定器材.
+        [Fact]
+        public void ExtraDataWithAMaterialReadsBack()
+        {
+            var 関連データ = new Cレセプト共通Record.C関連データ { レセプト番号 = 1, 特定器材 = new Cレセプト共通Record.C特定器材Map { { 1, new Cレセプト共通Record.C特定器材Data(1, "注射針", "本") } } };
+            var stream = new MemoryStream();
+            new System.Xml.Serialization.XmlSerializer(typeof(List<Cレセプト共通Record.C関連データ>)).Serialize(stream, new List<Cレセプト共通Record.C関連データ> { 関連データ });
+            stream.Position = 0;
+
+            Assert.Equal("注射針", Cレセプト共通Record.C関連データ.Load(stream).Single().特定器材[1].名称);
+        }
+
         // The re-claim copy holds only the claims that carry 履歴管理情報 lines, with the pharmacy
         // and totals records around them, the totals counted again.
         [Fact]

@@ -426,9 +426,9 @@ namespace RPPMAN.Records
 				foreach (var 受付 in 明細.処方せん受付List)
 				{
 					var 受付基本料_負担者 = 受付.Get調剤基本料_負担者(((I受付点数計算Base)受付.全点数計算).公的負担List);
-					// Returns from the constructor at the first reception with no burden-holder,
-					// leaving 乳障母傷 empty and 特定器材 as set by earlier receptions or null.
-					if (受付基本料_負担者 == null || 受付基本料_負担者.FirstOrDefault() == null) { return; }
+					// Skips any reception with no burden-holder, leaving 乳障母傷 and 特定器材
+					// as set by other receptions.
+					if (受付基本料_負担者 == null || 受付基本料_負担者.FirstOrDefault() == null) { continue; }
 
 					foreach (I公的負担 公的負担 in 受付基本料_負担者)
 					{
@@ -549,7 +549,7 @@ namespace RPPMAN.Records
 				reader.ReadStartElement(); // ラッパー
 				if (!isEmptyElement)
 				{
-					while (reader.NodeType != System.Xml.XmlNodeType.EndElement) // ラッパー
+					while (reader.MoveToContent() != System.Xml.XmlNodeType.EndElement) // ラッパー
 					{
 						var data = (C特定器材Data)xml.Deserialize(reader);
 						// Add throws on a duplicate Code in the XML.
