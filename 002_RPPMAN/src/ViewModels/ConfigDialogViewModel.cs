@@ -1290,9 +1290,12 @@ namespace RPPMAN.ViewModels
             {
                 this.config.BackupFolder = "";
             }
-            // BackupCount must have a value here. ValidateBackupCount flags an empty count only
-            // while backup is enabled, so with backup off a null count reaches .Value.
-            this.config.BackupCount = this.BackupCount.Value;
+            // ValidateBackupCount flags an empty count only while backup is enabled, so with
+            // backup off an empty count leaves the stored value as it was.
+            if ( this.BackupCount.HasValue )
+            {
+                this.config.BackupCount = this.BackupCount.Value;
+            }
             // FullSidou is written only when Util.IsAcademic is true. Otherwise the stored value
             // stays as it was.
             if ( Util.IsAcademic )
