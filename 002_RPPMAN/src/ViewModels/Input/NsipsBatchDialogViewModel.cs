@@ -242,34 +242,39 @@ namespace RPPMAN.ViewModels.Input
         void Load受付List()
         {
             IsRunning = true;
+            try
+            {
+                // A fresh data set each load; SendNsips later saves RPPSTMHIST from this same
+                // instance, so Send needs a prior Load.
+                receptDataSet = new ReceptDataSet();
+                StatusText = "読み込み中...";
+                DBLoader.Load(
+                    Util.DateToShortString(StartDate.Value), Util.DateToShortString(EndDate.Value),
+                    receptDataSet, x => ProgressValue = x, x => ProgressMax = x);
 
-            // A fresh data set each load; SendNsips later saves RPPSTMHIST from this same
-            // instance, so Send needs a prior Load.
-            receptDataSet = new ReceptDataSet();
-            StatusText = "読み込み中...";
-            DBLoader.Load(
-                Util.DateToShortString(StartDate.Value), Util.DateToShortString(EndDate.Value),
-                receptDataSet, x => ProgressValue = x, x => ProgressMax = x);
+                var modelSet = new ModelSetForEdit(receptDataSet);
 
-            var modelSet = new ModelSetForEdit(receptDataSet);
+                // Visits are flattened across patients and ordered by dispensing date, then patient
+                // ID; each starts checked.
+                受付List = modelSet.患者List.SelectMany(x => x.Children)
+                    .OrderBy(x => x.調剤日)
+                    .ThenBy(x => x.患者.ID)
+                    .Select(x =>
+                    {
+                        var 受付 = new Nsips受付ViewModel(x, Messenger);
+                        受付.PropertyChanged += 受付Vm_PropertyChanged;
+                        return 受付;
+                    })
+                    .ToArray();
 
-            // Visits are flattened across patients and ordered by dispensing date, then patient
-            // ID; each starts checked.
-            受付List = modelSet.患者List.SelectMany(x => x.Children)
-                .OrderBy(x => x.調剤日)
-                .ThenBy(x => x.患者.ID)
-                .Select(x =>
-                {
-                    var 受付 = new Nsips受付ViewModel(x, Messenger);
-                    受付.PropertyChanged += 受付Vm_PropertyChanged;
-                    return 受付;
-                })
-                .ToArray();
-
-            ProgressValue = 0;
-            ProgressMax = 100;
-            StatusText = "受付を読み込みました";
-            IsRunning = false;
+                ProgressValue = 0;
+                ProgressMax = 100;
+                StatusText = "受付を読み込みました";
+            }
+            finally
+            {
+                IsRunning = false;
+            }
         }
 
         /// <summary>
@@ -304,6 +309,8 @@ namespace RPPMAN.ViewModels.Input
                 return false;
             if (受付List == null)
                 return false;
+            if (receptDataSet == null)
+                return false;
             return !HasErrors;
         }
 
@@ -330,27 +337,33 @@ namespace RPPMAN.ViewModels.Input
         private void SendNsips()
         {
             IsRunning = true;
-            StatusText = "コード割り当て中";
+            try
+            {
+                StatusText = "コード割り当て中";
 
-            // Deferred query: it is enumerated again by both AttachCodes and SendBatch.
-            var 受付List = this.受付List.Where(x => x.IsChecked).Select(x => x.受付);
-            var targets = BatchTargets.Where(x => x.IsChecked).Select(x => x.Target).ToArray();
+                // Deferred query: it is enumerated again by both AttachCodes and SendBatch.
+                var 受付List = this.受付List.Where(x => x.IsChecked).Select(x => x.受付);
+                var targets = BatchTargets.Where(x => x.IsChecked).Select(x => x.Target).ToArray();
 
-            var nsipsService = Ioc.Default.GetService<INsipsManager>();
+                var nsipsService = Ioc.Default.GetService<INsipsManager>();
 
-            // The progress callbacks set bound properties from the worker thread.
-            nsipsService.AttachCodes(受付List, x => ProgressValue = x, x => ProgressMax = x);
+                // The progress callbacks set bound properties from the worker thread.
+                nsipsService.AttachCodes(受付List, x => ProgressValue = x, x => ProgressMax = x);
 
-            using (var adapter = new RPPSTMHISTTableAdapter())
-                adapter.Update(receptDataSet.RPPSTMHIST);
+                using (var adapter = new RPPSTMHISTTableAdapter())
+                    adapter.Update(receptDataSet.RPPSTMHIST);
 
-            StatusText = "データ出力中";
-            nsipsService.SendBatch(受付List, targets, x => ProgressValue = x, x => ProgressMax = x);
+                StatusText = "データ出力中";
+                nsipsService.SendBatch(受付List, targets, x => ProgressValue = x, x => ProgressMax = x);
 
-            ProgressValue = 0;
-            ProgressMax = 100;
-            StatusText = "出力が完了しました。";
-            IsRunning = false;
+                ProgressValue = 0;
+                ProgressMax = 100;
+                StatusText = "出力が完了しました。";
+            }
+            finally
+            {
+                IsRunning = false;
+            }
         }
 
         private void NsipsBatchDialogViewModel_PropertyChanged(
