@@ -56,6 +56,7 @@ namespace RPPMAN.ViewModels.Input.YAKSUBEdit
 
             this.Validate名称();
             this.Validate単位();
+            this.ValidateCurrentMaster();
             this.Reset();
         }
 
