@@ -238,7 +238,10 @@ namespace RPPMAN.ViewModels.Input.患者選択
 			// 新規患者情報を作成
 			var 新規患者 = _患者List.AddNew();
 			// 資格情報を反映
-			新規患者.Apply資格確認(Selected資格.Data, Messenger);
+			if (Selected資格 != null)
+			{
+				新規患者.Apply資格確認(Selected資格.Data, Messenger);
+			}
 			// テキストフィールドをクリア
 			Search = "";
 			// 新規患者を絞り込みから除外
@@ -371,7 +374,7 @@ namespace RPPMAN.ViewModels.Input.患者選択
 
 		void ExecuteClose(bool dialogResult)
 		{
-			if (dialogResult)
+			if (dialogResult && Selected資格 != null)
 			{
 				// The reflect dialog is resolved inside a thread scope so its scoped services live
 				// only as long as this block.
