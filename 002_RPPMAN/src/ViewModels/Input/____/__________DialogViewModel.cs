@@ -205,7 +205,7 @@ namespace RPPMAN.ViewModels.Input.患者選択
             PrescriptionFile?.Copy患者DataTo(患者);
             Search = "";
             ExecuteSearch(患者);
-            _患者ListView.MoveCurrentToFirst();
+            _患者ListView.MoveCurrentTo(_患者ListView.OfType<I患者ViewModel>().First(i => i.患者 == 患者));
             IsEditing = true;
         }
 
