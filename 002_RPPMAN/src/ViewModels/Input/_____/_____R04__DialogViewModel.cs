@@ -130,7 +130,7 @@ namespace RPPMAN.ViewModels.Input.薬学管理料
 			{
 				受付.Set薬学管理料回数(this.Selected服薬管理指導料.ID.Value, 1);
 			}
-			foreach (var choice in this.服薬管理指導料VariantList)
+			foreach (var choice in this._服薬管理指導料特例VariantList ?? this._服薬管理指導料VariantList)
 			{
 				if (choice.ID != null)
 				{
@@ -142,6 +142,10 @@ namespace RPPMAN.ViewModels.Input.薬学管理料
 				受付.Set薬学管理料回数(this.Selected服薬管理指導料Variant.ID.Value, 1);
 			}
 
+			foreach (var id in this.服薬管理指導料加算Map.Keys)
+			{
+				受付.Set薬学管理料回数(id, 0);
+			}
 			foreach (var check in this._服薬管理指導料加算List)
 			{
 				受付.Set薬学管理料回数(check.ID, check.IsChecked ? 1 : 0);
