@@ -543,6 +543,18 @@ namespace RPPMAN.Tests
                 var r04 = (薬学管理料R04編集DialogViewModel)container.GetInstance<I薬学管理料R04編集DialogViewModel>();
                 r04.LoadFromModel(受付);
                 Assert.Equal("３月以内再度処方箋・手帳あり", r04.Selected服薬管理指導料.ToString());
+
+                // A variant saved with one fee is not kept when a fee without it is chosen (the
+                // combo box reads the fee's variants, as its binding does).
+                受付.調剤日 = new DateTime(2024, 7, 12);
+                r06.LoadFromModel(受付);
+                r06.Selected服薬管理指導料Variant = r06.服薬管理指導料VariantList.Single(x => x.ToString() == "特養等訪問");
+                r06.SaveToModel(受付);
+                Assert.Equal(1, 受付.Get薬学管理料回数(薬学管理料Types.介護老人福祉施設等を訪問));
+                r06.Selected服薬管理指導料 = r06.服薬管理指導料List.Single(x => x.ToString() == "かかりつけ薬剤師指導料");
+                Assert.Equal("（通常）", r06.服薬管理指導料VariantList.First().ToString());
+                r06.SaveToModel(受付);
+                Assert.Equal(0, 受付.Get薬学管理料回数(薬学管理料Types.介護老人福祉施設等を訪問));
             }
             finally
             {

@@ -788,7 +788,7 @@ namespace RPPMAN.ViewModels.Input.薬学管理料
 					受付.Set薬学管理料回数(Selected服薬管理指導料.ID.Value, 1);
 				}
 			}
-			foreach (var item in 服薬管理指導料VariantList)
+			foreach (var item in _服薬管理指導料VariantList)
 			{
 				if (item.ID != null)
 				{
@@ -802,8 +802,12 @@ namespace RPPMAN.ViewModels.Input.薬学管理料
 					受付.Set薬学管理料回数(Selected服薬管理指導料Variant.ID.Value, 1);
 				}
 			}
-			// Only add-ons in the current list are written. Add-ons of a fee that was deselected
-			// keep whatever count the visit already had.
+			// Every add-on listed so far is reset first, so add-ons of a fee that was deselected
+			// are not kept; those in the current list are then written.
+			foreach (var id in 服薬管理指導料加算Map.Keys)
+			{
+				受付.Set薬学管理料回数(id, 0);
+			}
 			foreach (var check in 服薬管理指導料加算List)
 			{
 				受付.Set薬学管理料回数(check.ID, (check.IsChecked ? 1 : 0));
