@@ -458,9 +458,13 @@ namespace RPPMAN.ViewModels.Input.処方せん取込
             prescriptionDBRowFactory.FindByPrescriptionId(response.MessageBody.PrescriptionId).SavePrescription(accessCode, prescriptionInfo);
             Models.PrescriptionXML.PrescriptionXML prescriptionXML = Models.PrescriptionXML.PrescriptionXML.Parse(prescriptionInfo);
 
+            I処方せん loaded処方せん = 処方せん;
             Parse(prescriptionXML.Prescription.PrescriptionDocument);
 
-            処方せん.電子処方せんID = response.MessageBody.PrescriptionId;
+            if (処方せん != null && !ReferenceEquals(処方せん, loaded処方せん))
+            {
+                処方せん.電子処方せんID = response.MessageBody.PrescriptionId;
+            }
         }
 
         public ICommand ShowDupeCommand { get; }
