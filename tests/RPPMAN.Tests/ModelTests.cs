@@ -124,6 +124,46 @@ namespace RPPMAN.Tests
             }
         }
 
+        // 患者負担金額編集 of a reception lists the month's amounts paid at other clinics by its own
+        // patient, and an entry deleted and a new one added there are saved together.
+        [Fact]
+        public void OtherClinicAmountsOfThePatientAreDeletedAndAdded()
+        {
+            var ds = new ReceptDataSet();
+            AddLine(AddReception(ds, 1, "R06/07/05"), 1, 14, "620098801", "ロキソニン錠６０ｍｇ", "3", "14.50");
+            var second = ds.PATMAS.NewPATMASRow();
+            second.patcod = 2;
+            ds.PATMAS.AddPATMASRow(second);
+            foreach (var patient in ds.PATMAS)
+            {
+                var paid = ds.他病院負担額.New他病院負担額Row();
+                paid.id = patient.patcod;
+                paid.日付 = new DateTime(2024, 7, 10);
+                paid.PATMASRow = patient;
+                paid.国公費金額 = 100;
+                ds.他病院負担額.Add他病院負担額Row(paid);
+            }
+            ds.AcceptChanges();
+
+            using (var set = new ModelSetForEdit(ds))
+            {
+                var 受付 = set.患者List.First().Children.Single();
+                var vm = new ViewModels.Input.患者負担金額編集.患者負担金額編集ViewModel(new CommunityToolkit.Mvvm.Messaging.StrongReferenceMessenger()) { IsUIValid = () => true };
+                vm.LoadFromModel(受付);
+                Assert.Equal(new[] { "C受付負担額Item", "C他病院負担額Item", "C新規負担額Item" }, vm.負担額List.Select(item => item.GetType().Name));
+                vm.Selected負担額Index = 1;
+                vm.DeleteCommand.Execute(null);
+                vm.Selected負担額Index = 1;
+                vm.日付 = new DateTime(2024, 7, 20);
+                vm.国公費負担金額 = 200;
+                vm.UpdateCommand.Execute(null);
+                vm.SaveToModel(受付);
+            }
+            Assert.Equal(System.Data.DataRowState.Deleted, ds.他病院負担額.Rows[0].RowState);
+            var added = ds.他病院負担額.Single(row => row.RowState == System.Data.DataRowState.Added);
+            Assert.Equal(new[] { 1, 200 }, new[] { added.PATMASRow.patcod, added.国公費金額 });
+        }
+
         // The claim's model set registers one 処方 for the same line in a patient's receptions of
         // the month (the statement lists it once); the editing set keeps each line its own.
         [Fact]

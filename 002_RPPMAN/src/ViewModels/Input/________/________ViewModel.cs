@@ -92,15 +92,24 @@ namespace RPPMAN.ViewModels.Input.患者負担金額編集
             {
                 var table = this.row.Table as ReceptDataSet.他病院負担額DataTable;
 
-                if (table.Any(r => r.id == row.id))
+                if (table.Any(r => IdOf(r) == row.id))
                 {
                     // The id taken at construction may already be in the table by the time the row
                     // is attached, so the next id after the current maximum is used to keep ids
                     // unique.
-                    row.id = table.Max(r => r.id) + 1; // 模産入力で重複する場合があるため
+                    row.id = table.Max(r => IdOf(r)) + 1; // 模産入力で重複する場合があるため
                 }
                 table.Add他病院負担額Row(this.row);
             }
+        }
+
+        private static int IdOf(ReceptDataSet.他病院負担額Row r)
+        {
+            if (r.RowState == System.Data.DataRowState.Deleted)
+            {
+                return (int)r["id", System.Data.DataRowVersion.Original];
+            }
+            return r.id;
         }
     }
 
@@ -196,7 +205,7 @@ namespace RPPMAN.ViewModels.Input.患者負担金額編集
         /// </summary>
         public override int 同一日順序 => 2;
 
-        public override int 同一日同一種順序 => _data.DataRow.stmcode;
+        public override int 同一日同一種順序 => _data.ID;
 
         public override int? 国公費点数 => _data.国公費一部負担金額計算.点数計算.合計;
 
@@ -477,6 +486,10 @@ namespace RPPMAN.ViewModels.Input.患者負担金額編集
                 // Rows deleted but not yet accepted are skipped so removed entries do not
                 // reappear.
                 if (i.RowState == System.Data.DataRowState.Deleted)
+                {
+                    continue;
+                }
+                if (!ReferenceEquals(i.PATMASRow, this._受付.患者.DataRow))
                 {
                     continue;
                 }
