@@ -52,10 +52,9 @@ namespace RPPMAN.ViewModels
                             page = MasterUpdater.DownloadString(MasterUpdater.YAK_BASE_URL);
                             var doc = new HtmlAgilityPack.HtmlDocument();
                             doc.LoadHtml(page);
-                            // SelectNodes returns null when the page has no tr element, so the
-                            // foreach would throw a NullReferenceException, which the WebException
-                            // handler does not catch.
-                            foreach (HtmlNode tr in doc.DocumentNode.SelectNodes("//tr"))
+                            // SelectNodes returns null when the page has no tr element, so an
+                            // empty sequence is used in its place.
+                            foreach (HtmlNode tr in doc.DocumentNode.SelectNodes("//tr") ?? System.Linq.Enumerable.Empty<HtmlNode>())
                             {
                                 var item = new MasterFileViewModel(tr, Messenger);
                                 // Rows whose MasterFile is null are not master file rows and are
@@ -68,7 +67,7 @@ namespace RPPMAN.ViewModels
                         page = MasterUpdater.DownloadString(MasterUpdater.BASE_URL);
                         var doc2 = new HtmlAgilityPack.HtmlDocument();
                         doc2.LoadHtml(page);
-                        foreach (HtmlNode tr in doc2.DocumentNode.SelectNodes("//tr"))
+                        foreach (HtmlNode tr in doc2.DocumentNode.SelectNodes("//tr") ?? System.Linq.Enumerable.Empty<HtmlNode>())
                         {
                             var item = new MasterFileViewModel(tr, Messenger);
                             if (item.MasterFile != null)
