@@ -47,8 +47,8 @@ namespace RPPMAN.ViewModels.電子処方せん
             // every later index and can make a fixed-index lookup throw IndexOutOfRangeException.
             string[] fields = line.Split(',');
 
-            // The first field is the record type; any type not listed throws, so a new record type
-            // in the input stops the whole parse until a case is added.
+            // The first field is the record type; any type not listed produces no text, so that
+            // line is skipped until a case is added.
             switch (fields[0])
             {
                 case "CJ1":
@@ -99,7 +99,7 @@ namespace RPPMAN.ViewModels.電子処方せん
                 case "521":
                     return リフィル処方せん情報(fields);
                 default:
-                    throw new NotImplementedException(line);
+                    return (null, null, false);
             }
         }
 
