@@ -202,9 +202,10 @@ namespace RPPMAN.ViewModels.電子処方せん
                 NotifyCanExecuteChanged(this.調剤結果取消Command);
                 NotifyCanExecuteChanged(this.回収Command);
                 NotifyCanExecuteChanged(this.回収UndoCommand);
+                NotifyCanExecuteChanged(this.中断Command);
 
-                // 中断 is not re-queried above; it updates only when the newly selected row raises
-                // its CanExecuteChanged.
+                // 中断 is re-queried above as well; later updates come when the newly selected row
+                // raises its CanExecuteChanged.
                 if (value != null)
                 {
                     value.ShowCommand.CanExecuteChanged += this.OnItemShowCommandCanExecuteChanged;
