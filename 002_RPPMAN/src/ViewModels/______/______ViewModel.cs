@@ -259,7 +259,7 @@ namespace RPPMAN.ViewModels.薬品画像管理
 							var doc = new HtmlDocument();
 							doc.LoadHtml(html);
 
-							foreach (var div in doc.DocumentNode.SelectNodes("//div[@class='item']"))
+							foreach (var div in doc.DocumentNode.SelectNodes("//div[@class='item']") ?? System.Linq.Enumerable.Empty<HtmlNode>())
 							{
 								var item = new PhotoArchiveViewModel(url, div, Messenger);
 								if (item.IsPhoto)
@@ -421,6 +421,15 @@ namespace RPPMAN.ViewModels.薬品画像管理
 
 					this.IsImporting = false;
 				});
+			}).ContinueWith(t =>
+			{
+				if (t.Exception != null)
+					this.Invoke(() =>
+					{
+						this.Message = @"じほう社薬品画像の取り込みに失敗しました。";
+
+						this.IsImporting = false;
+					});
 			});
 		}
 
