@@ -176,9 +176,8 @@ namespace RPPMAN.Views {
                 private readonly ReceptTreeNode m_node;
                 /// <summary>
                 /// Static, so shared by every node: it is set when a 調剤情報 text is built and read
-                /// when a 医薬品 text is built. A 医薬品 name is therefore looked up with the date of the
-                /// 調剤情報 rendered most recently, which is its own parent when the children load
-                /// right after it.
+                /// when a 医薬品 text is built. A 医薬品 name is looked up with the date of the last
+                /// 調剤情報 of its own 処方基本; this field is used only when that has none.
                 /// </summary>
                 private static DateTime m_調剤日;
                 internal UpdateTextVisitor(ReceptTreeNode node) {
@@ -232,7 +231,9 @@ namespace RPPMAN.Views {
                     // stays empty.
                     var name = "*マスターにありません*";                    
                     var unit = "";
-                    var d = C医薬品マスター.FromCode(record.医薬品コード, m_調剤日);
+                    var 調剤List = (m_node.m_data.Parent as I処方基本Model)?.調剤List;
+                    var date = 調剤List != null && 調剤List.Count > 0 ? 調剤List[調剤List.Count - 1].調剤月日 : m_調剤日;
+                    var d = C医薬品マスター.FromCode(record.医薬品コード, date);
                     if(d != null) {
                         name = d.漢字名称; unit = d.単位_漢字名称;
                     }
