@@ -47,7 +47,12 @@ public class 受付時返戻理由表示Control : System.Windows.Forms.UserContr
     {
         // Cleared first, so a reception with no selection or no matching receipt shows nothing
         // rather than stale reasons.
+        var removed = tableLayoutPanel1.Controls.Cast<Control>().ToArray();
         tableLayoutPanel1.Controls.Clear();
+        foreach (var control in removed)
+        {
+            control.Dispose();
+        }
 
         var 受付 = dataSource.Current as I受付;
         if (受付 == null) return;
