@@ -128,7 +128,8 @@ namespace RPPMAN.Views.Input
                 if (製剤種別.調剤行為種類2 == data.調剤行為種類2)
                 {
                     if ((製剤種別.調剤行為種類2 != 調剤行為種類2コード.通常料)
-                        || (製剤種別.調剤行為 == null))
+                        || ((製剤種別.調剤行為 != null)
+                            && (製剤種別.調剤行為.調剤行為コード == data.調剤行為コード)))
                     {
                         listBox製剤種別.SelectedItem = 製剤種別;
                         break;
