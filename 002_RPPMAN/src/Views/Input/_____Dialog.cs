@@ -355,6 +355,11 @@ namespace RPPMAN.Views.Input
         /// </summary>
         C剤形用法選択状態 Find用法選択状態Byコード一致(I調剤 調剤, ReceptDataSet.ZAIMASRow 剤形Row)
         {
+            if (調剤.処方.用法 == null)
+            {
+                return null;
+            }
+
             var 用法コード = (int)調剤.処方.用法.Code;
 
             int code;
@@ -401,7 +406,7 @@ namespace RPPMAN.Views.Input
         C剤形用法選択状態 Find用法選択状態By選択肢文字列から求められるコードが一致(
             I調剤 調剤, ReceptDataSet.ZAIMASRow 剤形Row)
         {
-            var 用法コード = 調剤.処方.用法.Code;
+            var 用法コード = 調剤.処方.用法?.Code ?? Enums.用法コード.不明;
             // Without this return, the first combination that also yields 不明 would be taken as a
             // match.
             if (用法コード == Enums.用法コード.不明)
