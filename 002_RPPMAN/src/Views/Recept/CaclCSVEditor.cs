@@ -230,6 +230,8 @@ namespace RPPMAN.Views.Recept
 
         class EditorControl : Panel
         {
+            負担区分Flags m_flags;
+
             internal EditorControl()
             {
                 AutoSize = true;
@@ -265,15 +267,15 @@ namespace RPPMAN.Views.Recept
             {
                 get 
                 {
-                    // Builds the value only from the check boxes, starting from zero. Any flag
-                    // without a box is therefore lost on every edit, even if the incoming value
-                    // had it set.
-                    負担区分Flags lFlags = 0;
+                    // Starts from the incoming value and applies the check boxes over it, so any
+                    // flag without a box keeps the state it had.
+                    負担区分Flags lFlags = m_flags;
 
                     foreach (var control in Controls)
                     {
                         if (control is CheckBox checkBox)
                         {
+                            lFlags &= ~(負担区分Flags)checkBox.Tag;
                             if (checkBox.Checked)
                                 lFlags = Records.C負担区分.Set(lFlags, (負担区分Flags)checkBox.Tag);
                         }
@@ -288,6 +290,7 @@ namespace RPPMAN.Views.Recept
                     // A null value is shown as all boxes unchecked.
                     if (That != null)
                         lFlags = That.Flags;
+                    m_flags = lFlags;
                     foreach (var control in Controls)
                     {
                         if (control is CheckBox checkBox)
