@@ -229,8 +229,8 @@ namespace RPPMAN.Views.Screens
                     {
                         Functions.AddShortcut(Do患者編集, Keys.Control | Keys.E);
                     }
-                    // Delete is registered regardless of selection. Do患者削除 returns when nothing is
-                    // current.
+                    // Delete is registered regardless of selection. Do患者削除 returns when no stored
+                    // patient is current.
                     Functions.AddShortcut(Do患者削除, Keys.Control | Keys.D, Keys.Delete);
                     Functions.AddShortcut(Do受付一覧, Keys.Control | Keys.F);
                     break;
@@ -403,7 +403,11 @@ namespace RPPMAN.Views.Screens
             if (e.KeyChar == ((char)Keys.Enter)) return;
 
             searchTextBox.Focus();
-            SendKeys.Send(e.KeyChar.ToString());
+            // SendKeys reads these characters as codes, so they are put in the box as text.
+            if ("+^%~(){}[]".IndexOf(e.KeyChar) >= 0)
+                searchTextBox.SelectedText = e.KeyChar.ToString();
+            else
+                SendKeys.Send(e.KeyChar.ToString());
         }
 
         private void SearchTextBox_KeyDown(object sender, KeyEventArgs e)
@@ -611,7 +615,7 @@ namespace RPPMAN.Views.Screens
 
         private void Do患者削除()
         {
-            if (c患者BindingSource.Current is not I患者 患者)
+            if (!Is既存患者選択中() || c患者BindingSource.Current is not I患者 患者)
             {
                 return;
             }
