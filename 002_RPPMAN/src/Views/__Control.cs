@@ -321,7 +321,7 @@ namespace RPPMAN.Views
     {
       double zoom;
       // Typed text is read as a percentage, so "150%" gives 150, which becomes a zoom of 1.5.
-      if (!double.TryParse(comboBoxZoom.Text.Replace("%", ""), out zoom)) return;
+      if (!double.TryParse(comboBoxZoom.Text.Replace("%", ""), out zoom) || zoom <= 0.0) return;
       printPreviewControl1.AutoZoom = false;
       printPreviewControl1.Zoom = zoom / 100.0;
     }
