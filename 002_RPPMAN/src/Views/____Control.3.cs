@@ -631,7 +631,7 @@ namespace RPPMAN.Views
                             e.Value = Util.DateToShortString(dt);
                         };
                     // Typed text is first normalised by the control and then parsed as a short
-                    // date. Only a successful parse yields a DateTime.
+                    // date. A failed parse writes back the date already stored.
                     binding.Parse += delegate(object _, ConvertEventArgs e)
                         {
                             string value = e.Value.ToString();
@@ -642,7 +642,7 @@ namespace RPPMAN.Views
                             }
                             else
                             {
-                                e.Value = "invalid date";
+                                e.Value = binding.BindingManagerBase.GetItemProperties()["生年月日"].GetValue(binding.BindingManagerBase.Current);
                             }
                         };
                 }
