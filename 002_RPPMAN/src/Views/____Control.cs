@@ -488,10 +488,14 @@ namespace RPPMAN.Views
 
         /// <summary>
         /// Both this handler and the one below write the choice to the patient record at once. They
-        /// require a loaded visit, and assigning 受付 fires this handler.
+        /// do nothing without a loaded visit, and assigning 受付 fires this handler.
         /// </summary>
         private void comboBox情報レベル_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (受付 == null)
+            {
+                return;
+            }
             I患者 患者 = 受付.患者;
             ((IPersonModelBase)患者).情報レベル = comboBox情報レベル.SelectedIndex;
             using (var PATMAS = new PATMASTableAdapter())
@@ -503,6 +507,10 @@ namespace RPPMAN.Views
 
         private void checkBox先発品印字_CheckedChanged(object sender, EventArgs e)
         {
+            if (受付 == null)
+            {
+                return;
+            }
             I患者 患者 = 受付.患者;
             ((IPersonModelBase)患者).先発品印字 = checkBox先発品印字.Checked;
             using (var PATMAS = new PATMASTableAdapter())
