@@ -114,6 +114,13 @@ namespace RPPMAN.Views
                 textBox後発1目標.ResetText();
                 textBox後発2目標.ResetText();
                 textBox後発3目標.ResetText();
+                textBox対象割合.ResetText();
+                textBox対象割合目標.ResetText();
+                label臨時.Text = "";
+                label後発1.Text = "後発1ライン:";
+                label後発2.Text = "後発2ライン:";
+                label後発3.Text = "後発3ライン:";
+                label対象割合.Text = "対象割合 :";
             }
             else
             {
