@@ -368,6 +368,12 @@ namespace RPPMAN.Views.Input
             }
 
             this.SearchTextBox.Focus();
+            // SendKeys reads these characters as codes, so they are put in the box as text.
+            if ("+^%~(){}[]".IndexOf(e.KeyChar) >= 0)
+            {
+                this.SearchTextBox.SelectedText = e.KeyChar.ToString();
+                return;
+            }
             SendKeys.Send(e.KeyChar.ToString());
         }
 
