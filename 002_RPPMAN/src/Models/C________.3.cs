@@ -73,9 +73,10 @@ namespace RPPMAN.Models
             {
                 StartLoading();
             }
-            if (m_wait != null)
+            var wait = m_wait;
+            if (wait != null)
             {
-                m_wait.WaitOne();
+                wait.WaitOne();
             }
         }
 
