@@ -51,10 +51,11 @@ namespace RPPMAN.Models
                         doc.LoadHtml(httpData);
 
                         // Depends on a table whose header cell contains 改定分. Only .csv and .zip
-                        // links are taken, and "Pre.zip" links are excluded.
-                        items = doc.DocumentNode
+                        // links are taken, and "Pre.zip" links are excluded. A page without that
+                        // table or its links gives no items.
+                        items = (doc.DocumentNode
                             .SelectSingleNode("//table[descendant::th[contains(text(), '改定分')]]")
-                            .SelectNodes(".//a")
+                            ?.SelectNodes(".//a") ?? System.Linq.Enumerable.Empty<HtmlAgilityPack.HtmlNode>())
                             .Select(a => a.GetAttributeValue("href", string.Empty))
                             .Where(href => href.EndsWith(".csv") || href.EndsWith(".zip"))
                             .Where(href => !href.EndsWith("Pre.zip"))
