@@ -76,6 +76,8 @@ namespace RPPMAN.Tests
                     using (var screen = new 受付一覧画面())
                         screen.Create受付From(csv.EditData);
                     Assert.Equal(new object[] { 1 }, Db.Query("SELECT 指示種別 FROM RPPSTMBYOIN WHERE 分割指示回数 = 3 AND 分割回 = 1"));
+                    // The 用法 read as 朝夕食後 keeps the table's own wording for the code.
+                    Assert.Equal("朝夕食後服用", Cコード化用法.FromCode(Enums.用法コード.朝夕食後).使用時期);
 
                     EditingTests.Find<TextBox>(patients, "searchTextBox").Text = "ﾔﾏﾀﾞ";
                     var grid = EditingTests.Find<DataGridView>(patients, "c患者DataGridView");

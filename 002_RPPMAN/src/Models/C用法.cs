@@ -512,9 +512,13 @@ namespace RPPMAN.Models
 			this.m_回数 = 回数;
 			this.m_服用回数 = 服用回数;
 			this.m_使用時期 = 使用時期;
-			// Each constructor call registers itself, so the last instance built for a code
-			// replaces the shared one; FromCode(code, 使用時期) builds variants that overwrite the
-			// static table entry and add to the frequency lists.
+			// Only the table's own instance of a code registers itself; the variants that
+			// FromCode(code, 使用時期) builds for another timing text stay out of the shared table
+			// and the frequency lists.
+			if (m_map.ContainsKey(code))
+			{
+				return;
+			}
 			m_map[code] = this;
 			if (m_服用回数List.Contains(this.m_服用回数) == false)
 			{
