@@ -354,7 +354,7 @@ namespace RPPMAN.Tests
         }
 
         // An archive that is no zip fails while it is unpacked, inside the read callback: the error
-        // reaches the caller instead of leaving it waiting.
+        // reaches the caller instead of leaving it waiting, and the archive is not kept.
         [Fact]
         public void PhotoArchiveThatIsNoZipThrowsInsteadOfWaiting()
         {
@@ -367,6 +367,7 @@ namespace RPPMAN.Tests
             try
             {
                 Assert.IsType<ZipException>(Within(() => item.Download(progress)));
+                Assert.False(item.Downloaded);
             }
             finally
             {

@@ -116,7 +116,8 @@ namespace RPPMAN.Models
             }
             /// <summary>
             /// Wraps a Begin… callback so that an exception thrown inside it is handed to the waiting
-            /// Download instead of leaving it blocked.
+            /// Download instead of leaving it blocked. The response is closed, and the archive file
+            /// is closed and deleted, so that a broken archive does not count as downloaded.
             /// </summary>
             private AsyncCallback Guard(AsyncCallback callback)
             {
@@ -125,6 +126,11 @@ namespace RPPMAN.Models
                         callback(ar);
                     }
                     catch (Exception e) {
+                        res?.Close();
+                        if (content != null) {
+                            content.Close();
+                            File.Delete(DestPath);
+                        }
                         error = e;
                         waitEvent.Set();
                     }

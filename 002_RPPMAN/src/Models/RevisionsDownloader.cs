@@ -199,7 +199,8 @@ namespace RPPMAN.Models
 
             /// <summary>
             /// Wraps a Begin… callback so that an exception thrown inside it is handed to the waiting
-            /// Download instead of leaving it blocked.
+            /// Download instead of leaving it blocked. The response is closed, and a csv begun is
+            /// closed and deleted, so that it does not count as downloaded.
             /// </summary>
             private AsyncCallback Guard(AsyncCallback callback)
             {
@@ -211,6 +212,12 @@ namespace RPPMAN.Models
                     }
                     catch (Exception e)
                     {
+                        res?.Close();
+                        if (content is FileStream)
+                        {
+                            content.Close();
+                            File.Delete(destPath);
+                        }
                         error = e;
                         ev.Set();
                     }
