@@ -298,6 +298,37 @@ namespace RPPMAN.Tests
                 saved.RPPSTMPHY.Select(r => (r.knpplus, decimal.Parse(r.heft))));
         }
 
+        // 医薬品行編集Dialog lists the first 300 drugs that match and a notice row after them; the
+        // notice row is no drug, so selecting it keeps the drug chosen before.
+        [Fact]
+        public void NoticeRowOfALongDrugListChoosesNoDrug()
+        {
+            var items = System.Linq.Enumerable.Range(0, 301).Select(i => new YAKMASItem { knpplus = $"{999100000 + i,9}0", yakname = $"一覧薬{i:000}" }).ToList();
+            // Lists of dialogs closed before are not told, as they would rebuild on a closed grid.
+            YAKMASList.Sub.RaiseListChangedEvents = false;
+            items.ForEach(YAKMASList.Sub.Add);
+            try
+            {
+                using (var dialog = new 医薬品行編集Dialog(DateTime.Today, false))
+                {
+                    dialog.Show();
+                    Find<TextBox>(dialog, "SearchTextBox").Text = "一覧薬";
+                    var drugs = Find<DataGridView>(dialog, "yAKMASItemDataGridView");
+                    for (var wait = DateTime.Now.AddSeconds(10); drugs.RowCount < 301 && DateTime.Now < wait; )
+                        Application.DoEvents();
+                    Assert.Equal(301, drugs.RowCount);
+                    drugs.CurrentCell = drugs[0, 299];
+                    drugs.CurrentCell = drugs[0, 300];
+                    Assert.Equal("一覧薬299", Find<Label>(dialog, "label薬品名").Text);
+                }
+            }
+            finally
+            {
+                items.ForEach(item => YAKMASList.Sub.Remove(item));
+                YAKMASList.Sub.RaiseListChangedEvents = true;
+            }
+        }
+
         /// <summary>
         /// A patient (本人, 3割) as the patient list would have saved it; returns its code.
         /// </summary>

@@ -310,9 +310,12 @@ namespace RPPMAN.Views.Input
             {
                 try
                 {
+                    // The image is copied, because one read from a stream needs the stream for as
+                    // long as it is drawn.
                     using (var image_file = new System.IO.FileStream(image_path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                    using (var image = Image.FromStream(image_file))
                     {
-                        this.pictureBox1.Image = Image.FromStream(image_file);
+                        this.pictureBox1.Image = new Bitmap(image);
                     }
                 }
                 catch (ArgumentException)
@@ -600,7 +603,11 @@ namespace RPPMAN.Views.Input
                 return;
             }
             // In virtual mode the grid is not bound, so selection has to drive the binding
-            // position by hand.
+            // position by hand. Row 300 is the notice row, not an item.
+            if (this.yAKMASItemDataGridView.SelectedRows[0].Index == 300)
+            {
+                return;
+            }
             this.yAKMASItemBindingSource.Position = this.yAKMASItemDataGridView.SelectedRows[0].Index;
         }
 
