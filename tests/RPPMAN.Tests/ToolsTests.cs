@@ -391,8 +391,8 @@ namespace RPPMAN.Tests
 
         // 自費医薬品・特定器材: a self-pay drug entered on its tab is added under this month's 自費
         // code (99, 和暦 year and month, a counter), a device picked from the 特定器材マスター under
-        // its code and the next letter; the list shows both, the drug is edited, and both are
-        // deleted from YAKSUB20.
+        // its code and the next letter; the list shows both, the drug is edited (the image chosen
+        // becomes its own), and both are deleted from YAKSUB20.
         [Fact]
         public void SelfPayDrugAndDeviceAreAddedEditedAndDeleted()
         {
@@ -427,7 +427,13 @@ namespace RPPMAN.Tests
             drug.単価 = "abc";
             Assert.False(drug.SaveCommand.CanExecute(null));
             drug.単価 = "130";
+            var image = Path.Combine(Util.GetDataDirectory(), "自費サプリメント.jpg");
+            // The folder a first start makes (Startup).
+            Directory.CreateDirectory(Path.Combine(Util.GetDataDirectory(), "YAKIMG_OVERRIDE"));
+            File.WriteAllText(image, "画像");
+            drug.薬品画像 = new C薬品画像(image);
             drug.SaveCommand.Execute(null);
+            Assert.Equal("画像", File.ReadAllText(Path.Combine(Util.GetDataDirectory(), "YAKIMG_OVERRIDE", code + ".jpg")));
             Assert.Equal(new object[] { "自費サプリメント", 130d, 1, "包" }, Db.Row("SELECT yakname, yakcost, yakrate, yakunit FROM YAKSUB20 WHERE knpplus = '" + code + "'"));
             Assert.Equal(new object[] { "注射針（針折れ防止）" }, Db.Query("SELECT yakname FROM YAKSUB20 WHERE knpplus = '710010094A'"));
 

@@ -245,6 +245,7 @@ namespace RPPMAN.ViewModels.Input.YAKSUBEdit
             var yen = decimal.Parse(this.単価);
             var improver = int.Parse(this.単位数量);
             this.EditingItem.Item.Update自費医薬品(this.YJコード, this.名称, yen, improver, this.単位名);
+            this.薬品画像?.CopyToOverride(this.EditingItem.Item.医薬品コード);
 
             var name = this.名称;
 
