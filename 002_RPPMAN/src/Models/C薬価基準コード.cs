@@ -119,9 +119,9 @@ namespace RPPMAN.Models
                     case "N":
                     case "O":
                     case "P":
+                    case "S":
                         return 形状Types.外用剤;
                     case "Q":
-                    case "S":
                         return 形状Types.歯科用薬剤;
                     case "R":
                         return 形状Types.歯科用材料;

@@ -229,11 +229,12 @@ namespace RPPMAN.Models
         /// </summary>
         public 加算料コード? 製剤
         {
-            // The code is derived once and cached; ResetCalc clears the cache so it is derived
-            // again from the row and the current form.
+            // The code is derived once and cached; ResetCalc and the setter clear the cache so it
+            // is derived again from the row and the current form.
             get { if (false == this.m_製剤.HasValue) { this.m_製剤 = this.Get製剤(); } return m_製剤; }
             set {
                 Set製剤(value);
+                this.m_製剤 = null;
                 OnPropertyChanged("製剤");
             }
         }

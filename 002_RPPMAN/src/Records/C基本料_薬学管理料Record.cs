@@ -34,13 +34,20 @@ namespace RPPMAN.Records
             get { return m_薬学管理料; }
             set
             {
+                // Copied before the slots are cleared, so the record's own list can be assigned;
+                // a null entry stays null.
+                var copies = new C基本料_薬学管理料Record.薬学管理料[value.Count];
+                for (int i = 0; i < value.Count; i++)
+                {
+                    copies[i] = value[i] == null ? null : new C基本料_薬学管理料Record.薬学管理料(this, value[i]);
+                }
                 for (int i = 0; i < this.m_薬学管理料.Count; i++)
                 {
                     this.m_薬学管理料[i] = null;
                 }
-                for (int i = 0; i < value.Count; i++)
+                for (int i = 0; i < copies.Length; i++)
                 {
-                    this.m_薬学管理料[i] = new C基本料_薬学管理料Record.薬学管理料(this, value[i]);
+                    this.m_薬学管理料[i] = copies[i];
                 }
             }
         }
@@ -51,13 +58,18 @@ namespace RPPMAN.Records
             get { return m_摘要薬学管理料; }
             set
             {
+                var copies = new C基本料_薬学管理料Record.薬学管理料[value.Count];
+                for (int i = 0; i < value.Count; i++)
+                {
+                    copies[i] = value[i] == null ? null : new C基本料_薬学管理料Record.薬学管理料(this, value[i]);
+                }
                 for (int i = 0; i < this.m_摘要薬学管理料.Count; i++)
                 {
                     this.m_摘要薬学管理料[i] = null;
                 }
-                for (int i = 0; i < value.Count; i++)
+                for (int i = 0; i < copies.Length; i++)
                 {
-                    this.m_摘要薬学管理料[i] = new C基本料_薬学管理料Record.薬学管理料(this, value[i]);
+                    this.m_摘要薬学管理料[i] = copies[i];
                 }
             }
         }
@@ -68,13 +80,18 @@ namespace RPPMAN.Records
             get { return m_調剤基本料加算; }
             set
             {
+                var copies = new C基本料_薬学管理料Record.調剤基本料加算[value.Count];
+                for (int i = 0; i < value.Count; i++)
+                {
+                    copies[i] = value[i] == null ? null : new C基本料_薬学管理料Record.調剤基本料加算(this, value[i]);
+                }
                 for (int i = 0; i < this.m_調剤基本料加算.Count; i++)
                 {
                     this.m_調剤基本料加算[i] = null;
                 }
-                for (int i = 0; i < value.Count; i++)
+                for (int i = 0; i < copies.Length; i++)
                 {
-                    this.m_調剤基本料加算[i] = new C基本料_薬学管理料Record.調剤基本料加算(this, value[i]);
+                    this.m_調剤基本料加算[i] = copies[i];
                 }
             }
         }
